@@ -1,0 +1,11 @@
+namespace CLI;
+
+/// <summary>
+/// Carries no state; the constructor does nothing.
+/// </summary>
+public class SoftwareKey
+{
+	public unsafe SoftwareKey()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace CLI
+{
+    public class TPortUsbCli : TPortVirtCli
+    {
+        public unsafe TPortUsbCli(TPortUSB* portUsb)
+            : base((TPortVirt*)portUsb)
+        {
+        }
+    }
+}

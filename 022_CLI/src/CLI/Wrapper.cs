@@ -1,0 +1,1483 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.InteropServices.ComTypes;
+
+namespace CLI
+{
+    public class IpTimingNative : ManagedFunction, IDisposable
+    {
+
+	protected unsafe IpTiming* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		IpTiming* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    // Only the block is freed here; unlike the other wrappers there is no separate native
+		    // destroy call before it.
+		    Module1.delete((void*)instance1, 92);
+		}
+		// KeepAlive keeps this object reachable until the native call has finished, so the
+		// finalizer cannot run in the middle of it.
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		IpTiming* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    Module1.delete((void*)instance1, 92);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe IpTiming* GetInstance()
+	{
+	    return this.m_Instance;
+	}
+
+	/// <summary>
+	/// True comes from Dispose and false from the finalizer path; both branches release the same
+	/// native memory.
+	/// </summary>
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    // Suppressing finalization after the explicit release keeps the native block from being
+	    // freed a second time by the finalizer.
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+    }
+
+    public class IpTimingCLI : CLI.IpTimingNative
+    {
+
+	public unsafe CLI.EIpTiming IpMode
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.EIpTiming)(*(int*)this.m_Instance);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)this.m_Instance = (int)value;
+	    }
+	}
+
+	public unsafe int MDelay
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		// Offsets 84 and 88 sit directly after the 20-int window block that ends at byte 84.
+		return *(int*)((long)this.m_Instance + (long)84);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)84) = value;
+	    }
+	}
+
+	public unsafe int VDelay
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return *(int*)((long)this.m_Instance + (long)88);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)88) = value;
+	    }
+	}
+
+	public unsafe int[] IpWindows
+	{
+	    get
+	    {
+		// Twenty ints are read from offset 4 up to 84, stepping 4 bytes each, so num3 runs 0, 4,
+		// ..., 76 while num2 runs 0 to 19.
+		int[] numArray1 = new int[20];
+		int num2 = 0;
+		int num3 = 0;
+		while (num3 < 80)
+		{
+		    numArray1[num2] = *(int*)((long)num3 + (long)this.m_Instance + (long)4);
+		    num2++;
+		    num3 += 4;
+		}
+		GC.KeepAlive(this);
+		return numArray1;
+	    }
+	    [param: MarshalAs(UnmanagedType.LPArray, SizeConst = 20, ArraySubType = UnmanagedType.I4)]
+	    set
+	    {
+		// Exactly 20 entries are written starting at offset 4; a value array shorter than 20
+		// throws before the loop completes, and extra entries are ignored.
+		for (int i = 0; i < 20; i++)
+		{
+		    *(int*)((long)this.m_Instance + (long)4 + (long)(i * 4)) = value[i];
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+    } // class IpTimingCLI
+
+    public class ConfigSyscalTerraNative : ManagedFunction, IDisposable
+    {
+
+	protected unsafe ConfigSyscalTerra* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		ConfigSyscalTerra* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    ConfigSyscalTerra* native1 = instance1;
+		    // The native destroy call runs before the memory is released, so contents owned by the
+		    // block are torn down while it is still valid.
+		    Module1.DestroyConfigSyscalTerra(native1);
+		    Module1.delete((void*)native1, 200);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		ConfigSyscalTerra* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    ConfigSyscalTerra* native1 = instance1;
+		    Module1.DestroyConfigSyscalTerra(native1);
+		    Module1.delete((void*)native1, 200);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe ConfigSyscalTerra* GetInstance()
+	{
+	    return this.m_Instance;
+	}
+    }
+
+    public class ConfigSyscalTerraCLI : CLI.ConfigSyscalTerraNative
+    {
+
+	public int NodeCommutationTime
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return 540;
+	    }
+	}
+
+	public int NbMaxChannel
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return 20;
+	    }
+	}
+
+	public unsafe int StackMin
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return *(int*)((long)this.m_Instance + (long)4);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)4) = value;
+	    }
+	}
+
+	public unsafe int StackMax
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return *(int*)((long)this.m_Instance + (long)8);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)8) = value;
+	    }
+	}
+
+	public unsafe int TimeMs
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		// Time is read through the ConfigSyscal accessor, which treats the start of this block as
+		// a ConfigSyscal.
+		num1 = Module1.get_time_ms((ConfigSyscal*)this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		Module1.set_time_ms((ConfigSyscal*)this.m_Instance, value);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe CLI.IpTimingCLI IpTiming
+	{
+	    get
+	    {
+		// The returned wrapper points into this object's native block rather than owning its own
+		// allocation, so it must not outlive this object and should not be disposed on its own.
+		return new IpTimingCLI((IpTiming*)((long)this.m_Instance + (long)16));
+	    }
+	}
+
+	public unsafe string SequenceName
+	{
+	    [return: MarshalAs(UnmanagedType.BStr)]
+	    get
+	    {
+		string text1;
+		// The sequence name lives in a native character buffer at offset 108 and is copied into a
+		// new managed string on each read.
+		text1 = ManagedFunction.char_array_to_string(Module1.getstr((Native.CharStorage*)((long)this.m_Instance + (long)108)));
+		GC.KeepAlive(this);
+		return text1;
+	    }
+	    [param: MarshalAs(UnmanagedType.BStr)]
+	    set
+	    {
+		// The managed string is converted to a native character array before being assigned into
+		// the buffer at offset 108.
+		sbyte* numPtr1 = ManagedFunction.string_to_char_array(value);
+		Module1.AssignCString((Native.CStringBuffer*)((long)this.m_Instance + (long)108), numPtr1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe CLI.ETypeOfFullwaveStart TypeOfFullwaveStart
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		ConfigSyscalTerra* term1;
+		term1 = this.m_Instance;
+		// The byte at offset 136 and the int at 132 together encode the fullwave start type: a
+		// nonzero byte selects Rx100 or Rx50, a zero byte selects TxRx100 or TxRx50, and the int
+		// picks 100 (zero) or 50 (nonzero). The setter writes the same pair, so the two must stay
+		// in step.
+		if (*(byte*)((long)term1 + (long)136) != 0)
+		{
+		    int num1;
+		    if (*(int*)((long)term1 + (long)132) == 0)
+		    {
+			num1 = 0;
+		    }
+		    else
+		    {
+			num1 = 1;
+		    }
+		    return (CLI.ETypeOfFullwaveStart)num1;
+		}
+		int num2;
+		if (*(int*)((long)term1 + (long)132) == 0)
+		{
+		    num2 = 2;
+		}
+		else
+		{
+		    num2 = 3;
+		}
+		return (CLI.ETypeOfFullwaveStart)num2;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		// A value outside the four cases leaves both native fields unchanged.
+		switch (value)
+		{
+		    case CLI.ETypeOfFullwaveStart.Rx100:
+		    {
+			*(sbyte*)((long)this.m_Instance + (long)136) = 1;
+			*(int*)((long)this.m_Instance + (long)132) = 0;
+		    } break;
+		    case CLI.ETypeOfFullwaveStart.Rx50:
+		    {
+			*(sbyte*)((long)this.m_Instance + (long)136) = 1;
+			*(int*)((long)this.m_Instance + (long)132) = 1;
+		    } break;
+		    case CLI.ETypeOfFullwaveStart.TxRx100:
+		    {
+			*(sbyte*)((long)this.m_Instance + (long)136) = 0;
+			*(int*)((long)this.m_Instance + (long)132) = 0;
+		    } break;
+		    case CLI.ETypeOfFullwaveStart.TxRx50:
+		    {
+			*(sbyte*)((long)this.m_Instance + (long)136) = 0;
+			*(int*)((long)this.m_Instance + (long)132) = 1;
+		    } break;
+		}
+	    }
+	}
+
+	public unsafe int Iab
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		// The native field is a float, so any fractional part is truncated on read; for example a
+		// stored 2.7 reads back as 2.
+		return (int)(double)*(float*)((long)this.m_Instance + (long)140);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(float*)((long)this.m_Instance + (long)140) = value;
+	    }
+	}
+
+	public unsafe CLI.ETypeReg TypeReg
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.ETypeReg)(*(int*)((long)this.m_Instance + (long)144));
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)144) = (int)value;
+	    }
+	}
+
+	public unsafe CLI.VabVoltage VabRequest
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.VabVoltage)(*(int*)((long)this.m_Instance + (long)148));
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)148) = (int)value;
+	    }
+	}
+
+	public unsafe CLI.EInputSignalLevel InputSignalLevel
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.EInputSignalLevel)(*(int*)((long)this.m_Instance + (long)152));
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)152) = (int)value;
+	    }
+	}
+
+	public unsafe int VabMax
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		// Truncates the stored float toward zero in the same way as Iab.
+		return (int)(double)*(float*)((long)this.m_Instance + (long)156);
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(float*)((long)this.m_Instance + (long)156) = value;
+	    }
+	}
+
+	public unsafe CLI.ENoiseRejectionCLI NoiseRejection
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.ENoiseRejectionCLI)(*(int*)((long)this.m_Instance + (long)164));
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)164) = (int)value;
+	    }
+	}
+
+	public unsafe CLI.ENotch Notch
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		// The native flag is true for Reject50Hz, so a zero byte reads back as enum value 1 and a
+		// nonzero byte as 0; the getter and setter invert each other through that mapping.
+		if (*(byte*)((long)this.m_Instance + (long)168) == 0)
+		{
+		    num1 = 1;
+		}
+		else
+		{
+		    num1 = 0;
+		}
+		ENotch enotch1 = (ENotch)num1;
+		return enotch1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		bool flag1;
+		if (value == ENotch.Reject50Hz)
+		{
+		    flag1 = true;
+		}
+		else
+		{
+		    flag1 = false;
+		}
+		*(bool*)((long)this.m_Instance + (long)168) = flag1;
+	    }
+	}
+
+	public unsafe CLI.EFullWaveDataCLI FullwaveData
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		return (CLI.EFullWaveDataCLI)(*(int*)((long)this.m_Instance + (long)172));
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		*(int*)((long)this.m_Instance + (long)172) = (int)value;
+	    }
+	}
+
+	public unsafe bool GpsStamped
+	{
+	    [return: MarshalAs(UnmanagedType.U1)]
+	    get
+	    {
+		return *(bool*)((long)this.m_Instance + (long)176) != false;
+	    }
+	    [param: MarshalAs(UnmanagedType.U1)]
+	    set
+	    {
+		*(bool*)((long)this.m_Instance + (long)176) = value;
+	    }
+	}
+
+	public unsafe double QRho
+	{
+	    [return: MarshalAs(UnmanagedType.R8)]
+	    get
+	    {
+		return *(double*)((long)this.m_Instance + (long)184);
+	    }
+	    [param: MarshalAs(UnmanagedType.R8)]
+	    set
+	    {
+		*(double*)((long)this.m_Instance + (long)184) = value;
+	    }
+	}
+
+	public unsafe double QMpp
+	{
+	    [return: MarshalAs(UnmanagedType.R8)]
+	    get
+	    {
+		return *(double*)((long)this.m_Instance + (long)192);
+	    }
+	    [param: MarshalAs(UnmanagedType.R8)]
+	    set
+	    {
+		*(double*)((long)this.m_Instance + (long)192) = value;
+	    }
+	}
+    } // class ConfigSyscalTerraCLI
+
+    public class ElectrodeCLI
+    {
+
+	private int m_Id;
+
+	private double m_X;
+
+	private double m_Y;
+
+	private double m_Z;
+
+	private double m_Depth;
+
+	public int Id
+	{
+	    get
+	    {
+		return this.m_Id;
+	    }
+	    set
+	    {
+		this.m_Id = value;
+	    }
+	}
+
+	public double X
+	{
+	    get
+	    {
+		return this.m_X;
+	    }
+	    set
+	    {
+		this.m_X = value;
+	    }
+	}
+
+	public double Y
+	{
+	    get
+	    {
+		return this.m_Y;
+	    }
+	    set
+	    {
+		this.m_Y = value;
+	    }
+	}
+
+	public double Z
+	{
+	    get
+	    {
+		return this.m_Z;
+	    }
+	    set
+	    {
+		this.m_Z = value;
+	    }
+	}
+
+	public double Depth
+	{
+	    get
+	    {
+		return this.m_Depth;
+	    }
+	    set
+	    {
+		this.m_Depth = value;
+	    }
+	}
+
+	public ElectrodeCLI(int id, double x, double y, double z, double depth)
+	{
+	    this.m_Id = id;
+	    this.m_X = x;
+	    this.m_Y = y;
+	    this.m_Z = z;
+	    this.m_Depth = depth;
+	}
+
+	public ElectrodeCLI(int id, double x, double y, double z)
+	{
+	    this.m_Id = id;
+	    this.m_X = x;
+	    this.m_Y = y;
+	    this.m_Z = z;
+	    this.m_Depth = 0;
+	}
+
+	public ElectrodeCLI()
+	{
+	    this.m_Id = 0;
+	    this.m_X = 0;
+	    this.m_Y = 0;
+	    this.m_Z = 0;
+	    this.m_Depth = 0;
+	}
+    } // class ElectrodeCLI
+
+    public class GridNative : ManagedFunction, IDisposable
+    {
+
+	protected unsafe TGrid* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		TGrid* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    TGrid* native1 = instance1;
+		    Module1.DestroyGrid(native1);
+		    Module1.delete((void*)native1, 108);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		TGrid* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    TGrid* native1 = instance1;
+		    Module1.DestroyGrid(native1);
+		    Module1.delete((void*)native1, 108);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe TGrid* GetInstance()
+	{
+	    return this.m_Instance;
+	}
+    }
+
+    public partial class GridCLI : GridNative
+    {
+
+	public static double ElectrodeInfiniDefaultValue
+	{
+	    [return: MarshalAs(UnmanagedType.R8)]
+	    get
+	    {
+		// Sentinel value used for an electrode placed at infinity.
+		return 99999.99;
+	    }
+	}
+
+	public unsafe float SpacingX
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_spacing_x(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		// The native setter takes spacing, offset and size together, so the current offset and
+		// size are read first and passed back unchanged while only the spacing changes.
+		TGrid* instance1;
+		float offset1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_x(instance1);
+		GC.KeepAlive(this);
+		offset1 = Module1.get_offset_x(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridx(instance3, value, offset1, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe float SpacingY
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_spacing_y(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		TGrid* instance1;
+		float offset1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_y(instance1);
+		GC.KeepAlive(this);
+		offset1 = Module1.get_offset_y(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridy(instance3, value, offset1, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe float SpacingZ
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_spacing_z(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		TGrid* instance1;
+		float offset1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_z(instance1);
+		GC.KeepAlive(this);
+		offset1 = Module1.get_offset_z(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridz(instance3, value, offset1, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe float OffsetX
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_offset_x(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		// Same pattern as the spacing setters: the current spacing and size are read and resent so
+		// only the offset changes.
+		TGrid* instance1;
+		float spacing1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_x(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_x(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridx(instance3, spacing1, value, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe float OffsetY
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_offset_y(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		TGrid* instance1;
+		float spacing1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_y(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_y(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridy(instance3, spacing1, value, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe float OffsetZ
+	{
+	    [return: MarshalAs(UnmanagedType.R4)]
+	    get
+	    {
+		float single1;
+		single1 = Module1.get_offset_z(this.m_Instance);
+		GC.KeepAlive(this);
+		return single1;
+	    }
+	    [param: MarshalAs(UnmanagedType.R4)]
+	    set
+	    {
+		TGrid* instance1;
+		float spacing1;
+		int size1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		size1 = Module1.get_size_z(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_z(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridz(instance3, spacing1, value, size1);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe int SizeX
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		num1 = Module1.get_size_x(this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		// Current offset and spacing are read and resent so only the size changes.
+		TGrid* instance1;
+		float spacing1;
+		float offset1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		offset1 = Module1.get_offset_x(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_x(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridx(instance3, spacing1, offset1, value);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe int SizeY
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		num1 = Module1.get_size_y(this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		TGrid* instance1;
+		float spacing1;
+		float offset1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		offset1 = Module1.get_offset_y(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_y(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridy(instance3, spacing1, offset1, value);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe int SizeZ
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		num1 = Module1.get_size_z(this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		TGrid* instance1;
+		float spacing1;
+		float offset1;
+		TGrid* instance3;
+		instance1 = this.m_Instance;
+		instance3 = instance1;
+		offset1 = Module1.get_offset_z(instance1);
+		GC.KeepAlive(this);
+		spacing1 = Module1.get_spacing_z(this.m_Instance);
+		GC.KeepAlive(this);
+		Module1.set_gridz(instance3, spacing1, offset1, value);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe CLI.ETypeOfMeasurementCLI TypeOfMeasurement
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		ETypeOfMeasurement etypeofmeasurement1;
+		etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+		GC.KeepAlive(this);
+		return (CLI.ETypeOfMeasurementCLI)etypeofmeasurement1;
+	    }
+	    [param: MarshalAs(UnmanagedType.I4)]
+	    set
+	    {
+		Module1.set_type_of_measurement(this.m_Instance,
+		    (ETypeOfMeasurement)value);
+		GC.KeepAlive(this);
+	    }
+	}
+
+	public unsafe List<List<int>> Electrodes
+	{
+	    get
+	    {
+		int num1, num2, num3, num4, num5, num12;
+		TGrid* instance1;
+		List<int> listint1;
+		List<List<int>> listlistint1 = new List<List<int>>();
+		// The number of rows depends on the measurement type: Surface uses the Y size, Line always
+		// uses one row, and any other type uses the Z size.
+		int num6 = Module1.get_size_z(this.m_Instance);
+		GC.KeepAlive(this);
+		num2 = num6;
+		ETypeOfMeasurement etypeofmeasurement1 = Module1.get_type_of_measurement(
+		    this.m_Instance);
+		GC.KeepAlive(this);
+		if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+		{
+		    int num7 = Module1.get_size_y(this.m_Instance);
+		    GC.KeepAlive(this);
+		    num2 = num7;
+		}
+		else
+		{
+		    ETypeOfMeasurement etypeofmeasurement2 = Module1.get_type_of_measurement(
+			this.m_Instance);
+		    GC.KeepAlive(this);
+		    int num8;
+		    if (etypeofmeasurement2 != ETypeOfMeasurement.Line)
+		    {
+			num8 = num2;
+		    }
+		    else
+		    {
+			num8 = 1;
+		    }
+		    num2 = num8;
+		}
+		num1 = 0;
+		// A zero or negative row count gives an empty outer list.
+		if (0 < num2)
+		{
+		    do
+		    {
+			listint1 = new List<int>();
+			num3 = 0;
+			int num9 = Module1.get_size_x(this.m_Instance);
+			GC.KeepAlive(this);
+			if (0 < num9)
+			{
+			    do
+			    {
+				instance1 = this.m_Instance;
+				ETypeOfMeasurement etypeofmeasurement3 =
+				    Module1.get_type_of_measurement(instance1);
+				GC.KeepAlive(this);
+				int num10;
+				// For Surface the row index is passed as y with z kept at 0; for other types it is
+				// passed as z with y kept at 0.
+				if (etypeofmeasurement3 != ETypeOfMeasurement.Surface)
+				{
+				    num10 = num1;
+				}
+				else
+				{
+				    num10 = 0;
+				}
+				num5 = num10;
+				ETypeOfMeasurement etypeofmeasurement4 =
+				    Module1.get_type_of_measurement(this.m_Instance);
+				GC.KeepAlive(this);
+				int num11;
+				if (etypeofmeasurement4 != ETypeOfMeasurement.Surface)
+				{
+				    num11 = 0;
+				}
+				else
+				{
+				    num11 = num1;
+				}
+				num4 = num11;
+				listint1.Add(Module1.get_electrodeID(instance1,
+				    num3, num4, num5));
+				num3++;
+				// The X size is read again on each step, so the loop follows the native value if
+				// it changes during iteration.
+				num12 = Module1.get_size_x(this.m_Instance);
+				GC.KeepAlive(this);
+			    } while (num3 < num12);
+			}
+			listlistint1.Add(listint1);
+			num1++;
+		    } while (num1 < num2);
+		}
+		GC.KeepAlive(this);
+		return listlistint1;
+	    }
+	}
+
+	public List<CLI.ElectrodeCLI> ListElectrodes
+	{
+	    get
+	    {
+		// A fresh callback is created for every read, so each access rebuilds the list.
+		CancelProgressCallbackCli callback1 = new CancelProgressCallbackCli();
+		return GetListElectrodes(callback1);
+	    }
+	}
+
+	public unsafe int FirstElectrodeNum
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		num1 = Module1.get_mind(this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	}
+
+	public unsafe int LastElectrodeNum
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		int num1;
+		num1 = Module1.get_maxd(this.m_Instance);
+		GC.KeepAlive(this);
+		return num1;
+	    }
+	}
+
+	public unsafe int NbElectrodes
+	{
+	    [return: MarshalAs(UnmanagedType.I4)]
+	    get
+	    {
+		uint num1;
+		num1 = Module1.get_nbelecs(this.m_Instance);
+		GC.KeepAlive(this);
+		// The native count is unsigned; a value above int.MaxValue becomes negative after the
+		// cast.
+		return (int)num1;
+	    }
+	}
+
+	public unsafe bool ElectrodeGeneratedAutomatically
+	{
+	    [return: MarshalAs(UnmanagedType.U1)]
+	    get
+	    {
+		bool flag1;
+		flag1 = Module1.is_elec_auto(this.m_Instance);
+		GC.KeepAlive(this);
+		return flag1;
+	    }
+	}
+
+	public unsafe void fillElectrodes(ObservableCollection<IItemElectrode> electrodes)
+	{
+	    int num3, num4;
+	    double num5;
+	    double num6;
+	    float row1;
+	    float spacingX, offsetX, spacingY, offsetY, spacingZ, offsetZ;
+	    ETypeOfMeasurement etypeofmeasurement1;
+	    int? idElectrode1;
+	    // Existing electrodes are cleared first, so the collection fully replaces the native set
+	    // rather than adding to it.
+	    Module1.clearelec(this.m_Instance);
+	    GC.KeepAlive(this);
+	    num3 = 0;
+	    if (0 < electrodes.Count)
+	    {
+		do
+		{
+		    num4 = 0;
+		    if (0 < electrodes[num3].IdElectrode.Count)
+		    {
+			row1 = num3;
+			do
+			{
+			    spacingX = Module1.get_spacing_x(this.m_Instance);
+			    GC.KeepAlive(this);
+			    offsetX = Module1.get_offset_x(this.m_Instance);
+			    GC.KeepAlive(this);
+			    // Column index maps to X as index * spacing + offset; for example column 3 with
+			    // spacing 5 and offset 10 gives X = 25.
+			    num6 = (double)num4 * spacingX + offsetX;
+			    spacingZ = Module1.get_spacing_z(this.m_Instance);
+			    GC.KeepAlive(this);
+			    offsetZ = Module1.get_offset_z(this.m_Instance);
+			    GC.KeepAlive(this);
+			    // The row coordinate uses Z spacing and offset by default and is recomputed with Y
+			    // spacing and offset for Surface measurements.
+			    num5 = (double)row1 * spacingZ + offsetZ;
+			    etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+			    GC.KeepAlive(this);
+			    if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+			    {
+				spacingY = Module1.get_spacing_y(this.m_Instance);
+				GC.KeepAlive(this);
+				offsetY = Module1.get_offset_y(this.m_Instance);
+				GC.KeepAlive(this);
+				num5 = (double)row1 * spacingY + offsetY;
+			    }
+			    idElectrode1 = electrodes[num3].IdElectrode[num4];
+			    // A null id leaves that grid position without an electrode, though the column
+			    // index still advances.
+			    if (idElectrode1.HasValue)
+			    {
+				int id1 = idElectrode1.Value;
+				etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+				GC.KeepAlive(this);
+				if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+				{
+				    // For Surface the row coordinate goes into Y with Z at 0; otherwise it goes
+				    // into Z with Y at 0.
+				    addElectrode(id1, num6, num5, 0, 0);
+				}
+				else
+				{
+				    addElectrode(id1, num6, 0, num5, 0);
+				}
+			    }
+			    num4++;
+			} while (num4 < electrodes[num3].IdElectrode.Count);
+		    }
+		    num3++;
+		} while (num3 < electrodes.Count);
+	    }
+	}
+
+	public unsafe void removeElectrode(int num)
+	{
+	    Module1.delelec(this.m_Instance, num);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe void clearElectrode()
+	{
+	    Module1.clearelec(this.m_Instance);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe int getIdElectrode(int x, int y, int z)
+	{
+	    int num1;
+	    num1 = Module1.get_electrodeID(this.m_Instance, x, y, z);
+	    GC.KeepAlive(this);
+	    return num1;
+	}
+
+	public unsafe void InitDefaultLine()
+	{
+	    Module1.init_default_line(this.m_Instance);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe void InitDefaultSurface()
+	{
+	    Module1.init_default_surface(this.m_Instance);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe void InitDefaultBorehole()
+	{
+	    Module1.init_default_bh(this.m_Instance);
+	    GC.KeepAlive(this);
+	}
+    } // class GridCLI
+
+    public class InjectionNative : ManagedFunction, IDisposable
+    {
+	protected unsafe Injection* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		Injection* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    Injection* native1 = instance1;
+		    Module1.DestroyInjection(native1);
+		    Module1.delete((void*)native1, 20);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		Injection* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    Injection* native1 = instance1;
+		    Module1.DestroyInjection(native1);
+		    Module1.delete((void*)native1, 20);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+    }
+
+    public class InjectionsNative : ManagedFunction, IDisposable
+    {
+
+	protected unsafe Injections* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		Injections* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    Injections* native1 = instance1;
+		    Module1.DestroyInjections(native1);
+		    Module1.delete((void*)native1, 8);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		Injections* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    Injections* native1 = instance1;
+		    Module1.DestroyInjections(native1);
+		    Module1.delete((void*)native1, 8);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+    }
+
+    public class InjectionsCLI : CLI.InjectionsNative
+    {
+
+	public unsafe bool IsEmpty
+	{
+	    [return: MarshalAs(UnmanagedType.U1)]
+	    get
+	    {
+		bool flag1;
+		// Reports whether the native injection collection holds no entries.
+		flag1 = Module1.empty(this.m_Instance);
+		GC.KeepAlive(this);
+		return flag1;
+	    }
+	}
+    } // class InjectionsCLI
+
+    public class LevelGridNative : ManagedFunction, IDisposable
+    {
+
+	protected unsafe LevelGrid* m_Instance;
+
+	private void DestroyInstance()
+	{
+	    unsafe
+	    {
+		LevelGrid* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    LevelGrid* native1 = instance1;
+		    Module1.DestroyLevelGrid(native1);
+		    Module1.delete((void*)native1, 8);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	private void FinalizeInstance()
+	{
+	    unsafe
+	    {
+		LevelGrid* instance1;
+		instance1 = this.m_Instance;
+		if (instance1 != null)
+		{
+		    LevelGrid* native1 = instance1;
+		    Module1.DestroyLevelGrid(native1);
+		    Module1.delete((void*)native1, 8);
+		}
+		GC.KeepAlive(this);
+	    }
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+	    if (A_0)
+	    {
+		this.DestroyInstance();
+	    }
+	    else
+	    {
+		this.FinalizeInstance();
+	    }
+	}
+
+	public void Dispose()
+	{
+	    this.Dispose(true);
+	    GC.SuppressFinalize(this);
+	    GC.KeepAlive(this);
+	}
+
+	public unsafe LevelGrid* GetInstance()
+	{
+	    return this.m_Instance;
+	}
+    }
+}

@@ -1,0 +1,6 @@
+namespace Wrapper
+{
+    public class Class1
+    {
+	}
+}
