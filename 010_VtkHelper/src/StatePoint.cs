@@ -13,6 +13,18 @@ namespace VtkHelper
         Actual,
         Futur,
         In,
-        Vp
+        Vp,
+        NotUsed,
+        Used,
+        Validated,
+        VpUsed,
+        GlobalCurrentUsed,
+        ElectrodeValidated,
+        Base,
+        New,
+        Current,
+        Next,
+        Injection,
+        Measurement
     };
 }
