@@ -44,6 +44,7 @@ namespace BoardViewer
       this.switchToOtherSizeoKeyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.zoomInPgUpKeyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.zoomOutPgDnKeyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+      this.shortcutKeysToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.panel1 = new System.Windows.Forms.Panel();
       this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
@@ -194,7 +195,8 @@ namespace BoardViewer
             this.backHomeEndKeyToolStripMenuItem,
             this.switchToOtherSizeoKeyToolStripMenuItem,
             this.zoomInPgUpKeyToolStripMenuItem,
-            this.zoomOutPgDnKeyToolStripMenuItem});
+            this.zoomOutPgDnKeyToolStripMenuItem,
+            this.shortcutKeysToolStripMenuItem});
       this.navigateToolStripMenuItem.Name = "navigateToolStripMenuItem";
       this.navigateToolStripMenuItem.Size = new System.Drawing.Size(66, 20);
       this.navigateToolStripMenuItem.Text = "&Navigate";
@@ -233,6 +235,13 @@ namespace BoardViewer
       this.zoomOutPgDnKeyToolStripMenuItem.Size = new System.Drawing.Size(221, 22);
       this.zoomOutPgDnKeyToolStripMenuItem.Text = "Zoom Ou&t (PgDn key)";
       this.zoomOutPgDnKeyToolStripMenuItem.Click += new System.EventHandler(this.zoomOutToolStripMenuItem_Click);
+      // 
+      // shortcutKeysToolStripMenuItem
+      // 
+      this.shortcutKeysToolStripMenuItem.Name = "shortcutKeysToolStripMenuItem";
+      this.shortcutKeysToolStripMenuItem.Size = new System.Drawing.Size(221, 22);
+      this.shortcutKeysToolStripMenuItem.Text = "Shortcut &Keys...";
+      this.shortcutKeysToolStripMenuItem.Click += new System.EventHandler(this.shortcutKeysToolStripMenuItem_Click);
       // 
       // aboutToolStripMenuItem
       // 
@@ -350,6 +359,7 @@ namespace BoardViewer
     private System.Windows.Forms.ToolStripMenuItem switchToOtherSizeoKeyToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem zoomInPgUpKeyToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem zoomOutPgDnKeyToolStripMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem shortcutKeysToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem copperToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem silkscreenToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem soldermaskToolStripMenuItem;
