@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Utils;
 
-namespace DravoTix
+namespace Electre_Terra
 {
     /// <summary>
     /// Logique d'interaction pour IpTimingWindow.xaml

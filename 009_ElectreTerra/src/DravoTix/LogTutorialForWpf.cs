@@ -7,7 +7,7 @@ using System.Data.SqlTypes;
 using System.Diagnostics;
 using ThinkSharp.FeatureTouring.Logging;
 
-namespace DravoTix
+namespace Electre_Terra
 {
     /// <summary>
     /// Forwards guided-tour log messages to the application log under the Tutorial category,

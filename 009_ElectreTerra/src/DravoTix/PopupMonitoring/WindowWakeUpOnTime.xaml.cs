@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 
-namespace DravoTix.PopupMonitoring
+namespace Electre_Terra.PopupMonitoring
 {
     public partial class WindowWakeUpOnTime : MahApps.Metro.Controls.MetroWindow, INotifyPropertyChanged
 	{

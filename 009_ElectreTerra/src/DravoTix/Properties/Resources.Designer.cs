@@ -1,4 +1,4 @@
-namespace DravoTix.Properties {
+namespace Electre_Terra.Properties {
     using System;
     
     
@@ -28,7 +28,7 @@ namespace DravoTix.Properties {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if ((resourceMan == null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("DravoTix.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Electre_Terra.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
