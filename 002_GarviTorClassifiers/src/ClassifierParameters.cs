@@ -22,7 +22,7 @@ namespace GarviTor.Classifiers
         /// Returns false with a message for an empty key or value, an unknown key, or an unparsable
         /// value. A failed entry leaves the earlier setting unchanged.
         /// </summary>
-        public bool SetParameterFromFileStrings(KeyValuePair<string, string> fileStringPair, out string errorMessage)
+        public bool SetParameterFromFileStrings(KeyValuePair<string, string> fileStringPair, ref string errorMessage)
         {
             errorMessage = "";
             if (string.IsNullOrEmpty(fileStringPair.Key) || string.IsNullOrEmpty(fileStringPair.Value))

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using GarviTor.Classifiers;
+using GarviTor.Spatial;
+
+namespace GarviTor.Tests
+{
+    /// <summary>
+    /// Runs a cleaning stage behind its licence check: the protected DoProcessing(ref T, out string)
+    /// that the public, licence-checked DoProcessing guards.
+    /// </summary>
+    internal static class StageTestHelpers
+    {
+        public static bool RunBehindLicence(LicensedClassifier<PointCloudData> stage, ref PointCloudData data, out string errorMessage)
+        {
+            var method = typeof(LicensedClassifier<PointCloudData>).GetMethod("DoProcessing", BindingFlags.Instance | BindingFlags.NonPublic,
+                new[] { typeof(PointCloudData).MakeByRefType(), typeof(string).MakeByRefType() });
+            var arguments = new object[] { data, null };
+            var result = (bool)method.Invoke(stage, arguments);
+            data = (PointCloudData)arguments[0];
+            errorMessage = (string)arguments[1];
+            return result;
+        }
+
+        /// <summary>
+        /// Every point active, then the stage's ignored classifications moved to the excluded list,
+        /// as the cleaning pipeline does before a stage runs.
+        /// </summary>
+        public static Classifier CreateClassifier(byte[] classifications, Dictionary<string, string> stageParameters)
+        {
+            var count = classifications.Length;
+            var classifier = new Classifier(classifications, Enumerable.Range(0, count).ToArray(), count, new int[0], 0);
+            classifier.UpdateExcludedIndicesByClassification(null, ClassifierParameters.GetIgnoredClassifications(stageParameters), null);
+            return classifier;
+        }
+
+        public static int[] Active(Classifier classifier) => classifier.ActiveIndices.Take(classifier.ActiveIndicesCount).ToArray();
+    }
+}
