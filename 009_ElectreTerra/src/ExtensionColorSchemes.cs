@@ -8,13 +8,13 @@ namespace Electre_Terra
     /// Converts between the app's colour scheme enum, VTK colour series schemes and localised
     /// display names.
     /// </summary>
-    public class ExtensionColorSchemes
+    public static class ExtensionColorSchemes
     {
         /// <summary>
         /// RAINBOW has no VTK series of its own and maps to CUSTOM, as does any unlisted value, so
         /// the result cannot tell RAINBOW apart from other schemes.
         /// </summary>
-        public static vtkColorSeries.ColorSchemes GetVtkColorSchemes(EColorSchemes colorScheme)
+        public static vtkColorSeries.ColorSchemes GetVtkColorSchemes(this EColorSchemes colorScheme)
         {
             switch (colorScheme)
             {

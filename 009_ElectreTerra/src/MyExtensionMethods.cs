@@ -82,7 +82,7 @@ namespace Electre_Terra
         /// <summary>
         /// A null message is dropped without logging anything.
         /// </summary>
-        public static void Add(this LoggerWpf.LoggerUI logger, ESystemLog system, string? message, CLI.SeverityLogger level)
+        public static void Add(this LoggerWpf.LoggerUI logger, ESystemLog system, string? message, CLI.SeverityLogger level = CLI.SeverityLogger.Info)
         {
             if (message != null)
                 logger.Add(ExtensionSystemLog.ToString(system), message, ExtensionSeverityLogger.ToString(level));

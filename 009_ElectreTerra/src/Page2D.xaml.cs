@@ -12,15 +12,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using UtilsCLR;
-using VolumeViewer;
 using CLI;
 using VtkHelper;
 using System.Linq.Expressions;
 using System.Net.NetworkInformation;
 using static System.Net.Mime.MediaTypeNames;
 using ElectreTerraSequencer;
-using MahApps.Metro.Controls.Dialogs;
 using System.Drawing.Printing;
 using Electre_Terra.Services;
 using Electre_Terra.ViewModel;
@@ -54,7 +51,7 @@ namespace Electre_Terra
         }
         #endregion
         #region ATTRIBUTE
-        internal MainWindow.EPage m_next_page = MainWindow.EPage.Page2D;
+        internal MainWindow.EPage m_next_page = MainWindow.EPage.page2D;
         public string m_ask_filename = "";
         internal ETabCreation? m_ask_tab = null;
         #region CLI_ELECTREE_TERRA

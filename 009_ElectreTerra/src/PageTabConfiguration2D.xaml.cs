@@ -1,5 +1,4 @@
 using CLI;
-using Electre_Terra.Core.Report.Graph;
 using Electre_Terra.Properties;
 using Kitware.VTK;
 using LoggerWpf;

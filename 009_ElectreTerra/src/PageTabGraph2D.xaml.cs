@@ -1,5 +1,4 @@
 using CLI;
-using Electre_Terra.Controls;
 using Electre_Terra.Properties;
 using System;
 using System.ComponentModel;

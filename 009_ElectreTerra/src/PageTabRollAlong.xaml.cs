@@ -1,5 +1,4 @@
 using CLI;
-using Electre_Terra.Controls;
 using Electre_Terra.Properties;
 using System;
 using System.Collections.Generic;
@@ -172,8 +171,8 @@ namespace Electre_Terra
             get
             {
                 if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Resources.LabelNumberNodeToMoveY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Resources.LabelNumberNodeToMoveZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelNumberNodeToMoveY;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelNumberNodeToMoveZ;
                 return "";
             }
         }
@@ -182,8 +181,8 @@ namespace Electre_Terra
             get
             {
                 if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Resources.LabelNbRollAlongY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Resources.LabelNbRollAlongZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelNbRollAlongY;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelNbRollAlongZ;
                 return "";
             }
         }
@@ -193,8 +192,8 @@ namespace Electre_Terra
             get
             {
                 if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Resources.LabelTotalMeasureDistanceY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Resources.LabelTotalMeasureDistanceZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelTotalMeasureDistanceY;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelTotalMeasureDistanceZ;
                 return "";
             }
         }
@@ -353,9 +352,9 @@ namespace Electre_Terra
         /// </summary>
         private string TimeSpanToString(TimeSpan time)
         {
-            if (time.Days == 1) return time.Days + " " + Resources.Day + " " + time.ToString(@"hh\:mm\:ss");
+            if (time.Days == 1) return time.Days + " " + Properties.Resources.Day + " " + time.ToString(@"hh\:mm\:ss");
             else if (time.Days == 0) return time.ToString(@"hh\:mm\:ss");
-            else if (time.Days > 1) return time.Days + " " + Resources.Days + " " + time.ToString(@"hh\:mm\:ss");
+            else if (time.Days > 1) return time.Days + " " + Properties.Resources.Days + " " + time.ToString(@"hh\:mm\:ss");
             else return "";
         }
 

@@ -18,5 +18,9 @@ namespace Electre_Terra.ShellClasses
         {
             this.m_accepted_extensions = accepted_extensions;
         }
+
+        protected override FileSystemObjectInfo CreateChild(FileSystemInfo info) => new FilterExtFileSystemObjectInfo(info, m_accepted_extensions);
+
+        protected override bool Accepts(FileInfo file) => m_accepted_extensions.Contains(file.Extension.ToLower());
     }
 }

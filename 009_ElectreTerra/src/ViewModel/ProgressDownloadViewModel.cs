@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Reflection;
 using Electre_Terra.Services.Interfaces;
 using LoggerWpf;
-using Utils.Archive;
 using CLI;
 using Utils;
 
