@@ -230,7 +230,7 @@ namespace Electre_Terra
                     }
                     catch (Exception e)
                     {
-                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail GetDirectoryName({value}) : {e.Message}", SeverityLogger.error);
+                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail GetDirectoryName({value}) : {e.Message}", SeverityLogger.Error);
                     }
                 }
 
@@ -547,7 +547,7 @@ namespace Electre_Terra
 
             //Write log Electre Terra version
             FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
-            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"{versionInfo.ProductMajorPart.ToString()}.{versionInfo.ProductMinorPart.ToString()}.{versionInfo.FileBuildPart.ToString()}", SeverityLogger.information);
+            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"{versionInfo.ProductMajorPart.ToString()}.{versionInfo.ProductMinorPart.ToString()}.{versionInfo.FileBuildPart.ToString()}", SeverityLogger.Info);
 
             
             //Write log operating system version
@@ -560,7 +560,7 @@ namespace Electre_Terra
             string arch = Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit";
             string build = Microsoft.Win32.Registry.GetValue(registryKeyName, "CurrentBuildNumber", "") as string ?? "";
 
-            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"{productName} Release {releaseId} - Build {build} ({os_ver}) {arch}", SeverityLogger.information);
+            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"{productName} Release {releaseId} - Build {build} ({os_ver}) {arch}", SeverityLogger.Info);
 
             //Write arguments on log if app have arguments
             if (arguments.Count > 0)
@@ -571,7 +571,7 @@ namespace Electre_Terra
                     arg_log = $"{arg_log}\n{m.Key} {m.Value}";
                 }
 
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, arg_log, SeverityLogger.information);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, arg_log, SeverityLogger.Info);
             }
 
             InitTuto();
@@ -590,7 +590,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get name for element '{lang.ToString()}' in enum ELang : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get name for element '{lang.ToString()}' in enum ELang : {e.Message}", SeverityLogger.Error);
             }
 
             if (culture == null)
@@ -632,7 +632,7 @@ namespace Electre_Terra
                     }
                     catch (Exception e)
                     {
-                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get name for element '{m_theme.ToString()}' in ETheme enum : {e.Message}", SeverityLogger.error);
+                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get name for element '{m_theme.ToString()}' in ETheme enum : {e.Message}", SeverityLogger.Error);
                     }
 
                     if (color_theme != null)
@@ -676,7 +676,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry open sub key 'Software' : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry open sub key 'Software' : {e.Message}", SeverityLogger.Error);
                 return;
             }
 
@@ -735,7 +735,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'lastPathOpenedFile' : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'lastPathOpenedFile' : {e.Message}", SeverityLogger.Error);
             }
 
             //Program must not be saved if a temporary file is selected
@@ -755,7 +755,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'lang' : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'lang' : {e.Message}", SeverityLogger.Error);
             }
 
             try
@@ -764,7 +764,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'theme' : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Registry get value 'theme' : {e.Message}", SeverityLogger.Error);
             }
         }
 
@@ -1005,13 +1005,13 @@ namespace Electre_Terra
 
             if (!File.Exists(filename))
             {
-                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), $"{filename} cannot open because not exist", ExtensionSeverityLogger.ToString(SeverityLogger.error));
+                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), $"{filename} cannot open because not exist", ExtensionSeverityLogger.ToString(SeverityLogger.Error));
                 return;
             }
 
             if (frame_page.Content == null)
             {
-                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), $"open_script_file : frame_page.content == null", ExtensionSeverityLogger.ToString(SeverityLogger.error));
+                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), $"open_script_file : frame_page.content == null", ExtensionSeverityLogger.ToString(SeverityLogger.Error));
                 return;
             }
 
@@ -1092,7 +1092,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get temp path : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail get temp path : {e.Message}", SeverityLogger.Error);
             }
 
             page.NewFile(filename);
@@ -1239,7 +1239,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"fail save sqt file '{filename}' : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"fail save sqt file '{filename}' : {e.Message}", SeverityLogger.Error);
                 MessageBox.Show($"{Electre_Terra.Properties.Resources.SaveFileFailed} ({e.Message})");
                 return;
             }
@@ -1252,14 +1252,14 @@ namespace Electre_Terra
         {
             if (MessageBox.Show(Electre_Terra.Properties.Resources.MessageSelectUploadSequenceFromDevice, Electre_Terra.Properties.Resources.UploadProcess, MessageBoxButton.OKCancel, MessageBoxImage.Information) == MessageBoxResult.Cancel)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, "Cancel upload sequence by user (selected cancel on message box SelectUploadSequenceFromDevice", SeverityLogger.information);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, "Cancel upload sequence by user (selected cancel on message box SelectUploadSequenceFromDevice", SeverityLogger.Info);
                 return;
             }
             
             SortedSet<string> filenames = OpenDialogUploadSqz();
             if(filenames.Count == 0)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, "Cancel upload sequence. No sqz files selected", SeverityLogger.information);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, "Cancel upload sequence. No sqz files selected", SeverityLogger.Info);
                 return;
             }
 
@@ -1461,7 +1461,7 @@ namespace Electre_Terra
             }
             catch(Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Sqz file not save : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Sqz file not save : {e.Message}", SeverityLogger.Error);
                 MessageBox.Show($"{Electre_Terra.Properties.Resources.MessageFileNotSaved} ({e.Message})");
             }
         }
@@ -1569,14 +1569,14 @@ namespace Electre_Terra
 
             // Configure log level
             List<Level> levels = new List<Level>();
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.debug), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.debug) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.trace), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.trace) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.notify), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.notify) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.information), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.information) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.verbose), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.verbose) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.off), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.off) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.success), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.success) });
-            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.error), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.error) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Debug), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Debug) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Timer), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Timer) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Event), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Event) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Info), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Info) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.File), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.File) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Warning), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Warning) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Success), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Success) });
+            levels.Add(new Level() { Name = ExtensionSeverityLogger.ToString(SeverityLogger.Error), Color = ExtensionSeverityLogger.GetColor(SeverityLogger.Error) });
             LoggerUI.Instance.ConfigureLevels(levels);
 
             // Configure others system
@@ -1632,7 +1632,7 @@ namespace Electre_Terra
 
             } catch(Exception e)
             {
-                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), e.Message, ExtensionSeverityLogger.ToString(SeverityLogger.error));
+                LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.MainWindow), e.Message, ExtensionSeverityLogger.ToString(SeverityLogger.Error));
                 MessageBox.Show($"{Electre_Terra.Properties.Resources.MessageErrorCheckUpdate} ({e.Message})");
                 return;
             }
@@ -1660,7 +1660,7 @@ namespace Electre_Terra
                 }
                 catch (Exception e)
                 {
-                    LoggerUI.Instance.Add(ESystemLog.MainWindow, $"ShowDialog Electre_Terra.Windows.WindowProgressBar : {e.Message}", SeverityLogger.error);
+                    LoggerUI.Instance.Add(ESystemLog.MainWindow, $"ShowDialog Electre_Terra.Windows.WindowProgressBar : {e.Message}", SeverityLogger.Error);
                 }
                 
 
@@ -1890,7 +1890,7 @@ namespace Electre_Terra
             }
             catch(Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Change page : {page.ToString()} ({e.Message})", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Change page : {page.ToString()} ({e.Message})", SeverityLogger.Error);
             }
             
         }
@@ -1912,7 +1912,7 @@ namespace Electre_Terra
                     }
                     catch(Exception e)
                     {
-                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Nav menu selection changed : {e.Message}", SeverityLogger.error);
+                        LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Nav menu selection changed : {e.Message}", SeverityLogger.Error);
                     }
                     break;
                 case m_index_page_2d:
@@ -1929,7 +1929,7 @@ namespace Electre_Terra
                         }
                         catch (Exception e)
                         {
-                            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Nav menu selection changed : {e.Message}", SeverityLogger.error);
+                            LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Nav menu selection changed : {e.Message}", SeverityLogger.Error);
                         }
                     }
                     last_selected_index_menu = index;
@@ -2223,7 +2223,7 @@ namespace Electre_Terra
             }
             catch (Exception e)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Error opening help : {e.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Error opening help : {e.Message}", SeverityLogger.Error);
                 MessageBox.Show(Electre_Terra.Properties.Resources.ErrorOpeningHelp, Electre_Terra.Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
@@ -2322,7 +2322,7 @@ namespace Electre_Terra
             }
             catch (Exception ex)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail import TXT sequence : {ex.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail import TXT sequence : {ex.Message}", SeverityLogger.Error);
                 MessageBox.Show($"{Electre_Terra.Properties.Resources.MessageFailImportTxtSeq} : {ex.Message}");
             }
         }
@@ -2335,7 +2335,7 @@ namespace Electre_Terra
             }
             catch (Exception ex)
             {
-                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail export TXT sequence : {ex.Message}", SeverityLogger.error);
+                LoggerUI.Instance.Add(ESystemLog.MainWindow, $"Fail export TXT sequence : {ex.Message}", SeverityLogger.Error);
                 MessageBox.Show($"{Electre_Terra.Properties.Resources.MessageFailExportTxtSeq} : {ex.Message}");
             }
         }

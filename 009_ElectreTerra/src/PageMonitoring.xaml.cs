@@ -1335,7 +1335,7 @@ namespace Electre_Terra
             return true;
         }
 
-        private void AddLog(string message, CLI.SeverityLogger level = CLI.SeverityLogger.INFO)
+        private void AddLog(string message, CLI.SeverityLogger level = CLI.SeverityLogger.Info)
         {
             LoggerWpf.LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.Monitoring), message, ExtensionSeverityLogger.ToString(level));
         }
@@ -1383,7 +1383,7 @@ namespace Electre_Terra
             }
             catch (Exception ex)
             {
-                LoggerWpf.LoggerUI.Instance.Add(ESystemLog.Monitoring, "Fail create SP : " + ex.Message, CLI.SeverityLogger.ERROR);
+                LoggerWpf.LoggerUI.Instance.Add(ESystemLog.Monitoring, "Fail create SP : " + ex.Message, CLI.SeverityLogger.Error);
             }
         }
 
@@ -1744,7 +1744,7 @@ namespace Electre_Terra
                 }
                 catch (Exception ex)
                 {
-                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.Monitoring, "Open explorer on last folder opened : " + ex.Message, CLI.SeverityLogger.ERROR);
+                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.Monitoring, "Open explorer on last folder opened : " + ex.Message, CLI.SeverityLogger.Error);
                 }
             }
         }

@@ -603,7 +603,7 @@ namespace Electre_Terra
                 }
                 catch (Exception ex)
                 {
-                    LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Error end thread action : " + ex.Message, CLI.SeverityLogger.SEVERITY_ERROR);
+                    LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Error end thread action : " + ex.Message, CLI.SeverityLogger.Error);
                 }
                 return;
             }
@@ -726,7 +726,7 @@ namespace Electre_Terra
 
         private void Page_Drop(object sender, DragEventArgs e)
         {
-            LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Drop file", CLI.SeverityLogger.SEVERITY_INFO);
+            LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Drop file", CLI.SeverityLogger.Info);
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 // on ne prend que le premier fichier si plusieurs ont été déposés
@@ -1049,7 +1049,7 @@ namespace Electre_Terra
                 }
                 catch (Exception e)
                 {
-                    LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Fill ItemsElectrodes[" + y + "].IdElectrode[" + x + "] : " + e.Message, CLI.SeverityLogger.SEVERITY_ERROR);
+                    LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Fill ItemsElectrodes[" + y + "].IdElectrode[" + x + "] : " + e.Message, CLI.SeverityLogger.Error);
                 }
             }
             IsVisibileDataGridElectrodes = Visibility.Visible;
@@ -1124,7 +1124,7 @@ namespace Electre_Terra
         {
             LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "Create grid electrode : \n" + TypeOfMeasurement + "\nX - spacing : " + XGridSpacing + ", offset : " + XGridOffset + ", spacing : " + XGridSize
                 + "\nY - spacing : " + YGridSpacing + ", offset : " + YGridOffset + ", spacing : " + YGridSize
-                + "\nZ - spacing : " + ZGridSpacing + ", offset : " + ZGridOffset + ", spacing : " + ZGridSize + "\nMode : " + ModeGrid, CLI.SeverityLogger.SEVERITY_DEBUG);
+                + "\nZ - spacing : " + ZGridSpacing + ", offset : " + ZGridOffset + ", spacing : " + ZGridSize + "\nMode : " + ModeGrid, CLI.SeverityLogger.Debug);
 
             // Once the grid is created again, the device no longer counts as coming from a
             // sequence, which hides the recreated-grid warning.
@@ -1288,9 +1288,9 @@ namespace Electre_Terra
             catch (Exception ee)
             {
                 m_firstIdElectrodeSelected = null;
-                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ee.Message, CLI.SeverityLogger.SEVERITY_ERROR);
+                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ee.Message, CLI.SeverityLogger.Error);
             }
-            LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "First selected " + (m_firstIdElectrodeSelected == null ? "null" : m_firstIdElectrodeSelected.ToString()) + " row " + (m_firstRowElectrodeSelected == null ? "null" : m_firstRowElectrodeSelected.ToString()) + " col " + m_firstColElectrodeSelected, CLI.SeverityLogger.SEVERITY_DEBUG);
+            LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "First selected " + (m_firstIdElectrodeSelected == null ? "null" : m_firstIdElectrodeSelected.ToString()) + " row " + (m_firstRowElectrodeSelected == null ? "null" : m_firstRowElectrodeSelected.ToString()) + " col " + m_firstColElectrodeSelected, CLI.SeverityLogger.Debug);
         }
 
         /// <summary>
@@ -1353,7 +1353,7 @@ namespace Electre_Terra
             }
             catch (Exception ex)
             {
-                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ex.Message, CLI.SeverityLogger.SEVERITY_ERROR);
+                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ex.Message, CLI.SeverityLogger.Error);
             }
             m_lastRectArea = newRectArea;
 
@@ -1454,7 +1454,7 @@ namespace Electre_Terra
             }
             catch (Exception ee)
             {
-                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ee.Message, CLI.SeverityLogger.SEVERITY_ERROR);
+                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, ee.Message, CLI.SeverityLogger.Error);
             }
 
             UpdateNodesTextAndDuplicates();
@@ -1661,7 +1661,7 @@ namespace Electre_Terra
             else
             {
                 ClearGridElectrode();
-                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "La page main window n'est pas sur 2d ou 3d " + page, CLI.SeverityLogger.SEVERITY_ERROR);
+                LoggerUI.Instance.Add(ESystemLog.TabCreation2D, "La page main window n'est pas sur 2d ou 3d " + page, CLI.SeverityLogger.Error);
             }
             OnPropertyChanged("TypeOfMeasurement");
         }

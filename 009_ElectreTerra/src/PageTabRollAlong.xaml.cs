@@ -45,7 +45,7 @@ namespace Electre_Terra
                 }
                 catch (Exception ex)
                 {
-                    LoggerWpf.LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.Page2D), "Estimated Acquisition Time roll along : " + ex.Message, ExtensionSeverityLogger.ToString(SeverityLogger.ERROR));
+                    LoggerWpf.LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.Page2D), "Estimated Acquisition Time roll along : " + ex.Message, ExtensionSeverityLogger.ToString(SeverityLogger.Error));
                     return new TimeSpan();
                 }
             }
@@ -64,7 +64,7 @@ namespace Electre_Terra
                 }
                 catch (Exception ex)
                 {
-                    LoggerWpf.LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.Page2D), "Estimated Acquisition Time : " + ex.Message, ExtensionSeverityLogger.ToString(SeverityLogger.ERROR));
+                    LoggerWpf.LoggerUI.Instance.Add(ExtensionSystemLog.ToString(ESystemLog.Page2D), "Estimated Acquisition Time : " + ex.Message, ExtensionSeverityLogger.ToString(SeverityLogger.Error));
                     return new TimeSpan();
                 }
             }
@@ -324,7 +324,7 @@ namespace Electre_Terra
                 }
                 catch (Exception ex)
                 {
-                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.TabRollAlong, "Clear roll along : " + ex.Message, SeverityLogger.ERROR);
+                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.TabRollAlong, "Clear roll along : " + ex.Message, SeverityLogger.Error);
                 }
             }
             
@@ -439,7 +439,7 @@ namespace Electre_Terra
             }
             catch (Exception ex)
             {
-                LoggerWpf.LoggerUI.Instance.Add(ESystemLog.TabRollAlong, "Create roll along : " + ex.Message, SeverityLogger.ERROR);
+                LoggerWpf.LoggerUI.Instance.Add(ESystemLog.TabRollAlong, "Create roll along : " + ex.Message, SeverityLogger.Error);
             }
         }
     }

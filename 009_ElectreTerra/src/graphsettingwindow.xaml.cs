@@ -123,7 +123,7 @@ namespace Electre_Terra
             }
             catch (System.Exception e)
             {
-                MyExtensionMethods.Add(LoggerWpf.LoggerUI.Instance, ESystemLog.MainWindow, "Registry open sub key 'Software' : " + e.Message, CLI.SeverityLogger.ERROR);
+                MyExtensionMethods.Add(LoggerWpf.LoggerUI.Instance, ESystemLog.MainWindow, "Registry open sub key 'Software' : " + e.Message, CLI.SeverityLogger.Error);
                 return;
             }
 

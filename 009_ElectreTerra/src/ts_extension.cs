@@ -20,19 +20,19 @@ namespace Electre_Terra
             // CLI.EIpTiming member needs its own case here.
             switch (ipTiming)
             {
-                case CLI.EIpTiming.ARITHMETIC:
+                case CLI.EIpTiming.Arithmetic:
                     return Properties.Resources.Arithmetic;
-                case CLI.EIpTiming.SEMI_LOGARITHMIC:
+                case CLI.EIpTiming.SemiLogarithmic:
                     return Properties.Resources.SemiLogarithmic;
-                case CLI.EIpTiming.LOGARITHMIC:
+                case CLI.EIpTiming.Logarithmic:
                     return Properties.Resources.Logarithmic;
-                case CLI.EIpTiming.COLE_COLE:
+                case CLI.EIpTiming.ColeCole:
                     return Properties.Resources.ColeCole;
-                case CLI.EIpTiming.PROGRAMMABLE:
+                case CLI.EIpTiming.Programmable:
                     return Properties.Resources.Programmable;
-                case CLI.EIpTiming.IP_RHO:
+                case CLI.EIpTiming.IpRho:
                     return Properties.Resources.IpRho;
-                case CLI.EIpTiming.V_RHO:
+                case CLI.EIpTiming.VRho:
                     return Properties.Resources.VRho;
                 default:
                     throw new System.ArgumentException();
@@ -57,21 +57,21 @@ namespace Electre_Terra
             // name.
             switch (severityLogger)
             {
-                case CLI.SeverityLogger.SUCCESS:
+                case CLI.SeverityLogger.Success:
                     return Properties.Resources.Success;
-                case CLI.SeverityLogger.INFORMATION:
+                case CLI.SeverityLogger.Info:
                     return Properties.Resources.Information;
-                case CLI.SeverityLogger.WARNING:
+                case CLI.SeverityLogger.Warning:
                     return Properties.Resources.Warning;
-                case CLI.SeverityLogger.DEBUG:
+                case CLI.SeverityLogger.Debug:
                     return Properties.Resources.Debug;
-                case CLI.SeverityLogger.ERROR:
+                case CLI.SeverityLogger.Error:
                     return Properties.Resources.Error;
-                case CLI.SeverityLogger.EVENT:
+                case CLI.SeverityLogger.Event:
                     return Properties.Resources.Event;
-                case CLI.SeverityLogger.TIMER:
+                case CLI.SeverityLogger.Timer:
                     return Properties.Resources.Timer;
-                case CLI.SeverityLogger.FILE:
+                case CLI.SeverityLogger.File:
                     return Properties.Resources.File;
                 default:
                     // Every case returns a localised resource, so a severity added to
@@ -91,21 +91,21 @@ namespace Electre_Terra
             // share black, so colour alone cannot tell them apart.
             switch (severityLogger)
             {
-                case CLI.SeverityLogger.SUCCESS:
+                case CLI.SeverityLogger.Success:
                     return "#008000";
-                case CLI.SeverityLogger.INFORMATION:
+                case CLI.SeverityLogger.Info:
                     return "#000000";
-                case CLI.SeverityLogger.WARNING:
+                case CLI.SeverityLogger.Warning:
                     return "#ff8000";
-                case CLI.SeverityLogger.DEBUG:
+                case CLI.SeverityLogger.Debug:
                     return "#1f9ae0";
-                case CLI.SeverityLogger.ERROR:
+                case CLI.SeverityLogger.Error:
                     return "#ff0000";
-                case CLI.SeverityLogger.EVENT:
+                case CLI.SeverityLogger.Event:
                     return "#b00093";
-                case CLI.SeverityLogger.TIMER:
+                case CLI.SeverityLogger.Timer:
                     return "#00fbff";
-                case CLI.SeverityLogger.FILE:
+                case CLI.SeverityLogger.File:
                     return "#000000";
                 default:
                     // This throw must stay in step with ToString, so a new severity is added to
@@ -384,7 +384,7 @@ namespace Electre_Terra
                 }
                 catch (System.Exception e)
                 {
-                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.GraphData, "Error fill report points : " + e.Message, CLI.SeverityLogger.ERROR);
+                    LoggerWpf.LoggerUI.Instance.Add(ESystemLog.GraphData, "Error fill report points : " + e.Message, CLI.SeverityLogger.Error);
                 }
 
             }

@@ -155,7 +155,7 @@ namespace Electre_Terra.PopupMonitoring
                 {
                     // Failures are logged and the displayed text stays empty instead of throwing
                     // into the binding.
-                    LoggerUI.Instance.Add( ExtensionSystemLog.ToString( ESystemLog.FullwaveConfig ), "Error when update recording time : " + e, ExtensionSeverityLogger.ToString( SeverityLogger.ERROR ) );
+                    LoggerUI.Instance.Add( ExtensionSystemLog.ToString( ESystemLog.FullwaveConfig ), "Error when update recording time : " + e, ExtensionSeverityLogger.ToString( SeverityLogger.Error ) );
                 }
 
             }

@@ -2812,7 +2812,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			this.ButtonSpeedPlusEnabled = this.TimerIntervalMilliseconds + this.TimerIntervalMillisecondsStep <= this.TimerIntervalMillisecondsMax;
 		}
 
-		LoggerUI.Instance.Add(ESystemLog.GraphUserControl, "New timer interval step by step auto = " + this.TimerIntervalMilliseconds, SeverityLogger.Information);
+		LoggerUI.Instance.Add(ESystemLog.GraphUserControl, "New timer interval step by step auto = " + this.TimerIntervalMilliseconds, SeverityLogger.Info);
 	}
 
 	/// <summary>
@@ -2840,7 +2840,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			this.ButtonSpeedPlusEnabled = this.TimerIntervalMilliseconds + this.TimerIntervalMillisecondsStep <= this.TimerIntervalMillisecondsMax;
 		}
 
-		LoggerUI.Instance.Add(ESystemLog.GraphUserControl, "New timer interval step by step auto = " + this.TimerIntervalMilliseconds, SeverityLogger.Information);
+		LoggerUI.Instance.Add(ESystemLog.GraphUserControl, "New timer interval step by step auto = " + this.TimerIntervalMilliseconds, SeverityLogger.Info);
 	}
 
 	private void ButtonSpeedPlus_Click(object sender, RoutedEventArgs e)
