@@ -1,0 +1,284 @@
+// Stand-in for the VTK .NET wrapper (Kitware.VTK): the object base, events and collections.
+// Objects here are managed only; the pointer plumbing keeps the wrapper's shape but holds no
+// native object.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Kitware.VTK
+{
+    public partial class WrappedObject : IDisposable
+    {
+        private IntPtr m_cppThis;
+        private bool m_callDisposalMethod;
+        private bool m_strong;
+
+        public WrappedObject() : this(IntPtr.Zero, false, false)
+        {
+        }
+
+        public WrappedObject(IntPtr rawCppThis, bool callDisposalMethod, bool strong)
+        {
+            SetCppThis(rawCppThis, callDisposalMethod, strong);
+        }
+
+        public HandleRef GetCppThis()
+        {
+            return new HandleRef(this, m_cppThis);
+        }
+
+        public void SetCppThis(IntPtr rawCppThis, bool callDisposalMethod, bool strong)
+        {
+            m_cppThis = rawCppThis;
+            m_callDisposalMethod = callDisposalMethod;
+            m_strong = strong;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            m_cppThis = IntPtr.Zero;
+        }
+    }
+
+    public partial class vtkObjectBase : WrappedObject
+    {
+        public static readonly string MRClassNameKey = "class vtkObjectBase";
+
+        public vtkObjectBase() : base(IntPtr.Zero, false, false)
+        {
+        }
+
+        public vtkObjectBase(IntPtr rawCppThis, bool callDisposalMethod, bool strong) : base(rawCppThis, callDisposalMethod, strong)
+        {
+        }
+
+        public virtual string GetClassName()
+        {
+            return GetType().Name;
+        }
+
+        public virtual int IsA(string type)
+        {
+            for (Type t = GetType(); t != null; t = t.BaseType)
+            {
+                if (t.Name == type)
+                {
+                    return 1;
+                }
+            }
+            return 0;
+        }
+
+        public virtual long GetNumberOfGenerationsFromBase(string type)
+        {
+            long n = 0;
+            for (Type t = GetType(); t != null; t = t.BaseType, n++)
+            {
+                if (t.Name == type)
+                {
+                    return n;
+                }
+            }
+            return -1;
+        }
+
+        public static long GetNumberOfGenerationsFromBaseType(string type)
+        {
+            return type == "vtkObjectBase" ? 0 : -1;
+        }
+
+        public static int IsTypeOf(string type)
+        {
+            return type == "vtkObjectBase" ? 1 : 0;
+        }
+
+        public virtual void Register(vtkObjectBase o)
+        {
+        }
+
+        public virtual void UnRegister(vtkObjectBase o)
+        {
+        }
+    }
+
+    public partial class vtkObjectEventArgs : EventArgs
+    {
+        public vtkObjectEventArgs(vtkObject caller, uint eventId, IntPtr callData)
+        {
+            Caller = caller;
+            EventId = eventId;
+            CallData = callData;
+        }
+
+        public vtkObject Caller { get; }
+        public uint EventId { get; }
+        public IntPtr CallData { get; }
+    }
+
+    public partial class vtkObject : vtkObjectBase
+    {
+        public delegate void vtkObjectEventHandler(vtkObject sender, vtkObjectEventArgs e);
+
+        private static bool s_globalWarningDisplay = true;
+        private static ulong s_time;
+        private ulong m_mtime;
+
+        public vtkObject()
+        {
+            Modified();
+        }
+
+        public vtkObject(IntPtr rawCppThis, bool callDisposalMethod, bool strong) : base(rawCppThis, callDisposalMethod, strong)
+        {
+            Modified();
+        }
+
+        public static vtkObject New()
+        {
+            return new vtkObject();
+        }
+
+        public virtual void Modified()
+        {
+            m_mtime = ++s_time;
+        }
+
+        public virtual ulong GetMTime()
+        {
+            return m_mtime;
+        }
+
+        public static void GlobalWarningDisplayOn()
+        {
+            s_globalWarningDisplay = true;
+        }
+
+        public static void GlobalWarningDisplayOff()
+        {
+            s_globalWarningDisplay = false;
+        }
+
+        public static int GetGlobalWarningDisplay()
+        {
+            return s_globalWarningDisplay ? 1 : 0;
+        }
+
+        public event vtkObjectEventHandler KeyPressEvt;
+        public event vtkObjectEventHandler MouseMoveEvt;
+        public event vtkObjectEventHandler LeftButtonPressEvt;
+        public event vtkObjectEventHandler LeftButtonReleaseEvt;
+
+        // Event ids as VTK numbers them.
+        internal const uint LeftButtonPressEvent = 12, LeftButtonReleaseEvent = 13, MouseMoveEvent = 26, KeyPressEvent = 21;
+
+        internal bool HasObserver(uint eventId)
+        {
+            return Handler(eventId) != null;
+        }
+
+        internal void InvokeEvent(uint eventId)
+        {
+            Handler(eventId)?.Invoke(this, new vtkObjectEventArgs(this, eventId, IntPtr.Zero));
+        }
+
+        private vtkObjectEventHandler Handler(uint eventId)
+        {
+            switch (eventId)
+            {
+                case KeyPressEvent: return KeyPressEvt;
+                case MouseMoveEvent: return MouseMoveEvt;
+                case LeftButtonPressEvent: return LeftButtonPressEvt;
+                case LeftButtonReleaseEvent: return LeftButtonReleaseEvt;
+                default: return null;
+            }
+        }
+    }
+
+    public partial class vtkCollection : vtkObject
+    {
+        internal readonly List<vtkObject> m_items = new List<vtkObject>();
+
+        public static new vtkCollection New()
+        {
+            return new vtkCollection();
+        }
+
+        public void AddItem(vtkObject o)
+        {
+            m_items.Add(o);
+        }
+
+        public void RemoveItem(vtkObject o)
+        {
+            m_items.Remove(o);
+        }
+
+        public void RemoveAllItems()
+        {
+            m_items.Clear();
+        }
+
+        public int GetNumberOfItems()
+        {
+            return m_items.Count;
+        }
+
+        public vtkObject GetItemAsObject(int i)
+        {
+            return i >= 0 && i < m_items.Count ? m_items[i] : null;
+        }
+
+        public int IsItemPresent(vtkObject o)
+        {
+            return m_items.IndexOf(o) + 1;
+        }
+    }
+
+    public partial class vtkInformationKey : vtkObjectBase
+    {
+        public vtkInformationKey(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+    }
+
+    public partial class vtkInformationIntegerKey : vtkInformationKey
+    {
+        public vtkInformationIntegerKey(string name) : base(name)
+        {
+        }
+    }
+
+    public partial class vtkInformation : vtkObject
+    {
+        private readonly Dictionary<vtkInformationKey, object> m_values = new Dictionary<vtkInformationKey, object>();
+
+        public static new vtkInformation New()
+        {
+            return new vtkInformation();
+        }
+
+        public void Set(vtkInformationIntegerKey key, int value)
+        {
+            m_values[key] = value;
+        }
+
+        public int Get(vtkInformationIntegerKey key)
+        {
+            return m_values.TryGetValue(key, out object v) ? (int)v : 0;
+        }
+
+        public int Has(vtkInformationKey key)
+        {
+            return m_values.ContainsKey(key) ? 1 : 0;
+        }
+    }
+}
