@@ -21,39 +21,39 @@ namespace Electre_Terra
             {
                 switch ((CLI.EElArray) value)
                 {
-                    case CLI.EElArray.PoleDipoleForward:
+                    case CLI.EElArray.POLE_DIPOLE_FORWARD:
                         // FindResource throws when the key is missing, so in practice a missing
                         // image reaches the catch rather than failing the null check.
                         if (Application.Current.FindResource("Image.Array.PoleDipoleForward") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.PoleDipoleReverse:
+                    case CLI.EElArray.POLE_DIPOLE_REVERSE:
                         if (Application.Current.FindResource("Image.Array.PoleDipoleReverse") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.DipoleDipole:
+                    case CLI.EElArray.DIPOLE_DIPOLE:
                         if (Application.Current.FindResource("Image.Array.DipoleDipole") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.Gradient:
+                    case CLI.EElArray.GRADIANT:
                         // This key is spelt "Gradiant", so the resource dictionary has to use that
                         // exact spelling.
                         if (Application.Current.FindResource("Image.Array.Gradiant") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.CompletePolePole:
+                    case CLI.EElArray.COMPLETE_POLE_POLE:
                         if (Application.Current.FindResource("Image.Array.PolePole") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.WennerSchlumberger:
+                    case CLI.EElArray.WENNER_SCHLUMBERGER:
                         if (Application.Current.FindResource("Image.Array.WennerSchlumberger") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.Wenner:
+                    case CLI.EElArray.WENNER:
                         if (Application.Current.FindResource("Image.Array.Wenner") != null)
                             return Visibility.Visible;
                         break;
-                    case CLI.EElArray.DipoleDipoleEquatorial:
+                    case CLI.EElArray.DIPOLE_DIPOLE_EQUATORIAL:
                         if (Application.Current.FindResource("Image.Array.DipoleDipoleEquatorial") != null)
                             return Visibility.Visible;
                         break;

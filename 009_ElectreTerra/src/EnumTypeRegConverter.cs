@@ -60,15 +60,15 @@ namespace Electre_Terra
 
             switch (typeReg.Value)
             {
-                case CLI.ETypeReg.Vab:
+                case CLI.ETypeReg.VabRegulated:
                     return Resources.VabRegulated;
-                case CLI.ETypeReg.Iab:
+                case CLI.ETypeReg.IabRegulated:
                     return Resources.IabRegulated;
-                case CLI.ETypeReg.FixedVab:
+                case CLI.ETypeReg.SetFixedVab:
                     return Resources.SetFixedVab;
-                case CLI.ETypeReg.FixedIab:
+                case CLI.ETypeReg.SetFixedIab:
                     return Resources.SetFixedIab;
-                case CLI.ETypeReg.External:
+                case CLI.ETypeReg.ExternalDc:
                     return Resources.ExternalDc;
                 default:
                     return Resources.VabRegulated;

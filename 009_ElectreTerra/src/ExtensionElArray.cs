@@ -12,23 +12,23 @@ namespace Electre_Terra
         {
             switch (elArray)
             {
-                case CLI.EElArray.MixedArray: return Resources.MixedArray;
-                case CLI.EElArray.DipoleDipole: return Resources.DipoleDipole;
-                case CLI.EElArray.DipoleDipoleEquatorial: return Resources.DipoleDipoleEquatorial;
-                case CLI.EElArray.PoleDipoleForward: return Resources.PoleDipoleForward;
-                case CLI.EElArray.PoleDipoleReverse: return Resources.PoleDipoleReverse;
-                case CLI.EElArray.Wenner: return Resources.Wenner;
-                case CLI.EElArray.WennerSchlumberger: return Resources.WennerSchlumberger;
-                case CLI.EElArray.WsReciprocal: return Resources.WsReciprocal;
-                case CLI.EElArray.Gradient: return Resources.Gradient;
-                case CLI.EElArray.CompletePolePole: return Resources.CompletePolePole;
-                case CLI.EElArray.CrossDiagonalPolePole: return Resources.CrossDiagonalPolePole;
+                case CLI.EElArray.MIXED_ARRAY: return Resources.MixedArray;
+                case CLI.EElArray.DIPOLE_DIPOLE: return Resources.DipoleDipole;
+                case CLI.EElArray.DIPOLE_DIPOLE_EQUATORIAL: return Resources.DipoleDipoleEquatorial;
+                case CLI.EElArray.POLE_DIPOLE_FORWARD: return Resources.PoleDipoleForward;
+                case CLI.EElArray.POLE_DIPOLE_REVERSE: return Resources.PoleDipoleReverse;
+                case CLI.EElArray.WENNER: return Resources.Wenner;
+                case CLI.EElArray.WENNER_SCHLUMBERGER: return Resources.WennerSchlumberger;
+                case CLI.EElArray.SCHLUMBERGER_RECIPROCAL: return Resources.WsReciprocal;
+                case CLI.EElArray.GRADIANT: return Resources.Gradient;
+                case CLI.EElArray.COMPLETE_POLE_POLE: return Resources.CompletePolePole;
+                case CLI.EElArray.CROSS_DIAGONAL_POLE_POLE: return Resources.CrossDiagonalPolePole;
                 // This resource name is spelt "Multigradiant".
-                case CLI.EElArray.Multigradient: return Resources.Multigradiant;
-                case CLI.EElArray.CrossDiagonalDipoleDipole: return Resources.CrossDiagonalDipoleDipole;
-                case CLI.EElArray.CrossDiagonalPoleDipoleForward: return Resources.CrossDiagonalPoleDipoleForward;
-                case CLI.EElArray.CrossDiagonalPoleDipoleReverse: return Resources.CrossDiagonalPoleDipoleReverse;
-                case CLI.EElArray.PoleDipoleComplete: return Resources.PoleDipoleComplete;
+                case CLI.EElArray.MULTI_GRADIANT: return Resources.Multigradiant;
+                case CLI.EElArray.DIPOLE_DIPOLE_DIAGONAL: return Resources.CrossDiagonalDipoleDipole;
+                case CLI.EElArray.POLE_DIPOLE_DIAGONAL_FORWARD: return Resources.CrossDiagonalPoleDipoleForward;
+                case CLI.EElArray.POLE_DIPOLE_DIAGONAL_REVERSE: return Resources.CrossDiagonalPoleDipoleReverse;
+                case CLI.EElArray.POLE_DIPOLE_COMPLETE: return Resources.PoleDipoleComplete;
                 default: throw new ArgumentOutOfRangeException();
             }
         }
@@ -47,19 +47,19 @@ namespace Electre_Terra
 
             switch (elArray)
             {
-                case CLI.EElArray.PoleDipoleForward:
-                case CLI.EElArray.PoleDipoleReverse:
-                case CLI.EElArray.CrossDiagonalPoleDipoleForward:
-                case CLI.EElArray.CrossDiagonalPoleDipoleReverse:
-                case CLI.EElArray.PoleDipoleComplete:
+                case CLI.EElArray.POLE_DIPOLE_FORWARD:
+                case CLI.EElArray.POLE_DIPOLE_REVERSE:
+                case CLI.EElArray.POLE_DIPOLE_DIAGONAL_FORWARD:
+                case CLI.EElArray.POLE_DIPOLE_DIAGONAL_REVERSE:
+                case CLI.EElArray.POLE_DIPOLE_COMPLETE:
                     a = true;
                     break;
-                case CLI.EElArray.Gradient:
+                case CLI.EElArray.GRADIANT:
                     a = true;
                     b = true;
                     break;
-                case CLI.EElArray.CompletePolePole:
-                case CLI.EElArray.CrossDiagonalPolePole:
+                case CLI.EElArray.COMPLETE_POLE_POLE:
+                case CLI.EElArray.CROSS_DIAGONAL_POLE_POLE:
                     a = true;
                     n = true;
                     break;

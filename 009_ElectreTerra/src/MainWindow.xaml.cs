@@ -1151,7 +1151,7 @@ namespace Electre_Terra
             // The file's measurement type can differ from the current page. In that case the
             // matching page is loaded and the method calls itself again. On that second call the
             // page check passes, so the recursion goes only one level deep.
-            if(sqt.TypeOfMeasurement == ETypeOfMeasurementCLI.ThreeD && Page != EPage.page3D)
+            if(sqt.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface && Page != EPage.page3D)
             {
                 NavigationMenuListBox.SelectedIndex = m_index_page_3d; //select menu 3d
                 LoadFrame(EPage.page3D); //load page 3d
@@ -1161,7 +1161,7 @@ namespace Electre_Terra
                 return;
             }
             
-            if (sqt.TypeOfMeasurement != ETypeOfMeasurementCLI.ThreeD && Page != EPage.page2D)
+            if (sqt.TypeOfMeasurement != ETypeOfMeasurementCLI.Surface && Page != EPage.page2D)
             {
                 NavigationMenuListBox.SelectedIndex = m_index_page_2d; //select menu 2d
                 LoadFrame(EPage.page2D); //load page 2d

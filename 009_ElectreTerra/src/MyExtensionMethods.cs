@@ -12,20 +12,22 @@ namespace Electre_Terra
         {
             switch (script.TypeOfScript)
             {
-                case CLI.ETypeOfScript.Seismic:
-                case CLI.ETypeOfScript.Pointlog:
-                case CLI.ETypeOfScript.SoftEvent:
-                case CLI.ETypeOfScript.Unknown:
-                case CLI.ETypeOfScript.nbETypeOfScript:
-                case CLI.ETypeOfScript.Allnet:
+                case CLI.ETypeOfScript.StartSequenceAcq:
+                case CLI.ETypeOfScript.StartAcq:
+                case CLI.ETypeOfScript.GoBackToLine:
+                case CLI.ETypeOfScript.SendAnEmail:
+                case CLI.ETypeOfScript.ForceMemoryTransfer:
+                case CLI.ETypeOfScript.LoadFromFtpServer:
+                case CLI.ETypeOfScript.ExploreFromPcByWifi:
+                case CLI.ETypeOfScript.StopMonitoring:
+                case CLI.ETypeOfScript.SelfPotential:
                     return script.Arg1;
-                case CLI.ETypeOfScript.Daily:
-                case CLI.ETypeOfScript.Air:
+                case CLI.ETypeOfScript.WakeUpOnTime:
                     // Seconds since midnight. The format drops days and seconds, so 30600 gives
                     // "08:30".
                     TimeSpan time = TimeSpan.FromSeconds(script.ScheduleDate);
                     return time.ToString(@"hh\:mm");
-                case CLI.ETypeOfScript.Weekly:
+                case CLI.ETypeOfScript.WakeUpOnDay:
                     string week = "";
                     // Day 0 here is Monday. DayOfWeek counts from Sunday, hence the shift. For
                     // example, 90000 gives Day 2 (Tuesday) and a remainder of 3600, shown as
@@ -62,7 +64,7 @@ namespace Electre_Terra
                     }
                     TimeSpan timeWeek = TimeSpan.FromSeconds(Hourindex);
                     return week + " " + timeWeek.ToString(@"hh\:mm");
-                case CLI.ETypeOfScript.Periodic:
+                case CLI.ETypeOfScript.SleepFor:
                     // Seconds are dropped. For example, 93780 gives d=1, h=2, m=3. Counts of 0 and
                     // 1 both take the singular word.
                     double modDays = script.ScheduleDate % 86400;
@@ -70,9 +72,8 @@ namespace Electre_Terra
                     uint h = (uint)((UInt32)modDays / 3600.0);
                     uint m = (uint)((UInt32)(modDays % 3600.0) / 60.0);
                     return d.ToString() + " " + ((d > 1) ? Properties.Resources.Days : Properties.Resources.Day) + " " + h.ToString() + " " + ((h > 1) ? Properties.Resources.Hours : Properties.Resources.Hour) + " " + m.ToString() + " " + ((m > 1) ? Properties.Resources.Minutes : Properties.Resources.Minute);
-                case CLI.ETypeOfScript.ProgramScr:
-                    return @"Program.scr";
-                case CLI.ETypeOfScript.Fullwave:
+                case CLI.ETypeOfScript.FullwaveRecord:
+                case CLI.ETypeOfScript.FullwaveSequence:
                     return "VP(usn)-" + script.FullwaveConfig.FileNumber.ToString() + "@x_x.hrw , Sampling rate " + script.FullwaveConfig.SamplingRate.ToString() + "ms";
                 default:
                     return "";

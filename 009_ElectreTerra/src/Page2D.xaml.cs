@@ -841,7 +841,7 @@ namespace Electre_Terra
         {
             if (frame_page_creation.Content == null)
                 return;
-            ((PageTabCreation2D)frame_page_creation.Content).ModeGrid = EModeGrid.Customize;
+            ((PageTabCreation2D)frame_page_creation.Content).ModeGrid = EModeGrid.Manual;
             ((PageTabCreation2D)frame_page_creation.Content).UpdateGUI();
         }
 
@@ -1016,13 +1016,13 @@ namespace Electre_Terra
             string msg = "";
             switch(error)
             {
-                case EErrorCli.BAD_EXT:
+                case EErrorCli.BadFileExtension:
                     if (txt.Count >= 2)
                         msg = String.Format(Properties.Resources.ErrorBadFileExtWithParam, txt[0], txt[1]);
                     else
                         msg = Properties.Resources.ErrorBadFileExt;
                     break;
-                case EErrorCli.FAIL_IMPORT_TXT_SEQ_WITH_PARAM:
+                case EErrorCli.FailedImportTxtSequence:
                     if (txt.Count >= 1)
                         msg = String.Format(Properties.Resources.FailedImportTxtSeqWithParam, txt[0]);
                     else

@@ -212,10 +212,10 @@ namespace Electre_Terra
                     case CLI.ETypeOfScript.SleepFor:
                         m_scripts[i].Cmd = Properties.Resources.SleepFor;
                         break;
-                    case CLI.ETypeOfScript.RepeatFrom:
+                    case CLI.ETypeOfScript.GoBackToLine:
                         m_scripts[i].Cmd = Properties.Resources.GoBackToLine;
                         break;
-                    case CLI.ETypeOfScript.MailTo:
+                    case CLI.ETypeOfScript.SendAnEmail:
                         m_scripts[i].Cmd = Properties.Resources.SendAnEmail;
                         break;
                     case CLI.ETypeOfScript.ForceMemoryTransfer:
@@ -230,7 +230,7 @@ namespace Electre_Terra
                     case CLI.ETypeOfScript.StopMonitoring:
                         m_scripts[i].Cmd = Properties.Resources.StopMonitoring;
                         break;
-                    case CLI.ETypeOfScript.Sp:
+                    case CLI.ETypeOfScript.SelfPotential:
                         m_scripts[i].Cmd = Properties.Resources.SpCmdMonitoring;
                         break;
                 }
@@ -903,7 +903,7 @@ namespace Electre_Terra
                 CLI.Script script_to_insert = new() { TypeOfScript = CLI.ETypeOfScript.SleepFor, Arg1 = dlg.Arg1, Cmd = Properties.Resources.SleepFor, ScheduleDate = dlg.ScheduleDate };
                 insert_script(script_to_insert);
             }
-            else if (CLI.ETypeOfScript.RepeatFrom == script.TypeOfScript)
+            else if (CLI.ETypeOfScript.GoBackToLine == script.TypeOfScript)
             {
                 // Count - 2 leaves out the new go-back row and the stop row, so it is the highest
                 // line the user can jump back to.
@@ -914,9 +914,9 @@ namespace Electre_Terra
                 if (dlg.ShowDialog() == false)
                     return;
 
-                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.RepeatFrom, Arg1 = dlg.NumberLine.ToString(), Cmd = Properties.Resources.GoBackToLine });
+                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.GoBackToLine, Arg1 = dlg.NumberLine.ToString(), Cmd = Properties.Resources.GoBackToLine });
             }
-            else if (CLI.ETypeOfScript.MailTo == script.TypeOfScript)
+            else if (CLI.ETypeOfScript.SendAnEmail == script.TypeOfScript)
             {
                 PopupMonitoring.WindowSendAnEmail dlg = new PopupMonitoring.WindowSendAnEmail(script.Arg1);
                 dlg.Owner = Application.Current.MainWindow;
@@ -928,7 +928,7 @@ namespace Electre_Terra
                 // In edit mode the new address is also pushed to every other MailTo row, keeping
                 // the single-address rule.
                 UpdateEmail(dlg.Email);
-                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.MailTo, Arg1 = dlg.Email, Cmd = Properties.Resources.MailTo });
+                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.SendAnEmail, Arg1 = dlg.Email, Cmd = Properties.Resources.MailTo });
             }
             else if (CLI.ETypeOfScript.LoadFromFtpServer == script.TypeOfScript)
             {
@@ -946,7 +946,7 @@ namespace Electre_Terra
                 insert_script(new() { TypeOfScript = CLI.ETypeOfScript.ExploreFromPcByWifi, Arg1 = dlg.Arg1, Cmd = Properties.Resources.ExploreFromPcByWifi, ScheduleDate = dlg.ScheduleDate });
                 grid_commands.Items.Refresh();
             }
-            else if (CLI.ETypeOfScript.Sp == script.TypeOfScript)
+            else if (CLI.ETypeOfScript.SelfPotential == script.TypeOfScript)
             {
                 int mode = 0;
 
@@ -1258,7 +1258,7 @@ namespace Electre_Terra
         {
             foreach (CLI.Script script in m_scripts)
             {
-                if (script.TypeOfScript == CLI.ETypeOfScript.MailTo)
+                if (script.TypeOfScript == CLI.ETypeOfScript.SendAnEmail)
                 {
                     return script.Arg1;
                 }
@@ -1270,7 +1270,7 @@ namespace Electre_Terra
         {
             for (int i = 0; i < m_scripts.Count; i++)
             {
-                if (m_scripts[i].TypeOfScript == CLI.ETypeOfScript.MailTo)
+                if (m_scripts[i].TypeOfScript == CLI.ETypeOfScript.SendAnEmail)
                 {
                     m_scripts[i].Arg1 = email;
                 }
@@ -1316,13 +1316,13 @@ namespace Electre_Terra
             // schedule so the dialog can be reopened with them.
             if (windowSP.Mode == PopupMonitoring.ModeSP.Expert)
             {
-                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.Sp, Arg1 = windowSP.Arg1, Arg2 = windowSP.Arg2, Cmd = Properties.Resources.SpCmdMonitoring });
+                insert_script(new() { TypeOfScript = CLI.ETypeOfScript.SelfPotential, Arg1 = windowSP.Arg1, Arg2 = windowSP.Arg2, Cmd = Properties.Resources.SpCmdMonitoring });
             }
             else
             {
                 insert_script(new()
                 {
-                    TypeOfScript = CLI.ETypeOfScript.Sp,
+                    TypeOfScript = CLI.ETypeOfScript.SelfPotential,
                     Arg1 = windowSP.Arg1,
                     Arg2 = windowSP.Arg2,
                     ScheduleDate = windowSP.ScheduleDate,
@@ -1448,7 +1448,7 @@ namespace Electre_Terra
             if (dlg.ShowDialog() == false)
                 return;
 
-            insert_script(new() { TypeOfScript = CLI.ETypeOfScript.RepeatFrom, Arg1 = dlg.NumberLine.ToString(), Cmd = Properties.Resources.GoBackToLine });
+            insert_script(new() { TypeOfScript = CLI.ETypeOfScript.GoBackToLine, Arg1 = dlg.NumberLine.ToString(), Cmd = Properties.Resources.GoBackToLine });
         }
 
         private void button_send_an_email_Click(object sender, RoutedEventArgs e)
@@ -1473,7 +1473,7 @@ namespace Electre_Terra
                 UpdateEmail(dlg.Email);
             }
 
-            insert_script(new() { TypeOfScript = CLI.ETypeOfScript.MailTo, Arg1 = dlg.Email, Cmd = Properties.Resources.MailTo });
+            insert_script(new() { TypeOfScript = CLI.ETypeOfScript.SendAnEmail, Arg1 = dlg.Email, Cmd = Properties.Resources.MailTo });
         }
 
         private void button_send_to_ftp_server_Click(object sender, RoutedEventArgs e)

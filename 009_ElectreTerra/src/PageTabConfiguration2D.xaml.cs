@@ -235,8 +235,8 @@ namespace Electre_Terra
 
                 // Only these arrays can build crossed configurations. For every other array high
                 // resolution is fixed on.
-                bool withCrossed = (ElArray == EElArray.WENNER_ALPHA || ElArray == EElArray.GRADIENT || ElArray == EElArray.MIDPOINT || ElArray == EElArray.ELECTRODEPOINT ||
-                                    ElArray == EElArray.RECEIPROCAL || ElArray == EElArray.WENNERSCHLUMBERGER || ElArray == EElArray.SCHLUMBERGER || ElArray == EElArray.WENUMBERGER || 
+                bool withCrossed = (ElArray == EElArray.WENNER_ALPHA || ElArray == EElArray.GRADIANT || ElArray == EElArray.MIDPOINT || ElArray == EElArray.ELECTRODEPOINT ||
+                                    ElArray == EElArray.SCHLUMBERGER_RECIPROCAL || ElArray == EElArray.WENNER_SCHLUMBERGER || ElArray == EElArray.SCHLUMBERGER || ElArray == EElArray.WENUMBERGER || 
                                     ElArray == EElArray.TIP_BACK || ElArray == EElArray.DOUBLEDIPOLE || ElArray == EElArray.PARAGRADIO || ElArray == EElArray.GALeVY || ElArray == EElArray.MATRIXKWAYS);
 
                 if (!withCrossed)
@@ -364,7 +364,7 @@ namespace Electre_Terra
                         {
                             if (TxParaControl.TypeReg == ETypeReg.AVG)
                             {
-                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.LOW)
+                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.RhoLevel)
                                 {
                                     if (TxParaControl.VabMax == 800)
                                     {
@@ -397,7 +397,7 @@ namespace Electre_Terra
                         {
                             if (TxParaControl.TypeReg == ETypeReg.AVG)
                             {
-                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.MED)
+                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.IpLevel)
                                 {
                                     if (TxParaControl.VabMax == 800)
                                     {
@@ -430,7 +430,7 @@ namespace Electre_Terra
                         {
                             if (TxParaControl.TypeReg == ETypeReg.ON_TIME)
                             {
-                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.MED)
+                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.IpLevel)
                                 {
                                     if (TxParaControl.VabMax == 800)
                                     {
@@ -463,7 +463,7 @@ namespace Electre_Terra
                         {
                             if (TxParaControl.TypeReg == ETypeReg.ON_TIME)
                             {
-                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.MED)
+                                if (TxParaControl.InputSignalLevel == EInputSignalLevel.IpLevel)
                                 {
                                     if (TxParaControl.VabMax == 800)
                                     {
@@ -692,7 +692,7 @@ namespace Electre_Terra
                 // TextBox_NbChannels_PreviewTextInputInt and UpdateMaxOptimizationChannel.
                 int nb_max_channels = PageParent.m_device.NbMaxChannel;
 
-                if (FullWaveData != CLI.EFullWaveDataCLI.NO_FULLWAVE)
+                if (FullWaveData != CLI.EFullWaveDataCLI.NotRecorded)
                 {
                     nb_max_channels -= 1;
 
@@ -801,7 +801,7 @@ namespace Electre_Terra
                     return (CLI.EFullWaveDataCLI)ComboboxFullwaveData.SelectedIndex;
                 }
 
-                return EFullWaveDataCLI.NO_FULLWAVE;
+                return EFullWaveDataCLI.NotRecorded;
             }
 
             set
@@ -819,7 +819,7 @@ namespace Electre_Terra
 
                 int nb_max_channels = PageParent.m_device.NbMaxChannel;
 
-                if(FullWaveData != CLI.EFullWaveDataCLI.NO_FULLWAVE)
+                if(FullWaveData != CLI.EFullWaveDataCLI.NotRecorded)
                 {
                     nb_max_channels -= 1;
 
@@ -937,7 +937,7 @@ namespace Electre_Terra
                     return (CLI.ENoiseRejectionCLI)ComboboxNoiseRejection.SelectedIndex;
                 }
 
-                return ENoiseRejectionCLI.LOWPASS10;
+                return ENoiseRejectionCLI.Standard;
             }
 
             set
@@ -952,7 +952,7 @@ namespace Electre_Terra
         {
             get
             {
-                if (NoiseRejection == ENoiseRejectionCLI.LOWPASS10 || NoiseRejection == ENoiseRejectionCLI.LOWPASS40)
+                if (NoiseRejection == ENoiseRejectionCLI.Standard || NoiseRejection == ENoiseRejectionCLI.Lowpass40)
                 {
                     return Visibility.Visible;
                 }
@@ -969,22 +969,22 @@ namespace Electre_Terra
                 {
                     if (radio_reject_60_hz.IsChecked.Value)
                     {
-                        return ENotch.ENotch_60;
+                        return ENotch.Reject60Hz;
                     }
                 }
 
-                return ENotch.ENotch_50;
+                return ENotch.Reject50Hz;
             }
 
             set
             {
                 switch (value)
                 {
-                    case ENotch.ENotch_50:
+                    case ENotch.Reject50Hz:
                         radio_reject_60_hz.IsChecked = false;
                         radio_reject_50_hz.IsChecked = true;
                         break;
-                    case ENotch.ENotch_60:
+                    case ENotch.Reject60Hz:
                         radio_reject_50_hz.IsChecked = false;
                         radio_reject_60_hz.IsChecked = true;
                         break;
@@ -997,7 +997,7 @@ namespace Electre_Terra
         {
             get
             {
-                if (FullWaveData != CLI.EFullWaveDataCLI.NO_FULLWAVE)
+                if (FullWaveData != CLI.EFullWaveDataCLI.NotRecorded)
                 {
                     return Visibility.Visible;
                 }
@@ -2123,15 +2123,15 @@ namespace Electre_Terra
             // UpdateLevelGridUI before because of preset mode
             UpdateLevelGridUI();
 
-            TxParaControl.InputSignalLevel = device_isNull ? PageParent.m_device.InputSignalLevel : EInputSignalLevel.LOW;
+            TxParaControl.InputSignalLevel = device_isNull ? PageParent.m_device.InputSignalLevel : EInputSignalLevel.RhoLevel;
             TxParaControl.VabV = device_isNull ? PageParent.m_device.VabRequest : EVabV.NO_CONTROL;
-            NoiseRejection = device_isNull ? PageParent.m_device.NoiseRejection : ENoiseRejectionCLI.LOWPASS10;
-            Notch = device_isNull ? PageParent.m_device.Notch : ENotch.ENotch_50;
+            NoiseRejection = device_isNull ? PageParent.m_device.NoiseRejection : ENoiseRejectionCLI.Standard;
+            Notch = device_isNull ? PageParent.m_device.Notch : ENotch.Reject50Hz;
             // With no device this still reads PageParent.IsSyscal, so a parent page is assumed.
             TypeOfFullwaveStart = device_isNull ? PageParent.m_device.TypeOfFullwaveStart : (PageParent.IsSyscal ? ETypeOfFullwaveStart.QRHO_INLIMIT:ETypeOfFullwaveStart.GMAX_POINT);
             TxParaControl.TypeReg = device_isNull ? PageParent.m_device.TypeReg : ETypeReg.AVG;
             TimeMs = device_isNull ? PageParent.m_device.TimeMs : 2000;
-            FullWaveData = device_isNull ? PageParent.m_device.FullwaveData : EFullWaveDataCLI.NO_FULLWAVE;
+            FullWaveData = device_isNull ? PageParent.m_device.FullwaveData : EFullWaveDataCLI.NotRecorded;
             if(device_isNull && PageParent.m_device.IpTiming is not null)
             {
                 IpTiming = PageParent.m_device.IpTiming.IpMode;
@@ -2203,9 +2203,9 @@ namespace Electre_Terra
             List<KeyValuePair<EElArray, string>> temp = new List<KeyValuePair<EElArray, string>>();
             bool deviceIsNull = PageParent is not null && PageParent.m_device is not null;
 
-            if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D)
+            if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line)
             {
-                temp.Add(new KeyValuePair<EElArray, string>(EElArray.RECEIPROCAL, ExtensionElArray.ToString(EElArray.RECEIPROCAL)));
+                temp.Add(new KeyValuePair<EElArray, string>(EElArray.SCHLUMBERGER_RECIPROCAL, ExtensionElArray.ToString(EElArray.SCHLUMBERGER_RECIPROCAL)));
                 temp.Add(new KeyValuePair<EElArray, string>(EElArray.WENNER, ExtensionElArray.ToString(EElArray.WENNER)));
             }
             else
@@ -2217,7 +2217,7 @@ namespace Electre_Terra
                         continue;
                     }
 
-                    if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E3D && e == EElArray.WENNER)
+                    if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface && e == EElArray.WENNER)
                     {
                         continue;
                     }
@@ -2360,8 +2360,8 @@ namespace Electre_Terra
 
                 if (PageParent.m_device is not null)
                 {
-                    int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
-                    float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
+                    int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
+                    float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
 
                     PageParent.m_device.FillGridLevels(ElArray, sizeGrid, (double)spacing, PageParent.m_device.Grid.TypeOfMeasurement, PageParent.m_device.TypeOfFullwaveStart, (double)DepthMaxExpected, (double)EstimatedRho);
                     UpdateLevelGridUI();
@@ -2458,7 +2458,7 @@ namespace Electre_Terra
                                 tooltip += Properties.Resources.NotAvailable;
                             }
 
-                            if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D)
+                            if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line)
                             {
 
                                 if (l >= Levels.Count)
@@ -2652,7 +2652,7 @@ namespace Electre_Terra
 
             // After a computation the configuration counts as standard rather than loaded from
             // text, which hides the warning message.
-            PageParent.m_device.OriginFile = EOriginFile.STD;
+            PageParent.m_device.OriginFile = EOriginFile.UNKNOWN;
             OnPropertyChanged("IsVisibleWarningMessageConfigNotLoadedBecauseTxt");
 
             if (!e.Cancelled)
@@ -2919,7 +2919,7 @@ namespace Electre_Terra
             NbStackMax = 6;
             MaxErrorRequested = 2;
             TxParaControl.TypeReg = ETypeReg.AVG;
-            TxParaControl.InputSignalLevel = EInputSignalLevel.LOW;
+            TxParaControl.InputSignalLevel = EInputSignalLevel.RhoLevel;
             TxParaControl.VabMax = 800;
             TimeMs = 250;
             IpTiming = EIpTiming.NONE;
@@ -2935,7 +2935,7 @@ namespace Electre_Terra
             NbStackMax = 16;
             MaxErrorRequested = 2;
             TxParaControl.TypeReg = ETypeReg.AVG;
-            TxParaControl.InputSignalLevel = EInputSignalLevel.MED;
+            TxParaControl.InputSignalLevel = EInputSignalLevel.IpLevel;
             TxParaControl.VabMax = 800;
             TimeMs = 2000;
             IpTiming = EIpTiming.NONE;
@@ -2951,7 +2951,7 @@ namespace Electre_Terra
             NbStackMax = 16;
             MaxErrorRequested = 2;
             TxParaControl.TypeReg = ETypeReg.ON_TIME;
-            TxParaControl.InputSignalLevel = EInputSignalLevel.MED;
+            TxParaControl.InputSignalLevel = EInputSignalLevel.IpLevel;
             TxParaControl.VabMax = 800;
             TimeMs = 2000;
             IpTiming = EIpTiming.NONE;
@@ -2967,7 +2967,7 @@ namespace Electre_Terra
             NbStackMax = 16;
             MaxErrorRequested = 2;
             TxParaControl.TypeReg = ETypeReg.ON_TIME;
-            TxParaControl.InputSignalLevel = EInputSignalLevel.MED;
+            TxParaControl.InputSignalLevel = EInputSignalLevel.IpLevel;
             TxParaControl.VabMax = 800;
             TimeMs = 500;
             IpTiming = EIpTiming.NONE;
@@ -2999,8 +2999,8 @@ namespace Electre_Terra
 
             // For E2D the profile length comes from the Z axis; for every other measurement type
             // it comes from X. UpdateDepthMax and the deferred fill use the same choice.
-            int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
-            float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
+            int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
+            float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
 
             PageParent.m_device.FillGridLevels(ElArray, sizeGrid, (double)spacing, PageParent.m_device.Grid.TypeOfMeasurement, PageParent.m_device.TypeOfFullwaveStart, (double)DepthMaxExpected, (double)EstimatedRho);
             UpdateLevelGridUI();
@@ -3170,7 +3170,7 @@ namespace Electre_Terra
         {
             double nb_max_channels = PageParent.m_device.NbMaxChannel;
 
-            if (FullWaveData != CLI.EFullWaveDataCLI.NO_FULLWAVE)
+            if (FullWaveData != CLI.EFullWaveDataCLI.NotRecorded)
             {
                 nb_max_channels -= 1;
 
@@ -3234,7 +3234,7 @@ namespace Electre_Terra
         {
             int nb_max_channels = PageParent.m_device.NbMaxChannel;
 
-            if (FullWaveData != CLI.EFullWaveDataCLI.NO_FULLWAVE)
+            if (FullWaveData != CLI.EFullWaveDataCLI.NotRecorded)
             {
                 nb_max_channels -= 1;
 
@@ -3306,8 +3306,8 @@ namespace Electre_Terra
             }
 
             var grid = PageParent.m_device.Grid;
-            int LengthProfil = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? grid.SizeZ : grid.SizeX;
-            float spacing = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.E2D ? grid.SpacingZ : grid.SpacingX;
+            int LengthProfil = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? grid.SizeZ : grid.SizeX;
+            float spacing = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? grid.SpacingZ : grid.SpacingX;
 
             DepthMaxExpected = CLI.LevelGridCLI.GetDepthMax(ElArray, LengthProfil, spacing, grid.TypeOfMeasurement);
             OnPropertyChanged("DepthMaxExpected");

@@ -454,7 +454,7 @@ namespace Electre_Terra
                 {
                     return Visibility.Hidden;
                 }
-                if (CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE != TypeOfMeasurement)
+                if (CLI.ETypeOfMeasurementCLI.Borehole != TypeOfMeasurement)
                 {
                     return Visibility.Hidden;
                 }
@@ -473,7 +473,7 @@ namespace Electre_Terra
             get
             {
                 if (PageParent != null && PageParent.m_device != null
-                        && PageParent.m_device.OriginFile == CLI.EOriginFile.EO_SEQUENCE)
+                        && PageParent.m_device.OriginFile == CLI.EOriginFile.SQT)
                 {
                     return Visibility.Visible;
                 }
@@ -554,13 +554,13 @@ namespace Electre_Terra
             FeatureTour.GetNavigator().OnStepLeft(TutoElementID.GroupBoxTypeOfMeasurement).Execute((ThinkSharp.FeatureTouring.Models.Step leavedStep) =>
             {
                 // comme si l'utilisateur avait cliqué sur ligne
-                TypeOfMeasurement = CLI.ETypeOfMeasurementCLI.TOM_LINE;
+                TypeOfMeasurement = CLI.ETypeOfMeasurementCLI.Line;
                 OnPropertyChanged("TypeOfMeasurement");
             });
             FeatureTour.GetNavigator().OnStepLeft(TutoElementID.RadioAutoGridElectrode).Execute((ThinkSharp.FeatureTouring.Models.Step leavedStep) =>
             {
                 // comme si l'utilisateur avait cliqué sur radio button mode grille auto, maj ModeGrid
-                ModeGrid = CLI.EModeGrid.MODE_GRID;
+                ModeGrid = CLI.EModeGrid.Auto;
                 OnPropertyChanged("ModeGrid");
             });
         }
@@ -672,9 +672,9 @@ namespace Electre_Terra
             var clearItemsElectrodes = new CLI.ClearItemsElectrodesCallback(ClearItemsElectrodes);
             var addItemsElectrodes = new CLI.AddItemsElectrodesCallback(AddItemsElectrodes);
             var cancel = new CLI.CancelProgressCallbackCli();
-            int sizeY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE) ? ZGridSize : YGridSize;
-            float offsetY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE) ? ZGridOffset : YGridOffset;
-            float spacingY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE) ? ZGridSpacing : YGridSpacing;
+            int sizeY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Borehole) ? ZGridSize : YGridSize;
+            float offsetY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Borehole) ? ZGridOffset : YGridOffset;
+            float spacingY = (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Borehole) ? ZGridSpacing : YGridSpacing;
             CLI.GridCLI.FillGridElectrode(
                 clearItemsElectrodes,
                 addItemsElectrodes,
@@ -757,7 +757,7 @@ namespace Electre_Terra
 
             // si il y a un changement de vue/page relatif à la configuration courante alors on met à jour le type de mesure
             // si l'utilisateur a changé la configuration puis a changé de vue c'est à la fillGridWorker qu'incombe la responsabilité de mettre à jour
-            if ((grid.TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_LINE || grid.TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE) && (Mode != EMode.MODE_2D))
+            if ((grid.TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Line || grid.TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Borehole) && (Mode != EMode.MODE_2D))
             {
                 return;
             }
@@ -801,13 +801,13 @@ namespace Electre_Terra
             CLI.GridCLI grid = PageParent.m_device.Grid;
             if (m_initGrid)
             {
-                if (type == CLI.ETypeOfMeasurementCLI.TOM_LINE)
+                if (type == CLI.ETypeOfMeasurementCLI.Line)
                 {
                     // définit une grille avec lignes et colonnes
                     // on peint les electrodes à la main pour la ligne
                     grid.InitDefaultLine();
                 }
-                else if (type == CLI.ETypeOfMeasurementCLI.TOM_BOREHOLE)
+                else if (type == CLI.ETypeOfMeasurementCLI.Borehole)
                 {
                     // définit une grille avec lignes et colonnes
                     grid.InitDefaultBorehole();
@@ -858,10 +858,10 @@ namespace Electre_Terra
         private void InitView()
         {
             IsVisibileDataGridElectrodes = Visibility.Hidden;
-            ModeGrid = CLI.EModeGrid.MODE_GRID;
+            ModeGrid = CLI.EModeGrid.Auto;
             if (Mode == EMode.MODE_2D)
             {
-                ChangeTypeOfMeasurement(CLI.ETypeOfMeasurementCLI.TOM_LINE);
+                ChangeTypeOfMeasurement(CLI.ETypeOfMeasurementCLI.Line);
             }
             else if (Mode == EMode.MODE_3D)
             {
@@ -1128,9 +1128,9 @@ namespace Electre_Terra
 
             // Once the grid is created again, the device no longer counts as coming from a
             // sequence, which hides the recreated-grid warning.
-            if (PageParent != null && PageParent.m_device.OriginFile == CLI.EOriginFile.EO_SEQUENCE)
+            if (PageParent != null && PageParent.m_device.OriginFile == CLI.EOriginFile.SQT)
             {
-                PageParent.m_device.OriginFile = CLI.EOriginFile.EO_NONE;
+                PageParent.m_device.OriginFile = CLI.EOriginFile.UNKNOWN;
                 OnPropertyChanged("IsVisibleWarningMessageGridRecreated");
             }
             if (PageParent != null)
@@ -1152,7 +1152,7 @@ namespace Electre_Terra
 
         private void RadioButtonTypeOfMeasurement_Checked(object sender, RoutedEventArgs e)
         {
-            if (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_LINE)
+            if (TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Line)
             {
                 FeatureTour.GetNavigator().IfCurrentStepEquals(TutoElementID.GroupBoxTypeOfMeasurement).GoNext();
             }
@@ -1161,7 +1161,7 @@ namespace Electre_Terra
 
         private void RadioButtonLine_Click(object sender, RoutedEventArgs e)
         {
-            if(TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.TOM_LINE)
+            if(TypeOfMeasurement == CLI.ETypeOfMeasurementCLI.Line)
             {
                 FeatureTour.GetNavigator().IfCurrentStepEquals(TutoElementID.GroupBoxTypeOfMeasurement).GoNext();
             }
@@ -1651,7 +1651,7 @@ namespace Electre_Terra
             if (page == MainWindow.EPage.page2D)
             {
                 Mode = EMode.MODE_2D;
-                TypeOfMeasurement = CLI.ETypeOfMeasurementCLI.TOM_LINE;
+                TypeOfMeasurement = CLI.ETypeOfMeasurementCLI.Line;
             }
             else if (page == MainWindow.EPage.page3D)
             {
@@ -1691,7 +1691,7 @@ namespace Electre_Terra
 
         private void RadioButton_Click(object sender, RoutedEventArgs e)
         {
-            if(ModeGrid==CLI.EModeGrid.MODE_GRID)
+            if(ModeGrid==CLI.EModeGrid.Auto)
             {
                 FeatureTour.GetNavigator().IfCurrentStepEquals(TutoElementID.RadioAutoGridElectrode).GoNext();
             }

@@ -156,7 +156,7 @@ namespace Electre_Terra
             {
                 if (PageParent == null) return 0;
                 GridCLI gridParams = PageParent.m_device.Grid;
-                if (gridParams.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return 0;
+                if (gridParams.TypeOfMeasurement == ETypeOfMeasurementCLI.Line) return 0;
                 double sizeOfGrid = gridParams.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D ? gridParams.SizeY * gridParams.SpacingY : gridParams.SizeZ * gridParams.SpacingZ;
                 double sizeRollAlongDistance = gridParams.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D ? NbElectrodeToMoveY * gridParams.SpacingY : NbElectrodeToMoveY * gridParams.SpacingZ;
                 if (sizeRollAlongDistance == 0) return 0;
@@ -170,9 +170,9 @@ namespace Electre_Terra
         {
             get
             {
-                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
+                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line) return "";
                 if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelNumberNodeToMoveY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelNumberNodeToMoveZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface) return Properties.Resources.LabelNumberNodeToMoveZ;
                 return "";
             }
         }
@@ -180,9 +180,9 @@ namespace Electre_Terra
         {
             get
             {
-                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
+                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line) return "";
                 if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelNbRollAlongY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelNbRollAlongZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface) return Properties.Resources.LabelNbRollAlongZ;
                 return "";
             }
         }
@@ -191,9 +191,9 @@ namespace Electre_Terra
         {
             get
             {
-                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2D) return "";
+                if (PageParent == null || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line) return "";
                 if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D) return Properties.Resources.LabelTotalMeasureDistanceY;
-                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D) return Properties.Resources.LabelTotalMeasureDistanceZ;
+                if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface) return Properties.Resources.LabelTotalMeasureDistanceZ;
                 return "";
             }
         }
@@ -210,7 +210,7 @@ namespace Electre_Terra
             {
                 if (PageParent != null)
                 {
-                    if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_3D)
+                    if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.TYPE_2_5D || PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface)
                     {
                         return Visibility.Visible;
                     }

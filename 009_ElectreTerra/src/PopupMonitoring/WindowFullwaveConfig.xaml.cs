@@ -110,8 +110,8 @@ namespace Electre_Terra.PopupMonitoring
                     // injection long, e.g. (1 + 2) * 2000 / 1000 = 6 s.
                     double recordingTimeUsec = (this.StackNbr + 2) * (this.InjectionTimeMs / 1000.0);
 
-                    if( this.TypeOfFullwaveStart == ETypeOfFullwaveStart.ET_RxTx50_DutyCycle ||
-                        this.TypeOfFullwaveStart == ETypeOfFullwaveStart.ET_Rx50_Only )
+                    if( this.TypeOfFullwaveStart == ETypeOfFullwaveStart.TxRx50 ||
+                        this.TypeOfFullwaveStart == ETypeOfFullwaveStart.Rx50 )
                     {
                         // The 50% modes take twice as long for the same stacks.
                         recordingTimeUsec *= 2;
@@ -123,8 +123,8 @@ namespace Electre_Terra.PopupMonitoring
                     if( recordingTimeUsec > 64000 )
                     {
                         double max = 64000.0;
-                        if( TypeOfFullwaveStart == ETypeOfFullwaveStart.ET_Rx50_Only ||
-                            TypeOfFullwaveStart == ETypeOfFullwaveStart.ET_RxTx50_DutyCycle )
+                        if( TypeOfFullwaveStart == ETypeOfFullwaveStart.Rx50 ||
+                            TypeOfFullwaveStart == ETypeOfFullwaveStart.TxRx50 )
                         {
                             max /= 2.0;
                         }
@@ -202,16 +202,16 @@ namespace Electre_Terra.PopupMonitoring
                 if( combobox_type_of_fullwave_start.SelectedIndex != -1 )
                 {
                     if( combobox_type_of_fullwave_start.SelectedIndex == 0 )
-                        return ETypeOfFullwaveStart.ET_Rx100_Only;
+                        return ETypeOfFullwaveStart.Rx100;
                     else if( combobox_type_of_fullwave_start.SelectedIndex == 1 )
-                        return ETypeOfFullwaveStart.ET_Rx50_Only;
+                        return ETypeOfFullwaveStart.Rx50;
                     else if( combobox_type_of_fullwave_start.SelectedIndex == 2 )
-                        return ETypeOfFullwaveStart.ET_RxTx100_DutyCycle;
+                        return ETypeOfFullwaveStart.TxRx100;
                     else if( combobox_type_of_fullwave_start.SelectedIndex == 3 )
-                        return ETypeOfFullwaveStart.ET_RxTx50_DutyCycle;
+                        return ETypeOfFullwaveStart.TxRx50;
                 }
 
-                return ETypeOfFullwaveStart.ET_Rx100_Only;
+                return ETypeOfFullwaveStart.Rx100;
             }
             set
             {
@@ -247,7 +247,7 @@ namespace Electre_Terra.PopupMonitoring
                 if( combobox_noise_rejection.SelectedIndex != -1 )
                     return (ENoiseRejectionCLI)combobox_noise_rejection.SelectedIndex;
 
-                return ENoiseRejectionCLI.STANDARD_LOWPASS_10Hz;
+                return ENoiseRejectionCLI.Standard;
             }
             set
             {
@@ -255,12 +255,12 @@ namespace Electre_Terra.PopupMonitoring
                 // The 50/60 Hz notch choice is shown only for the 10 Hz and 40 Hz lowpass filters.
                 switch( value )
                 {
-                    case ENoiseRejectionCLI.STANDARD_LOWPASS_10Hz:
-                    case ENoiseRejectionCLI.LOWPASS_40Hz:
+                    case ENoiseRejectionCLI.Standard:
+                    case ENoiseRejectionCLI.Lowpass40:
                         group_notch.Visibility = Visibility.Visible;
                         break;
-                    case ENoiseRejectionCLI.LOWPASS_256Hz:
-                    case ENoiseRejectionCLI.OFF_LOWPASS_512Hz:
+                    case ENoiseRejectionCLI.Lowpass256:
+                    case ENoiseRejectionCLI.Off:
                         group_notch.Visibility = Visibility.Collapsed;
                         break;
                 }
@@ -278,19 +278,19 @@ namespace Electre_Terra.PopupMonitoring
                 // IsChecked is a nullable bool; anything but a checked 60 Hz button reads as 50
                 // Hz.
                 if( radio_reject_60_hz.IsChecked != null && (bool)radio_reject_60_hz.IsChecked )
-                    return ENotch.ET_NOTCH_60HZ;
+                    return ENotch.Reject60Hz;
 
-                return ENotch.ET_NOTC_50Hz;
+                return ENotch.Reject50Hz;
             }
             set
             {
                 switch( value )
                 {
-                    case ENotch.ET_NOTC_50Hz:
+                    case ENotch.Reject50Hz:
                         radio_reject_60_hz.IsChecked = false;
                         radio_reject_50_hz.IsChecked = true;
                         break;
-                    case ENotch.ET_NOTCH_60HZ:
+                    case ENotch.Reject60Hz:
                         radio_reject_50_hz.IsChecked = false;
                         radio_reject_60_hz.IsChecked = true;
                         break;
@@ -364,9 +364,9 @@ namespace Electre_Terra.PopupMonitoring
             m_noise_rejection.Add( Properties.Resources.Lowpass256Hz );
             m_noise_rejection.Add( Properties.Resources.OffLowpass512Hz );
             combobox_noise_rejection.ItemsSource = m_noise_rejection;
-            this.NoiseRejection = ENoiseRejectionCLI.STANDARD_LOWPASS_10Hz;
+            this.NoiseRejection = ENoiseRejectionCLI.Standard;
 
-            this.Notch = ENotch.ET_NOTC_50Hz;
+            this.Notch = ENotch.Reject50Hz;
 
 
             m_type_of_fullwave_start.Clear();
@@ -376,7 +376,7 @@ namespace Electre_Terra.PopupMonitoring
             m_type_of_fullwave_start.Add( Properties.Resources.TxRx50DutyCycle );
             combobox_type_of_fullwave_start.ItemsSource = m_type_of_fullwave_start;
             // Set after the labels are loaded so the index refers to an existing item.
-            this.TypeOfFullwaveStart = ETypeOfFullwaveStart.ET_Rx100_Only;
+            this.TypeOfFullwaveStart = ETypeOfFullwaveStart.Rx100;
 
             combobox_sampling_rate.ItemsSource = m_sampling_rate;
             this.SamplingRate = 1;
@@ -407,22 +407,22 @@ namespace Electre_Terra.PopupMonitoring
             this.TypeOfFullwaveStart = (ETypeOfFullwaveStart)combobox_type_of_fullwave_start.SelectedIndex;
 
             // Only the receiver-only modes keep a regulation type.
-            if( this.TypeOfFullwaveStart != ETypeOfFullwaveStart.ET_Rx50_Only
-                && this.TypeOfFullwaveStart != ETypeOfFullwaveStart.ET_Rx100_Only )
+            if( this.TypeOfFullwaveStart != ETypeOfFullwaveStart.Rx50
+                && this.TypeOfFullwaveStart != ETypeOfFullwaveStart.Rx100 )
                 this.TxParaControl.TypeReg = ETypeReg.ET_undefined;
         }
 
         private void radio_reject_50_hz_Checked( object sender, RoutedEventArgs e )
         {
 
-            this.Notch = ENotch.ET_NOTC_50Hz;
+            this.Notch = ENotch.Reject50Hz;
 
         }
 
         private void radio_reject_60_hz_Checked( object sender, RoutedEventArgs e )
         {
 
-            this.Notch = ENotch.ET_NOTCH_60HZ;
+            this.Notch = ENotch.Reject60Hz;
 
         }
 
