@@ -180,6 +180,21 @@ namespace CLI
         vMax = 7,
     }
 
+    /// <summary>
+    /// Requested Vab of the transmitter, in the index order of VabVoltage.
+    /// </summary>
+    public enum EVabV
+    {
+        Vab12 = 0,
+        Vab25 = 1,
+        Vab50 = 2,
+        Vab100 = 3,
+        Vab200 = 4,
+        Vab400 = 5,
+        Vab800 = 6,
+        Maximum = 7,
+    }
+
     public enum SeverityLogger
     {
         Success = 0,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace CLI;
@@ -14,6 +15,27 @@ public class LevelGridCLI : LevelGridNative
 	/// AddLevels.
 	/// </summary>
 	public int MaxLevelBySpacing => 255;
+
+	/// <summary>
+	/// Wraps a level grid owned elsewhere (a sequence); the wrapper must not outlive it.
+	/// </summary>
+	public unsafe LevelGridCLI(LevelGrid* levelGrid)
+	{
+		m_Instance = levelGrid;
+	}
+
+	/// <summary>
+	/// The levels held under each spacing coefficient.
+	/// </summary>
+	public unsafe Dictionary<int, List<int>> Grid
+	{
+		get
+		{
+			Dictionary<int, List<int>> result = electretomo960_GridLevel_Grid(m_Instance);
+			GC.KeepAlive(this);
+			return result;
+		}
+	}
 
 	public int MaxCoefSpacing => 64;
 

@@ -6,7 +6,7 @@ namespace CLI;
 /// <summary>
 /// Thin front end over the native log registry singleton; it holds no state of its own.
 /// </summary>
-public class Logger
+public class Logger : ManagedFunction
 {
 	public Logger()
 	{
@@ -17,6 +17,16 @@ public class Logger
 	{
 		// Asks the process-wide registry instance, so every Logger gives the same answer.
 		bool result = vc_ElectreTerraLog_registry_has_log(vc_ElectreTerraLog_registry_get_instance());
+		GC.KeepAlive(this);
+		return result;
+	}
+
+	/// <summary>
+	/// Takes the oldest message off the registry; null when there is none.
+	/// </summary>
+	public unsafe Tuple<DateTime, Tuple<SeverityLogger, string>> pop_log()
+	{
+		Tuple<DateTime, Tuple<SeverityLogger, string>> result = vc_ElectreTerraLog_registry_pop_log(vc_ElectreTerraLog_registry_get_instance());
 		GC.KeepAlive(this);
 		return result;
 	}

@@ -214,7 +214,7 @@ public class QuadripoleCLI
 	/// Otherwise it uses the depth, negated, with the midpoint Y. value is always the spacing
 	/// coefficient.
 	/// </summary>
-	public void GetReportPoint(ETypeOfMeasurementCLI typeOfMeasurement, out double x, out double y, out double z, out double value)
+	public void GetReportPoint(ETypeOfMeasurementCLI typeOfMeasurement, ref double x, ref double y, ref double z, ref double value)
 	{
 		if (typeOfMeasurement == ETypeOfMeasurementCLI.Borehole)
 		{

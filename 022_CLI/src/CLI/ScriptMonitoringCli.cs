@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace CLI;
@@ -6,9 +7,65 @@ namespace CLI;
 /// <summary>
 /// Owns an 8-byte native monitor that holds a script handle in its second 4-byte field.
 /// </summary>
-public class ScriptMonitoringCli : ManagedFunction, IDisposable
+public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 {
 	protected unsafe ScriptMonitoring* m_Instance;
+
+	public unsafe ScriptMonitoringCLI()
+	{
+		m_Instance = vc_common_ScriptMonitor_ctor();
+	}
+
+	private unsafe uint Handle => (uint)(*(int*)((nint)m_Instance + 4));
+
+	/// <summary>
+	/// Reads a .scr script; false, with an error in the log, when a line cannot be read.
+	/// </summary>
+	public unsafe bool load(string filename)
+	{
+		bool result = vc_common_ScriptMonitor_load(Handle, filename);
+		GC.KeepAlive(this);
+		return result;
+	}
+
+	public unsafe List<Script> getScript()
+	{
+		List<Script> result = new List<Script>(Scripts(Handle));
+		GC.KeepAlive(this);
+		return result;
+	}
+
+	/// <summary>
+	/// Numbers the commands in order, keeps them and writes them to filename.
+	/// </summary>
+	public unsafe bool updateAndSave(List<Script> scripts, string filename)
+	{
+		bool result = vc_common_ScriptMonitor_updateAndSave(Handle, scripts, filename);
+		GC.KeepAlive(this);
+		return result;
+	}
+
+	/// <summary>
+	/// The sequence files the commands use, each once: the argument of a sequence acquisition,
+	/// the first word of a full-wave sequence's argument, and a command's own sequence file.
+	/// </summary>
+	public unsafe List<string> getListSequenceFilename()
+	{
+		List<string> result = new List<string>();
+		foreach (Script script in Scripts(Handle))
+		{
+			string filename = script.TypeOfScript == ETypeOfScript.StartSequenceAcq ? script.Arg1 : script.TypeOfScript == ETypeOfScript.FullwaveSequence ? script.Arg1.Split(' ')[0] : null;
+			foreach (string name in new[] { filename, script.SequenceFilename })
+			{
+				if (!string.IsNullOrEmpty(name) && !result.Contains(name))
+				{
+					result.Add(name);
+				}
+			}
+		}
+		GC.KeepAlive(this);
+		return result;
+	}
 
 	private unsafe void DestroyInstance()
 	{

@@ -4,6 +4,21 @@ namespace CLI;
 
 public class SqtCli : SqtBaseCli
 {
+	public unsafe SqtCli()
+	{
+		m_Instance = electretomo_Sqt_ctor();
+	}
+
+	/// <summary>
+	/// False, with an error in the log, when the file cannot be read as a sequence.
+	/// </summary>
+	public unsafe bool OpenFile(string filename)
+	{
+		bool result = electretomo_Sqt_Open(m_Instance, filename);
+		GC.KeepAlive(this);
+		return result;
+	}
+
 	public unsafe ETypeOfMeasurementCLI TypeOfMeasurement
 	{
 		get

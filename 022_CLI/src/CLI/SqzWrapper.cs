@@ -16,9 +16,9 @@ namespace CLI
             if (flag)
             {
                 Sqz* ptr = m_Instance;
-                Module1.dqx(ptr);
+                electretomo_Sqz__dtor(ptr);
                 // The size given to delete must match the native allocation.
-                Module1.delete(ptr, 490440u);
+                vc_cppcli_delete(ptr, 490440u);
             }
 
             GC.KeepAlive(this);
@@ -30,8 +30,8 @@ namespace CLI
             if (flag)
             {
                 Sqz* ptr = m_Instance;
-                Module1.dqx(ptr);
-                Module1.delete(ptr, 490440u);
+                electretomo_Sqz__dtor(ptr);
+                vc_cppcli_delete(ptr, 490440u);
             }
 
             GC.KeepAlive(this);

@@ -52,7 +52,7 @@ namespace CLI
 
                 // The native call writes the value's grid into the device grid; the caller keeps
                 // ownership of the value.
-                Module1.dpi(DevicePointer + 20, instance);
+                electretomo960_Sequence_set_Grid(DevicePointer + 20, instance);
                 // Keeps this object reachable until the native call returns, so a finaliser cannot
                 // free the instance while raw pointers into it are in use.
                 GC.KeepAlive(this);
@@ -75,7 +75,7 @@ namespace CLI
             {
                 LevelGrid* instance = value.GetInstance();
 
-                Module1.dpj(DevicePointer + 128, instance);
+                electretomo960_Sequence_set_LevelGrid(DevicePointer + 128, instance);
                 GC.KeepAlive(this);
             }
         }
@@ -141,7 +141,7 @@ namespace CLI
         {
             get
             {
-                double result = Module1.dpq(DevicePointer);
+                double result = electretomo960_InvSequence_MaxInvDepthX(DevicePointer);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -151,7 +151,7 @@ namespace CLI
         {
             get
             {
-                double result = Module1.dpr(DevicePointer);
+                double result = electretomo960_InvSequence_MaxInvDepthYOrZ(DevicePointer);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -178,7 +178,7 @@ namespace CLI
         {
             get
             {
-                uint num = Module1.dng(DevicePointer + 128);
+                uint num = electretomo960_GridLevel_NbLevels(DevicePointer + 128);
                 int result = (int)num;
                 GC.KeepAlive(this);
                 return result;
@@ -189,14 +189,14 @@ namespace CLI
         {
             get
             {
-                uint num = Module1.dpp(DevicePointer);
+                uint num = electretomo960_EstimateSequence_NbChannelsMax(DevicePointer);
                 int result = (int)num;
                 GC.KeepAlive(this);
                 return result;
             }
             set
             {
-                Module1.dpv(DevicePointer, (uint)value);
+                electretomo960_EstimateEvaluationPositionToDepth_MaxNbChannel(DevicePointer, (uint)value);
                 GC.KeepAlive(this);
             }
         }
@@ -217,13 +217,13 @@ namespace CLI
         {
             get
             {
-                int result = Module1.dkf(SettingsPointer);
+                int result = electretomo960_ConfigSyscal_get_TimeMs(SettingsPointer);
                 GC.KeepAlive(this);
                 return result;
             }
             set
             {
-                Module1.dkg(SettingsPointer, value);
+                electretomo960_ConfigSyscal_set_TimeMs(SettingsPointer, value);
                 GC.KeepAlive(this);
             }
         }
@@ -236,6 +236,12 @@ namespace CLI
                 GC.KeepAlive(this);
                 return result;
             }
+            set
+            {
+                // The timing is copied into the settings; the caller keeps its own block.
+                System.Runtime.InteropServices.NativeMemory.Copy(value.GetInstance(), SettingsPointer + 16, 92);
+                GC.KeepAlive(this);
+            }
         }
 
         /// <summary>
@@ -245,7 +251,7 @@ namespace CLI
         {
             get
             {
-                string result = ManagedFunction.char_array_to_string(Module1.bec(SettingsPointer + 108));
+                string result = ManagedFunction.char_array_to_string(std_string_c_str(SettingsPointer + 108));
                 GC.KeepAlive(this);
                 return result;
             }
@@ -253,7 +259,7 @@ namespace CLI
             {
                 sbyte* ptr = ManagedFunction.string_to_char_array(value);
 
-                Module1.AssignCString(SettingsPointer + 108, ptr);
+                std_string_assign(SettingsPointer + 108, ptr);
                 GC.KeepAlive(this);
             }
         }
@@ -320,7 +326,7 @@ namespace CLI
                 bool flag2 = (uint)((*(byte**)((byte*)quadripoles + 4) - first) / 28) <= (uint)i;
                 if (flag2)
                 {
-                    Module1.cou();
+                    std__Xout_of_range();
                     break;
                 }
 
@@ -337,7 +343,7 @@ namespace CLI
         {
             TerraDevice* ptr = m_Instance;
             SqtNative* instance = sqt.GetInstance();
-            Module1.dsk(ptr, instance);
+            electretomo960_TerraDevice_LoadSqt(ptr, instance);
             GC.KeepAlive(this);
         }
 
@@ -345,7 +351,7 @@ namespace CLI
         {
             TerraDevice* ptr = m_Instance;
             SqtNative* instance = sqt.GetInstance();
-            Module1.dsl(ptr, instance);
+            electretomo960_TerraDevice_ConvertToSqt(ptr, instance);
             GC.KeepAlive(this);
         }
 
@@ -354,13 +360,13 @@ namespace CLI
             byte* device = DevicePointer;
 
             CancelProgressCallback* progress2 = progress.GetInstance();
-            Module1.dpo(device, (ProgressCallback*)progress2);
+            electretomo960_Calcul_ComputeInjection(device, (ProgressCallback*)progress2);
             GC.KeepAlive(this);
         }
 
         public unsafe void ClearRollAlong()
         {
-            Module1.dfo((Native.RollAlongState*)((byte*)m_Instance + 12));
+            electretomo960_RollAlong_Clear((Native.RollAlongState*)((byte*)m_Instance + 12));
             GC.KeepAlive(this);
         }
 
@@ -394,35 +400,35 @@ namespace CLI
                     }
             }
 
-            Module1.dnm(num, elArray2, xGridSize, xGridSpacing, typeOfMeasurement2, typeOfFullwaveStart2, depthMaxExpected, estimatedRho);
+            electretomo960_GridLevel_FillGrid(num, elArray2, xGridSize, xGridSpacing, typeOfMeasurement2, typeOfFullwaveStart2, depthMaxExpected, estimatedRho);
             GC.KeepAlive(this);
         }
 
         public unsafe void AddLevel(int spacing, int level)
         {
             byte* num = DevicePointer + 128;
-            Module1.dna(num, spacing, level);
+            electretomo960_GridLevel_AddLevel(num, spacing, level);
             GC.KeepAlive(this);
         }
 
         public unsafe void AddLevels(int spacing, int firstLevel, int lastLevel)
         {
             byte* num = DevicePointer + 128;
-            Module1.dnb(num, spacing, firstLevel, lastLevel);
+            electretomo960_GridLevel_AddLevels(num, spacing, firstLevel, lastLevel);
             GC.KeepAlive(this);
         }
 
         public unsafe void RemoveLevel(int spacing, int level)
         {
             byte* num = DevicePointer + 128;
-            Module1.dnd(num, spacing, level);
+            electretomo960_GridLevel_RemoveLevel(num, spacing, level);
             GC.KeepAlive(this);
         }
 
         public unsafe void RemoveAllLevels()
         {
             byte* num = DevicePointer + 128;
-            Module1.dnf(num);
+            electretomo960_GridLevel_RemoveAllLevel(num);
             GC.KeepAlive(this);
         }
 
@@ -455,7 +461,7 @@ namespace CLI
                     bool flag = ptr2 != ptr3;
                     if (flag)
                     {
-                        ElectrodeDisposition electrodeDisposition = Module1.dps(DevicePointer);
+                        ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                         TGrid* grid = (TGrid*)(DevicePointer + 20);
                         list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(num, (Sequence.TQuadripole*)ptr2, grid, electrodeDisposition, progress));
                     }
@@ -498,7 +504,7 @@ namespace CLI
                             bool flag = ptr2 != ptr3;
                             if (flag)
                             {
-                                ElectrodeDisposition electrodeDisposition = Module1.dps(DevicePointer);
+                                ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                                 TGrid* grid = (TGrid*)(DevicePointer + 20);
                                 list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(num, (Sequence.TQuadripole*)ptr2, grid, electrodeDisposition, progress));
                             }

@@ -7,6 +7,23 @@ public partial class TerraDeviceCli2 : ManagedFunction, IDisposable
 {
 	protected unsafe TerraDevice* m_Instance;
 
+	private unsafe void DestroyInstance()
+	{
+		TerraDevice* instance = m_Instance;
+		if (instance != null)
+		{
+			electretomo960_TerraDevice__dtor(instance);
+			vc_cppcli_delete(instance, 32u);
+			m_Instance = null;
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void FinalizeInstance()
+	{
+		DestroyInstance();
+	}
+
 	/// <summary>
 	/// Exposes the native device pointer without transferring ownership; it is only valid until
 	/// Dispose.

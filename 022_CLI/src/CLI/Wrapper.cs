@@ -23,7 +23,7 @@ namespace CLI
 		{
 		    // Only the block is freed here; unlike the other wrappers there is no separate native
 		    // destroy call before it.
-		    Module1.delete((void*)instance1, 92);
+		    vc_cppcli_delete((void*)instance1, 92);
 		}
 		// KeepAlive keeps this object reachable until the native call has finished, so the
 		// finalizer cannot run in the middle of it.
@@ -39,7 +39,7 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    Module1.delete((void*)instance1, 92);
+		    vc_cppcli_delete((void*)instance1, 92);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -78,6 +78,32 @@ namespace CLI
 
     public class IpTimingCLI : CLI.IpTimingNative
     {
+
+	/// <summary>
+	/// Owns a new timing block; the pointer constructors wrap one owned by settings.
+	/// </summary>
+	public unsafe IpTimingCLI()
+	{
+	    this.m_Instance = (IpTiming*)New(92);
+	}
+
+	public unsafe IpTimingCLI(IpTiming* ipTiming)
+	{
+	    this.m_Instance = ipTiming;
+	}
+
+	public unsafe IpTimingCLI(byte* ipTiming)
+	{
+	    this.m_Instance = (IpTiming*)ipTiming;
+	}
+
+	/// <summary>
+	/// Windows and delays of an IP mode for an injection time.
+	/// </summary>
+	public static void GetIpWindow(CLI.EIpTiming ipMode, int timeMs, out int[] ipWindow, out int mDelay, out int vDelay)
+	{
+	    electretomo960_IpTiming_GetIpWindow(ipMode, timeMs, out ipWindow, out mDelay, out vDelay);
+	}
 
 	public unsafe CLI.EIpTiming IpMode
 	{
@@ -170,8 +196,8 @@ namespace CLI
 		    ConfigSyscalTerra* native1 = instance1;
 		    // The native destroy call runs before the memory is released, so contents owned by the
 		    // block are torn down while it is still valid.
-		    Module1.DestroyConfigSyscalTerra(native1);
-		    Module1.delete((void*)native1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 200);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -186,8 +212,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    ConfigSyscalTerra* native1 = instance1;
-		    Module1.DestroyConfigSyscalTerra(native1);
-		    Module1.delete((void*)native1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 200);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -220,6 +246,19 @@ namespace CLI
 
     public class ConfigSyscalTerraCLI : CLI.ConfigSyscalTerraNative
     {
+
+	public unsafe ConfigSyscalTerraCLI()
+	{
+	    this.m_Instance = electretomo960_ConfigSyscalTerra_ctor();
+	}
+
+	/// <summary>
+	/// Wraps settings owned elsewhere (a device); the wrapper must not outlive them.
+	/// </summary>
+	public unsafe ConfigSyscalTerraCLI(ConfigSyscalTerra* config)
+	{
+	    this.m_Instance = config;
+	}
 
 	public int NodeCommutationTime
 	{
@@ -275,14 +314,14 @@ namespace CLI
 		int num1;
 		// Time is read through the ConfigSyscal accessor, which treats the start of this block as
 		// a ConfigSyscal.
-		num1 = Module1.get_time_ms((ConfigSyscal*)this.m_Instance);
+		num1 = electretomo960_ConfigSyscal_get_TimeMs((ConfigSyscal*)this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
-		Module1.set_time_ms((ConfigSyscal*)this.m_Instance, value);
+		electretomo960_ConfigSyscal_set_TimeMs((ConfigSyscal*)this.m_Instance, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -305,7 +344,7 @@ namespace CLI
 		string text1;
 		// The sequence name lives in a native character buffer at offset 108 and is copied into a
 		// new managed string on each read.
-		text1 = ManagedFunction.char_array_to_string(Module1.getstr((Native.CharStorage*)((long)this.m_Instance + (long)108)));
+		text1 = ManagedFunction.char_array_to_string(std_string_c_str((Native.CharStorage*)((long)this.m_Instance + (long)108)));
 		GC.KeepAlive(this);
 		return text1;
 	    }
@@ -315,7 +354,7 @@ namespace CLI
 		// The managed string is converted to a native character array before being assigned into
 		// the buffer at offset 108.
 		sbyte* numPtr1 = ManagedFunction.string_to_char_array(value);
-		Module1.AssignCString((Native.CStringBuffer*)((long)this.m_Instance + (long)108), numPtr1);
+		std_string_assign((Native.CStringBuffer*)((long)this.m_Instance + (long)108), numPtr1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -679,8 +718,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    TGrid* native1 = instance1;
-		    Module1.DestroyGrid(native1);
-		    Module1.delete((void*)native1, 108);
+		    electretomo960_GridElectrode__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 108);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -695,8 +734,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    TGrid* native1 = instance1;
-		    Module1.DestroyGrid(native1);
-		    Module1.delete((void*)native1, 108);
+		    electretomo960_GridElectrode__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 108);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -746,7 +785,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_spacing_x(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -761,11 +800,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_x(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
 		GC.KeepAlive(this);
-		offset1 = Module1.get_offset_x(this.m_Instance);
+		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridx(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -776,7 +815,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_spacing_y(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -789,11 +828,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_y(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
 		GC.KeepAlive(this);
-		offset1 = Module1.get_offset_y(this.m_Instance);
+		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridy(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -804,7 +843,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_spacing_z(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -817,11 +856,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_z(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
 		GC.KeepAlive(this);
-		offset1 = Module1.get_offset_z(this.m_Instance);
+		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridz(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -832,7 +871,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_offset_x(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -847,11 +886,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_x(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_x(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridx(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -862,7 +901,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_offset_y(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -875,11 +914,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_y(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_y(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridy(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -890,7 +929,7 @@ namespace CLI
 	    get
 	    {
 		float single1;
-		single1 = Module1.get_offset_z(this.m_Instance);
+		single1 = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
 		return single1;
 	    }
@@ -903,11 +942,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		size1 = Module1.get_size_z(instance1);
+		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_z(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridz(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -918,7 +957,7 @@ namespace CLI
 	    get
 	    {
 		int num1;
-		num1 = Module1.get_size_x(this.m_Instance);
+		num1 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
@@ -932,11 +971,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		offset1 = Module1.get_offset_x(instance1);
+		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_x(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridx(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -947,7 +986,7 @@ namespace CLI
 	    get
 	    {
 		int num1;
-		num1 = Module1.get_size_y(this.m_Instance);
+		num1 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
@@ -960,11 +999,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		offset1 = Module1.get_offset_y(instance1);
+		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_y(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridy(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -975,7 +1014,7 @@ namespace CLI
 	    get
 	    {
 		int num1;
-		num1 = Module1.get_size_z(this.m_Instance);
+		num1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
@@ -988,11 +1027,11 @@ namespace CLI
 		TGrid* instance3;
 		instance1 = this.m_Instance;
 		instance3 = instance1;
-		offset1 = Module1.get_offset_z(instance1);
+		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(instance1);
 		GC.KeepAlive(this);
-		spacing1 = Module1.get_spacing_z(this.m_Instance);
+		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		Module1.set_gridz(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -1003,14 +1042,14 @@ namespace CLI
 	    get
 	    {
 		ETypeOfMeasurement etypeofmeasurement1;
-		etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+		etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 		GC.KeepAlive(this);
 		return (CLI.ETypeOfMeasurementCLI)etypeofmeasurement1;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
-		Module1.set_type_of_measurement(this.m_Instance,
+		electretomo960_GridElectrodeModifiable_set_TypeOfMeasurement(this.m_Instance,
 		    (ETypeOfMeasurement)value);
 		GC.KeepAlive(this);
 	    }
@@ -1026,21 +1065,21 @@ namespace CLI
 		List<List<int>> listlistint1 = new List<List<int>>();
 		// The number of rows depends on the measurement type: Surface uses the Y size, Line always
 		// uses one row, and any other type uses the Z size.
-		int num6 = Module1.get_size_z(this.m_Instance);
+		int num6 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
 		num2 = num6;
-		ETypeOfMeasurement etypeofmeasurement1 = Module1.get_type_of_measurement(
+		ETypeOfMeasurement etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(
 		    this.m_Instance);
 		GC.KeepAlive(this);
 		if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
 		{
-		    int num7 = Module1.get_size_y(this.m_Instance);
+		    int num7 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
 		    GC.KeepAlive(this);
 		    num2 = num7;
 		}
 		else
 		{
-		    ETypeOfMeasurement etypeofmeasurement2 = Module1.get_type_of_measurement(
+		    ETypeOfMeasurement etypeofmeasurement2 = electretomo960_GridElectrode_TypeOfMeasurement(
 			this.m_Instance);
 		    GC.KeepAlive(this);
 		    int num8;
@@ -1062,7 +1101,7 @@ namespace CLI
 		    {
 			listint1 = new List<int>();
 			num3 = 0;
-			int num9 = Module1.get_size_x(this.m_Instance);
+			int num9 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 			GC.KeepAlive(this);
 			if (0 < num9)
 			{
@@ -1070,7 +1109,7 @@ namespace CLI
 			    {
 				instance1 = this.m_Instance;
 				ETypeOfMeasurement etypeofmeasurement3 =
-				    Module1.get_type_of_measurement(instance1);
+				    electretomo960_GridElectrode_TypeOfMeasurement(instance1);
 				GC.KeepAlive(this);
 				int num10;
 				// For Surface the row index is passed as y with z kept at 0; for other types it is
@@ -1085,7 +1124,7 @@ namespace CLI
 				}
 				num5 = num10;
 				ETypeOfMeasurement etypeofmeasurement4 =
-				    Module1.get_type_of_measurement(this.m_Instance);
+				    electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 				GC.KeepAlive(this);
 				int num11;
 				if (etypeofmeasurement4 != ETypeOfMeasurement.Surface)
@@ -1097,12 +1136,12 @@ namespace CLI
 				    num11 = num1;
 				}
 				num4 = num11;
-				listint1.Add(Module1.get_electrodeID(instance1,
+				listint1.Add(electretomo960_GridElectrode_ElectrodeId(instance1,
 				    num3, num4, num5));
 				num3++;
 				// The X size is read again on each step, so the loop follows the native value if
 				// it changes during iteration.
-				num12 = Module1.get_size_x(this.m_Instance);
+				num12 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 				GC.KeepAlive(this);
 			    } while (num3 < num12);
 			}
@@ -1131,7 +1170,7 @@ namespace CLI
 	    get
 	    {
 		int num1;
-		num1 = Module1.get_mind(this.m_Instance);
+		num1 = electretomo960_GridElectrode_FirstElectrodeNum(this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
@@ -1143,7 +1182,7 @@ namespace CLI
 	    get
 	    {
 		int num1;
-		num1 = Module1.get_maxd(this.m_Instance);
+		num1 = electretomo960_GridElectrode_LastElectrodeNum(this.m_Instance);
 		GC.KeepAlive(this);
 		return num1;
 	    }
@@ -1155,7 +1194,7 @@ namespace CLI
 	    get
 	    {
 		uint num1;
-		num1 = Module1.get_nbelecs(this.m_Instance);
+		num1 = electretomo960_GridElectrode_NbElectrodes(this.m_Instance);
 		GC.KeepAlive(this);
 		// The native count is unsigned; a value above int.MaxValue becomes negative after the
 		// cast.
@@ -1169,7 +1208,7 @@ namespace CLI
 	    get
 	    {
 		bool flag1;
-		flag1 = Module1.is_elec_auto(this.m_Instance);
+		flag1 = electretomo960_GridElectrode_ElectrodeGeneratedAutomatically(this.m_Instance);
 		GC.KeepAlive(this);
 		return flag1;
 	    }
@@ -1186,7 +1225,7 @@ namespace CLI
 	    int? idElectrode1;
 	    // Existing electrodes are cleared first, so the collection fully replaces the native set
 	    // rather than adding to it.
-	    Module1.clearelec(this.m_Instance);
+	    electretomo960_GridElectrodeModifiable_ClearElectrodes(this.m_Instance);
 	    GC.KeepAlive(this);
 	    num3 = 0;
 	    if (0 < electrodes.Count)
@@ -1199,27 +1238,27 @@ namespace CLI
 			row1 = num3;
 			do
 			{
-			    spacingX = Module1.get_spacing_x(this.m_Instance);
+			    spacingX = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 			    GC.KeepAlive(this);
-			    offsetX = Module1.get_offset_x(this.m_Instance);
+			    offsetX = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 			    GC.KeepAlive(this);
 			    // Column index maps to X as index * spacing + offset; for example column 3 with
 			    // spacing 5 and offset 10 gives X = 25.
 			    num6 = (double)num4 * spacingX + offsetX;
-			    spacingZ = Module1.get_spacing_z(this.m_Instance);
+			    spacingZ = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 			    GC.KeepAlive(this);
-			    offsetZ = Module1.get_offset_z(this.m_Instance);
+			    offsetZ = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 			    GC.KeepAlive(this);
 			    // The row coordinate uses Z spacing and offset by default and is recomputed with Y
 			    // spacing and offset for Surface measurements.
 			    num5 = (double)row1 * spacingZ + offsetZ;
-			    etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+			    etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 			    GC.KeepAlive(this);
 			    if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
 			    {
-				spacingY = Module1.get_spacing_y(this.m_Instance);
+				spacingY = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 				GC.KeepAlive(this);
-				offsetY = Module1.get_offset_y(this.m_Instance);
+				offsetY = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 				GC.KeepAlive(this);
 				num5 = (double)row1 * spacingY + offsetY;
 			    }
@@ -1229,7 +1268,7 @@ namespace CLI
 			    if (idElectrode1.HasValue)
 			    {
 				int id1 = idElectrode1.Value;
-				etypeofmeasurement1 = Module1.get_type_of_measurement(this.m_Instance);
+				etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 				GC.KeepAlive(this);
 				if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
 				{
@@ -1252,39 +1291,39 @@ namespace CLI
 
 	public unsafe void removeElectrode(int num)
 	{
-	    Module1.delelec(this.m_Instance, num);
+	    electretomo960_GridElectrodeModifiable_RemoveElectrode(this.m_Instance, num);
 	    GC.KeepAlive(this);
 	}
 
 	public unsafe void clearElectrode()
 	{
-	    Module1.clearelec(this.m_Instance);
+	    electretomo960_GridElectrodeModifiable_ClearElectrodes(this.m_Instance);
 	    GC.KeepAlive(this);
 	}
 
 	public unsafe int getIdElectrode(int x, int y, int z)
 	{
 	    int num1;
-	    num1 = Module1.get_electrodeID(this.m_Instance, x, y, z);
+	    num1 = electretomo960_GridElectrode_ElectrodeId(this.m_Instance, x, y, z);
 	    GC.KeepAlive(this);
 	    return num1;
 	}
 
 	public unsafe void InitDefaultLine()
 	{
-	    Module1.init_default_line(this.m_Instance);
+	    electretomo960_GridElectrodeModifiable_InitDefaultLine(this.m_Instance);
 	    GC.KeepAlive(this);
 	}
 
 	public unsafe void InitDefaultSurface()
 	{
-	    Module1.init_default_surface(this.m_Instance);
+	    electretomo960_GridElectrodeModifiable_InitDefaultSurface(this.m_Instance);
 	    GC.KeepAlive(this);
 	}
 
 	public unsafe void InitDefaultBorehole()
 	{
-	    Module1.init_default_bh(this.m_Instance);
+	    electretomo960_GridElectrodeModifiable_InitDefaultBorehole(this.m_Instance);
 	    GC.KeepAlive(this);
 	}
     } // class GridCLI
@@ -1302,8 +1341,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    Injection* native1 = instance1;
-		    Module1.DestroyInjection(native1);
-		    Module1.delete((void*)native1, 20);
+		    electretomo960_Injection__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 20);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1318,8 +1357,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    Injection* native1 = instance1;
-		    Module1.DestroyInjection(native1);
-		    Module1.delete((void*)native1, 20);
+		    electretomo960_Injection__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 20);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1359,8 +1398,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    Injections* native1 = instance1;
-		    Module1.DestroyInjections(native1);
-		    Module1.delete((void*)native1, 8);
+		    electretomo960_Injections__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1375,8 +1414,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    Injections* native1 = instance1;
-		    Module1.DestroyInjections(native1);
-		    Module1.delete((void*)native1, 8);
+		    electretomo960_Injections__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1405,6 +1444,31 @@ namespace CLI
     public class InjectionsCLI : CLI.InjectionsNative
     {
 
+	/// <summary>
+	/// Wraps the injections of a sequence; they follow each ComputeInjection of it.
+	/// </summary>
+	public unsafe InjectionsCLI(Injections* injections)
+	{
+	    this.m_Instance = injections;
+	}
+
+	/// <summary>
+	/// Injections keyed by their A and B electrodes, in acquisition order.
+	/// </summary>
+	public unsafe Dictionary<Tuple<int, int>, CLI.InjectionCLI> ListInjections
+	{
+	    get
+	    {
+		Dictionary<Tuple<int, int>, CLI.InjectionCLI> list = new Dictionary<Tuple<int, int>, CLI.InjectionCLI>();
+		foreach (var injection in electretomo960_Injections_List(this.m_Instance))
+		{
+		    list.Add(injection.Key, new CLI.InjectionCLI(injection.Key.Item1, injection.Key.Item2, injection.Value));
+		}
+		GC.KeepAlive(this);
+		return list;
+	    }
+	}
+
 	public unsafe bool IsEmpty
 	{
 	    [return: MarshalAs(UnmanagedType.U1)]
@@ -1412,7 +1476,7 @@ namespace CLI
 	    {
 		bool flag1;
 		// Reports whether the native injection collection holds no entries.
-		flag1 = Module1.empty(this.m_Instance);
+		flag1 = electretomo960_Injections_empty(this.m_Instance);
 		GC.KeepAlive(this);
 		return flag1;
 	    }
@@ -1433,8 +1497,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    LevelGrid* native1 = instance1;
-		    Module1.DestroyLevelGrid(native1);
-		    Module1.delete((void*)native1, 8);
+		    electretomo960_GridLevel__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1449,8 +1513,8 @@ namespace CLI
 		if (instance1 != null)
 		{
 		    LevelGrid* native1 = instance1;
-		    Module1.DestroyLevelGrid(native1);
-		    Module1.delete((void*)native1, 8);
+		    electretomo960_GridLevel__dtor(native1);
+		    vc_cppcli_delete((void*)native1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
