@@ -75,20 +75,20 @@ namespace GarviTor.PoseFileProcessing
             }
 
             // Create output folders
-            if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.GSVisionFileOut, "gs-vision", out errorMessage))
+            if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.GSVisionFileOut, "gs-vision", ref errorMessage))
             {
                 return false;
             }
             if (!string.IsNullOrEmpty(m_ImagePoseFileCreatorSettings.OrbitFileOut))
             {
-                if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.OrbitFileOut, "Orbit", out errorMessage))
+                if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.OrbitFileOut, "Orbit", ref errorMessage))
                 {
                     return false;
                 }
             }
             if (!string.IsNullOrEmpty(m_ImagePoseFileCreatorSettings.TerraFileOut))
             {
-                if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.TerraFileOut, "TerraPhoto", out errorMessage))
+                if (!FolderUtilities.CreateFolderForFile(m_ImagePoseFileCreatorSettings.TerraFileOut, "TerraPhoto", ref errorMessage))
                 {
                     return false;
                 }
@@ -106,7 +106,7 @@ namespace GarviTor.PoseFileProcessing
                 //Cache up the trajectory points since we might be processing multiple flight(s) worth of time stamps
                 trajectory = m_TrajectoryPoints;
             }
-            else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ScannerType, m_ImagePoseFileCreatorSettings.TrajectoryFileIn, ref trajectory, out errorMessage))
+            else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ScannerType, m_ImagePoseFileCreatorSettings.TrajectoryFileIn, out trajectory, out errorMessage))
             {
                 return false;
             }
@@ -207,7 +207,7 @@ namespace GarviTor.PoseFileProcessing
         /// </summary>
         private bool GetCameraCalibrationInformation(out string errorMessage)
         {
-            var cameraCalibration = JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(m_ImagePoseFileCreatorSettings.CameraCalibrationFileIn, "camera calibration", out errorMessage);
+            var cameraCalibration = General.JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(m_ImagePoseFileCreatorSettings.CameraCalibrationFileIn, "camera calibration", out errorMessage);
 
             if (cameraCalibration == null)
             {

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.ComponentModel;
 using System.Reflection;
 
@@ -23,6 +26,32 @@ namespace GarviTor.General.Extensions
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The member's [Description] text, or its name when it has none.
+        /// </summary>
+        public static string Description(this Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            return field?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? value.ToString();
+        }
+
+        /// <summary>
+        /// The options for a help text, each once, as "A, B or C".
+        /// </summary>
+        public static string OptionsText(this IEnumerable<string> options)
+        {
+            var list = options.Distinct().ToList();
+            return list.Count < 2 ? string.Join("", list) : string.Join(", ", list.Take(list.Count - 1)) + " or " + list.Last();
+        }
+
+        /// <summary>
+        /// A regex that matches exactly one of the options, e.g. "^(1|2|3)$".
+        /// </summary>
+        public static string OptionsRegex(this IEnumerable<string> options)
+        {
+            return "^(" + string.Join("|", options.Distinct().Select(Regex.Escape)) + ")$";
         }
     }
 }
