@@ -62,10 +62,3 @@ namespace Electre_Terra.PopupMonitoring
     /// <summary>Self-potential modes: external reference, internal reference, or expert (with a sequence).</summary>
     public enum ModeSP { ExtRef, IntRef, Expert }
 }
-
-namespace ElectreTerraSequencer.Services.Enums.ComSyscalPro
-{
-    public enum Alert { None, DeviceVersionTooOld }
-
-    public enum Error { None, PortNotFound, NoSqzComputed, DeviceNotOk, UploadFailed, MemoryFull, Cancel }
-}
