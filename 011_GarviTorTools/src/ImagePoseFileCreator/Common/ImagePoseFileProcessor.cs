@@ -71,11 +71,11 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 			RevoTrajectoryRPHPoint[] zebTrajectoryPoints = [];
 			if (m_ImagePoseFileCreatorSettings.ScannerType == ScannerType.Horizon || m_ImagePoseFileCreatorSettings.ScannerType == ScannerType.Orbis)
 			{
-				if (!RevoTrajectoryRPHPoint.CreateFromFileForHorizon(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, ref zebTrajectoryPoints, ref errorMessage)) return false;
+				if (!RevoTrajectoryRPHPoint.CreateFromFileForHorizon(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, out zebTrajectoryPoints, out errorMessage)) return false;
 			}
-			else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, ref zebTrajectoryPoints, ref errorMessage)) return false;
+			else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, out zebTrajectoryPoints, out errorMessage)) return false;
 
-			if (!TrajectoryMaths.GetMatchedRevoData(imagePairs.Select(x => x.Key).ToArray(), 0, zebTrajectoryPoints, m_ImagePoseFileCreatorSettings.TrajectoryIndexOffset, ref indexedTrajectoryPointsAtImages, ref errorMessage)) return false;
+			if (!TrajectoryMaths.GetMatchedRevoDataAtTimes(imagePairs.Select(x => x.Key).ToArray(), 0, zebTrajectoryPoints, m_ImagePoseFileCreatorSettings.TrajectoryIndexOffset, out indexedTrajectoryPointsAtImages, out errorMessage)) return false;
 			
 			if (indexedTrajectoryPointsAtImages == null ||indexedTrajectoryPointsAtImages.Count == 0)
 			{
@@ -287,9 +287,9 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 
 			if (m_ImagePoseFileCreatorSettings.ScannerType == ScannerType.Horizon || m_ImagePoseFileCreatorSettings.ScannerType == ScannerType.Orbis)
 			{
-				if (!RevoTrajectoryRPHPoint.CreateFromFileForHorizon(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, ref m_ZebTrajectoryPoints, ref errorMessage)) return false;
+				if (!RevoTrajectoryRPHPoint.CreateFromFileForHorizon(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, out m_ZebTrajectoryPoints, out errorMessage)) return false;
 			}
-			else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, ref m_ZebTrajectoryPoints, ref errorMessage)) return false;
+			else if (!RevoTrajectoryRPHPoint.CreateFromFile(m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, out m_ZebTrajectoryPoints, out errorMessage)) return false;
 
 
 
@@ -313,11 +313,11 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 			{
 				var trajectoryPoint = trajectoryPointsAtImages[i];
 				var correctedZebPositionRotation = new System.Numerics.Quaternion();
-				QuaternionConversions.QuaternionFromRPH(trajectoryPoint.Roll, trajectoryPoint.Pitch, trajectoryPoint.Heading, ref correctedZebPositionRotation);
+				QuaternionConversions.QuaternionFromRPH(trajectoryPoint.Roll, trajectoryPoint.Pitch, trajectoryPoint.Heading, out correctedZebPositionRotation);
 
 				var correctedLeverArmsCameraPosition = new GeoXYZDataPoint();
 				if (!QuaternionLeverArms.RotateAndApplyLeverArms(new GeoXYZDataPoint(trajectoryPoint.X, trajectoryPoint.Y, trajectoryPoint.Z),
-							cameraLeverArms, correctedZebPositionRotation, ref correctedLeverArmsCameraPosition, ref errorMessage))
+							cameraLeverArms, correctedZebPositionRotation, out correctedLeverArmsCameraPosition, out errorMessage))
 					return false;
 
 				// The calibration angles are added directly to the trajectory roll, pitch and
@@ -427,7 +427,7 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 			{
 				if (!OrbitImagePoseFile.WriteFileWithAngleConversion(m_ImagePoseFileCreatorSettings.OrbitFileOut, 
 					m_ImageFilePathsOnTrajectory.Select(x => Path.GetFileName(x)).ToArray(), 
-					m_ImageTimes, m_CameraPosesAtImages, ref errorMessage))
+					m_ImageTimes, m_CameraPosesAtImages, out errorMessage))
 					return false;
 			}
 
@@ -435,7 +435,7 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 			{ 
 				if (!TerraImagePoseFile.WriteFileWithAngleConversion(m_ImagePoseFileCreatorSettings.TerraFileOut, 
 					m_ImageFilePathsOnTrajectory.Select(x => Path.GetFileName(x)).ToArray(), 
-					m_ImageTimes, m_CameraPosesAtImages, ref errorMessage))
+					m_ImageTimes, m_CameraPosesAtImages, out errorMessage))
 					return false;
 			}
 

@@ -302,7 +302,7 @@ namespace GarviTor.Tools.VisionStitcher.Common
                 if (!ImagePathAndTime.WriteToFile(m_ImageStitchingSettings.ImageTimeFileOut,
                         imagePairs.Select(x =>
                                 new ImagePathAndTime(x.Key, x.Value.StitchedFilePath, ConnectImagePoseFile.ImageType.Traditional))
-                            .ToList(), ref errorMessage))
+                            .ToList(), out errorMessage))
                     return false;
             }
             batchImageFilesThatCouldntBeDeleted = totalImageFilesThatCouldntBeDeleted;
@@ -324,7 +324,7 @@ namespace GarviTor.Tools.VisionStitcher.Common
             if (HorizonVideoYamlHandler.GetVideoTimes(m_ImageStitchingSettings.VideoTimeFileIn,
                     out var videoStart, out var numberOfFramesSinceVideoStart, out var decryptionFailureReason) ||
                 DiagnosticsFileHandler.GetVideoTimes(m_ImageStitchingSettings.VideoTimeFileIn,
-                    ref videoStart, ref numberOfFramesSinceVideoStart, ref decryptionFailureReason))
+                    out videoStart, out numberOfFramesSinceVideoStart, out decryptionFailureReason))
             {
                 // Example: a video start of 1000.5 and 20.5 frames since start give an offset of
                 // 980.

@@ -6,7 +6,7 @@ using GarviTor.General.Enumerations;
 using GarviTor.General.FileHandling;
 using GarviTor.General.Logging;
 using GarviTor.ImageProcessing.Stitching;
-using GarviTor.Tools.ImagePoseFileCreator.Common.ImagePoseFileProcessor;
+using GarviTor.Tools.ImagePoseFileCreator.Common;
 using GarviTor.Vision;
 using GarviTor.Vision.Calibration;
 using GarviTor.Zeb.FileHandling;
