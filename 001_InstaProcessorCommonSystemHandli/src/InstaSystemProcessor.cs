@@ -579,7 +579,7 @@ namespace InstaProcessor.Common.SystemHandling
                 var calibrationFiles = new List<string>();
                 foreach (var file in jsonFiles)
                 {
-                    if (JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(file, "camera calibration", out errorMessage) != null)
+                    if (GarviTor.General.JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(file, "camera calibration", out errorMessage) != null)
                     {
                         calibrationFiles.Add(file);
                     }
@@ -601,7 +601,7 @@ namespace InstaProcessor.Common.SystemHandling
             }
             else
             {
-                if (JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(m_ImagePoseFileCreatorSettings.CameraCalibrationFileIn, "camera calibration", out errorMessage) == null)
+                if (GarviTor.General.JsonUtilities.JsonFileIO<CameraCalibrationFile>.ReadFromFile(m_ImagePoseFileCreatorSettings.CameraCalibrationFileIn, "camera calibration", out errorMessage) == null)
                 {
                     errorMessage = "Invalid camera system calibration file specified.";
                     return false;

@@ -78,6 +78,7 @@ namespace GarviTor.Tools.RadiusOutlierFilter.Common
             // Nullable so a key that never appears can be told apart from one that was parsed.
             double? rad = null;
             int? neigh = null;
+            string parseErrorMessage = null;
 
             classifierParameters = new ClassifierParameters();
 
@@ -107,7 +108,7 @@ namespace GarviTor.Tools.RadiusOutlierFilter.Common
                     if (val < 1) { return false; }
                     neigh = val;
                 }
-                else if (!classifierParameters.SetParameterFromFileStrings(par, out var parseErrorMessage))
+                else if (!classifierParameters.SetParameterFromFileStrings(par, ref parseErrorMessage))
                 {
                     return false;
                 }

@@ -101,6 +101,7 @@ namespace GarviTor.Tools.NormalSpaceFilter.Common
             yBins = null;
             zBins = null;
             classifierParameters = new ClassifierParameters();
+            string parameterError = null;
 
             // A null dictionary is invalid, but an empty one passes and gives all defaults.
             if (parameterPairs == null)
@@ -204,7 +205,7 @@ namespace GarviTor.Tools.NormalSpaceFilter.Common
 
                     zBins = tempZBins;
                 }
-                else if (!classifierParameters.SetParameterFromFileStrings(parameterPair, out var _))
+                else if (!classifierParameters.SetParameterFromFileStrings(parameterPair, ref parameterError))
                 {
                     return false;
                 }
