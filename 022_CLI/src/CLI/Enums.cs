@@ -50,6 +50,18 @@ namespace CLI
         POLE_DIPOLE_DIAGONAL_FORWARD = 13,
         POLE_DIPOLE_DIAGONAL_REVERSE = 14,
         POLE_DIPOLE_COMPLETE = 15,
+        NONE = 16,
+        EDITED = 17,
+        WENNER_ALPHA = 18,
+        SCHLUMBERGER = 19,
+        WENUMBERGER = 20,
+        DOUBLEDIPOLE = 21,
+        TIP_BACK = 22,
+        PARAGRADIO = 23,
+        GALeVY = 24,
+        MATRIXKWAYS = 25,
+        MIDPOINT = 26,
+        ELECTRODEPOINT = 27,
     }
 
     public enum EErrorCli
@@ -63,12 +75,14 @@ namespace CLI
         NotRecorded = 0,
         Recorded = 1,
         RecordedWithCurrent = 2,
+        NECESSARY_DATA = 3,
     }
 
     public enum EInputSignalLevel
     {
         RhoLevel = 0,
         IpLevel = 1,
+        ET_0_25 = 2,
     }
 
     public enum EIpTiming
@@ -80,6 +94,8 @@ namespace CLI
         Programmable = 4,
         IpRho = 5,
         VRho = 6,
+        NONE = 7,
+        READER = 8,
     }
 
     public enum EModeGrid
@@ -125,6 +141,10 @@ namespace CLI
         Rx50 = 1,
         TxRx100 = 2,
         TxRx50 = 3,
+        GMAX_POINT = 4,
+        MPP = 5,
+        QMAX_POINT = 6,
+        QRHO_INLIMIT = 7,
     }
 
     /// <summary>
@@ -136,6 +156,11 @@ namespace CLI
         Line = 0,
         Surface = 1,
         Borehole = 2,
+        DIPOLE_DIPOLE = 3,
+        E2DPLUS = 4,
+        TOM_ROLLALONG = 5,
+        TYPE_2_5D = 6,
+        Time = 7,
     }
 
     public enum ETypeOfScript
@@ -163,6 +188,9 @@ namespace CLI
         SetFixedVab = 2,
         SetFixedIab = 3,
         ExternalDc = 4,
+        AVG = 5,
+        ET_undefined = 6,
+        ON_TIME = 7,
     }
 
     /// <summary>
@@ -193,6 +221,8 @@ namespace CLI
         Vab400 = 5,
         Vab800 = 6,
         Maximum = 7,
+        ET_0_32 = 8,
+        NO_CONTROL = 9,
     }
 
     public enum SeverityLogger

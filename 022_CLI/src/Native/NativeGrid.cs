@@ -202,7 +202,7 @@ public partial class ManagedFunction
         double max = 0;
         for (int a = 1; a <= 64; a++)
             for (int n = 1; n <= MaxLevel(elArray); n++)
-                if (Span(elArray, a, n) < nbElectrode) max = Math.Max(max, Depth(elArray, a, n, Rule(elArray, a, n).First()) * minSpacing);
+                if (Span(elArray, a, n) < nbElectrode) max = Math.Max(max, PatternDepth(elArray, a, n) * minSpacing);
         return (int)max;
     }
 
@@ -216,7 +216,7 @@ public partial class ManagedFunction
 
     /// <summary>Pseudo-depth of the pattern.</summary>
     public static unsafe double electretomo960_GridLevel_ReportPointYZ(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
-        => Depth(elArray, kSpacing, level, Rule(elArray, kSpacing, level).First()) * yzGridSpacing;
+        => PatternDepth(elArray, kSpacing, level) * yzGridSpacing;
 
     public static unsafe double electretomo960_GridLevel_MaxReportPointX(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => Fitting(levelGrid, elArray, xGridSize).Select(p => electretomo960_GridLevel_ReportPointX(levelGrid, p.a, p.n, elArray, xGridSize, xGridSpacing, typeOfMeasurement)).DefaultIfEmpty().Max();
@@ -236,12 +236,12 @@ public partial class ManagedFunction
         Levels(levelGrid).Clear();
         for (int a = 1; a <= 64; a++)
             for (int n = 1; n <= MaxLevel(elArray) && Span(elArray, a, n) < xGridSize; n++)
-                if (depthMaxExpected <= 0 || Depth(elArray, a, n, Rule(elArray, a, n).First()) * xGridSpacing <= depthMaxExpected)
+                if (depthMaxExpected <= 0 || PatternDepth(elArray, a, n) * xGridSpacing <= depthMaxExpected)
                     electretomo960_GridLevel_AddLevel(levelGrid, a, n);
     }
 
     // ---- array geometry: offsets along a line of A, B, M, N for spacing a and level n; -1 is an electrode at infinity ----
-    static int MaxLevel(EElectArrayType t) => t == EElectArrayType.Wenner ? 1 : 255;
+    static int MaxLevel(EElectArrayType t) => t is EElectArrayType.Wenner or EElectArrayType.WennerAlpha ? 1 : 255;
 
     internal static IEnumerable<int[]> Rule(EElectArrayType t, int a, int n)
     {
@@ -262,27 +262,34 @@ public partial class ManagedFunction
             case EElectArrayType.PoleDipoleComplete:
                 return Rule(EElectArrayType.PoleDipoleForward, a, n).Concat(Rule(EElectArrayType.PoleDipoleReverse, a, n));
             case EElectArrayType.Wenner:
+            case EElectArrayType.WennerAlpha:
                 return new[] { new[] { 0, 3 * a, a, 2 * a } };
             case EElectArrayType.WennerSchlumberger:
+            case EElectArrayType.Schlumberger:
                 return new[] { new[] { 0, 2 * n * a + a, n * a, n * a + a } };
             case EElectArrayType.SchlumbergerReciprocal:
                 return new[] { new[] { n * a, n * a + a, 0, 2 * n * a + a } };
             case EElectArrayType.Gradient:
             case EElectArrayType.MultiGradient:
                 return Enumerable.Range(1, n).Select(k => new[] { 0, (n + 2) * a, k * a, (k + 1) * a });
-            default:
+            case EElectArrayType.CompletePolePole:
+            case EElectArrayType.CrossDiagonalPolePole:
                 return new[] { new[] { 0, -1, n * a, -1 } };
+            default:
+                return Array.Empty<int[]>();
         }
     }
 
-    internal static int Span(EElectArrayType t, int a, int n) => Rule(t, a, n).SelectMany(q => q).Max();
+    internal static int Span(EElectArrayType t, int a, int n) => Rule(t, a, n).SelectMany(q => q).DefaultIfEmpty(int.MaxValue - 1).Max();
+
+    static double PatternDepth(EElectArrayType t, int a, int n) => Rule(t, a, n).Select(q => Depth(t, a, n, q)).DefaultIfEmpty().Max();
 
     /// <summary>Median depth of investigation, in electrode spacings.</summary>
     internal static double Depth(EElectArrayType t, int a, int n, int[] q)
     {
         if (q[1] < 0 && q[3] < 0) return 0.867 * n * a;
         if (q[1] < 0) return a * (0.52 + 0.4 * (n - 1));
-        if (t == EElectArrayType.Wenner) return 0.519 * a;
+        if (t is EElectArrayType.Wenner or EElectArrayType.WennerAlpha) return 0.519 * a;
         if (t == EElectArrayType.Gradient || t == EElectArrayType.MultiGradient)
             return 0.38 * Math.Min((q[2] + q[3]) / 2.0 - q[0], q[1] - (q[2] + q[3]) / 2.0);
         bool dipoleDipole = Math.Max(q[0], q[1]) < Math.Min(q[2], q[3]);

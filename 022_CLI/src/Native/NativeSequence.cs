@@ -172,7 +172,7 @@ public partial class ManagedFunction
         }
         if (quads.Count == 0)
         {
-            Log(SeverityLogger.Error, $"Not enough electrodes for the array {t} and the levels of the level grid");
+            Log(SeverityLogger.Error, Rule(t, 1, 1).Any() ? $"Not enough electrodes for the array {t} and the levels of the level grid" : $"No quadripole is defined for the array {t}");
             SetQuadripoles(seq, quads);
             return false;
         }

@@ -3,14 +3,15 @@
 // native layer keeps in its own model (see ManagedFunction.Obj).
 using System.Runtime.InteropServices;
 
-public enum ETypeOfMeasurement { Line = 0, Surface = 1, Borehole = 2 }
+public enum ETypeOfMeasurement { Line = 0, Surface = 1, Borehole = 2, DipoleDipole = 3, E2DPlus = 4, RollAlong = 5, Type2_5D = 6, Time = 7 }
 
 /// <summary>Same order and values as CLI.EElArray.</summary>
 public enum EElectArrayType
 {
     Mixed, DipoleDipole, DipoleDipoleEquatorial, PoleDipoleForward, PoleDipoleReverse, Wenner, WennerSchlumberger,
     SchlumbergerReciprocal, Gradient, CompletePolePole, CrossDiagonalPolePole, MultiGradient, DipoleDipoleDiagonal,
-    PoleDipoleDiagonalForward, PoleDipoleDiagonalReverse, PoleDipoleComplete
+    PoleDipoleDiagonalForward, PoleDipoleDiagonalReverse, PoleDipoleComplete, None, Edited, WennerAlpha, Schlumberger,
+    Wenumberger, DoubleDipole, TipBack, Paragradio, Galevy, MatrixKWays, MidPoint, ElectrodePoint
 }
 
 public enum EWaveForm { Duty100 = 0, Duty50 = 1 }
