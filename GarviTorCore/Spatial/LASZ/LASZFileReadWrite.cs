@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GarviTor.General.Logging;
 using GarviTor.Spatial.LASZFiles;
 using laszip.net;
 
@@ -10,7 +11,7 @@ namespace GarviTor.Spatial.LASZ
     /// (scale, offset, point format and variable length records); the point counts are those of the
     /// points written.
     /// </summary>
-    public static class LASZFileReadWrite
+    public static partial class LASZFileReadWrite
     {
         public static bool ReadLASZFile(string filePath, ILasPointReader pointReader, out laszip_header header, out string errorMessage, Action<string> onProgressUpdate = null)
         {
@@ -29,6 +30,63 @@ namespace GarviTor.Spatial.LASZ
             return result;
         }
 
+        public static bool ReadLASZFileXValues(string filePath, out double[] xValues, out laszip_header header, out string errorMessage)
+        {
+            var values = new double[0];
+            laszip_header readHeader = null;
+            var result = ReadPoints(filePath, h =>
+            {
+                readHeader = h;
+                values = new double[h.number_of_point_records];
+            }, (i, point, h) =>
+            {
+                values[i] = LasLazUtilities.XFromPoint(point, h);
+                return true;
+            }, out errorMessage);
+            header = readHeader;
+            xValues = values;
+            return result;
+        }
+
+        public static bool ReadLASZFile(string filePath, out double[] xValues, out double[] yValues, out double[] zValues, out laszip_header header, out string errorMessage)
+        {
+            double[] x = new double[0], y = new double[0], z = new double[0];
+            laszip_header readHeader = null;
+            var result = ReadPoints(filePath, h =>
+            {
+                readHeader = h;
+                x = new double[h.number_of_point_records];
+                y = new double[h.number_of_point_records];
+                z = new double[h.number_of_point_records];
+            }, (i, point, h) =>
+            {
+                x[i] = LasLazUtilities.XFromPoint(point, h);
+                y[i] = LasLazUtilities.YFromPoint(point, h);
+                z[i] = LasLazUtilities.ZFromPoint(point, h);
+                return true;
+            }, out errorMessage);
+            header = readHeader;
+            xValues = x;
+            yValues = y;
+            zValues = z;
+            return result;
+        }
+
+        /// <summary>
+        /// Copies the input points at the sorted indices with their coordinates replaced by the
+        /// values at the same indices; every other field is kept. The header's bounds are those of
+        /// the points written.
+        /// </summary>
+        public static bool ReadThenReplaceXYZAndWriteSortedIndicesToLASZFile(Logger logger, string inputFilePath, string outputFilePath,
+            double[] xValues, double[] yValues, double[] zValues, int[] sortedIndices, out string errorMessage)
+        {
+            return CopySortedPoints(inputFilePath, outputFilePath, new List<int>(sortedIndices), (i, point, header) =>
+            {
+                LasLazUtilities.SetPointCoordinates(point, header, xValues[i], yValues[i], zValues[i]);
+                return point;
+            }, true, out errorMessage, logger == null ? null : logger.Info);
+        }
+
         public static bool ReadAndWriteSortedPointsToLASZFile(string inputFilePath, string outputFilePath, List<int> sortedIndices, out string errorMessage, Action<string> onProgressUpdate = null) =>
             ReadAndWriteSortedPointsToLASZFile(inputFilePath, outputFilePath, sortedIndices, null, false, out errorMessage, onProgressUpdate);
 
@@ -38,7 +96,12 @@ namespace GarviTor.Spatial.LASZ
         /// updateExtents the output header's bounds are those of the points written.
         /// </summary>
         public static bool ReadAndWriteSortedPointsToLASZFile(string inputFilePath, string outputFilePath, List<int> sortedIndices,
-            Func<int, laszip_point, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate = null)
+            Func<int, laszip_point, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate = null) =>
+            CopySortedPoints(inputFilePath, outputFilePath, sortedIndices, updatePoint == null ? null : (i, point, header) => updatePoint(i, point),
+                updateExtents, out errorMessage, onProgressUpdate);
+
+        private static bool CopySortedPoints(string inputFilePath, string outputFilePath, List<int> sortedIndices,
+            Func<int, laszip_point, laszip_header, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate)
         {
             var writer = laszip_dll.laszip_create();
             var extents = new ExtentsAccumulator();
@@ -66,7 +129,7 @@ namespace GarviTor.Spatial.LASZ
                     return true;
                 }
 
-                writer.point = updatePoint != null ? updatePoint(i, point) : point;
+                writer.point = updatePoint != null ? updatePoint(i, point, header) : point;
                 extents.Add(writer.point, header);
                 writer.laszip_write_point();
                 next++;
