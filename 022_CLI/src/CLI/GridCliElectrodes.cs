@@ -41,6 +41,7 @@ public partial class GridCLI
 		{
 			list.Add(GetElectrode(ids[i]));
 		}
+		GC.KeepAlive(progress);
 		GC.KeepAlive(this);
 		return list;
 	}
@@ -65,5 +66,6 @@ public partial class GridCLI
 			}
 			addItemsElectrodes(ids, offset + row * spacing, duplicates);
 		}
+		GC.KeepAlive(cancel);
 	}
 }

@@ -143,6 +143,7 @@ public partial class TerraDeviceCli
 		NbInjectionWithoutOpti = withoutOpti[1];
 		NbChannelUsedWithoutOpti = withoutOpti[2];
 		EstimatedAcqTimeWithoutOpti = timeWithoutOpti;
+		GC.KeepAlive(progress);
 		GC.KeepAlive(this);
 	}
 
@@ -154,6 +155,7 @@ public partial class TerraDeviceCli
 		ClearRollAlong();
 		*(uint*)((byte*)m_Instance + 12) = electretomo960_RollAlong_Compute(DevicePointer, nbElectrodeToMoveX, nbElectrodeToMoveY, highResolution, out oldMemory);
 		Progress(progress.GetInstance(), 1, 1);
+		GC.KeepAlive(progress);
 		GC.KeepAlive(this);
 	}
 
@@ -175,6 +177,7 @@ public partial class TerraDeviceCli
 				}
 			}
 		}
+		GC.KeepAlive(progress);
 		GC.KeepAlive(this);
 		return list;
 	}
