@@ -10,6 +10,7 @@ namespace Electre_Terra.User_Controls
         public UserControlExplorer()
         {
             InitializeComponent();
+            explorer_extern.DriveType = System.IO.DriveType.Removable;
             explorer_main.Refresh();
             explorer_extern.Refresh();
         }
