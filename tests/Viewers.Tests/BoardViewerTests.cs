@@ -8,10 +8,13 @@ using BoardViewer;
 using Kitware.VTK;
 using Xunit;
 
+// The WinForms tests answer modal dialogs by looking through Application.OpenForms, which every
+// test class shares, so the classes of this assembly run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Viewers.Tests
 {
     /// <summary>BoardViewer's Form1 on board data the tests write, driven through its own handlers.</summary>
-    [Collection("WinForms")]
     public class BoardViewerTests
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
