@@ -54,7 +54,7 @@ public partial class GridCLI
 	public static unsafe void FillGridElectrode(ClearItemsElectrodesCallback clearItemsElectrodes, AddItemsElectrodesCallback addItemsElectrodes, EModeGrid modeGrid, ETypeOfMeasurementCLI typeOfMeasurement, int xSize, int ySize, float offset, float spacing, CancelProgressCallbackCli cancel)
 	{
 		clearItemsElectrodes();
-		int rows = typeOfMeasurement == ETypeOfMeasurementCLI.Line ? 1 : ySize;
+		int rows = typeOfMeasurement is ETypeOfMeasurementCLI.Surface or ETypeOfMeasurementCLI.TYPE_2_5D or ETypeOfMeasurementCLI.Borehole ? ySize : 1;
 		for (int row = 0; row < rows && !Progress(cancel.GetInstance(), row, rows); row++)
 		{
 			List<int?> ids = new List<int?>();

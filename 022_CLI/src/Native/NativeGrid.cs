@@ -25,13 +25,15 @@ public partial class ManagedFunction
             return copy;
         }
 
-        /// <summary>Surface rows run along Y, every other type along Z; a line has one row.</summary>
-        public int RowAxis => Type == ETypeOfMeasurement.Surface ? 1 : 2;
+        /// <summary>Surface (and 2.5D) rows run along Y, borehole rows along Z; the other types are one line.</summary>
+        public int RowAxis => Type is ETypeOfMeasurement.Surface or ETypeOfMeasurement.Type2_5D ? 1 : 2;
 
-        public int Rows => Type == ETypeOfMeasurement.Line ? 1 : Size[RowAxis];
+        public bool IsLine => Type is not (ETypeOfMeasurement.Surface or ETypeOfMeasurement.Type2_5D or ETypeOfMeasurement.Borehole);
+
+        public int Rows => IsLine ? 1 : Size[RowAxis];
 
         public (int x, int row) Node(double[] e)
-            => ((int)Math.Round((e[0] - Offset[0]) / Spacing[0]), Type == ETypeOfMeasurement.Line ? 0 : (int)Math.Round((e[RowAxis] - Offset[RowAxis]) / Spacing[RowAxis]));
+            => ((int)Math.Round((e[0] - Offset[0]) / Spacing[0]), IsLine ? 0 : (int)Math.Round((e[RowAxis] - Offset[RowAxis]) / Spacing[RowAxis]));
 
         public int IdAt(int x, int row)
         {
@@ -58,7 +60,7 @@ public partial class ManagedFunction
                 for (int x = 0; x < Size[0]; x++)
                 {
                     double[] e = { x * Spacing[0] + Offset[0], 0, 0, 0 };
-                    if (Type != ETypeOfMeasurement.Line) e[RowAxis] = row * Spacing[RowAxis] + Offset[RowAxis];
+                    if (!IsLine) e[RowAxis] = row * Spacing[RowAxis] + Offset[RowAxis];
                     if (Type == ETypeOfMeasurement.Borehole) e[3] = e[2];
                     Electrodes[row * Size[0] + x + 1] = e;
                 }

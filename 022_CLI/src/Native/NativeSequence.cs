@@ -232,11 +232,11 @@ public partial class ManagedFunction
         double dx = g.Spacing[0], dr = g.Spacing[g.RowAxis];
         var lines = new List<(int[] ids, double step)>();
         for (int r = 0; r < rows; r++) lines.Add((Enumerable.Range(0, cols).Select(c => nodes[r, c]).ToArray(), dx));
-        if (g.Type == ETypeOfMeasurement.Line) return lines;
+        if (g.IsLine) return lines;
         if (g.Type == ETypeOfMeasurement.Borehole) lines.Clear();
         for (int c = 0; c < cols; c++) lines.Add((Enumerable.Range(0, rows).Select(r => nodes[r, c]).ToArray(), dr));
         bool diagonal = t is EElectArrayType.CrossDiagonalPolePole or EElectArrayType.DipoleDipoleDiagonal or EElectArrayType.PoleDipoleDiagonalForward or EElectArrayType.PoleDipoleDiagonalReverse;
-        if (diagonal && g.Type == ETypeOfMeasurement.Surface)
+        if (diagonal && g.RowAxis == 1)
             for (int d = -rows + 1; d < cols; d++)
             {
                 lines.Add((Enumerable.Range(0, rows).Where(r => r + d >= 0 && r + d < cols).Select(r => nodes[r, r + d]).ToArray(), Math.Sqrt(dx * dx + dr * dr)));
@@ -256,7 +256,7 @@ public partial class ManagedFunction
         if (t == EElectArrayType.DipoleDipoleEquatorial)
         {
             int[,] nodes = g.Nodes();
-            if (g.Type != ETypeOfMeasurement.Surface) yield break;
+            if (g.RowAxis != 1) yield break;
             for (int r = 0; r + n < nodes.GetLength(0); r++)
                 for (int s = 0; s + a < nodes.GetLength(1); s++)
                 {
@@ -317,7 +317,7 @@ public partial class ManagedFunction
         CopySequence(roll, seq);
         B(roll, 180) = (byte)(highResolution ? 1 : 0);
         GridModel g = Grid((byte*)roll + 20);
-        int rowMove = g.Type == ETypeOfMeasurement.Line ? 0 : (int)moveY;
+        int rowMove = g.IsLine ? 0 : (int)moveY;
         foreach (double[] e in g.Electrodes.Values)
         {
             e[0] += moveX * g.Spacing[0];
