@@ -122,7 +122,8 @@ namespace GarviTor.ImageProcessing.Projecting
                     var theta = Math.Acos(Math.Clamp(lx, -1.0, 1.0));
                     if (theta > halfFieldOfView)
                         continue;
-                    var radius = lens.FocalLength * (theta + lens.K1 * Math.Pow(theta, 3) + lens.K2 * Math.Pow(theta, 5));
+                    var thetaSquared = theta * theta;
+                    var radius = lens.FocalLength * theta * (1 + thetaSquared * (lens.K1 + lens.K2 * thetaSquared));
                     // Image x runs to the lens's right (-y), image y runs down (-z).
                     var right = -ly;
                     var down = -lz;
