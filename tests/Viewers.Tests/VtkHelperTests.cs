@@ -66,7 +66,9 @@ namespace Viewers.Tests
             Assert.Equal(new double[] { 0, 1, 0 }, indexed.GetColor(0).Take(3).Select(c => Math.Round(c, 2)));
 
             LookupTable scheme = LookupTable.Generate(data, vtkColorSeries.ColorSchemes.BREWER_QUALITATIVE_SET1, vtkColorSeries.LUTMode.CATEGORICAL, new List<string> { "a", "b", "c" });
-            Assert.Equal(3, data.Select(v => string.Join(",", scheme.GetColor(v))).Distinct().Count());
+            // Categorical: the series' colours in the order of the values (Brewer Set1 starts E41A1C, 377EB8).
+            Assert.Equal(new double[] { 228, 26, 28 }, scheme.GetColor(0).Take(3).Select(c => Math.Round(c * 255)));
+            Assert.Equal(new double[] { 55, 126, 184 }, scheme.GetColor(5).Take(3).Select(c => Math.Round(c * 255)));
         }
 
         static double[] Direction(vtkCamera camera)
