@@ -3,7 +3,7 @@ using System;
 namespace CLI
 {
     /// <summary>
-    /// Owns the native Sqz instance and frees it through dqx and then delete, sized 490440 bytes.
+    /// Owns the native Sqz instance and frees it through its destructor and then delete, sized 490440 bytes.
     /// </summary>
     public class SqzWrapper : ManagedFunction, IDisposable
     {

@@ -32,7 +32,7 @@ public partial class ManagedFunction
 
     internal static unsafe ref nint P(void* p, int offset) => ref *(nint*)((byte*)p + offset);
 
-    public static unsafe void vc_cppcli_delete(void* p, uint size)
+    internal static unsafe void vc_cppcli_delete(void* p, uint size)
     {
         Drop(p);
         NativeMemory.Free(p);
@@ -57,12 +57,12 @@ public partial class ManagedFunction
 
     class StringModel { public byte[] Chars = s_empty; }
 
-    public static unsafe sbyte* std_string_c_str(void* str)
+    internal static unsafe sbyte* std_string_c_str(void* str)
     {
         fixed (byte* chars = Obj<StringModel>(str).Chars) return (sbyte*)chars;
     }
 
-    public static unsafe void std_string_assign(void* str, sbyte* chars)
+    internal static unsafe void std_string_assign(void* str, sbyte* chars)
     {
         byte[] copy = GC.AllocateArray<byte>(StrLen(chars) + 1, pinned: true);
         Marshal.Copy((nint)chars, copy, 0, copy.Length - 1);
@@ -73,14 +73,14 @@ public partial class ManagedFunction
 
     internal static unsafe void SetString(void* str, string value) => std_string_assign(str, string_to_char_array(value));
 
-    public static void std__Xout_of_range() => throw new ArgumentOutOfRangeException(null, "invalid vector subscript");
+    internal static void std__Xout_of_range() => throw new ArgumentOutOfRangeException(null, "invalid vector subscript");
 
     // ---- log registry behind Logger ----
-    public static unsafe void* vc_ElectreTerraLog_registry_get_instance() => null;
+    internal static unsafe void* vc_ElectreTerraLog_registry_get_instance() => null;
 
-    public static unsafe bool vc_ElectreTerraLog_registry_has_log(void* registry) => !s_log.IsEmpty;
+    internal static unsafe bool vc_ElectreTerraLog_registry_has_log(void* registry) => !s_log.IsEmpty;
 
-    public static unsafe Tuple<DateTime, Tuple<SeverityLogger, string>> vc_ElectreTerraLog_registry_pop_log(void* registry)
+    internal static unsafe Tuple<DateTime, Tuple<SeverityLogger, string>> vc_ElectreTerraLog_registry_pop_log(void* registry)
         => s_log.TryDequeue(out var entry) ? entry : null;
 
     internal static void Log(SeverityLogger severity, string message) => s_log.Enqueue(Tuple.Create(DateTime.Now, Tuple.Create(severity, message)));
@@ -100,11 +100,11 @@ public partial class ManagedFunction
     }
 
     // ---- settings ----
-    public static unsafe int electretomo960_ConfigSyscal_get_TimeMs(void* config) => I(config, 12);
+    internal static unsafe int electretomo960_ConfigSyscal_get_TimeMs(void* config) => I(config, 12);
 
-    public static unsafe void electretomo960_ConfigSyscal_set_TimeMs(void* config, int value) => I(config, 12) = value;
+    internal static unsafe void electretomo960_ConfigSyscal_set_TimeMs(void* config, int value) => I(config, 12) = value;
 
-    public static unsafe ConfigSyscalTerra* electretomo960_ConfigSyscalTerra_ctor()
+    internal static unsafe ConfigSyscalTerra* electretomo960_ConfigSyscalTerra_ctor()
     {
         void* c = New(200);
         I(c, 4) = 3; I(c, 8) = 6; I(c, 12) = 250;
@@ -115,9 +115,9 @@ public partial class ManagedFunction
         return (ConfigSyscalTerra*)c;
     }
 
-    public static unsafe void electretomo960_ConfigSyscalTerra__dtor(void* config) => Drop((byte*)config + 108);
+    internal static unsafe void electretomo960_ConfigSyscalTerra__dtor(void* config) => Drop((byte*)config + 108);
 
-    public static unsafe void electretomo960_IpTiming_Default(void* ipTiming, int timeMs)
+    internal static unsafe void electretomo960_IpTiming_Default(void* ipTiming, int timeMs)
     {
         electretomo960_IpTiming_GetIpWindow((EIpTiming)I(ipTiming, 0), timeMs, out int[] windows, out I(ipTiming, 84), out I(ipTiming, 88));
         Marshal.Copy(windows, 0, (nint)((byte*)ipTiming + 4), 20);
@@ -129,7 +129,7 @@ public partial class ManagedFunction
     /// (semi-logarithmic), ten doubling widths (logarithmic, Cole-Cole); programmable and the
     /// resistivity-only modes get none.
     /// </summary>
-    public static void electretomo960_IpTiming_GetIpWindow(EIpTiming mode, int timeMs, out int[] windows, out int mDelay, out int vDelay)
+    internal static void electretomo960_IpTiming_GetIpWindow(EIpTiming mode, int timeMs, out int[] windows, out int mDelay, out int vDelay)
     {
         windows = new int[20];
         vDelay = timeMs / 2;

@@ -19,7 +19,7 @@ public partial class ManagedFunction
         public bool MaxQuadReached;
     }
 
-    public static unsafe TerraDevice* electretomo960_TerraDevice_ctor()
+    internal static unsafe TerraDevice* electretomo960_TerraDevice_ctor()
     {
         void* d = New(32);
         P(d, 4) = (nint)electretomo960_Sequence_ctor();
@@ -27,7 +27,7 @@ public partial class ManagedFunction
         return (TerraDevice*)d;
     }
 
-    public static unsafe void electretomo960_TerraDevice__dtor(void* device)
+    internal static unsafe void electretomo960_TerraDevice__dtor(void* device)
     {
         electretomo960_RollAlong_Clear((byte*)device + 12);
         electretomo960_Sequence__dtor((void*)P(device, 4));
@@ -108,20 +108,20 @@ public partial class ManagedFunction
     static unsafe ILookup<string, string> Values(void* sqt)
         => Obj<SqtModel>(sqt).Lines.Select(l => l.Split('=', 2)).Where(kv => kv.Length == 2).ToLookup(kv => kv[0], kv => kv[1]);
 
-    public static unsafe SqtNative* electretomo_Sqt_ctor() => (SqtNative*)New(624);
+    internal static unsafe SqtNative* electretomo_Sqt_ctor() => (SqtNative*)New(624);
 
-    public static unsafe void electretomo_Sqt_dtor(void* sqt) => Drop(sqt);
+    internal static unsafe void electretomo_Sqt_dtor(void* sqt) => Drop(sqt);
 
-    public static unsafe ETypeOfMeasurement electretomo_Sqt_get_TypeOfMeasurement(void* sqt) => (ETypeOfMeasurement)int.Parse(Values(sqt)["TypeOfMeasurement"].First(), C);
+    internal static unsafe ETypeOfMeasurement electretomo_Sqt_get_TypeOfMeasurement(void* sqt) => (ETypeOfMeasurement)int.Parse(Values(sqt)["TypeOfMeasurement"].First(), C);
 
-    public static unsafe void electretomo_Sqt_set_TypeOfMeasurement(void* sqt, ETypeOfMeasurement type)
+    internal static unsafe void electretomo_Sqt_set_TypeOfMeasurement(void* sqt, ETypeOfMeasurement type)
     {
         List<string> lines = Obj<SqtModel>(sqt).Lines;
         lines[lines.FindIndex(l => l.StartsWith("TypeOfMeasurement="))] = "TypeOfMeasurement=" + (int)type;
     }
 
     /// <summary>False, with an error logged, when the file is missing or is no .sqt.</summary>
-    public static unsafe bool electretomo_Sqt_Open(void* sqt, string filename)
+    internal static unsafe bool electretomo_Sqt_Open(void* sqt, string filename)
     {
         string[] lines = File.Exists(filename) ? File.ReadAllLines(filename) : Array.Empty<string>();
         if (lines.FirstOrDefault() != "ElectreTerraSqt=1" || !lines.Any(l => l.StartsWith("TypeOfMeasurement=")))
@@ -133,7 +133,7 @@ public partial class ManagedFunction
         return true;
     }
 
-    public static unsafe bool electretomo_Sqt_Save(void* sqt, string filename)
+    internal static unsafe bool electretomo_Sqt_Save(void* sqt, string filename)
     {
         try
         {
@@ -147,7 +147,7 @@ public partial class ManagedFunction
         }
     }
 
-    public static unsafe void electretomo960_TerraDevice_ConvertToSqt(void* device, void* sqt)
+    internal static unsafe void electretomo960_TerraDevice_ConvertToSqt(void* device, void* sqt)
     {
         var lines = new List<string> { "ElectreTerraSqt=1" };
         WriteConfig(lines, (void*)P(device, 20));
@@ -157,7 +157,7 @@ public partial class ManagedFunction
         Obj<SqtModel>(sqt).Lines = lines;
     }
 
-    public static unsafe void electretomo960_TerraDevice_LoadSqt(void* device, void* sqt)
+    internal static unsafe void electretomo960_TerraDevice_LoadSqt(void* device, void* sqt)
     {
         var v = Values(sqt);
         void* config = (void*)P(device, 20), seq = (void*)P(device, 4);
@@ -190,9 +190,9 @@ public partial class ManagedFunction
     }
 
     // ---- .sqz: "ElectreTerraSqz=1", the settings, the electrodes and "Quadripole=A B M N" lines ----
-    public static unsafe void electretomo_Sqz__dtor(void* sqz) => Drop(sqz);
+    internal static unsafe void electretomo_Sqz__dtor(void* sqz) => Drop(sqz);
 
-    public static unsafe bool electretomo_Sqz_Write(void* sqz, string filename, void* config, void* seq)
+    internal static unsafe bool electretomo_Sqz_Write(void* sqz, string filename, void* config, void* seq)
     {
         var lines = new List<string> { "ElectreTerraSqz=1" };
         WriteConfig(lines, config);
@@ -202,9 +202,9 @@ public partial class ManagedFunction
     }
 
     // ---- .txt: "#Electrode id x y z" lines then "#Quadripole A B M N" lines ----
-    public static unsafe void sequence_file_Txt_Free(void* txt) => Drop(txt);
+    internal static unsafe void sequence_file_Txt_Free(void* txt) => Drop(txt);
 
-    public static unsafe bool sequence_file_Txt_Write(string filename, void* seq)
+    internal static unsafe bool sequence_file_Txt_Write(string filename, void* seq)
     {
         var lines = new List<string> { "#Electrode id x y z" };
         lines.AddRange(Grid((byte*)seq + 20).Electrodes.Select(e => Join(e.Key, e.Value[0], e.Value[1], e.Value[2])));
@@ -227,7 +227,7 @@ public partial class ManagedFunction
     /// the sequence's. Returns the lines that could not be read (none on success); nothing changes
     /// then.
     /// </summary>
-    public static unsafe List<string> sequence_file_Txt_Read(string filename, void* seq)
+    internal static unsafe List<string> sequence_file_Txt_Read(string filename, void* seq)
     {
         var bad = new List<string>();
         var v = new List<string>();
@@ -262,14 +262,14 @@ public partial class ManagedFunction
     // ---- .scr monitoring scripts: one tab-separated line per command ----
     class ScriptModel { public List<Script> Scripts = new(); }
 
-    public static unsafe ScriptMonitoring* vc_common_ScriptMonitor_ctor()
+    internal static unsafe ScriptMonitoring* vc_common_ScriptMonitor_ctor()
     {
         void* p = New(8);
         I(p, 4) = (int)NewHandle(New(1));
         return (ScriptMonitoring*)p;
     }
 
-    public static unsafe void vc_common_ScriptMonitor_free(uint handle)
+    internal static unsafe void vc_common_ScriptMonitor_free(uint handle)
     {
         void* p = vc_handle_get(handle);
         s_handles.TryRemove(handle, out _);
@@ -282,7 +282,7 @@ public partial class ManagedFunction
     /// Columns: TypeOfScript, Cmd, Arg1, Arg2, ScheduleDate, FirstElectrode, LastElectrode,
     /// SequenceFilename, then the 13 full-wave settings in TFullwaveConfig order.
     /// </summary>
-    public static unsafe bool vc_common_ScriptMonitor_load(uint handle, string filename)
+    internal static unsafe bool vc_common_ScriptMonitor_load(uint handle, string filename)
     {
         var scripts = new List<Script>();
         foreach (string line in File.ReadAllLines(filename).Where(l => l.Length > 0))
@@ -307,7 +307,7 @@ public partial class ManagedFunction
         return true;
     }
 
-    public static unsafe bool vc_common_ScriptMonitor_updateAndSave(uint handle, List<Script> scripts, string filename)
+    internal static unsafe bool vc_common_ScriptMonitor_updateAndSave(uint handle, List<Script> scripts, string filename)
     {
         for (int i = 0; i < scripts.Count; i++) scripts[i].Index = i;
         Scripts(handle).Clear();
@@ -334,13 +334,13 @@ public partial class ManagedFunction
     // ---- instrument port (USB stand-in in stubs/SyscalUsb) ----
     class PortModel { public SyscalUsb.UsbPort Port; }
 
-    public static unsafe TPortUSB* vc_TPortUSB_ctor() => (TPortUSB*)New(16);
+    internal static unsafe TPortUSB* vc_TPortUSB_ctor() => (TPortUSB*)New(16);
 
-    public static unsafe bool vc_TPortVirt_Open(void* port) => (Obj<PortModel>(port).Port ??= SyscalUsb.UsbPort.Find()) != null;
+    internal static unsafe bool vc_TPortVirt_Open(void* port) => (Obj<PortModel>(port).Port ??= SyscalUsb.UsbPort.Find()) != null;
 
-    public static unsafe int vc_TPortVirt_Upload(void* port, byte[] sqz) => Obj<PortModel>(port).Port.Upload(sqz);
+    internal static unsafe int vc_TPortVirt_Upload(void* port, byte[] sqz) => Obj<PortModel>(port).Port.Upload(sqz);
 
-    public static unsafe void vc_TPortVirt_Close(void* port)
+    internal static unsafe void vc_TPortVirt_Close(void* port)
     {
         Obj<PortModel>(port).Port?.Close();
         Drop(port);

@@ -70,18 +70,18 @@ public partial class ManagedFunction
 
     internal static unsafe GridModel Grid(void* grid) => Obj<GridModel>(grid);
 
-    public static unsafe float electretomo960_GridElectrodeModifiable_XGridSpacing(void* grid) => Grid(grid).Spacing[0];
-    public static unsafe float electretomo960_GridElectrodeModifiable_YGridSpacing(void* grid) => Grid(grid).Spacing[1];
-    public static unsafe float electretomo960_GridElectrodeModifiable_ZGridSpacing(void* grid) => Grid(grid).Spacing[2];
-    public static unsafe float electretomo960_GridElectrodeModifiable_XGridOffset(void* grid) => Grid(grid).Offset[0];
-    public static unsafe float electretomo960_GridElectrodeModifiable_YGridOffset(void* grid) => Grid(grid).Offset[1];
-    public static unsafe float electretomo960_GridElectrodeModifiable_ZGridOffset(void* grid) => Grid(grid).Offset[2];
-    public static unsafe int electretomo960_GridElectrodeModifiable_XNoGridSize(void* grid) => Grid(grid).Size[0];
-    public static unsafe int electretomo960_GridElectrodeModifiable_YNoGridSize(void* grid) => Grid(grid).Size[1];
-    public static unsafe int electretomo960_GridElectrodeModifiable_ZNoGridSize(void* grid) => Grid(grid).Size[2];
-    public static unsafe void electretomo960_GridElectrodeModifiable_SetXGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 0, spacing, offset, size);
-    public static unsafe void electretomo960_GridElectrodeModifiable_SetYGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 1, spacing, offset, size);
-    public static unsafe void electretomo960_GridElectrodeModifiable_SetZGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 2, spacing, offset, size);
+    internal static unsafe float electretomo960_GridElectrodeModifiable_XGridSpacing(void* grid) => Grid(grid).Spacing[0];
+    internal static unsafe float electretomo960_GridElectrodeModifiable_YGridSpacing(void* grid) => Grid(grid).Spacing[1];
+    internal static unsafe float electretomo960_GridElectrodeModifiable_ZGridSpacing(void* grid) => Grid(grid).Spacing[2];
+    internal static unsafe float electretomo960_GridElectrodeModifiable_XGridOffset(void* grid) => Grid(grid).Offset[0];
+    internal static unsafe float electretomo960_GridElectrodeModifiable_YGridOffset(void* grid) => Grid(grid).Offset[1];
+    internal static unsafe float electretomo960_GridElectrodeModifiable_ZGridOffset(void* grid) => Grid(grid).Offset[2];
+    internal static unsafe int electretomo960_GridElectrodeModifiable_XNoGridSize(void* grid) => Grid(grid).Size[0];
+    internal static unsafe int electretomo960_GridElectrodeModifiable_YNoGridSize(void* grid) => Grid(grid).Size[1];
+    internal static unsafe int electretomo960_GridElectrodeModifiable_ZNoGridSize(void* grid) => Grid(grid).Size[2];
+    internal static unsafe void electretomo960_GridElectrodeModifiable_SetXGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 0, spacing, offset, size);
+    internal static unsafe void electretomo960_GridElectrodeModifiable_SetYGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 1, spacing, offset, size);
+    internal static unsafe void electretomo960_GridElectrodeModifiable_SetZGrid(void* grid, float spacing, float offset, int size) => SetAxis(grid, 2, spacing, offset, size);
 
     /// <summary>Electrodes generated automatically follow the new axis; others stay where they are.</summary>
     static unsafe void SetAxis(void* grid, int axis, float spacing, float offset, int size)
@@ -91,56 +91,56 @@ public partial class ManagedFunction
         if (g.Auto) g.Generate();
     }
 
-    public static unsafe ETypeOfMeasurement electretomo960_GridElectrode_TypeOfMeasurement(void* grid) => Grid(grid).Type;
+    internal static unsafe ETypeOfMeasurement electretomo960_GridElectrode_TypeOfMeasurement(void* grid) => Grid(grid).Type;
 
-    public static unsafe void electretomo960_GridElectrodeModifiable_set_TypeOfMeasurement(void* grid, ETypeOfMeasurement type)
+    internal static unsafe void electretomo960_GridElectrodeModifiable_set_TypeOfMeasurement(void* grid, ETypeOfMeasurement type)
     {
         Grid(grid).Type = type;
         if (Grid(grid).Auto) Grid(grid).Generate();
     }
 
-    public static unsafe int electretomo960_GridElectrode_ElectrodeId(void* grid, int x, int y, int z)
+    internal static unsafe int electretomo960_GridElectrode_ElectrodeId(void* grid, int x, int y, int z)
         => Grid(grid).IdAt(x, Grid(grid).Type == ETypeOfMeasurement.Surface ? y : z);
 
-    public static unsafe int electretomo960_GridElectrode_FirstElectrodeNum(void* grid) => Grid(grid).Electrodes.Count == 0 ? 0 : Grid(grid).Electrodes.Keys.First();
+    internal static unsafe int electretomo960_GridElectrode_FirstElectrodeNum(void* grid) => Grid(grid).Electrodes.Count == 0 ? 0 : Grid(grid).Electrodes.Keys.First();
 
-    public static unsafe int electretomo960_GridElectrode_LastElectrodeNum(void* grid) => Grid(grid).Electrodes.Count == 0 ? 0 : Grid(grid).Electrodes.Keys.Last();
+    internal static unsafe int electretomo960_GridElectrode_LastElectrodeNum(void* grid) => Grid(grid).Electrodes.Count == 0 ? 0 : Grid(grid).Electrodes.Keys.Last();
 
-    public static unsafe uint electretomo960_GridElectrode_NbElectrodes(void* grid) => (uint)Grid(grid).Electrodes.Count;
+    internal static unsafe uint electretomo960_GridElectrode_NbElectrodes(void* grid) => (uint)Grid(grid).Electrodes.Count;
 
-    public static unsafe bool electretomo960_GridElectrode_ElectrodeGeneratedAutomatically(void* grid) => Grid(grid).Auto;
+    internal static unsafe bool electretomo960_GridElectrode_ElectrodeGeneratedAutomatically(void* grid) => Grid(grid).Auto;
 
-    public static unsafe int[] electretomo960_GridElectrode_ElectrodeIds(void* grid) => Grid(grid).Electrodes.Keys.ToArray();
+    internal static unsafe int[] electretomo960_GridElectrode_ElectrodeIds(void* grid) => Grid(grid).Electrodes.Keys.ToArray();
 
     /// <summary>Writes x, y, z and depth of electrode id; false when the grid has no such electrode.</summary>
-    public static unsafe bool electretomo960_GridElectrode_GetElectrode(void* grid, int id, double* xyzDepth)
+    internal static unsafe bool electretomo960_GridElectrode_GetElectrode(void* grid, int id, double* xyzDepth)
     {
         if (!Grid(grid).Electrodes.TryGetValue(id, out double[] e)) return false;
         for (int i = 0; i < 4; i++) xyzDepth[i] = e[i];
         return true;
     }
 
-    public static unsafe void electretomo960_GridElectrodeModifiable_AddElectrode(void* grid, int id, double x, double y, double z, double depth)
+    internal static unsafe void electretomo960_GridElectrodeModifiable_AddElectrode(void* grid, int id, double x, double y, double z, double depth)
     {
         Grid(grid).Electrodes[id] = new[] { x, y, z, depth };
         Grid(grid).Auto = false;
     }
 
-    public static unsafe void electretomo960_GridElectrodeModifiable_RemoveElectrode(void* grid, int id)
+    internal static unsafe void electretomo960_GridElectrodeModifiable_RemoveElectrode(void* grid, int id)
     {
         Grid(grid).Electrodes.Remove(id);
         Grid(grid).Auto = false;
     }
 
-    public static unsafe void electretomo960_GridElectrodeModifiable_ClearElectrodes(void* grid)
+    internal static unsafe void electretomo960_GridElectrodeModifiable_ClearElectrodes(void* grid)
     {
         Grid(grid).Electrodes.Clear();
         Grid(grid).Auto = false;
     }
 
-    public static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultLine(void* grid) => InitDefault(grid, ETypeOfMeasurement.Line, 24, 1, 1);
-    public static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultSurface(void* grid) => InitDefault(grid, ETypeOfMeasurement.Surface, 8, 8, 1);
-    public static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultBorehole(void* grid) => InitDefault(grid, ETypeOfMeasurement.Borehole, 2, 1, 12);
+    internal static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultLine(void* grid) => InitDefault(grid, ETypeOfMeasurement.Line, 24, 1, 1);
+    internal static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultSurface(void* grid) => InitDefault(grid, ETypeOfMeasurement.Surface, 8, 8, 1);
+    internal static unsafe void electretomo960_GridElectrodeModifiable_InitDefaultBorehole(void* grid) => InitDefault(grid, ETypeOfMeasurement.Borehole, 2, 1, 12);
 
     /// <summary>5 m between electrodes along X and Y, 2 m down a borehole, no offset.</summary>
     static unsafe void InitDefault(void* grid, ETypeOfMeasurement type, int sizeX, int sizeY, int sizeZ)
@@ -153,53 +153,53 @@ public partial class ManagedFunction
         g.Generate();
     }
 
-    public static unsafe void electretomo960_GridElectrode__dtor(void* grid) => Drop(grid);
+    internal static unsafe void electretomo960_GridElectrode__dtor(void* grid) => Drop(grid);
 
-    public static unsafe void electretomo960_Sequence_set_Grid(void* grid, void* rhs) => s_objects[(nint)grid] = Grid(rhs).Clone();
+    internal static unsafe void electretomo960_Sequence_set_Grid(void* grid, void* rhs) => s_objects[(nint)grid] = Grid(rhs).Clone();
 
     // ---- level grid: spacing coefficient -> levels ----
     internal class LevelModel : SortedDictionary<int, SortedSet<int>> { }
 
     internal static unsafe LevelModel Levels(void* levelGrid) => Obj<LevelModel>(levelGrid);
 
-    public static unsafe void electretomo960_GridLevel_AddLevel(void* levelGrid, int spacing, int level)
+    internal static unsafe void electretomo960_GridLevel_AddLevel(void* levelGrid, int spacing, int level)
     {
         LevelModel levels = Levels(levelGrid);
         if (!levels.TryGetValue(spacing, out var set)) levels[spacing] = set = new SortedSet<int>();
         set.Add(level);
     }
 
-    public static unsafe void electretomo960_GridLevel_AddLevels(void* levelGrid, int spacing, int firstLevel, int lastLevel)
+    internal static unsafe void electretomo960_GridLevel_AddLevels(void* levelGrid, int spacing, int firstLevel, int lastLevel)
     {
         for (int level = firstLevel; level <= lastLevel; level++) electretomo960_GridLevel_AddLevel(levelGrid, spacing, level);
     }
 
-    public static unsafe void electretomo960_GridLevel_RemoveLevel(void* levelGrid, int spacing, int level)
+    internal static unsafe void electretomo960_GridLevel_RemoveLevel(void* levelGrid, int spacing, int level)
     {
         LevelModel levels = Levels(levelGrid);
         if (levels.TryGetValue(spacing, out var set) && set.Remove(level) && set.Count == 0) levels.Remove(spacing);
     }
 
-    public static unsafe void electretomo960_GridLevel_RemoveAllLevel(void* levelGrid) => Levels(levelGrid).Clear();
+    internal static unsafe void electretomo960_GridLevel_RemoveAllLevel(void* levelGrid) => Levels(levelGrid).Clear();
 
-    public static unsafe uint electretomo960_GridLevel_NbLevels(void* levelGrid) => (uint)Levels(levelGrid).Values.Sum(s => s.Count);
+    internal static unsafe uint electretomo960_GridLevel_NbLevels(void* levelGrid) => (uint)Levels(levelGrid).Values.Sum(s => s.Count);
 
-    public static unsafe uint electretomo960_GridLevel_GetNbLevel(void* levelGrid, int spacing) => Levels(levelGrid).TryGetValue(spacing, out var set) ? (uint)set.Count : 0;
+    internal static unsafe uint electretomo960_GridLevel_GetNbLevel(void* levelGrid, int spacing) => Levels(levelGrid).TryGetValue(spacing, out var set) ? (uint)set.Count : 0;
 
-    public static unsafe bool electretomo960_GridLevel_ContainLevel(void* levelGrid, int level) => Levels(levelGrid).Values.Any(s => s.Contains(level));
+    internal static unsafe bool electretomo960_GridLevel_ContainLevel(void* levelGrid, int level) => Levels(levelGrid).Values.Any(s => s.Contains(level));
 
-    public static unsafe Dictionary<int, List<int>> electretomo960_GridLevel_Grid(void* levelGrid) => Levels(levelGrid).ToDictionary(e => e.Key, e => e.Value.ToList());
+    internal static unsafe Dictionary<int, List<int>> electretomo960_GridLevel_Grid(void* levelGrid) => Levels(levelGrid).ToDictionary(e => e.Key, e => e.Value.ToList());
 
-    public static unsafe void electretomo960_GridLevel__dtor(void* levelGrid) => Drop(levelGrid);
+    internal static unsafe void electretomo960_GridLevel__dtor(void* levelGrid) => Drop(levelGrid);
 
-    public static unsafe void electretomo960_Sequence_set_LevelGrid(void* levelGrid, void* rhs)
+    internal static unsafe void electretomo960_Sequence_set_LevelGrid(void* levelGrid, void* rhs)
     {
         LevelModel copy = new();
         foreach (var e in Levels(rhs)) copy[e.Key] = new SortedSet<int>(e.Value);
         s_objects[(nint)levelGrid] = copy;
     }
 
-    public static int electretomo960_GridLevel_GetDepthMax(EElectArrayType elArray, int nbElectrode, float minSpacing, ETypeOfMeasurement typeOfMeasurement)
+    internal static int electretomo960_GridLevel_GetDepthMax(EElectArrayType elArray, int nbElectrode, float minSpacing, ETypeOfMeasurement typeOfMeasurement)
     {
         double max = 0;
         for (int a = 1; a <= 64; a++)
@@ -209,21 +209,21 @@ public partial class ManagedFunction
     }
 
     /// <summary>Last start index of the (spacing, level) pattern on a line of gridSize electrodes; negative when it does not fit.</summary>
-    public static int electretomo960_GridLevel_GetMaxIndex(int spacing, int level, EElectArrayType elArray, int gridSize, ETypeOfMeasurement typeOfMeasurement, bool x)
+    internal static int electretomo960_GridLevel_GetMaxIndex(int spacing, int level, EElectArrayType elArray, int gridSize, ETypeOfMeasurement typeOfMeasurement, bool x)
         => gridSize - 1 - Span(elArray, spacing, level);
 
     /// <summary>Distance from the first electrode to the first report point of the pattern.</summary>
-    public static unsafe double electretomo960_GridLevel_ReportPointX(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
+    internal static unsafe double electretomo960_GridLevel_ReportPointX(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => Span(elArray, kSpacing, level) / 2.0 * xGridSpacing;
 
     /// <summary>Pseudo-depth of the pattern.</summary>
-    public static unsafe double electretomo960_GridLevel_ReportPointYZ(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
+    internal static unsafe double electretomo960_GridLevel_ReportPointYZ(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => PatternDepth(elArray, kSpacing, level) * yzGridSpacing;
 
-    public static unsafe double electretomo960_GridLevel_MaxReportPointX(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
+    internal static unsafe double electretomo960_GridLevel_MaxReportPointX(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => Fitting(levelGrid, elArray, xGridSize).Select(p => electretomo960_GridLevel_ReportPointX(levelGrid, p.a, p.n, elArray, xGridSize, xGridSpacing, typeOfMeasurement)).DefaultIfEmpty().Max();
 
-    public static unsafe double electretomo960_GridLevel_MaxReportPointYZ(void* levelGrid, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
+    internal static unsafe double electretomo960_GridLevel_MaxReportPointYZ(void* levelGrid, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => Fitting(levelGrid, elArray, int.MaxValue).Select(p => electretomo960_GridLevel_ReportPointYZ(levelGrid, p.a, p.n, elArray, yzGridSize, yzGridSpacing, typeOfMeasurement)).DefaultIfEmpty().Max();
 
     static unsafe IEnumerable<(int a, int n)> Fitting(void* levelGrid, EElectArrayType elArray, int gridSize)
@@ -233,7 +233,7 @@ public partial class ManagedFunction
     /// Every (spacing, level) pattern that fits on the line and reaches no deeper than
     /// depthMaxExpected (when that is above 0).
     /// </summary>
-    public static unsafe void electretomo960_GridLevel_FillGrid(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement, EWaveForm waveForm, double depthMaxExpected, double estimatedRho)
+    internal static unsafe void electretomo960_GridLevel_FillGrid(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement, EWaveForm waveForm, double depthMaxExpected, double estimatedRho)
     {
         Levels(levelGrid).Clear();
         for (int a = 1; a <= 64; a++)

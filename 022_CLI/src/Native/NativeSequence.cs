@@ -35,11 +35,11 @@ public partial class ManagedFunction
         return handle;
     }
 
-    public static unsafe void* vc_handle_get(uint handle) => s_handles.TryGetValue(handle, out nint p) ? (void*)p : null;
+    internal static unsafe void* vc_handle_get(uint handle) => s_handles.TryGetValue(handle, out nint p) ? (void*)p : null;
 
     internal static unsafe SequenceModel Seq(void* seq) => Obj<SequenceModel>(seq);
 
-    public static unsafe Sequence* electretomo960_Sequence_ctor()
+    internal static unsafe Sequence* electretomo960_Sequence_ctor()
     {
         void* s = New(192);
         electretomo960_GridElectrodeModifiable_InitDefaultLine((byte*)s + 20);
@@ -48,7 +48,7 @@ public partial class ManagedFunction
         return (Sequence*)s;
     }
 
-    public static unsafe void electretomo960_Sequence__dtor(void* seq)
+    internal static unsafe void electretomo960_Sequence__dtor(void* seq)
     {
         NativeMemory.Free((void*)Seq(seq).Store);
         foreach (int offset in new[] { 20, 128, 184 }) Drop((byte*)seq + offset);
@@ -80,15 +80,15 @@ public partial class ManagedFunction
         electretomo960_Calcul_ComputeInjection(seq, null);
     }
 
-    public static unsafe ElectrodeDisposition electretomo960_Sequence_EDisposition(void* seq) => (ElectrodeDisposition)Grid((byte*)seq + 20).Type;
+    internal static unsafe ElectrodeDisposition electretomo960_Sequence_EDisposition(void* seq) => (ElectrodeDisposition)Grid((byte*)seq + 20).Type;
 
-    public static unsafe uint electretomo960_EstimateSequence_NbChannelsMax(void* seq) => (uint)I(seq, 164);
+    internal static unsafe uint electretomo960_EstimateSequence_NbChannelsMax(void* seq) => (uint)I(seq, 164);
 
-    public static unsafe void electretomo960_EstimateEvaluationPositionToDepth_MaxNbChannel(void* seq, uint value) => I(seq, 164) = (int)value;
+    internal static unsafe void electretomo960_EstimateEvaluationPositionToDepth_MaxNbChannel(void* seq, uint value) => I(seq, 164) = (int)value;
 
-    public static unsafe double electretomo960_InvSequence_MaxInvDepthX(void* seq) => MaxDepth(seq, true);
+    internal static unsafe double electretomo960_InvSequence_MaxInvDepthX(void* seq) => MaxDepth(seq, true);
 
-    public static unsafe double electretomo960_InvSequence_MaxInvDepthYOrZ(void* seq) => MaxDepth(seq, false);
+    internal static unsafe double electretomo960_InvSequence_MaxInvDepthYOrZ(void* seq) => MaxDepth(seq, false);
 
     /// <summary>Deepest quadripole whose electrodes share one row (along X) or not (along Y or Z).</summary>
     static unsafe double MaxDepth(void* seq, bool alongX)
@@ -100,13 +100,13 @@ public partial class ManagedFunction
     static IEnumerable<int> Rows(GridModel g, Sequence.TQuadripole q)
         => new[] { q.A, q.B, q.M, q.N }.Where(g.Electrodes.ContainsKey).Select(id => g.Node(g.Electrodes[id]).row);
 
-    public static unsafe double[] electretomo960_Sequence_InfElectrode(void* seq, int index) => Seq(seq).Inf[index];
+    internal static unsafe double[] electretomo960_Sequence_InfElectrode(void* seq, int index) => Seq(seq).Inf[index];
 
     /// <summary>
     /// Groups consecutive quadripoles of the same A/B into injections of at most MaxNbChannel
     /// M/N pairs, and writes NbInjection (+152) and NbChannelUsed (+156).
     /// </summary>
-    public static unsafe void electretomo960_Calcul_ComputeInjection(void* seq, void* progress)
+    internal static unsafe void electretomo960_Calcul_ComputeInjection(void* seq, void* progress)
     {
         var (injections, used) = Inject(Seq(seq).Quads, Math.Max(1, I(seq, 164)));
         s_objects[(nint)((byte*)seq + 184)] = injections;
@@ -127,9 +127,9 @@ public partial class ManagedFunction
         return (injections, injections.Select(i => i.mn.Count).DefaultIfEmpty().Max());
     }
 
-    public static unsafe bool electretomo960_Injections_empty(void* injections) => Obj<InjectionsModel>(injections).Count == 0;
+    internal static unsafe bool electretomo960_Injections_empty(void* injections) => Obj<InjectionsModel>(injections).Count == 0;
 
-    public static unsafe Dictionary<Tuple<int, int>, List<List<Tuple<int, int>>>> electretomo960_Injections_List(void* injections)
+    internal static unsafe Dictionary<Tuple<int, int>, List<List<Tuple<int, int>>>> electretomo960_Injections_List(void* injections)
     {
         var list = new Dictionary<Tuple<int, int>, List<List<Tuple<int, int>>>>();
         foreach (var (a, b, mn) in Obj<InjectionsModel>(injections))
@@ -140,9 +140,9 @@ public partial class ManagedFunction
         return list;
     }
 
-    public static unsafe void electretomo960_Injections__dtor(void* injections) => Drop(injections);
+    internal static unsafe void electretomo960_Injections__dtor(void* injections) => Drop(injections);
 
-    public static unsafe void electretomo960_Injection__dtor(void* injection) => Drop(injection);
+    internal static unsafe void electretomo960_Injection__dtor(void* injection) => Drop(injection);
 
     /// <summary>
     /// Computes the quadripoles of the array at +148 for every (spacing, level) of the level grid
@@ -153,7 +153,7 @@ public partial class ManagedFunction
     /// same A/B, and deleting the polarisation effect (+169) orders injections so that no M or N
     /// was A or B of the previous one. Returns false when cancelled or when nothing fits.
     /// </summary>
-    public static unsafe bool electretomo960_Calcul_ComputeArray(void* seq, void* progress, bool highResolution, out bool maxQuadReached, out int[] withoutOpti, out TimeSpan timeWithoutOpti, void* config, bool syscalTerra)
+    internal static unsafe bool electretomo960_Calcul_ComputeArray(void* seq, void* progress, bool highResolution, out bool maxQuadReached, out int[] withoutOpti, out TimeSpan timeWithoutOpti, void* config, bool syscalTerra)
     {
         maxQuadReached = false;
         withoutOpti = new int[3];
@@ -311,7 +311,7 @@ public partial class ManagedFunction
     /// position. Returns the handle of the new sequence; oldMemory tells that it had to be cut to
     /// the instrument memory.
     /// </summary>
-    public static unsafe uint electretomo960_RollAlong_Compute(void* seq, uint moveX, uint moveY, bool highResolution, out bool oldMemory)
+    internal static unsafe uint electretomo960_RollAlong_Compute(void* seq, uint moveX, uint moveY, bool highResolution, out bool oldMemory)
     {
         void* roll = electretomo960_Sequence_ctor();
         CopySequence(roll, seq);
@@ -335,7 +335,7 @@ public partial class ManagedFunction
         return NewHandle(roll);
     }
 
-    public static unsafe void electretomo960_RollAlong_Clear(void* rollAlong)
+    internal static unsafe void electretomo960_RollAlong_Clear(void* rollAlong)
     {
         void* seq = vc_handle_get(*(uint*)rollAlong);
         if (seq != null)
