@@ -157,6 +157,7 @@ public partial class ManagedFunction
         Obj<SqtModel>(sqt).Lines = lines;
     }
 
+    /// <summary>A sequence read from a .sqt comes from that file, unless it was imported from a .txt.</summary>
     internal static unsafe void electretomo960_TerraDevice_LoadSqt(void* device, void* sqt)
     {
         var v = Values(sqt);
@@ -165,7 +166,7 @@ public partial class ManagedFunction
         SetString((byte*)config + 108, v["SequenceName"].FirstOrDefault() ?? "");
         double[] ip = Numbers(v["IpTiming"].FirstOrDefault() ?? "");
         for (int i = 0; i < ip.Length && i < 23; i++) I(config, 16 + 4 * i) = (int)ip[i];
-        Device(device).OriginFile = (EOriginFile)int.Parse(v["OriginFile"].FirstOrDefault() ?? "2", C);
+        Device(device).OriginFile = v["OriginFile"].FirstOrDefault() == ((int)EOriginFile.TXT).ToString(C) ? EOriginFile.TXT : EOriginFile.SQT;
         Device(device).SyscalTerraSequence = v["SyscalTerraSequence"].FirstOrDefault() != "0";
         ReadFields(v, seq, s_sequence);
         GridModel g = Grid((byte*)seq + 20);
