@@ -1,22 +1,14 @@
 using System;
 using GarviTor.ImageProcessing.Projecting;
-using Stitcher.Common;
 
 namespace GarviTor.ImageProcessing.Stitching
 {
     /// <summary>
-    /// Where both lenses see a pixel, Feather averages them by their weights (the angular
-    /// distance from each lens's field edge) and Seam takes the lens with the larger weight.
+    /// Feather blending: where both lenses see a pixel, it is their average weighted by each
+    /// lens's angular distance from its field edge.
     /// </summary>
-    public class BlendingStitcher : IImageStitcher
+    public class FeatherStitcher : IImageStitcher
     {
-        private readonly StitchingParameters.BlendingType m_Blending;
-
-        public BlendingStitcher(StitchingParameters.BlendingType blending)
-        {
-            m_Blending = blending;
-        }
-
         public bool Stitch(ProjectedImage forward, ProjectedImage rearward, out ProjectedImage stitched, out string errorMessage)
         {
             stitched = null;
@@ -31,13 +23,6 @@ namespace GarviTor.ImageProcessing.Stitching
             {
                 double forwardWeight = forward.Weight[i];
                 double rearwardWeight = rearward.Weight[i];
-                if (m_Blending == StitchingParameters.BlendingType.Seam && forwardWeight > 0 && rearwardWeight > 0)
-                {
-                    if (forwardWeight >= rearwardWeight)
-                        rearwardWeight = 0;
-                    else
-                        forwardWeight = 0;
-                }
                 var total = forwardWeight + rearwardWeight;
                 if (total <= 0)
                     continue;

@@ -11,8 +11,6 @@ namespace Stitcher.Common
         {
             /// <summary>Each pixel is the average of both lenses, weighted by the distance from each lens's field edge.</summary>
             Feather,
-            /// <summary>Each pixel comes from the lens that sees it furthest from its field edge.</summary>
-            Seam,
         }
 
         public enum ProcessingType

@@ -15,7 +15,7 @@ namespace Stitcher.Common.Factories
             }
             logger?.Invoke($"Blending: {blending}.");
             errorMessage = "";
-            return new BlendingStitcher(blending);
+            return new FeatherStitcher();
         }
     }
 }
