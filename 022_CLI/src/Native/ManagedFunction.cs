@@ -50,7 +50,7 @@ public partial class ManagedFunction
     /// <summary>The returned array stays valid until the next call on the same thread.</summary>
     public static unsafe sbyte* string_to_char_array(string text)
     {
-        if (t_charArray != 0) Marshal.FreeHGlobal(t_charArray);
+        if (t_charArray != 0) Marshal.FreeCoTaskMem(t_charArray);
         t_charArray = Marshal.StringToCoTaskMemUTF8(text ?? "");
         return (sbyte*)t_charArray;
     }
