@@ -11,6 +11,10 @@ namespace GarviTor.Spatial
 
         public double Z { get; set; }
 
+        /// <summary>The position as the vector (X, Y, Z).</summary>
+        public MathNet.Numerics.LinearAlgebra.Vector<double> ToTranslationVector() =>
+            MathNet.Numerics.LinearAlgebra.Vector<double>.Build.DenseOfArray(new[] { X, Y, Z });
+
         public GeoXYZDataPoint()
         {
         }

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using GarviTor.General.JsonUtilities;
 using GarviTor.Spatial.DataStructures;
+using GarviTor.Spatial.Transformations;
+using MathNet.Numerics.LinearAlgebra;
 
 namespace GarviTor.Connect.Viewer
 {
@@ -70,6 +74,38 @@ namespace GarviTor.Connect.Viewer
             public double Roll { get; set; }
             public double Pitch { get; set; }
             public double Heading { get; set; }
+
+            public bool GetHeading(ref double heading)
+            {
+                heading = Heading;
+                return true;
+            }
+
+            /// <summary>The camera's pose as a 4×4 transformation from the camera frame to the world.</summary>
+            public Matrix<double> CreateTransformationMatrix() =>
+                Transformations.CreateTransformationMatrix(X, Y, Z, Roll, Pitch, Heading);
+
+            /// <summary>"X,Y,Z,Roll,Pitch,Heading", invariant culture.</summary>
+            public string ConvertPoseToString() =>
+                string.Join(",", new[] { X, Y, Z, Roll, Pitch, Heading }.Select(v => v.ToString("R", CultureInfo.InvariantCulture)));
+
+            /// <summary>
+            /// The pose with a camera calibration (a transformation within the camera frame) applied:
+            /// pose · calibration. Time, file and image type are kept.
+            /// </summary>
+            public static ImagePose operator *(Matrix<double> calibration, ImagePose pose)
+            {
+                Transformations.DecomposeTransformationMatrix(pose.CreateTransformationMatrix() * calibration,
+                    out var x, out var y, out var z, out var roll, out var pitch, out var heading);
+                return new ImagePose
+                {
+                    FileName = pose.FileName, Time = pose.Time, ImageType = pose.ImageType,
+                    X = x, Y = y, Z = z, Roll = roll, Pitch = pitch, Heading = heading
+                };
+            }
+
+            public static implicit operator PoseData(ImagePose pose) =>
+                pose == null ? null : new PoseData(pose.X, pose.Y, pose.Z, pose.Roll, pose.Pitch, pose.Heading);
         }
 
         public class PoseFileInfo
@@ -111,6 +147,25 @@ namespace GarviTor.Connect.Viewer
             public PoseFileSource Source { get; set; } = new PoseFileSource();
             public PoseFileHardware Hardware { get; set; } = new PoseFileHardware();
             public PoseFileTransforms Transforms { get; set; } = new PoseFileTransforms();
+
+            /// <summary>
+            /// The camera calibration transform as a 4×4 matrix; the identity when the file holds
+            /// none.
+            /// </summary>
+            public bool GetCameraCalibrationMatrix(out Matrix<double> matrix, out string errorMessage)
+            {
+                var calibration = Transforms?.CameraCalibration;
+                matrix = calibration == null
+                    ? Matrix<double>.Build.DenseIdentity(4)
+                    : Transformations.CreateTransformationMatrix(calibration);
+                if (matrix.Enumerate().Any(v => double.IsNaN(v) || double.IsInfinity(v)))
+                {
+                    errorMessage = "The camera calibration transform is not a valid transformation.";
+                    return false;
+                }
+                errorMessage = string.Empty;
+                return true;
+            }
         }
 
         public class ImagePoseFileContents

@@ -28,6 +28,10 @@ namespace GarviTor.Spatial.DataStructures
         [JsonIgnore]
         public bool IsPose { get; set; } = true;
 
+        /// <summary>The position as the vector (X, Y, Z).</summary>
+        public MathNet.Numerics.LinearAlgebra.Vector<double> ToTranslationVector() =>
+            MathNet.Numerics.LinearAlgebra.Vector<double>.Build.DenseOfArray(new[] { X, Y, Z });
+
         public PoseData()
         {
         }

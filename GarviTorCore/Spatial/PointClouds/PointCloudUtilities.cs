@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using GarviTor.Spatial.LASZFiles;
 using MathNet.Numerics.LinearAlgebra;
 using MathNet.Spatial.Units;
 
@@ -41,6 +43,44 @@ namespace GarviTor.Spatial.PointClouds
                 azimuths[i] = Angle.FromRadians(azimuth);
                 ranges[i] = Math.Sqrt(horizontal * horizontal + z * z);
             }
+        }
+
+        /// <summary>
+        /// The same for the points of a reader, each first moved by the 4×4 transformation (none if
+        /// null); azimuths run from 0° to 360°.
+        /// </summary>
+        public static void ComputeSphericalCoordinatesFromCartesianCoordinates<T>(this T points, int[] indices, int count,
+            out Angle[] altitudes, out Angle[] azimuths, out double[] ranges, Matrix<double> transformation) where T : ILasPointReaderPointArrays
+        {
+            var x = new double[count];
+            var y = new double[count];
+            var z = new double[count];
+            for (var i = 0; i < count; i++)
+            {
+                var index = indices[i];
+                x[i] = points.XValues[index];
+                y[i] = points.YValues[index];
+                z[i] = points.ZValues[index];
+                if (transformation != null)
+                {
+                    PointUtilities.TransformBy(x[i], y[i], z[i], transformation, out x[i], out y[i], out z[i]);
+                }
+            }
+
+            altitudes = null;
+            azimuths = null;
+            ranges = null;
+            ComputeSphericalCoordinatesFromCartesianCoordinates(x, y, z, Enumerable.Range(0, count).ToArray(), count,
+                ref altitudes, ref azimuths, ref ranges, null, AzimuthType.ZeroToTwoPi);
+        }
+
+        /// <summary>The coordinates of the points at the indices, in the order of the indices.</summary>
+        public static void OrderedCloudToSubCloud(double[] xValues, double[] yValues, double[] zValues, int[] indices,
+            out double[] subXValues, out double[] subYValues, out double[] subZValues)
+        {
+            subXValues = indices.Select(i => xValues[i]).ToArray();
+            subYValues = indices.Select(i => yValues[i]).ToArray();
+            subZValues = indices.Select(i => zValues[i]).ToArray();
         }
     }
 }
