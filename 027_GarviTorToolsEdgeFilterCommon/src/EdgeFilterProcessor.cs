@@ -92,10 +92,8 @@ namespace GarviTor.Tools.EdgeFilter.Common
         {
             m_ProgressUpdate?.Invoke("Starting edge filtering...");
 
-            // Indexed by position within ActiveIndices. The per-position code writes it with
-            // indices taken from the cloud, so the two index spaces only match when
-            // ActiveIndices[i] == i.
-            var discardIndexArray = new bool[m_Classifier.ActiveIndicesCount];
+            // Indexed by point index in the cloud, as the per-position code reads and writes it.
+            var discardIndexArray = new bool[cloudPoints.XValues.Length];
 
             if (!GetScannerPositions(out var scannerPositions, out errorMessage))
             {
@@ -185,15 +183,14 @@ namespace GarviTor.Tools.EdgeFilter.Common
 
             if (m_ShouldWriteAllDiscardedPointsDebugCloud)
             {
-                // The filter argument is the position in ActiveIndices, and the selected values
-                // are cloud indices. This matches the layout of discardIndexArray.
-                if (!WriteSortedPointsToDebugLaszFile("all-discarded-points", m_Classifier.ActiveIndices.Where((x, i) => discardIndexArray[i]).ToList(), out errorMessage))
+                if (!WriteSortedPointsToDebugLaszFile("all-discarded-points", m_Classifier.ActiveIndices.Take(m_Classifier.ActiveIndicesCount).Where(x => discardIndexArray[x]).ToList(), out errorMessage))
                 {
                     return false;
                 }
             }
 
-            m_IndicesToRetain = m_Classifier.ActiveIndices.Where((x, i) => !discardIndexArray[i]).ToArray();
+            // The base class takes positions in the active list.
+            m_IndicesToRetain = Enumerable.Range(0, m_Classifier.ActiveIndicesCount).Where(i => !discardIndexArray[m_Classifier.ActiveIndices[i]]).ToArray();
             m_NumberOfRetainedIndices = m_IndicesToRetain.Count();
 
             m_ProgressUpdate?.Invoke("Finished edge filtering.");
@@ -287,7 +284,7 @@ namespace GarviTor.Tools.EdgeFilter.Common
 
                 if (parameterPair.Key == nameof(laszFilePath))
                 {
-                    if (!GarviTor.Utilities.FileHandling.FileUtilities.ValidateFileForReading(parameterPair.Value, "input point cloud", ref errorMessage))
+                    if (!GarviTor.Utilities.FileHandling.FileUtilities.ValidateFileForReading(parameterPair.Value, "input point cloud", out errorMessage))
                     {
                         return false;
                     }
