@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GarviTor.Connect.Viewer;
-using GarviTor.Connect.Viewer.ConnectImagePoseFile;
+using static GarviTor.Connect.Viewer.ConnectImagePoseFile;
 using GarviTor.DataFiles.Files;
 using GarviTor.Revo.DataProcessing;
 using GarviTor.Spatial.LASZFiles;
@@ -821,7 +821,7 @@ namespace GarviTor.Tools.Flash.Common
                 // Points are moved into the image's camera frame before projection. The inverse is
                 // recomputed for every point, so hoisting it out of the loop would give the same
                 // result with less work.
-                PointUtilities.TransformBy(x, y, z, poseMatrix.Inverse(), ref x, ref y, ref z);
+                PointUtilities.TransformBy(x, y, z, poseMatrix.Inverse(), out x, out y, out z);
 
                 ColouriserUtilities.DeriveImagePoints(x, y, z,
                     secondsPerPixel,

@@ -3,7 +3,6 @@ using GarviTor.E57.CSWrapper;
 using GarviTor.General.Comparers;
 using GarviTor.General.Extensions;
 using GarviTor.General.Logging;
-using GarviTor.Maths.Linear;
 using GarviTor.Spatial;
 using GarviTor.Spatial.LASZ;
 using GarviTor.Spatial.LASZFiles;

@@ -1,10 +1,8 @@
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
-using GarviTor.Spatial.DataStructures.Extensions;
 using GarviTor.General.Logging;
 using GarviTor.Tools.Flash.Common.Flash;
 using GarviTor.Utilities.FileHandling;
-using GarviTor.Utilities.FileHandling.Models;
 
 namespace GarviTor.Tools.Flash.Common
 {

@@ -79,7 +79,7 @@ namespace GarviTor.Tools.Flash.Common.Flash
 
             // Takes the current empty list and then resets it, so the list can be rebuilt with
             // only the cells that stay empty after this pass.
-            var blankCellIndices = flashedData.EmptyCellIndices;
+            List<(int heightIndex, int widthIndex)> blankCellIndices = flashedData.EmptyCellIndices;
 
             flashedData.ResetEmptyCellIndices();
 

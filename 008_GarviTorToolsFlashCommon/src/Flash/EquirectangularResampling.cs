@@ -229,7 +229,7 @@ public class EquirectangularResampling<T> where T : ILasPointReaderIntensity, IL
         populatedCells = [];
         
         // Read before the reset below, so that this pass walks the previous pass's empty cells.
-        var cellsFromPreviousSearch = flashedResults.EmptyCellIndices;
+        List<(int heightIndex, int widthIndex)> cellsFromPreviousSearch = flashedResults.EmptyCellIndices;
         
         flashedResults.ResetEmptyCellIndices();
 
