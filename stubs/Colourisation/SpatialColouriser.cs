@@ -89,7 +89,7 @@ namespace Colourisation.Colouriser
                     var cz = m[2, 0] * m_X[i] + m[2, 1] * m_Y[i] + m[2, 2] * m_Z[i] + m[2, 3];
                     ColouriserUtilities.DeriveImagePoints(cx, cy, cz, camera.image.Cols / (2 * Math.PI), camera.image.Rows / Math.PI,
                         ref column, ref row, ref range);
-                    if (range > m_MaxRange || (m_Mask != null && m_Mask.EnclosesPoint(new Point2D(column, row))))
+                    if (range > m_MaxRange || (m_Mask is not null && m_Mask.EnclosesPoint(new Point2D(column, row))))
                     {
                         continue;
                     }

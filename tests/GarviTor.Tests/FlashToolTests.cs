@@ -53,7 +53,7 @@ namespace GarviTor.Tests
             return points;
         }
 
-        private string WriteLas(string name, List<(double x, double y, double z, double t)> points)
+        private string WriteLas(string name, List<(double x, double y, double z, double t)> points, byte pointFormat = 1)
         {
             var data = new PointCloudData
             {
@@ -65,7 +65,7 @@ namespace GarviTor.Tests
             };
             var path = PathOf(name);
             Assert.True(LASZFileReadWrite.WriteLASZFile(path, data, Enumerable.Range(0, points.Count).ToArray(),
-                new laszip_header { point_data_format = 1 }, false, out var error, out _), error);
+                new laszip_header { point_data_format = pointFormat }, false, out var error, out _), error);
             return path;
         }
 
@@ -140,7 +140,10 @@ namespace GarviTor.Tests
         /// from 10 to 35 s and at B = (20, 0, 1.5) from 50 to 75 s; a room is scanned at each stop and
         /// the user pressed the button at 15 s and 55 s.
         /// </summary>
-        private FlashProcessorSettings MadeMobileScan(out StaticExtractionSettings staticSettings, params double[] userEvents)
+        private FlashProcessorSettings MadeMobileScan(out StaticExtractionSettings staticSettings, params double[] userEvents) =>
+            MadeMobileScan(1, out staticSettings, userEvents);
+
+        private FlashProcessorSettings MadeMobileScan(byte pointFormat, out StaticExtractionSettings staticSettings, params double[] userEvents)
         {
             File.WriteAllLines(PathOf("mobile.gs-traj"), Enumerable.Range(0, 10001).Select(k =>
             {
@@ -158,7 +161,7 @@ namespace GarviTor.Tests
             return new FlashProcessorSettings
             {
                 ExtractStatics = true,
-                PointCloudFileInPath = WriteLas("mobile.las", points),
+                PointCloudFileInPath = WriteLas("mobile.las", points, pointFormat),
                 PointCloudFileOutPath = PathOf("out/mobile.las"),
                 WidthResolution = s_Width,
                 WriteStructuredE57 = true
@@ -187,6 +190,44 @@ namespace GarviTor.Tests
             Assert.Equal(new[] { "mobile_SF01", "mobile_SF02" }, manifest.RootElement.EnumerateArray().Select(e => e.GetProperty("Name").GetString()));
             Assert.All(manifest.RootElement.EnumerateArray(), e => Assert.Equal("Static", e.GetProperty("ScanType").GetString()));
             Assert.Equal(new[] { "mobile_SF01", "mobile_SF02" }, E57Scans(PathOf("out/mobile.e57")).Keys);
+        }
+
+        /// <summary>
+        /// A panorama taken at each stop, red above the horizon and blue below, colours the
+        /// flashed scans (SFC) and, without flash, the copied points (SC).
+        /// </summary>
+        [Theory]
+        [InlineData(true, "mobile_SFC01")]
+        [InlineData(false, "mobile_SC01")]
+        public void MobileScan_WithImages_ColoursEachStaticFromItsPanorama(bool performFlash, string firstScanName)
+        {
+            var settings = MadeMobileScan(3, out var staticSettings, 15, 55);
+            settings.PerformFlash = performFlash;
+            Directory.CreateDirectory(PathOf("images"));
+            using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))
+            {
+                panorama.RowRange(0, 90).SetTo(new OpenCvSharp.Scalar(0, 0, 255));
+                Assert.True(OpenCvSharp.Cv2.ImWrite(PathOf("images/pano.jpg"), panorama));
+            }
+            File.WriteAllText(PathOf("vision.gs-vision"), @"{ ""MetaData"": { ""FileInfo"": { ""ImageBasePath"": ""images"" } }, ""ImagePoseData"": [
+                { ""FileName"": ""pano.jpg"", ""Time"": 20, ""ImageType"": ""Hires"", ""X"": 0, ""Y"": 0, ""Z"": 1.5 },
+                { ""FileName"": ""pano.jpg"", ""Time"": 60, ""ImageType"": ""Hires"", ""X"": 20, ""Y"": 0, ""Z"": 1.5 } ] }");
+
+            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, new ColouriserProcessorSettings { VisionFileInPath = PathOf("vision.gs-vision") }, Logger)
+                .Run(out var error), error);
+
+            var scan = ReadLas(PathOf($"out/{firstScanName}.las"));
+            Assert.NotEmpty(scan.XValues);
+            for (var i = 0; i < scan.XValues.Length; i++)
+            {
+                if (Math.Abs(scan.ZValues[i] - 1.5) > 0.2)
+                {
+                    var (red, blue) = scan.ZValues[i] > 1.5 ? (scan.RGB[i][0], scan.RGB[i][2]) : (scan.RGB[i][2], scan.RGB[i][0]);
+                    Assert.True(red > 200 && blue < 60, $"Point {i} at height {scan.ZValues[i]} has the colour {string.Join(",", scan.RGB[i])}.");
+                }
+            }
+            using var staticFile = JsonDocument.Parse(File.ReadAllText(PathOf("out/mobile-static-scans.gs-static")));
+            Assert.All(staticFile.RootElement.EnumerateArray(), e => Assert.Equal(PathOf("images/pano.jpg"), e.GetProperty("ImageFilePath").GetString()));
         }
 
         [Fact]
