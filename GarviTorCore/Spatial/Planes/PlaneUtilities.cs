@@ -7,16 +7,21 @@ namespace GarviTor.Spatial.Planes
     public static class PlaneUtilities
     {
         /// <summary>
-        /// The normal of the least-squares plane through the given 3×1 points (taken as they are,
-        /// so callers centre them first): the eigenvector of their scatter matrix with the smallest
-        /// eigenvalue.
+        /// The normal of the least-squares plane through the given 3×1 points: the eigenvector of
+        /// the scatter matrix of the points about their centroid with the smallest eigenvalue.
         /// </summary>
         public static UnitVector3D GetBestFitPlaneNormal(List<Matrix<double>> points)
         {
+            var centroid = Matrix<double>.Build.Dense(3, 1);
+            foreach (var point in points)
+            {
+                centroid += point / points.Count;
+            }
+
             var scatter = Matrix<double>.Build.Dense(3, 3);
             foreach (var point in points)
             {
-                scatter += point * point.Transpose();
+                scatter += (point - centroid) * (point - centroid).Transpose();
             }
 
             var evd = scatter.Evd(Symmetricity.Symmetric);
