@@ -136,6 +136,52 @@ namespace GarviTor.Tests
         }
 
         /// <summary>
+        /// A floor 1.5 m below the scanner out to 100 m, one point per 0.5° cell: edge filtering
+        /// drops the far floor, seen within 2° of edge-on, and keeps the near floor.
+        /// </summary>
+        [Fact]
+        public void SingleStaticScan_EdgeFiltering_DropsTheSurfaceSeenEdgeOn()
+        {
+            var floor = new List<(double x, double y, double z, double t)>();
+            for (var row = 0; row < 180; row++)
+            {
+                for (var column = 0; column < 720; column++)
+                {
+                    var (altitude, azimuth) = ((-0.25 - row * 0.5) * Math.PI / 180, (0.25 + column * 0.5) * Math.PI / 180);
+                    var distance = 1.5 / Math.Tan(-altitude);
+                    if (distance < 100)
+                    {
+                        floor.Add((distance * Math.Cos(azimuth), distance * Math.Sin(azimuth), -1.5, floor.Count));
+                    }
+                }
+            }
+            var input = WriteLas("floor.las", floor);
+
+            double[] FlashedDistances(bool useEdgeFiltering)
+            {
+                var output = PathOf(useEdgeFiltering ? "filtered.las" : "unfiltered.las");
+                var settings = new FlashProcessorSettings
+                {
+                    PointCloudFileInPath = input,
+                    PointCloudFileOutPath = output,
+                    ScannerPosition = Vector<double>.Build.Dense(3),
+                    WidthResolution = 720,
+                    UseGapFilling = false,
+                    UseEdgeFiltering = useEdgeFiltering
+                };
+                Assert.True(new FlashSingleStaticScanInput(settings, Logger).Run(out var error), error);
+                var flashed = ReadLas(output);
+                return flashed.XValues.Select((x, i) => Math.Sqrt(x * x + flashed.YValues[i] * flashed.YValues[i])).ToArray();
+            }
+
+            var unfiltered = FlashedDistances(false);
+            var filtered = FlashedDistances(true);
+            Assert.True(unfiltered.Max() > 60);
+            Assert.True(filtered.Max() < 1.5 / Math.Tan(2 * Math.PI / 180));
+            Assert.Equal(unfiltered.Count(d => d < 30), filtered.Count(d => d < 30));
+        }
+
+        /// <summary>
         /// A mobile scan: trajectory at 100 Hz over 0..100 s, moving along X except at A = (0, 0, 1.5)
         /// from 10 to 35 s and at B = (20, 0, 1.5) from 50 to 75 s; a room is scanned at each stop and
         /// the user pressed the button at 15 s and 55 s.
