@@ -147,6 +147,13 @@ namespace Kitware.VTK
             m_props.Remove(p);
         }
 
+        public vtkPropCollection GetViewProps()
+        {
+            vtkPropCollection c = new vtkPropCollection();
+            m_props.ForEach(c.AddItem);
+            return c;
+        }
+
         public void AddActor2D(vtkProp p)
         {
             AddViewProp(p);
