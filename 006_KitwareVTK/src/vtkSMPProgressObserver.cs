@@ -1,5 +1,5 @@
 using Kitware.VTK;
-using Kitware.mummy.Runtime;
+using Runtime = Kitware.mummy.Runtime;
 using System;
 using System.Runtime.InteropServices;
 using System.Drawing.Design;

@@ -142,13 +142,13 @@ namespace Kitware.VTK
             return new vtkImageReader2();
         }
 
-        public void SetFileName(string fileName)
+        public virtual void SetFileName(string fileName)
         {
             m_fileName = fileName;
             Modified();
         }
 
-        public string GetFileName()
+        public virtual string GetFileName()
         {
             return m_fileName;
         }

@@ -844,7 +844,7 @@ namespace Kitware.VTK
             return GetInputDataObject(0, 0) as vtkDataSet;
         }
 
-        public virtual double[] GetBounds()
+        public override double[] GetBounds()
         {
             Update();
             vtkDataSet input = GetInput();
