@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace Kitware.mummy.Runtime
 {
-    public static class Methods
+    public static partial class Methods
     {
         private static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 
