@@ -133,11 +133,14 @@ public partial class ManagedFunction
         return true;
     }
 
-    internal static unsafe bool electretomo_Sqt_Save(void* sqt, string filename)
+    internal static unsafe bool electretomo_Sqt_Save(void* sqt, string filename) => WriteLines(filename, Obj<SqtModel>(sqt).Lines);
+
+    /// <summary>False, with the error logged, when the file cannot be written.</summary>
+    static bool WriteLines(string filename, IEnumerable<string> lines)
     {
         try
         {
-            File.WriteAllLines(filename, Obj<SqtModel>(sqt).Lines);
+            File.WriteAllLines(filename, lines);
             return true;
         }
         catch (Exception e) when (e is IOException or UnauthorizedAccessException)
@@ -211,16 +214,7 @@ public partial class ManagedFunction
         lines.AddRange(Grid((byte*)seq + 20).Electrodes.Select(e => Join(e.Key, e.Value[0], e.Value[1], e.Value[2])));
         lines.Add("#Quadripole A B M N");
         lines.AddRange(Seq(seq).Quads.Select(q => Join(q.A, q.B, q.M, q.N)));
-        try
-        {
-            File.WriteAllLines(filename, lines);
-            return true;
-        }
-        catch (Exception e) when (e is IOException or UnauthorizedAccessException)
-        {
-            Log(SeverityLogger.Error, e.Message);
-            return false;
-        }
+        return WriteLines(filename, lines);
     }
 
     /// <summary>
@@ -320,16 +314,7 @@ public partial class ManagedFunction
                 f.FileNumber, f.Iab, f.InjectionTimeMs, (int)f.InputSignalLevel, f.NbrStackRecord, (int)f.NoiseRejection, (int)f.Notch, f.RecordingTimeS, f.SamplingRate,
                 (int)f.TypeOfFullwaveStart, (int)f.TypeReg, (int)f.VabV, f.VabMax }.Select(x => Convert.ToString(x, C)?.Replace('\t', ' ')));
         });
-        try
-        {
-            File.WriteAllLines(filename, lines);
-            return true;
-        }
-        catch (Exception e) when (e is IOException or UnauthorizedAccessException)
-        {
-            Log(SeverityLogger.Error, e.Message);
-            return false;
-        }
+        return WriteLines(filename, lines);
     }
 
     // ---- instrument port (USB stand-in in stubs/SyscalUsb) ----
