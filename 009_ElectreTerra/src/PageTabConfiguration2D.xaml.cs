@@ -2203,7 +2203,7 @@ namespace Electre_Terra
             List<KeyValuePair<EElArray, string>> temp = new List<KeyValuePair<EElArray, string>>();
             bool deviceIsNull = PageParent is not null && PageParent.m_device is not null;
 
-            if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line)
+            if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole)
             {
                 temp.Add(new KeyValuePair<EElArray, string>(EElArray.SCHLUMBERGER_RECIPROCAL, ExtensionElArray.ToString(EElArray.SCHLUMBERGER_RECIPROCAL)));
                 temp.Add(new KeyValuePair<EElArray, string>(EElArray.WENNER, ExtensionElArray.ToString(EElArray.WENNER)));
@@ -2360,8 +2360,8 @@ namespace Electre_Terra
 
                 if (PageParent.m_device is not null)
                 {
-                    int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
-                    float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
+                    int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
+                    float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
 
                     PageParent.m_device.FillGridLevels(ElArray, sizeGrid, (double)spacing, PageParent.m_device.Grid.TypeOfMeasurement, PageParent.m_device.TypeOfFullwaveStart, (double)DepthMaxExpected, (double)EstimatedRho);
                     UpdateLevelGridUI();
@@ -2458,7 +2458,7 @@ namespace Electre_Terra
                                 tooltip += Properties.Resources.NotAvailable;
                             }
 
-                            if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line)
+                            if (PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole)
                             {
 
                                 if (l >= Levels.Count)
@@ -2999,8 +2999,8 @@ namespace Electre_Terra
 
             // For E2D the profile length comes from the Z axis; for every other measurement type
             // it comes from X. UpdateDepthMax and the deferred fill use the same choice.
-            int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
-            float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
+            int sizeGrid = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? PageParent.m_device.Grid.SizeZ : PageParent.m_device.Grid.SizeX;
+            float spacing = PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? PageParent.m_device.Grid.SpacingZ : PageParent.m_device.Grid.SpacingX;
 
             PageParent.m_device.FillGridLevels(ElArray, sizeGrid, (double)spacing, PageParent.m_device.Grid.TypeOfMeasurement, PageParent.m_device.TypeOfFullwaveStart, (double)DepthMaxExpected, (double)EstimatedRho);
             UpdateLevelGridUI();
@@ -3306,8 +3306,8 @@ namespace Electre_Terra
             }
 
             var grid = PageParent.m_device.Grid;
-            int LengthProfil = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? grid.SizeZ : grid.SizeX;
-            float spacing = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Line ? grid.SpacingZ : grid.SpacingX;
+            int LengthProfil = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? grid.SizeZ : grid.SizeX;
+            float spacing = grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole ? grid.SpacingZ : grid.SpacingX;
 
             DepthMaxExpected = CLI.LevelGridCLI.GetDepthMax(ElArray, LengthProfil, spacing, grid.TypeOfMeasurement);
             OnPropertyChanged("DepthMaxExpected");
