@@ -13,7 +13,6 @@ namespace WIBU.CodeMeter
     /// <summary>What a licence access asks for.</summary>
     public class CMACCESS2
     {
-        public uint FirmCode;
         public uint ProductCode;
         /// <summary>Folder of a file-based licence store; null for the default.</summary>
         public string LicenceStorePath;
@@ -51,8 +50,6 @@ namespace WIBU.CodeMeter
         public static void CmRelease(HCMSysEntry entry)
         {
         }
-
-        public static uint CmGetLastErrorCode() => s_LastErrorCode;
 
         public static string CmGetLastErrorText() =>
             s_LastErrorCode == CMERROR_NO_ERROR
