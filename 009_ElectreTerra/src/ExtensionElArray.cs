@@ -29,7 +29,8 @@ namespace Electre_Terra
                 case CLI.EElArray.POLE_DIPOLE_DIAGONAL_FORWARD: return Resources.CrossDiagonalPoleDipoleForward;
                 case CLI.EElArray.POLE_DIPOLE_DIAGONAL_REVERSE: return Resources.CrossDiagonalPoleDipoleReverse;
                 case CLI.EElArray.POLE_DIPOLE_COMPLETE: return Resources.PoleDipoleComplete;
-                default: throw new ArgumentOutOfRangeException();
+                // Arrays with no label of their own (WENNER_ALPHA, EDITED, ...) show their name.
+                default: return elArray.ToString();
             }
         }
         
