@@ -250,8 +250,8 @@ public partial class ManagedFunction
     /// <summary>Largest distance between two electrodes of the quadripole that are not at infinity.</summary>
     static double Spread(GridModel g, Sequence.TQuadripole q)
     {
-        var p = new[] { q.A, q.B, q.M, q.N }.Where(g.Electrodes.ContainsKey).Select(id => g.Electrodes[id]).ToList();
-        return p.SelectMany(e1 => p.Select(e2 => Math.Sqrt(Enumerable.Range(0, 3).Sum(i => (e1[i] - e2[i]) * (e1[i] - e2[i]))))).DefaultIfEmpty().Max();
+        var p = g.Positions(q).ToList();
+        return p.SelectMany(e1 => p.Select(e2 => Distance(e1, e2))).DefaultIfEmpty().Max();
     }
 
     // ---- .scr monitoring scripts: one tab-separated line per command ----

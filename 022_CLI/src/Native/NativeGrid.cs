@@ -35,6 +35,9 @@ public partial class ManagedFunction
         public (int x, int row) Node(double[] e)
             => ((int)Math.Round((e[0] - Offset[0]) / Spacing[0]), IsLine ? 0 : (int)Math.Round((e[RowAxis] - Offset[RowAxis]) / Spacing[RowAxis]));
 
+        /// <summary>Positions of the electrodes of the quadripole that stand on the grid (not at infinity).</summary>
+        public IEnumerable<double[]> Positions(Sequence.TQuadripole q) => new[] { q.A, q.B, q.M, q.N }.Where(Electrodes.ContainsKey).Select(id => Electrodes[id]);
+
         public int IdAt(int x, int row)
         {
             foreach (var e in Electrodes) if (Node(e.Value) == (x, row)) return e.Key;

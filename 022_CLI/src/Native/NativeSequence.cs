@@ -98,7 +98,7 @@ public partial class ManagedFunction
     }
 
     static IEnumerable<int> Rows(GridModel g, Sequence.TQuadripole q)
-        => new[] { q.A, q.B, q.M, q.N }.Where(g.Electrodes.ContainsKey).Select(id => g.Node(g.Electrodes[id]).row);
+        => g.Positions(q).Select(e => g.Node(e).row);
 
     internal static unsafe double[] electretomo960_Sequence_InfElectrode(void* seq, int index) => Seq(seq).Inf[index];
 
@@ -206,9 +206,11 @@ public partial class ManagedFunction
     /// <summary>Mean position of the electrodes of the quadripole that are not at infinity.</summary>
     internal static double[] MidPoint(GridModel g, SequenceModel s, Sequence.TQuadripole q)
     {
-        var points = new[] { q.A, q.B, q.M, q.N }.Where(g.Electrodes.ContainsKey).Select(id => g.Electrodes[id]).ToList();
+        var points = g.Positions(q).ToList();
         return Enumerable.Range(0, 3).Select(axis => points.Average(p => p[axis])).ToArray();
     }
+
+    internal static double Distance(double[] p1, double[] p2) => Math.Sqrt(Enumerable.Range(0, 3).Sum(i => (p1[i] - p2[i]) * (p1[i] - p2[i])));
 
     /// <summary>Geometric factor 2π / (1/AM - 1/BM - 1/AN + 1/BN); electrodes at infinity drop out.</summary>
     internal static double KFactor(GridModel g, SequenceModel s, Sequence.TQuadripole q)
@@ -216,7 +218,7 @@ public partial class ManagedFunction
         double[] P(int id, int inf) => id != 0 && g.Electrodes.TryGetValue(id, out double[] e) ? e : s.Inf[inf];
         double Inv(double[] p1, double[] p2)
         {
-            double d = Math.Sqrt(Enumerable.Range(0, 3).Sum(i => (p1[i] - p2[i]) * (p1[i] - p2[i])));
+            double d = Distance(p1, p2);
             return d == 0 || p1[0] >= 99999 || p2[0] >= 99999 ? 0 : 1 / d;
         }
         double[] a = P(q.A, 0), b = P(q.B, 1), m = P(q.M, 2), n = P(q.N, 3);
@@ -327,7 +329,7 @@ public partial class ManagedFunction
         g.Offset[g.RowAxis] += rowMove * g.Spacing[g.RowAxis];
         g.Auto = false;
         GridModel g0 = Grid((byte*)seq + 20);
-        var quads = Seq(seq).Quads.Where(q => new[] { q.A, q.B, q.M, q.N }.Where(g0.Electrodes.ContainsKey).Select(id => g0.Node(g0.Electrodes[id]))
+        var quads = Seq(seq).Quads.Where(q => g0.Positions(q).Select(g0.Node)
             .Any(p => (moveX > 0 && p.x >= g0.Size[0] - moveX) || (rowMove > 0 && p.row >= g0.Rows - rowMove))).ToList();
         oldMemory = quads.Count > MaxQuadripole;
         if (oldMemory) quads.RemoveRange(MaxQuadripole, quads.Count - MaxQuadripole);
