@@ -11,26 +11,28 @@ namespace GarviTor.DataFiles.DataFileUtilities
     public static class UserEventUtilities
     {
         /// <summary>
-        /// Below this speed (m/s) between trajectory samples the scanner counts as standing still.
-        /// </summary>
-        public const double StaticSpeedThreshold = 0.05;
-
-        /// <summary>
         /// Derives the static periods from the user events of the diagnostics file (see
         /// DiagnosticsFileHandler): the user presses the button while standing still, and the
         /// period runs from the trajectory samples before to those after the press for as long as
-        /// the scanner stays below StaticSpeedThreshold. A press while moving gives no period.
+        /// the scanner stays below TrajectoryMaths.DefaultVelocityThreshold. A press while moving gives no period.
         /// </summary>
         public static bool DeriveStaticsFromUserEvents(string trajectoryFilePath, string diagnosticsFilePath, out List<StaticPeriod> staticPeriods,
-                                                       out bool noUserEvents, out string errorMessage, Action<string> progressUpdater, Action<string> warningReporter)
+                                                       out bool noUserEvents, out string errorMessage, Action<string> progressUpdater, Action<string> warningReporter) =>
+            DeriveStaticsFromUserEvents(trajectoryFilePath, diagnosticsFilePath, out staticPeriods, out noUserEvents, out _, out _, out errorMessage, progressUpdater, warningReporter);
+
+        private static bool DeriveStaticsFromUserEvents(string trajectoryFilePath, string diagnosticsFilePath, out List<StaticPeriod> staticPeriods,
+                                                        out bool noUserEvents, out List<double> userEventTimes, out RevoTrajectoryRPHPoint[] trajectory,
+                                                        out string errorMessage, Action<string> progressUpdater, Action<string> warningReporter)
         {
             staticPeriods = new List<StaticPeriod>();
             noUserEvents = false;
+            userEventTimes = null;
+            trajectory = null;
             if (!DiagnosticsFileHandler.ReadEvents(diagnosticsFilePath, out var events, out errorMessage))
             {
                 return false;
             }
-            var userEventTimes = events.Where(x => x.Event == DiagnosticsFileHandler.UserEventName).Select(x => x.Time).OrderBy(x => x).ToList();
+            userEventTimes = events.Where(x => x.Event == DiagnosticsFileHandler.UserEventName).Select(x => x.Time).OrderBy(x => x).ToList();
             if (userEventTimes.Count == 0)
             {
                 noUserEvents = true;
@@ -38,7 +40,7 @@ namespace GarviTor.DataFiles.DataFileUtilities
                 return true;
             }
 
-            if (!RevoTrajectoryRPHPoint.CreateFromFile(trajectoryFilePath, out var trajectory, out errorMessage))
+            if (!RevoTrajectoryRPHPoint.CreateFromFile(trajectoryFilePath, out trajectory, out errorMessage))
             {
                 return false;
             }
@@ -84,27 +86,27 @@ namespace GarviTor.DataFiles.DataFileUtilities
         public static bool DeriveStaticsFromUserEvents(Logger logger, string trajectoryFilePath, string diagnosticsFilePath, ref IList<StaticPeriod> staticPeriods,
                                                        ref IList<GeoXYZDataPoint> userEventPoints, ref string errorMessage)
         {
-            if (!DeriveStaticsFromUserEvents(trajectoryFilePath, diagnosticsFilePath, out var periods, out var noUserEvents, out errorMessage, logger.Info, logger.Warning))
+            if (!DeriveStaticsFromUserEvents(trajectoryFilePath, diagnosticsFilePath, out var periods, out var noUserEvents, out var userEventTimes, out var trajectory,
+                                             out errorMessage, logger.Info, logger.Warning))
             {
                 return false;
             }
             staticPeriods = periods;
             userEventPoints = new List<GeoXYZDataPoint>();
-            if (noUserEvents || !DiagnosticsFileHandler.ReadEvents(diagnosticsFilePath, out var events, out errorMessage) ||
-                !RevoTrajectoryRPHPoint.CreateFromFile(trajectoryFilePath, out var trajectory, out errorMessage))
+            if (noUserEvents)
             {
-                return noUserEvents;
+                return true;
             }
-            foreach (var e in events.Where(x => x.Event == DiagnosticsFileHandler.UserEventName).OrderBy(x => x.Time))
+            foreach (var time in userEventTimes)
             {
-                var p = trajectory.FirstOrDefault(x => x.TimeStamp >= e.Time) ?? trajectory[trajectory.Length - 1];
+                var p = trajectory.FirstOrDefault(x => x.TimeStamp >= time) ?? trajectory[trajectory.Length - 1];
                 userEventPoints.Add(new GeoXYZDataPoint(p.X, p.Y, p.Z));
             }
             return true;
         }
 
         /// <summary>
-        /// True when the step from sample i to i+1 is slower than StaticSpeedThreshold.
+        /// True when the step from sample i to i+1 is slower than TrajectoryMaths.DefaultVelocityThreshold.
         /// </summary>
         private static bool IsStill(RevoTrajectoryRPHPoint[] trajectory, int i)
         {
@@ -112,7 +114,7 @@ namespace GarviTor.DataFiles.DataFileUtilities
             var b = trajectory[i + 1];
             var dt = b.TimeStamp - a.TimeStamp;
             var d = Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y) + (b.Z - a.Z) * (b.Z - a.Z));
-            return dt > 0 && d / dt < StaticSpeedThreshold;
+            return dt > 0 && d / dt < TrajectoryMaths.DefaultVelocityThreshold;
         }
     }
 }
