@@ -28,11 +28,6 @@ namespace Kitware.VTK
         {
             m_fontSize = size;
         }
-
-        public int GetFontSize()
-        {
-            return m_fontSize;
-        }
     }
 
     public partial class vtkActor2D : vtkProp
@@ -44,19 +39,9 @@ namespace Kitware.VTK
             m_width = w;
         }
 
-        public double GetWidth()
-        {
-            return m_width;
-        }
-
         public void SetHeight(double h)
         {
             m_height = h;
-        }
-
-        public double GetHeight()
-        {
-            return m_height;
         }
     }
 
@@ -87,11 +72,6 @@ namespace Kitware.VTK
         public void SetTitle(string title)
         {
             m_title = title;
-        }
-
-        public string GetTitle()
-        {
-            return m_title;
         }
 
         public void SetNumberOfLabels(int n)
@@ -150,11 +130,6 @@ namespace Kitware.VTK
         public void SetCamera(vtkCamera camera)
         {
             m_camera = camera;
-        }
-
-        public vtkCamera GetCamera()
-        {
-            return m_camera;
         }
 
         public vtkTextProperty GetTitleTextProperty(int axis)

@@ -36,28 +36,6 @@ namespace Kitware.VTK
             return m_values.Count / m_components;
         }
 
-        public long GetNumberOfValues()
-        {
-            return m_values.Count;
-        }
-
-        public void SetNumberOfTuples(long n)
-        {
-            SetNumberOfValues(n * m_components);
-        }
-
-        public void SetNumberOfValues(long n)
-        {
-            if (m_values.Count > n)
-            {
-                m_values.RemoveRange((int)n, m_values.Count - (int)n);
-            }
-            while (m_values.Count < n)
-            {
-                m_values.Add(0);
-            }
-        }
-
         public virtual void Reset()
         {
             m_values.Clear();
@@ -104,12 +82,6 @@ namespace Kitware.VTK
             return GetNumberOfTuples() - 1;
         }
 
-        public long InsertNextTuple2(double a, double b)
-        {
-            InsertNext(a, b);
-            return GetNumberOfTuples() - 1;
-        }
-
         public long InsertNextTuple3(double a, double b, double c)
         {
             InsertNext(a, b, c);
@@ -122,36 +94,12 @@ namespace Kitware.VTK
             return GetNumberOfTuples() - 1;
         }
 
-        public long InsertNextTuple(double[] tuple)
-        {
-            InsertNext(tuple);
-            return GetNumberOfTuples() - 1;
-        }
-
         public double[] GetTuple(long i)
         {
             int n = GetNumberOfComponents();
             double[] t = new double[n];
             m_values.CopyTo((int)i * n, t, 0, n);
             return t;
-        }
-
-        public void SetTuple(long i, double[] tuple)
-        {
-            int n = GetNumberOfComponents();
-            if ((i + 1) * n > m_values.Count)
-            {
-                SetNumberOfTuples(i + 1);
-            }
-            for (int c = 0; c < n && c < tuple.Length; c++)
-            {
-                m_values[(int)i * n + c] = Store(tuple[c]);
-            }
-        }
-
-        public double GetTuple1(long i)
-        {
-            return m_values[(int)i * GetNumberOfComponents()];
         }
 
         public double GetComponent(long i, int c)
@@ -384,17 +332,6 @@ namespace Kitware.VTK
             return i >= 0 && i < m_arrays.Count ? m_arrays[i] as vtkDataArray : null;
         }
 
-        public vtkAbstractArray GetAbstractArray(string name)
-        {
-            int i = IndexOf(name);
-            return i >= 0 ? m_arrays[i] : null;
-        }
-
-        public int GetNumberOfArrays()
-        {
-            return m_arrays.Count;
-        }
-
         public virtual void ShallowCopy(vtkFieldData other)
         {
             m_arrays.Clear();
@@ -444,11 +381,6 @@ namespace Kitware.VTK
             m_arrays.Remove(m_normals);
             m_normals = normals;
             return normals == null ? -1 : AddArray(normals);
-        }
-
-        public vtkDataArray GetNormals()
-        {
-            return m_normals;
         }
 
         internal override void RemoveArrayAt(int i)

@@ -40,11 +40,6 @@ namespace Kitware.VTK
             return new[] { t, t, t };
         }
 
-        public virtual double GetOpacity(double v)
-        {
-            return 1;
-        }
-
         /// <summary>Sets the annotation of a value, adding the value if it has none yet.</summary>
         public void SetAnnotation(string value, string annotation)
         {
@@ -68,16 +63,6 @@ namespace Kitware.VTK
             Modified();
         }
 
-        public int GetNumberOfAnnotatedValues()
-        {
-            return m_annotatedValues.Count;
-        }
-
-        public long GetAnnotatedValueIndex(string value)
-        {
-            return m_annotatedValues.IndexOf(value);
-        }
-
         public void IndexedLookupOn()
         {
             m_indexed = true;
@@ -89,17 +74,12 @@ namespace Kitware.VTK
             m_indexed = false;
             Modified();
         }
-
-        public int GetIndexedLookup()
-        {
-            return m_indexed ? 1 : 0;
-        }
     }
 
     public partial class vtkLookupTable : vtkScalarsToColors
     {
         private long m_numberOfColors = 256;
-        private double[] m_hue = { 0, 0.66667 }, m_saturation = { 1, 1 }, m_value = { 1, 1 }, m_alpha = { 1, 1 };
+        private double[] m_hue = { 0, 0.66667 };
         private double[] m_nanColor = { 0.5, 0, 0, 1 };
         // RGBA rows; empty until built.
         private readonly List<double[]> m_table = new List<double[]>();
@@ -123,11 +103,6 @@ namespace Kitware.VTK
             m_stale = true;
         }
 
-        public long GetNumberOfColors()
-        {
-            return m_numberOfColors;
-        }
-
         public void SetNumberOfTableValues(long n)
         {
             SetNumberOfColors(n);
@@ -141,11 +116,6 @@ namespace Kitware.VTK
             }
         }
 
-        public long GetNumberOfTableValues()
-        {
-            return m_table.Count;
-        }
-
         public void SetTableValue(long i, double r, double g, double b, double a)
         {
             if (i >= m_table.Count)
@@ -157,49 +127,15 @@ namespace Kitware.VTK
             Modified();
         }
 
-        public double[] GetTableValue(long i)
-        {
-            Build();
-            return (double[])m_table[(int)i].Clone();
-        }
-
         public void SetHueRange(double a, double b)
         {
             m_hue = new[] { a, b };
             m_stale = true;
         }
 
-        public void SetSaturationRange(double a, double b)
-        {
-            m_saturation = new[] { a, b };
-            m_stale = true;
-        }
-
-        public void SetValueRange(double a, double b)
-        {
-            m_value = new[] { a, b };
-            m_stale = true;
-        }
-
-        public void SetAlphaRange(double a, double b)
-        {
-            m_alpha = new[] { a, b };
-            m_stale = true;
-        }
-
         public void SetTableRange(double min, double max)
         {
             SetRange(min, max);
-        }
-
-        public double[] GetTableRange()
-        {
-            return GetRange();
-        }
-
-        public void SetNanColor(double r, double g, double b, double a)
-        {
-            m_nanColor = new[] { r, g, b, a };
         }
 
         public override void Build()
@@ -210,15 +146,15 @@ namespace Kitware.VTK
             }
         }
 
-        /// <summary>Fills the table by stepping hue, saturation, value and alpha linearly over the colours.</summary>
+        /// <summary>Fills the table by stepping the hue linearly over the colours, at full saturation, value and alpha.</summary>
         public void ForceBuild()
         {
             m_table.Clear();
             for (long i = 0; i < m_numberOfColors; i++)
             {
                 double t = m_numberOfColors > 1 ? (double)i / (m_numberOfColors - 1) : 0;
-                double[] rgb = HsvToRgb(Lerp(m_hue, t), Lerp(m_saturation, t), Lerp(m_value, t));
-                m_table.Add(new[] { rgb[0], rgb[1], rgb[2], Lerp(m_alpha, t) });
+                double[] rgb = HsvToRgb(Lerp(m_hue, t), 1, 1);
+                m_table.Add(new[] { rgb[0], rgb[1], rgb[2], 1 });
             }
             m_stale = false;
             Modified();
@@ -228,11 +164,6 @@ namespace Kitware.VTK
         {
             double[] c = Lookup(v);
             return new[] { c[0], c[1], c[2] };
-        }
-
-        public override double GetOpacity(double v)
-        {
-            return Lookup(v)[3];
         }
 
         /// <summary>The table row of a value: by its annotation when indexed, else by its place in the range.</summary>
@@ -354,21 +285,6 @@ namespace Kitware.VTK
         public void SetColorScheme(int scheme)
         {
             m_scheme = scheme;
-        }
-
-        public int GetColorScheme()
-        {
-            return m_scheme;
-        }
-
-        public int GetNumberOfColors()
-        {
-            return Colors().Count;
-        }
-
-        public void AddColor(byte r, byte g, byte b)
-        {
-            m_custom.Add(new int[] { r, g, b });
         }
 
         /// <summary>The table takes the series' colours, one row each, indexed when categorical.</summary>

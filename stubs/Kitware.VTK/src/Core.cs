@@ -101,10 +101,6 @@ namespace Kitware.VTK
         public virtual void Register(vtkObjectBase o)
         {
         }
-
-        public virtual void UnRegister(vtkObjectBase o)
-        {
-        }
     }
 
     public partial class vtkObjectEventArgs : EventArgs
@@ -164,11 +160,6 @@ namespace Kitware.VTK
             s_globalWarningDisplay = false;
         }
 
-        public static int GetGlobalWarningDisplay()
-        {
-            return s_globalWarningDisplay ? 1 : 0;
-        }
-
         public event vtkObjectEventHandler KeyPressEvt;
         public event vtkObjectEventHandler MouseMoveEvt;
         public event vtkObjectEventHandler LeftButtonPressEvt;
@@ -212,16 +203,6 @@ namespace Kitware.VTK
         public void AddItem(vtkObject o)
         {
             m_items.Add(o);
-        }
-
-        public void RemoveItem(vtkObject o)
-        {
-            m_items.Remove(o);
-        }
-
-        public void RemoveAllItems()
-        {
-            m_items.Clear();
         }
 
         public int GetNumberOfItems()

@@ -61,18 +61,6 @@ namespace Kitware.VTK
             return m_xyz.Count / 3;
         }
 
-        public void SetNumberOfPoints(long n)
-        {
-            if (m_xyz.Count > n * 3)
-            {
-                m_xyz.RemoveRange((int)n * 3, m_xyz.Count - (int)n * 3);
-            }
-            while (m_xyz.Count < n * 3)
-            {
-                m_xyz.Add(0);
-            }
-        }
-
         public void Reset()
         {
             m_xyz.Clear();
@@ -147,17 +135,6 @@ namespace Kitware.VTK
         public void SetId(long i, long id)
         {
             m_ids[(int)i] = id;
-        }
-
-        public long GetId(long i)
-        {
-            return m_ids[(int)i];
-        }
-
-        public long InsertNextId(long id)
-        {
-            m_ids.Add(id);
-            return m_ids.Count - 1;
         }
 
         public void Reset()
@@ -270,16 +247,6 @@ namespace Kitware.VTK
             return new vtkDataObject();
         }
 
-        public vtkFieldData GetFieldData()
-        {
-            return m_fieldData;
-        }
-
-        public void SetFieldData(vtkFieldData fd)
-        {
-            m_fieldData = fd ?? new vtkFieldData();
-        }
-
         /// <summary>The output port of a producer that hands on this very object (VTK 5 style).</summary>
         public vtkAlgorithmOutput GetProducerPort()
         {
@@ -326,11 +293,6 @@ namespace Kitware.VTK
             return m_pointData;
         }
 
-        public vtkCellData GetCellData()
-        {
-            return m_cellData;
-        }
-
         public virtual long GetNumberOfPoints()
         {
             return 0;
@@ -366,12 +328,6 @@ namespace Kitware.VTK
                 }
             }
             return b;
-        }
-
-        public double[] GetCenter()
-        {
-            double[] b = GetBounds();
-            return new[] { (b[0] + b[1]) / 2, (b[2] + b[3]) / 2, (b[4] + b[5]) / 2 };
         }
 
         /// <summary>Range of the active point scalars (then cell scalars), (0, 1) when there are none.</summary>
@@ -594,30 +550,14 @@ namespace Kitware.VTK
             return (int[])m_dims.Clone();
         }
 
-        public void SetSpacing(double x, double y, double z)
-        {
-            m_spacing = new[] { x, y, z };
-        }
-
         public double[] GetSpacing()
         {
             return (double[])m_spacing.Clone();
         }
 
-        public void SetOrigin(double x, double y, double z)
-        {
-            m_origin = new[] { x, y, z };
-        }
-
         public double[] GetOrigin()
         {
             return (double[])m_origin.Clone();
-        }
-
-        public int GetNumberOfScalarComponents()
-        {
-            vtkDataArray s = GetPointData().GetScalars();
-            return s == null ? 1 : s.GetNumberOfComponents();
         }
 
         public override long GetNumberOfPoints()
@@ -712,11 +652,6 @@ namespace Kitware.VTK
         public void AddNode(vtkSelectionNode node)
         {
             m_nodes.Add(node);
-        }
-
-        public int GetNumberOfNodes()
-        {
-            return m_nodes.Count;
         }
     }
 }

@@ -11,7 +11,6 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Text;
 
 namespace Kitware.VTK
 {
@@ -249,26 +248,9 @@ namespace Kitware.VTK
 
     public partial class vtkSTLWriter : vtkWriter
     {
-        private int m_fileType = 1;
-
         public static new vtkSTLWriter New()
         {
             return new vtkSTLWriter();
-        }
-
-        public void SetFileTypeToASCII()
-        {
-            m_fileType = 1;
-        }
-
-        public void SetFileTypeToBinary()
-        {
-            m_fileType = 2;
-        }
-
-        public void SetFileType(int type)
-        {
-            m_fileType = type;
         }
 
         /// <summary>Polygons are split into fans and strips into triangles; each facet gets its computed normal.</summary>
@@ -295,32 +277,6 @@ namespace Kitware.VTK
                 }
             }
             vtkPoints points = input.GetPoints();
-            if (m_fileType == 2)
-            {
-                using (BinaryWriter w = new BinaryWriter(File.Create(GetFileName())))
-                {
-                    byte[] header = new byte[80];
-                    Encoding.ASCII.GetBytes("Visualization Toolkit generated SLA File").CopyTo(header, 0);
-                    w.Write(header);
-                    w.Write((uint)triangles.Count);
-                    foreach (long[] tri in triangles)
-                    {
-                        double[][] v = { points.GetPoint(tri[0]), points.GetPoint(tri[1]), points.GetPoint(tri[2]) };
-                        foreach (double d in Normal(v))
-                        {
-                            w.Write((float)d);
-                        }
-                        foreach (double[] p in v)
-                        {
-                            w.Write((float)p[0]);
-                            w.Write((float)p[1]);
-                            w.Write((float)p[2]);
-                        }
-                        w.Write((ushort)0);
-                    }
-                }
-                return;
-            }
             using (StreamWriter w = new StreamWriter(GetFileName()))
             {
                 CultureInfo ci = CultureInfo.InvariantCulture;

@@ -48,19 +48,9 @@ namespace Kitware.VTK
             style?.SetInteractor(this);
         }
 
-        public vtkInteractorObserver GetInteractorStyle()
-        {
-            return m_style;
-        }
-
         public void SetPicker(vtkAbstractPicker picker)
         {
             m_picker = picker;
-        }
-
-        public vtkAbstractPicker GetPicker()
-        {
-            return m_picker;
         }
 
         public string GetKeySym()
@@ -110,7 +100,6 @@ namespace Kitware.VTK
     public partial class vtkInteractorObserver : vtkObject
     {
         private vtkRenderWindowInteractor m_interactor;
-        private bool m_enabled;
 
         public virtual void SetInteractor(vtkRenderWindowInteractor interactor)
         {
@@ -122,24 +111,13 @@ namespace Kitware.VTK
             return m_interactor;
         }
 
+        /// <summary>Widgets are not drawn by this stand-in; switching one on or off changes nothing shown.</summary>
         public void On()
         {
-            m_enabled = true;
         }
 
         public void Off()
         {
-            m_enabled = false;
-        }
-
-        public void SetEnabled(int e)
-        {
-            m_enabled = e != 0;
-        }
-
-        public int GetEnabled()
-        {
-            return m_enabled ? 1 : 0;
         }
 
         /// <summary>The renderer under the position: the window's first renderer, the only one drawn full size here.</summary>
@@ -220,7 +198,6 @@ namespace Kitware.VTK
     public partial class vtkAbstractPicker : vtkObject
     {
         internal double[] m_pickPosition = { 0, 0, 0 };
-        internal vtkRenderer m_renderer;
 
         public virtual int Pick(double x, double y, double z, vtkRenderer renderer)
         {
@@ -231,11 +208,6 @@ namespace Kitware.VTK
         {
             return (double[])m_pickPosition.Clone();
         }
-
-        public vtkRenderer GetRenderer()
-        {
-            return m_renderer;
-        }
     }
 
     public partial class vtkAbstractPropPicker : vtkAbstractPicker
@@ -243,11 +215,6 @@ namespace Kitware.VTK
         internal vtkActor m_actor;
 
         public vtkActor GetActor()
-        {
-            return m_actor;
-        }
-
-        public vtkProp GetViewProp()
         {
             return m_actor;
         }
@@ -271,7 +238,6 @@ namespace Kitware.VTK
         public override int Pick(double x, double y, double z, vtkRenderer renderer)
         {
             m_actor = null;
-            m_renderer = renderer;
             m_pickPosition = new double[] { 0, 0, 0 };
             int[] size = renderer?.GetRenderWindow()?.GetSize();
             if (size == null)
@@ -337,11 +303,6 @@ namespace Kitware.VTK
         {
             m_position2 = new[] { x, y };
         }
-
-        public double[] GetPosition2()
-        {
-            return (double[])m_position2.Clone();
-        }
     }
 
     public partial class vtkBorderWidget : vtkAbstractWidget
@@ -367,11 +328,6 @@ namespace Kitware.VTK
         {
             m_actor = actor;
         }
-
-        public vtkScalarBarActor GetScalarBarActor()
-        {
-            return m_actor;
-        }
     }
 
     public partial class vtkCameraOrientationWidget : vtkAbstractWidget
@@ -386,11 +342,6 @@ namespace Kitware.VTK
         public void SetParentRenderer(vtkRenderer renderer)
         {
             m_parent = renderer;
-        }
-
-        public vtkRenderer GetParentRenderer()
-        {
-            return m_parent;
         }
     }
 }

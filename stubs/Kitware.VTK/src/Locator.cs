@@ -12,11 +12,6 @@ namespace Kitware.VTK
             m_dataSet = dataSet;
         }
 
-        public vtkDataSet GetDataSet()
-        {
-            return m_dataSet;
-        }
-
         public virtual void BuildLocator()
         {
         }

@@ -76,11 +76,6 @@ namespace Kitware.VTK
         {
             m_flip = true;
         }
-
-        public void FlipNormalsOff()
-        {
-            m_flip = false;
-        }
     }
 
     public partial class vtkTriangleFilter : vtkPassThroughPolyDataFilter
@@ -218,11 +213,6 @@ namespace Kitware.VTK
     public partial class vtkPointSource : vtkPolyDataAlgorithm
     {
         private double[] m_center = { 0, 0, 0 };
-
-        public void SetCenter(double x, double y, double z)
-        {
-            m_center = new[] { x, y, z };
-        }
 
         internal override void RequestData()
         {

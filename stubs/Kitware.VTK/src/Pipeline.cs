@@ -16,11 +16,6 @@ namespace Kitware.VTK
         internal vtkAlgorithm Producer { get; }
         internal int Index { get; }
 
-        public vtkAlgorithm GetProducer()
-        {
-            return Producer;
-        }
-
         public int GetIndex()
         {
             return Index;
@@ -332,11 +327,6 @@ namespace Kitware.VTK
         public void SetTransform(vtkAbstractTransform t)
         {
             m_transform = t;
-        }
-
-        public vtkAbstractTransform GetTransform()
-        {
-            return m_transform;
         }
 
         internal override void RequestData()

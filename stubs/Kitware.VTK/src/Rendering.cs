@@ -47,11 +47,6 @@ namespace Kitware.VTK
             renderer.m_window = this;
         }
 
-        public void RemoveRenderer(vtkRenderer renderer)
-        {
-            m_renderers.RemoveItem(renderer);
-        }
-
         public vtkRendererCollection GetRenderers()
         {
             return m_renderers;
@@ -153,16 +148,6 @@ namespace Kitware.VTK
             m_props.ForEach(c.AddItem);
             return c;
         }
-
-        public void AddActor2D(vtkProp p)
-        {
-            AddViewProp(p);
-        }
-
-        public void RemoveActor2D(vtkProp p)
-        {
-            RemoveViewProp(p);
-        }
     }
 
     public partial class vtkRenderer : vtkViewport
@@ -256,10 +241,6 @@ namespace Kitware.VTK
                 return;
             }
             GetActiveCamera().Fit(bounds);
-        }
-
-        public void ResetCameraClippingRange()
-        {
         }
 
         /// <summary>Paints the background, then the image actors, then the points of the actors.</summary>
@@ -384,11 +365,6 @@ namespace Kitware.VTK
             return Normalize(Sub(m_focalPoint, m_position));
         }
 
-        public double GetDistance()
-        {
-            return Length(Sub(m_focalPoint, m_position));
-        }
-
         /// <summary>VTK computes the view plane normal from position and focal point; here it is always current.</summary>
         public void ComputeViewPlaneNormal()
         {
@@ -436,11 +412,6 @@ namespace Kitware.VTK
         {
             m_model.DeepCopy(m);
             Modified();
-        }
-
-        public vtkMatrix4x4 GetModelTransformMatrix()
-        {
-            return m_model;
         }
 
         internal void Fit(double[] b)
@@ -610,11 +581,6 @@ namespace Kitware.VTK
             return m_property;
         }
 
-        public void SetProperty(vtkProperty p)
-        {
-            m_property = p;
-        }
-
         public override double[] GetBounds()
         {
             return m_mapper == null ? null : Shift(m_mapper.GetBounds());
@@ -733,7 +699,7 @@ namespace Kitware.VTK
     {
         private double[] m_color = { 1, 1, 1 };
         private double[] m_specularColor = { 1, 1, 1 };
-        private double m_opacity = 1, m_specular, m_specularPower = 1, m_ambient, m_diffuse = 1, m_lineWidth = 1;
+        private double m_opacity = 1, m_specular, m_specularPower = 1, m_ambient, m_diffuse = 1;
         private float m_pointSize = 1;
         private int m_representation = 2, m_interpolation = 1;
 
@@ -757,11 +723,6 @@ namespace Kitware.VTK
             m_opacity = o;
         }
 
-        public double GetOpacity()
-        {
-            return m_opacity;
-        }
-
         public void SetPointSize(float s)
         {
             m_pointSize = s;
@@ -770,11 +731,6 @@ namespace Kitware.VTK
         public float GetPointSize()
         {
             return m_pointSize;
-        }
-
-        public void SetLineWidth(float w)
-        {
-            m_lineWidth = w;
         }
 
         public void SetSpecularColor(double r, double g, double b)
@@ -802,19 +758,9 @@ namespace Kitware.VTK
             m_diffuse = v;
         }
 
-        public void SetRepresentationToPoints()
-        {
-            m_representation = 0;
-        }
-
         public void SetRepresentationToWireframe()
         {
             m_representation = 1;
-        }
-
-        public void SetRepresentationToSurface()
-        {
-            m_representation = 2;
         }
 
         public void SetInterpolationToFlat()
@@ -836,7 +782,6 @@ namespace Kitware.VTK
         private vtkScalarsToColors m_lookupTable;
         private double[] m_scalarRange = { 0, 1 };
         private bool m_scalarVisibility = true;
-        private bool m_useLookupTableScalarRange;
         private int m_scalarMode;
 
         public vtkDataSet GetInput()
@@ -876,11 +821,6 @@ namespace Kitware.VTK
             return (double[])m_scalarRange.Clone();
         }
 
-        public void ScalarVisibilityOn()
-        {
-            m_scalarVisibility = true;
-        }
-
         public void ScalarVisibilityOff()
         {
             m_scalarVisibility = false;
@@ -889,26 +829,6 @@ namespace Kitware.VTK
         public void SetScalarVisibility(int v)
         {
             m_scalarVisibility = v != 0;
-        }
-
-        public int GetScalarVisibility()
-        {
-            return m_scalarVisibility ? 1 : 0;
-        }
-
-        public void UseLookupTableScalarRangeOn()
-        {
-            m_useLookupTableScalarRange = true;
-        }
-
-        public void UseLookupTableScalarRangeOff()
-        {
-            m_useLookupTableScalarRange = false;
-        }
-
-        public void SetScalarModeToDefault()
-        {
-            m_scalarMode = 0;
         }
 
         public void SetScalarModeToUsePointData()
@@ -939,10 +859,7 @@ namespace Kitware.VTK
                 };
             }
             vtkScalarsToColors lut = GetLookupTable();
-            if (!m_useLookupTableScalarRange)
-            {
-                lut.SetRange(m_scalarRange[0], m_scalarRange[1]);
-            }
+            lut.SetRange(m_scalarRange[0], m_scalarRange[1]);
             lut.Build();
             return i =>
             {
@@ -989,16 +906,7 @@ namespace Kitware.VTK
             m_rgba = true;
         }
 
-        public void SetInputBufferTypeToRGB()
-        {
-            m_rgba = false;
-        }
-
         public void ReadFrontBufferOff()
-        {
-        }
-
-        public void ReadFrontBufferOn()
         {
         }
 

@@ -30,17 +30,6 @@ namespace Kitware.VTK
             Modified();
         }
 
-        public double GetElement(int i, int j)
-        {
-            return m_e[i, j];
-        }
-
-        public void SetElement(int i, int j, double v)
-        {
-            m_e[i, j] = v;
-            Modified();
-        }
-
         public void DeepCopy(vtkMatrix4x4 source)
         {
             m_e = (double[,])source.m_e.Clone();
