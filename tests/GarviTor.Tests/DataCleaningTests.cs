@@ -21,21 +21,6 @@ namespace GarviTor.Tests
 
         public void Dispose() => Directory.Delete(m_Folder, true);
 
-        private static PointCloudData Cloud(params (double X, double Y, double Z)[] points) => new PointCloudData
-        {
-            XValues = points.Select(p => p.X).ToArray(),
-            YValues = points.Select(p => p.Y).ToArray(),
-            ZValues = points.Select(p => p.Z).ToArray()
-        };
-
-        private static (int[] Active, byte[] Classes) Run(LicensedClassifier<PointCloudData> stage, PointCloudData data, Dictionary<string, string> parameters)
-        {
-            var classifier = CreateClassifier(new byte[data.XValues.Length], parameters);
-            stage.SetClassifier(classifier);
-            Assert.True(RunBehindLicence(stage, ref data, out var error), error);
-            return (Active(classifier), classifier.Classifications);
-        }
-
         [Fact]
         public void GridThinning_KeepsThePointNearestEachCellCentre()
         {

@@ -12,23 +12,8 @@ namespace GarviTor.Tests
 {
     public class PclStageTests
     {
-        private static PointCloudData Cloud(params (double X, double Y, double Z)[] points) => new PointCloudData
-        {
-            XValues = points.Select(p => p.X).ToArray(),
-            YValues = points.Select(p => p.Y).ToArray(),
-            ZValues = points.Select(p => p.Z).ToArray()
-        };
-
         private static IEnumerable<(double, double, double)> Grid(int nx, int ny, System.Func<int, int, (double, double, double)> at) =>
             Enumerable.Range(0, nx).SelectMany(i => Enumerable.Range(0, ny).Select(j => at(i, j)));
-
-        private static (int[] Active, byte[] Classes) Run(Classifiers.LicensedClassifier<PointCloudData> stage, PointCloudData data, Dictionary<string, string> parameters)
-        {
-            var classifier = CreateClassifier(new byte[data.XValues.Length], parameters);
-            stage.SetClassifier(classifier);
-            Assert.True(RunBehindLicence(stage, ref data, out var error), error);
-            return (Active(classifier), classifier.Classifications);
-        }
 
         [Fact]
         public void UniformSpace_KeepsThePointNearestEachVoxelCentre()

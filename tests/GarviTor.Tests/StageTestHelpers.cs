@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
+using Xunit;
 
 namespace GarviTor.Tests
 {
@@ -36,5 +37,24 @@ namespace GarviTor.Tests
         }
 
         public static int[] Active(Classifier classifier) => classifier.ActiveIndices.Take(classifier.ActiveIndicesCount).ToArray();
+
+        public static PointCloudData Cloud(params (double X, double Y, double Z)[] points) => new PointCloudData
+        {
+            XValues = points.Select(p => p.X).ToArray(),
+            YValues = points.Select(p => p.Y).ToArray(),
+            ZValues = points.Select(p => p.Z).ToArray()
+        };
+
+        /// <summary>
+        /// Runs the stage behind its licence on a cloud whose points all have class 0, and gives
+        /// the active indices and classifications after it.
+        /// </summary>
+        public static (int[] Active, byte[] Classes) Run(LicensedClassifier<PointCloudData> stage, PointCloudData data, Dictionary<string, string> parameters)
+        {
+            var classifier = CreateClassifier(new byte[data.XValues.Length], parameters);
+            stage.SetClassifier(classifier);
+            Assert.True(RunBehindLicence(stage, ref data, out var error), error);
+            return (Active(classifier), classifier.Classifications);
+        }
     }
 }
