@@ -9,11 +9,6 @@ namespace Kitware.VTK
         private double[] m_color = { 1, 1, 1 };
         private int m_fontSize = 12;
 
-        public static new vtkTextProperty New()
-        {
-            return new vtkTextProperty();
-        }
-
         public void SetColor(double r, double g, double b)
         {
             m_color = new[] { r, g, b };

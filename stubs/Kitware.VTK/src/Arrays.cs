@@ -153,25 +153,9 @@ namespace Kitware.VTK
             return new vtkUnsignedCharArray();
         }
 
-        public static new vtkUnsignedCharArray SafeDownCast(vtkObjectBase o)
-        {
-            return o as vtkUnsignedCharArray;
-        }
-
         internal override double Store(double v)
         {
             return Math.Max(0, Math.Min(255, Math.Floor(v)));
-        }
-
-        public byte GetValue(long i)
-        {
-            return (byte)m_values[(int)i];
-        }
-
-        public long InsertNextValue(byte v)
-        {
-            m_values.Add(v);
-            return m_values.Count - 1;
         }
     }
 
@@ -182,25 +166,9 @@ namespace Kitware.VTK
             return new vtkIntArray();
         }
 
-        public static new vtkIntArray SafeDownCast(vtkObjectBase o)
-        {
-            return o as vtkIntArray;
-        }
-
         internal override double Store(double v)
         {
             return Math.Truncate(v);
-        }
-
-        public int GetValue(long i)
-        {
-            return (int)m_values[(int)i];
-        }
-
-        public long InsertNextValue(int v)
-        {
-            m_values.Add(v);
-            return m_values.Count - 1;
         }
     }
 
@@ -216,11 +184,6 @@ namespace Kitware.VTK
             return Math.Truncate(v);
         }
 
-        public long GetValue(long i)
-        {
-            return (long)m_values[(int)i];
-        }
-
         public long InsertNextValue(long v)
         {
             m_values.Add(v);
@@ -230,11 +193,6 @@ namespace Kitware.VTK
 
     public partial class vtkFloatArray : vtkDataArray
     {
-        public static new vtkFloatArray New()
-        {
-            return new vtkFloatArray();
-        }
-
         public static new vtkFloatArray SafeDownCast(vtkObjectBase o)
         {
             return o as vtkFloatArray;
@@ -249,12 +207,6 @@ namespace Kitware.VTK
         {
             return (float)m_values[(int)i];
         }
-
-        public long InsertNextValue(float v)
-        {
-            m_values.Add(v);
-            return m_values.Count - 1;
-        }
     }
 
     public partial class vtkDoubleArray : vtkDataArray
@@ -262,22 +214,6 @@ namespace Kitware.VTK
         public static new vtkDoubleArray New()
         {
             return new vtkDoubleArray();
-        }
-
-        public static new vtkDoubleArray SafeDownCast(vtkObjectBase o)
-        {
-            return o as vtkDoubleArray;
-        }
-
-        public double GetValue(long i)
-        {
-            return m_values[(int)i];
-        }
-
-        public long InsertNextValue(double v)
-        {
-            m_values.Add(v);
-            return m_values.Count - 1;
         }
     }
 
@@ -414,17 +350,9 @@ namespace Kitware.VTK
 
     public partial class vtkPointData : vtkDataSetAttributes
     {
-        public static new vtkPointData New()
-        {
-            return new vtkPointData();
-        }
     }
 
     public partial class vtkCellData : vtkDataSetAttributes
     {
-        public static new vtkCellData New()
-        {
-            return new vtkCellData();
-        }
     }
 }

@@ -92,11 +92,6 @@ namespace Kitware.VTK
             return new vtkLookupTable();
         }
 
-        public static vtkLookupTable SafeDownCast(vtkObjectBase o)
-        {
-            return o as vtkLookupTable;
-        }
-
         public void SetNumberOfColors(long n)
         {
             m_numberOfColors = Math.Max(1, n);

@@ -110,11 +110,6 @@ namespace Kitware.VTK
     {
         internal List<long> m_ids = new List<long>();
 
-        public static new vtkIdList New()
-        {
-            return new vtkIdList();
-        }
-
         public void SetNumberOfIds(long n)
         {
             while (m_ids.Count > n)
@@ -517,10 +512,6 @@ namespace Kitware.VTK
 
     public partial class vtkUnstructuredGrid : vtkPointSet
     {
-        public static new vtkUnstructuredGrid New()
-        {
-            return new vtkUnstructuredGrid();
-        }
     }
 
     /// <summary>Points on a regular grid; the scalars of the point data hold the pixels, row 0 at the bottom.</summary>
@@ -529,16 +520,6 @@ namespace Kitware.VTK
         private int[] m_dims = { 0, 0, 0 };
         private double[] m_spacing = { 1, 1, 1 };
         private double[] m_origin = { 0, 0, 0 };
-
-        public static new vtkImageData New()
-        {
-            return new vtkImageData();
-        }
-
-        public static new vtkImageData SafeDownCast(vtkObjectBase o)
-        {
-            return o as vtkImageData;
-        }
 
         public void SetDimensions(int x, int y, int z)
         {

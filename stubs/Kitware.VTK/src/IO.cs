@@ -174,38 +174,6 @@ namespace Kitware.VTK
         }
     }
 
-    public partial class vtkPNGReader : vtkImageReader2
-    {
-        public static new vtkPNGReader New()
-        {
-            return new vtkPNGReader();
-        }
-    }
-
-    public partial class vtkJPEGReader : vtkImageReader2
-    {
-        public static new vtkJPEGReader New()
-        {
-            return new vtkJPEGReader();
-        }
-    }
-
-    public partial class vtkBMPReader : vtkImageReader2
-    {
-        public static new vtkBMPReader New()
-        {
-            return new vtkBMPReader();
-        }
-    }
-
-    public partial class vtkTIFFReader : vtkImageReader2
-    {
-        public static new vtkTIFFReader New()
-        {
-            return new vtkTIFFReader();
-        }
-    }
-
     public partial class vtkImageReader2Factory : vtkObject
     {
         /// <summary>A reader for the file's extension, or null for a format no reader here reads.</summary>
@@ -213,12 +181,12 @@ namespace Kitware.VTK
         {
             switch (Path.GetExtension(path ?? "").ToLowerInvariant())
             {
-                case ".png": return new vtkPNGReader();
+                case ".png":
                 case ".jpg":
-                case ".jpeg": return new vtkJPEGReader();
-                case ".bmp": return new vtkBMPReader();
+                case ".jpeg":
+                case ".bmp":
                 case ".tif":
-                case ".tiff": return new vtkTIFFReader();
+                case ".tiff": return new vtkImageReader2();
                 default: return null;
             }
         }
@@ -314,11 +282,6 @@ namespace Kitware.VTK
 
     public partial class vtkPNGWriter : vtkImageWriter
     {
-        public static new vtkPNGWriter New()
-        {
-            return new vtkPNGWriter();
-        }
-
         internal override void RequestData()
         {
             vtkImageData input = GetInputDataObject(0, 0) as vtkImageData;

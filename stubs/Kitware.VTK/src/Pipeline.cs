@@ -177,11 +177,6 @@ namespace Kitware.VTK
     {
         private vtkDataObject m_output;
 
-        public static new vtkTrivialProducer New()
-        {
-            return new vtkTrivialProducer();
-        }
-
         public void SetOutput(vtkDataObject output)
         {
             m_output = output;

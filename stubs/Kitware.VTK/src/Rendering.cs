@@ -95,11 +95,6 @@ namespace Kitware.VTK
 
     public partial class vtkRendererCollection : vtkCollection
     {
-        public static new vtkRendererCollection New()
-        {
-            return new vtkRendererCollection();
-        }
-
         public vtkRenderer GetFirstRenderer()
         {
             return GetItemAsObject(0) as vtkRenderer;
@@ -703,11 +698,6 @@ namespace Kitware.VTK
         private float m_pointSize = 1;
         private int m_representation = 2, m_interpolation = 1;
 
-        public static new vtkProperty New()
-        {
-            return new vtkProperty();
-        }
-
         public void SetColor(double r, double g, double b)
         {
             m_color = new[] { r, g, b };
@@ -890,11 +880,6 @@ namespace Kitware.VTK
     {
         private vtkWindow m_window;
         private bool m_rgba;
-
-        public static new vtkWindowToImageFilter New()
-        {
-            return new vtkWindowToImageFilter();
-        }
 
         public void SetInput(vtkWindow window)
         {

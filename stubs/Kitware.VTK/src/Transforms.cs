@@ -13,11 +13,6 @@ namespace Kitware.VTK
             Identity();
         }
 
-        public static new vtkMatrix4x4 New()
-        {
-            return new vtkMatrix4x4();
-        }
-
         public void Identity()
         {
             for (int i = 0; i < 4; i++)
@@ -155,11 +150,6 @@ namespace Kitware.VTK
     {
         private int m_mode;
 
-        public static new vtkLandmarkTransform New()
-        {
-            return new vtkLandmarkTransform();
-        }
-
         public void SetModeToRigidBody()
         {
             m_mode = 0;
@@ -171,11 +161,6 @@ namespace Kitware.VTK
         private readonly vtkLandmarkTransform m_landmark = new vtkLandmarkTransform();
         private vtkDataSet m_source, m_target;
         private int m_iterations = 50;
-
-        public static new vtkIterativeClosestPointTransform New()
-        {
-            return new vtkIterativeClosestPointTransform();
-        }
 
         public void SetSource(vtkDataSet source)
         {
