@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GarviTor.Spatial;
+using GarviTor.Spatial.PCL;
 
 namespace GarviTor.Filters.ClusterExtraction
 {
@@ -32,16 +34,7 @@ namespace GarviTor.Filters.ClusterExtraction
                 return false;
             }
 
-            var grid = new Dictionary<(long, long, long), List<int>>();
-            for (var i = 0; i < m_Points.Count; i++)
-            {
-                var cell = Cell(m_Points[i]);
-                if (!grid.TryGetValue(cell, out var members))
-                {
-                    grid[cell] = members = new List<int>();
-                }
-                members.Add(i);
-            }
+            var tree = new KdTree(m_Points.Select(p => p.X).ToArray(), m_Points.Select(p => p.Y).ToArray(), m_Points.Select(p => p.Z).ToArray(), null, m_Points.Count);
 
             onProgressUpdate?.Invoke($"Clustering {m_Points.Count:n0} points...");
             var visited = new bool[m_Points.Count];
@@ -53,7 +46,7 @@ namespace GarviTor.Filters.ClusterExtraction
                     continue;
                 }
                 visited[i] = true;
-                var neighbours = Neighbours(grid, i);
+                var neighbours = Neighbours(tree, i);
                 if (neighbours.Count < MinimumPoints)
                 {
                     continue;
@@ -68,7 +61,7 @@ namespace GarviTor.Filters.ClusterExtraction
                     if (!visited[j])
                     {
                         visited[j] = true;
-                        var reach = Neighbours(grid, j);
+                        var reach = Neighbours(tree, j);
                         if (reach.Count >= MinimumPoints)
                         {
                             reach.ForEach(queue.Enqueue);
@@ -87,35 +80,11 @@ namespace GarviTor.Filters.ClusterExtraction
             return true;
         }
 
-        private (long, long, long) Cell(T point) =>
-            ((long)Math.Floor(point.X / Epsilon), (long)Math.Floor(point.Y / Epsilon), (long)Math.Floor(point.Z / Epsilon));
-
-        private List<int> Neighbours(Dictionary<(long, long, long), List<int>> grid, int index)
+        private List<int> Neighbours(KdTree tree, int index)
         {
             var point = m_Points[index];
-            var (cx, cy, cz) = Cell(point);
             var result = new List<int>();
-            var epsilonSquared = Epsilon * Epsilon;
-            for (var dx = -1; dx <= 1; dx++)
-            for (var dy = -1; dy <= 1; dy++)
-            for (var dz = -1; dz <= 1; dz++)
-            {
-                if (!grid.TryGetValue((cx + dx, cy + dy, cz + dz), out var members))
-                {
-                    continue;
-                }
-                foreach (var j in members)
-                {
-                    var other = m_Points[j];
-                    var x = other.X - point.X;
-                    var y = other.Y - point.Y;
-                    var z = other.Z - point.Z;
-                    if (x * x + y * y + z * z <= epsilonSquared)
-                    {
-                        result.Add(j);
-                    }
-                }
-            }
+            tree.RadiusSearch(point.X, point.Y, point.Z, Epsilon, result, new List<double>());
             return result;
         }
     }
