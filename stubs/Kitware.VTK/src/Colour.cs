@@ -243,7 +243,7 @@ namespace Kitware.VTK
             CATEGORICAL = 1
         }
 
-        // Colours of each scheme as hex RGB, in the order of ColorSchemes; CUSTOM starts empty.
+        // Colours of each scheme as hex RGB, in the order of ColorSchemes; CUSTOM has none.
         private static readonly string[] s_schemes =
         {
             "000000 E41A1C 377EB8 4DAF4A 984EA3 FF7F00 A65628",
@@ -270,7 +270,6 @@ namespace Kitware.VTK
         };
 
         private int m_scheme;
-        private readonly List<int[]> m_custom = new List<int[]>();
 
         public static new vtkColorSeries New()
         {
@@ -311,11 +310,11 @@ namespace Kitware.VTK
 
         private List<int[]> Colors()
         {
+            List<int[]> colors = new List<int[]>();
             if (m_scheme < 0 || m_scheme >= s_schemes.Length - 1)
             {
-                return m_custom;
+                return colors;
             }
-            List<int[]> colors = new List<int[]>();
             foreach (string hex in s_schemes[m_scheme].Split(' '))
             {
                 int v = Convert.ToInt32(hex, 16);
