@@ -87,6 +87,15 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void LazPaths_AreRefusedWithAClearMessage()
+        {
+            Assert.False(LASZFileReadWrite.ReadLASZFile(Path.Combine(m_Folder, "cloud.laz"), new CollectingReader(), out _, out var readError));
+            Assert.Contains("LAZ", readError);
+            Assert.False(LASZFileReadWrite.WriteLASZFile(Path.Combine(m_Folder, "cloud.laz"), MadeCloud(), new[] { 0 }, null, false, out var writeError, out _));
+            Assert.Contains("no LASzip compression codec", writeError);
+        }
+
+        [Fact]
         public void CopyWithAnIndexBeyondTheFile_Fails()
         {
             var path = Path.Combine(m_Folder, "cloud.las");
