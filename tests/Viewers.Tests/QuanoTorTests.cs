@@ -32,25 +32,41 @@ namespace Viewers.Tests
             return path;
         }
 
+        // Binary little-endian with a property before x, doubles for z and a face element after the vertices.
+        static string WriteBinaryPly()
+        {
+            string path = Path.GetTempFileName();
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(Encoding.ASCII.GetBytes("ply\r\nformat binary_little_endian 1.0\r\nelement vertex 5\r\nproperty uchar flag\r\n"
+                    + "property float x\r\nproperty float y\r\nproperty double z\r\nelement face 1\r\nproperty list uchar int vertex_indices\r\nend_header\r\n"));
+                foreach (var p in Points) { w.Write((byte)1); w.Write(p[0]); w.Write(p[1]); w.Write((double)p[2]); }
+                w.Write((byte)3); w.Write(0); w.Write(1); w.Write(2);
+            }
+            return path;
+        }
+
         [Fact]
-        public void ShowCloud_ColoursPointsFromBlueToRedByHeight()
+        public void ShowCloud_ColoursPointsFromBlueToRedByHeight_AsciiAndBinary()
         {
             var control = new QuanoTor();
-            string path = WriteAsciiPly();
-            control.ShowCloud(path);
-            File.Delete(path);
-
-            vtkRenderer renderer = control.renderWindowControl1.RenderWindow.GetRenderers().GetFirstRenderer();
-            Assert.Equal(1, renderer.GetActors().GetNumberOfItems());
-            var actor = (vtkActor)renderer.GetActors().GetItemAsObject(0);
-            vtkDataSet shown = actor.GetMapper().GetInput();
-            Assert.Equal(Points.Length, shown.GetNumberOfPoints());
-            vtkDataArray colours = shown.GetPointData().GetScalars();
-            for (int i = 0; i < Points.Length; i++)
+            foreach (string path in new[] { WriteAsciiPly(), WriteBinaryPly() })
             {
-                Assert.Equal(Points[i][2], shown.GetPoint(i)[2], 5);
-                double[] rgb = colours.GetTuple(i);
-                for (int c = 0; c < 3; c++) Assert.InRange(rgb[c], Math.Floor(Expected[i][c]), Math.Ceiling(Expected[i][c]));
+                control.ShowCloud(path);
+                File.Delete(path);
+
+                vtkRenderer renderer = control.renderWindowControl1.RenderWindow.GetRenderers().GetFirstRenderer();
+                Assert.Equal(1, renderer.GetActors().GetNumberOfItems());
+                var actor = (vtkActor)renderer.GetActors().GetItemAsObject(0);
+                vtkDataSet shown = actor.GetMapper().GetInput();
+                Assert.Equal(Points.Length, shown.GetNumberOfPoints());
+                vtkDataArray colours = shown.GetPointData().GetScalars();
+                for (int i = 0; i < Points.Length; i++)
+                {
+                    Assert.Equal(Points[i][2], shown.GetPoint(i)[2], 5);
+                    double[] rgb = colours.GetTuple(i);
+                    for (int c = 0; c < 3; c++) Assert.InRange(rgb[c], Math.Floor(Expected[i][c]), Math.Ceiling(Expected[i][c]));
+                }
             }
         }
 
