@@ -1,13 +1,12 @@
 // Stand-in for the VTK .NET wrapper (Kitware.VTK): scalar bar, cube axes and text properties.
-// These are PLAIN STAND-INS: they keep their settings and draw nothing; the cube axes count in
-// the bounds that ResetCamera fits.
+// These are PLAIN STAND-INS: they draw nothing and keep only the settings their callers read
+// back; the cube axes count in the bounds that ResetCamera fits.
 
 namespace Kitware.VTK
 {
     public partial class vtkTextProperty : vtkObject
     {
         private double[] m_color = { 1, 1, 1 };
-        private int m_fontSize = 12;
 
         public void SetColor(double r, double g, double b)
         {
@@ -21,31 +20,23 @@ namespace Kitware.VTK
 
         public void SetFontSize(int size)
         {
-            m_fontSize = size;
         }
     }
 
     public partial class vtkActor2D : vtkProp
     {
-        private double m_width = 0.1, m_height = 0.1;
-
         public void SetWidth(double w)
         {
-            m_width = w;
         }
 
         public void SetHeight(double h)
         {
-            m_height = h;
         }
     }
 
     public partial class vtkScalarBarActor : vtkActor2D
     {
         private vtkScalarsToColors m_lookupTable;
-        private string m_title;
-        private int m_numberOfLabels = 5;
-        private bool m_horizontal;
         private readonly vtkTextProperty m_labelText = new vtkTextProperty();
         private readonly vtkTextProperty m_titleText = new vtkTextProperty();
 
@@ -66,12 +57,10 @@ namespace Kitware.VTK
 
         public void SetTitle(string title)
         {
-            m_title = title;
         }
 
         public void SetNumberOfLabels(int n)
         {
-            m_numberOfLabels = n;
         }
 
         public vtkTextProperty GetLabelTextProperty()
@@ -86,25 +75,19 @@ namespace Kitware.VTK
 
         public void SetOrientationToHorizontal()
         {
-            m_horizontal = true;
         }
 
         public void SetOrientationToVertical()
         {
-            m_horizontal = false;
         }
     }
 
     public partial class vtkCubeAxesActor : vtkActor
     {
         private double[] m_bounds = { -1, 1, -1, 1, -1, 1 };
-        private vtkCamera m_camera;
         private readonly string[] m_titles = { "X-Axis", "Y-Axis", "Z-Axis" };
         private readonly vtkTextProperty[] m_titleText = { new vtkTextProperty(), new vtkTextProperty(), new vtkTextProperty() };
         private readonly vtkTextProperty[] m_labelText = { new vtkTextProperty(), new vtkTextProperty(), new vtkTextProperty() };
-        private readonly bool[] m_gridlines = new bool[3], m_innerGridlines = new bool[3], m_minorTicks = { true, true, true };
-        private int m_gridLineLocation, m_tickLocation, m_flyMode;
-        private bool m_use2DMode, m_useTextActor3D, m_labelScaling = true;
 
         public static new vtkCubeAxesActor New()
         {
@@ -124,7 +107,6 @@ namespace Kitware.VTK
 
         public void SetCamera(vtkCamera camera)
         {
-            m_camera = camera;
         }
 
         public vtkTextProperty GetTitleTextProperty(int axis)
@@ -144,25 +126,24 @@ namespace Kitware.VTK
         public void SetZTitle(string t) { m_titles[2] = t; }
         public string GetZTitle() { return m_titles[2]; }
 
-        public void DrawXGridlinesOn() { m_gridlines[0] = true; }
-        public void DrawYGridlinesOn() { m_gridlines[1] = true; }
-        public void DrawZGridlinesOn() { m_gridlines[2] = true; }
-        public void DrawXInnerGridlinesOff() { m_innerGridlines[0] = false; }
-        public void DrawYInnerGridlinesOff() { m_innerGridlines[1] = false; }
-        public void DrawZInnerGridlinesOff() { m_innerGridlines[2] = false; }
-        public void XAxisMinorTickVisibilityOff() { m_minorTicks[0] = false; }
-        public void YAxisMinorTickVisibilityOff() { m_minorTicks[1] = false; }
-        public void ZAxisMinorTickVisibilityOff() { m_minorTicks[2] = false; }
+        public void DrawXGridlinesOn() { }
+        public void DrawYGridlinesOn() { }
+        public void DrawZGridlinesOn() { }
+        public void DrawXInnerGridlinesOff() { }
+        public void DrawYInnerGridlinesOff() { }
+        public void DrawZInnerGridlinesOff() { }
+        public void XAxisMinorTickVisibilityOff() { }
+        public void YAxisMinorTickVisibilityOff() { }
+        public void ZAxisMinorTickVisibilityOff() { }
 
-        public void SetGridLineLocation(int location) { m_gridLineLocation = location; }
-        public void SetTickLocation(int location) { m_tickLocation = location; }
-        public void SetFlyMode(int mode) { m_flyMode = mode; }
-        public void SetUse2DMode(bool use) { m_use2DMode = use; }
-        public void SetUseTextActor3D(bool use) { m_useTextActor3D = use; }
+        public void SetGridLineLocation(int location) { }
+        public void SetTickLocation(int location) { }
+        public void SetFlyMode(int mode) { }
+        public void SetUse2DMode(bool use) { }
+        public void SetUseTextActor3D(bool use) { }
 
         public void SetLabelScaling(bool autoScale, int upowX, int upowY, int upowZ)
         {
-            m_labelScaling = autoScale;
         }
     }
 }

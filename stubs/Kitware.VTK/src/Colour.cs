@@ -10,7 +10,6 @@ namespace Kitware.VTK
     {
         internal double[] m_range = { 0, 1 };
         internal readonly List<string> m_annotatedValues = new List<string>();
-        internal readonly List<string> m_annotations = new List<string>();
         internal bool m_indexed;
 
         public static new vtkScalarsToColors New()
@@ -40,18 +39,12 @@ namespace Kitware.VTK
             return new[] { t, t, t };
         }
 
-        /// <summary>Sets the annotation of a value, adding the value if it has none yet.</summary>
+        /// <summary>Adds the value to the annotated values if it is not one yet; the annotation text is drawn nowhere here.</summary>
         public void SetAnnotation(string value, string annotation)
         {
-            int i = m_annotatedValues.IndexOf(value);
-            if (i < 0)
+            if (!m_annotatedValues.Contains(value))
             {
                 m_annotatedValues.Add(value);
-                m_annotations.Add(annotation);
-            }
-            else
-            {
-                m_annotations[i] = annotation;
             }
             Modified();
         }
@@ -59,7 +52,6 @@ namespace Kitware.VTK
         public void ResetAnnotations()
         {
             m_annotatedValues.Clear();
-            m_annotations.Clear();
             Modified();
         }
 

@@ -10,8 +10,6 @@ namespace Kitware.VTK
     public partial class WrappedObject : IDisposable
     {
         private IntPtr m_cppThis;
-        private bool m_callDisposalMethod;
-        private bool m_strong;
 
         public WrappedObject() : this(IntPtr.Zero, false, false)
         {
@@ -30,8 +28,6 @@ namespace Kitware.VTK
         public void SetCppThis(IntPtr rawCppThis, bool callDisposalMethod, bool strong)
         {
             m_cppThis = rawCppThis;
-            m_callDisposalMethod = callDisposalMethod;
-            m_strong = strong;
         }
 
         public void Dispose()

@@ -234,7 +234,6 @@ namespace Kitware.VTK
 
     public partial class vtkDataObject : vtkObject
     {
-        private vtkFieldData m_fieldData = new vtkFieldData();
         private vtkTrivialProducer m_producer;
 
         public static new vtkDataObject New()
@@ -255,10 +254,6 @@ namespace Kitware.VTK
 
         public virtual void ShallowCopy(vtkDataObject src)
         {
-            if (src != null)
-            {
-                m_fieldData = src.m_fieldData;
-            }
             Modified();
         }
 
@@ -269,7 +264,6 @@ namespace Kitware.VTK
 
         public virtual void Initialize()
         {
-            m_fieldData = new vtkFieldData();
         }
     }
 
@@ -586,9 +580,6 @@ namespace Kitware.VTK
     {
         private static readonly vtkInformationIntegerKey s_inverse = new vtkInformationIntegerKey("INVERSE");
         private readonly vtkInformation m_properties = new vtkInformation();
-        private int m_fieldType;
-        private int m_contentType;
-        private vtkAbstractArray m_selectionList;
 
         public static new vtkSelectionNode New()
         {
@@ -602,17 +593,14 @@ namespace Kitware.VTK
 
         public void SetFieldType(int t)
         {
-            m_fieldType = t;
         }
 
         public void SetContentType(int t)
         {
-            m_contentType = t;
         }
 
         public void SetSelectionList(vtkAbstractArray list)
         {
-            m_selectionList = list;
         }
 
         public vtkInformation GetProperties()
@@ -623,8 +611,6 @@ namespace Kitware.VTK
 
     public partial class vtkSelection : vtkDataObject
     {
-        private readonly List<vtkSelectionNode> m_nodes = new List<vtkSelectionNode>();
-
         public static new vtkSelection New()
         {
             return new vtkSelection();
@@ -632,7 +618,6 @@ namespace Kitware.VTK
 
         public void AddNode(vtkSelectionNode node)
         {
-            m_nodes.Add(node);
         }
     }
 }

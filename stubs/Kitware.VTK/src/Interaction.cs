@@ -1,8 +1,8 @@
 // Stand-in for the VTK .NET wrapper (Kitware.VTK): interactor, interactor styles, pickers and
 // widgets. The interactor receives the mouse and keys of the RenderWindowControl; the trackball
 // camera style turns the camera while the left button is held; the prop picker picks the actor
-// with a drawn point nearest the given window position. Widgets are PLAIN STAND-INS that keep
-// their settings and draw nothing.
+// with a drawn point nearest the given window position. Widgets are PLAIN STAND-INS that draw
+// nothing.
 using System;
 
 namespace Kitware.VTK
@@ -11,7 +11,6 @@ namespace Kitware.VTK
     {
         private vtkRenderWindow m_renderWindow;
         private vtkInteractorObserver m_style;
-        private vtkAbstractPicker m_picker;
         private string m_keySym;
         private int[] m_eventPosition = { 0, 0 };
 
@@ -50,7 +49,6 @@ namespace Kitware.VTK
 
         public void SetPicker(vtkAbstractPicker picker)
         {
-            m_picker = picker;
         }
 
         public string GetKeySym()
@@ -287,7 +285,7 @@ namespace Kitware.VTK
 
     public partial class vtkBorderRepresentation : vtkWidgetRepresentation
     {
-        private double[] m_position = { 0.05, 0.05 }, m_position2 = { 0.1, 0.1 };
+        private double[] m_position = { 0.05, 0.05 };
 
         public void SetPosition(double x, double y)
         {
@@ -301,7 +299,6 @@ namespace Kitware.VTK
 
         public void SetPosition2(double x, double y)
         {
-            m_position2 = new[] { x, y };
         }
     }
 
@@ -332,8 +329,6 @@ namespace Kitware.VTK
 
     public partial class vtkCameraOrientationWidget : vtkAbstractWidget
     {
-        private vtkRenderer m_parent;
-
         public static new vtkCameraOrientationWidget New()
         {
             return new vtkCameraOrientationWidget();
@@ -341,7 +336,6 @@ namespace Kitware.VTK
 
         public void SetParentRenderer(vtkRenderer renderer)
         {
-            m_parent = renderer;
         }
     }
 }

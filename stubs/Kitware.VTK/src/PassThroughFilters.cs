@@ -2,7 +2,7 @@
 // calls uses (029's demos, 010's cones and surfaces, 028's arrows). These are PLAIN STAND-INS:
 // the filters hand their input on unchanged (no triangulation, curvature, edges, tubes,
 // elevation, hole filling, selection, glyphs, normals or ICP is computed) and the sources put out
-// one point at their centre. They keep their settings so their callers run.
+// one point at their centre. Their setters keep nothing, and their callers run.
 
 namespace Kitware.VTK
 {
@@ -16,8 +16,6 @@ namespace Kitware.VTK
 
     public partial class vtkDelaunay2D : vtkPassThroughPolyDataFilter
     {
-        private double m_tolerance;
-
         public static new vtkDelaunay2D New()
         {
             return new vtkDelaunay2D();
@@ -25,7 +23,6 @@ namespace Kitware.VTK
 
         public void SetTolerance(double t)
         {
-            m_tolerance = t;
         }
     }
 
@@ -65,8 +62,6 @@ namespace Kitware.VTK
 
     public partial class vtkPolyDataNormals : vtkPassThroughPolyDataFilter
     {
-        private bool m_flip;
-
         public static new vtkPolyDataNormals New()
         {
             return new vtkPolyDataNormals();
@@ -74,7 +69,6 @@ namespace Kitware.VTK
 
         public void FlipNormalsOn()
         {
-            m_flip = true;
         }
     }
 
@@ -96,9 +90,6 @@ namespace Kitware.VTK
 
     public partial class vtkTubeFilter : vtkPassThroughPolyDataFilter
     {
-        private double m_radius;
-        private int m_sides;
-
         public static new vtkTubeFilter New()
         {
             return new vtkTubeFilter();
@@ -106,19 +97,15 @@ namespace Kitware.VTK
 
         public void SetRadius(double r)
         {
-            m_radius = r;
         }
 
         public void SetNumberOfSides(int n)
         {
-            m_sides = n;
         }
     }
 
     public partial class vtkCurvatures : vtkPassThroughPolyDataFilter
     {
-        private int m_type;
-
         public static new vtkCurvatures New()
         {
             return new vtkCurvatures();
@@ -126,14 +113,11 @@ namespace Kitware.VTK
 
         public void SetCurvatureTypeToMinimum()
         {
-            m_type = 2;
         }
     }
 
     public partial class vtkSimpleElevationFilter : vtkDataSetAlgorithm
     {
-        private double[] m_vector = { 0, 0, 1 };
-
         public static new vtkSimpleElevationFilter New()
         {
             return new vtkSimpleElevationFilter();
@@ -141,7 +125,6 @@ namespace Kitware.VTK
 
         public void SetVector(double x, double y, double z)
         {
-            m_vector = new[] { x, y, z };
         }
 
         internal override void RequestData()
@@ -160,11 +143,6 @@ namespace Kitware.VTK
 
     public partial class vtkGlyph3D : vtkPassThroughPolyDataFilter
     {
-        private double m_scaleFactor = 1;
-        private string m_pointIdsName;
-        private bool m_scaling = true;
-        private bool m_generatePointIds;
-
         public static new vtkGlyph3D New()
         {
             return new vtkGlyph3D();
@@ -182,7 +160,6 @@ namespace Kitware.VTK
 
         public void SetScaleFactor(double f)
         {
-            m_scaleFactor = f;
         }
 
         public void SetVectorModeToUseNormal()
@@ -195,17 +172,14 @@ namespace Kitware.VTK
 
         public void GeneratePointIdsOn()
         {
-            m_generatePointIds = true;
         }
 
         public void SetPointIdsName(string name)
         {
-            m_pointIdsName = name;
         }
 
         public void ScalingOff()
         {
-            m_scaling = false;
         }
     }
 
@@ -230,9 +204,6 @@ namespace Kitware.VTK
 
     public partial class vtkSphereSource : vtkPointSource
     {
-        private double m_radius = 0.5;
-        private int m_theta = 8, m_phi = 8;
-
         public static new vtkSphereSource New()
         {
             return new vtkSphereSource();
@@ -240,24 +211,19 @@ namespace Kitware.VTK
 
         public void SetRadius(double r)
         {
-            m_radius = r;
         }
 
         public void SetThetaResolution(int n)
         {
-            m_theta = n;
         }
 
         public void SetPhiResolution(int n)
         {
-            m_phi = n;
         }
     }
 
     public partial class vtkConeSource : vtkPointSource
     {
-        private double[] m_direction = { 1, 0, 0 };
-
         public static new vtkConeSource New()
         {
             return new vtkConeSource();
@@ -265,14 +231,11 @@ namespace Kitware.VTK
 
         public void SetDirection(double x, double y, double z)
         {
-            m_direction = new[] { x, y, z };
         }
     }
 
     public partial class vtkArrowSource : vtkPointSource
     {
-        private double m_tipLength = 0.35, m_tipRadius = 0.1;
-
         public static new vtkArrowSource New()
         {
             return new vtkArrowSource();
@@ -280,12 +243,10 @@ namespace Kitware.VTK
 
         public void SetTipLength(double l)
         {
-            m_tipLength = l;
         }
 
         public void SetTipRadius(double r)
         {
-            m_tipRadius = r;
         }
     }
 

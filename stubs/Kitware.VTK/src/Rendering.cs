@@ -693,10 +693,7 @@ namespace Kitware.VTK
     public partial class vtkProperty : vtkObject
     {
         private double[] m_color = { 1, 1, 1 };
-        private double[] m_specularColor = { 1, 1, 1 };
-        private double m_opacity = 1, m_specular, m_specularPower = 1, m_ambient, m_diffuse = 1;
         private float m_pointSize = 1;
-        private int m_representation = 2, m_interpolation = 1;
 
         public void SetColor(double r, double g, double b)
         {
@@ -710,7 +707,6 @@ namespace Kitware.VTK
 
         public void SetOpacity(double o)
         {
-            m_opacity = o;
         }
 
         public void SetPointSize(float s)
@@ -725,37 +721,30 @@ namespace Kitware.VTK
 
         public void SetSpecularColor(double r, double g, double b)
         {
-            m_specularColor = new[] { r, g, b };
         }
 
         public void SetSpecular(double v)
         {
-            m_specular = v;
         }
 
         public void SetSpecularPower(double v)
         {
-            m_specularPower = v;
         }
 
         public void SetAmbient(double v)
         {
-            m_ambient = v;
         }
 
         public void SetDiffuse(double v)
         {
-            m_diffuse = v;
         }
 
         public void SetRepresentationToWireframe()
         {
-            m_representation = 1;
         }
 
         public void SetInterpolationToFlat()
         {
-            m_interpolation = 0;
         }
     }
 
@@ -772,7 +761,6 @@ namespace Kitware.VTK
         private vtkScalarsToColors m_lookupTable;
         private double[] m_scalarRange = { 0, 1 };
         private bool m_scalarVisibility = true;
-        private int m_scalarMode;
 
         public vtkDataSet GetInput()
         {
@@ -823,7 +811,6 @@ namespace Kitware.VTK
 
         public void SetScalarModeToUsePointData()
         {
-            m_scalarMode = 1;
         }
 
         /// <summary>

@@ -148,28 +148,21 @@ namespace Kitware.VTK
 
     public partial class vtkLandmarkTransform : vtkLinearTransform
     {
-        private int m_mode;
-
         public void SetModeToRigidBody()
         {
-            m_mode = 0;
         }
     }
 
     public partial class vtkIterativeClosestPointTransform : vtkLinearTransform
     {
         private readonly vtkLandmarkTransform m_landmark = new vtkLandmarkTransform();
-        private vtkDataSet m_source, m_target;
-        private int m_iterations = 50;
 
         public void SetSource(vtkDataSet source)
         {
-            m_source = source;
         }
 
         public void SetTarget(vtkDataSet target)
         {
-            m_target = target;
         }
 
         public vtkLandmarkTransform GetLandmarkTransform()
@@ -179,7 +172,6 @@ namespace Kitware.VTK
 
         public void SetMaximumNumberOfIterations(int n)
         {
-            m_iterations = n;
         }
     }
 }
