@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;

@@ -107,7 +107,6 @@ namespace GarviTor.Spatial.LASZ
             var extents = new ExtentsAccumulator();
             var next = 0;
             var writerOpen = false;
-            var writeError = "";
 
             var result = ReadPoints(inputFilePath, header =>
             {
