@@ -1,8 +1,9 @@
 // Stand-in for the VTK .NET wrapper (Kitware.VTK): filters and sources that only code nothing
-// calls uses (029's demos, 010's cones and surfaces, 028's arrows). These are PLAIN STAND-INS:
-// the filters hand their input on unchanged (no triangulation, curvature, edges, tubes,
-// elevation, hole filling, selection, glyphs, normals or ICP is computed) and the sources put out
-// one point at their centre. Their setters keep nothing, and their callers run.
+// calls uses (029's demos, 010's cones, 028's arrows), and two whose result the point-painting
+// stand-in would draw no differently (010's surfaces through vtkDelaunay3D, 026's normals). These
+// are PLAIN STAND-INS: the filters hand their input on unchanged (no triangulation, curvature,
+// edges, tubes, elevation, hole filling, selection, glyphs, normals or ICP is computed) and the
+// sources put out one point at the origin. Their setters keep nothing, and their callers run.
 
 namespace Kitware.VTK
 {
@@ -183,17 +184,15 @@ namespace Kitware.VTK
         }
     }
 
-    /// <summary>Puts out one point at its centre.</summary>
+    /// <summary>Puts out one point at the origin.</summary>
     public partial class vtkPointSource : vtkPolyDataAlgorithm
     {
-        private double[] m_center = { 0, 0, 0 };
-
         internal override void RequestData()
         {
             vtkPolyData output = GetOutput();
             output.Initialize();
             vtkPoints p = new vtkPoints();
-            p.InsertNextPoint(m_center);
+            p.InsertNextPoint(0, 0, 0);
             output.SetPoints(p);
             vtkCellArray v = new vtkCellArray();
             v.InsertNextCell(1);
