@@ -159,7 +159,6 @@ namespace Kitware.VTK
         public event vtkObjectEventHandler KeyPressEvt;
         public event vtkObjectEventHandler MouseMoveEvt;
         public event vtkObjectEventHandler LeftButtonPressEvt;
-        public event vtkObjectEventHandler LeftButtonReleaseEvt;
 
         // Event ids as VTK numbers them.
         internal const uint LeftButtonPressEvent = 12, LeftButtonReleaseEvent = 13, MouseMoveEvent = 26, KeyPressEvent = 21;
@@ -181,7 +180,6 @@ namespace Kitware.VTK
                 case KeyPressEvent: return KeyPressEvt;
                 case MouseMoveEvent: return MouseMoveEvt;
                 case LeftButtonPressEvent: return LeftButtonPressEvt;
-                case LeftButtonReleaseEvent: return LeftButtonReleaseEvt;
                 default: return null;
             }
         }
