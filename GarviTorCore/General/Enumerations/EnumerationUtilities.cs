@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GarviTor.General.Extensions;
 
 namespace GarviTor.General.Enumerations
 {
@@ -19,8 +20,7 @@ namespace GarviTor.General.Enumerations
         /// </summary>
         public static string NameOptionsText<T>(IEnumerable<T> options) where T : struct, Enum
         {
-            var names = options.Select(x => x.ToString()).ToList();
-            return names.Count < 2 ? string.Join("", names) : string.Join(", ", names.Take(names.Count - 1)) + " or " + names.Last();
+            return options.Select(x => x.ToString()).OptionsText();
         }
 
         public static string NameRegex<T>() where T : struct, Enum
@@ -33,7 +33,7 @@ namespace GarviTor.General.Enumerations
         /// </summary>
         public static string NameRegex<T>(IEnumerable<T> options) where T : struct, Enum
         {
-            return "^(" + string.Join("|", options.Select(x => x.ToString())) + ")$";
+            return options.Select(x => x.ToString()).OptionsRegex();
         }
     }
 }
