@@ -101,16 +101,6 @@ namespace Kitware.VTK
 
     public partial class vtkObjectEventArgs : EventArgs
     {
-        public vtkObjectEventArgs(vtkObject caller, uint eventId, IntPtr callData)
-        {
-            Caller = caller;
-            EventId = eventId;
-            CallData = callData;
-        }
-
-        public vtkObject Caller { get; }
-        public uint EventId { get; }
-        public IntPtr CallData { get; }
     }
 
     public partial class vtkObject : vtkObjectBase
@@ -170,7 +160,7 @@ namespace Kitware.VTK
 
         internal void InvokeEvent(uint eventId)
         {
-            Handler(eventId)?.Invoke(this, new vtkObjectEventArgs(this, eventId, IntPtr.Zero));
+            Handler(eventId)?.Invoke(this, new vtkObjectEventArgs());
         }
 
         private vtkObjectEventHandler Handler(uint eventId)
