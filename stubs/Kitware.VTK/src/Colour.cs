@@ -1,5 +1,5 @@
 // Stand-in for the VTK .NET wrapper (Kitware.VTK): lookup tables and colour series. Tables are
-// built from HSV ranges or from a series' colours and map values to colours as VTK does
+// built from a hue range or from a series' colours and map values to colours as VTK does
 // (linear over the range, or by annotated value when indexed).
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 // Stand-in for the VTK .NET wrapper (Kitware.VTK): readers and writers. The legacy reader reads
 // ASCII .vtk POLYDATA (POINTS, VERTICES, LINES, POLYGONS, TRIANGLE_STRIPS); image readers read
 // PNG, JPEG, BMP and TIFF through System.Drawing; the STL writer writes the triangles of poly data
-// (ASCII or binary); the PNG writer saves image data. As in VTK, a reader that cannot read its file
+// as ASCII STL; the PNG writer saves image data. As in VTK, a reader that cannot read its file
 // leaves its output empty rather than throwing. vtkXMLPolyDataWriter is a PLAIN STAND-IN that
 // writes nothing (its only caller never calls Write).
 using System;
