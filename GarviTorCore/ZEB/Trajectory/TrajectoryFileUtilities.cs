@@ -5,11 +5,12 @@ namespace GarviTor.ZEB.Trajectory
     public static class TrajectoryFileUtilities
     {
         /// <summary>
-        /// True when the file reads as a trajectory (see RevoTrajectoryRPHPoint) of at least two samples.
+        /// True when the file reads as a trajectory (see RevoTrajectoryPoint.IsAValidTrajectoryFile).
         /// </summary>
         public static bool IsAValidTrajectoryFile(string filePath)
         {
-            return RevoTrajectoryRPHPoint.CreateFromFile(filePath, out var points, out _) && points.Length > 1;
+            var errorMessage = string.Empty;
+            return RevoTrajectoryPoint.IsAValidTrajectoryFile(filePath, ref errorMessage);
         }
     }
 }
