@@ -54,11 +54,6 @@ namespace Kitware.VTK
         {
         }
 
-        public virtual string GetClassName()
-        {
-            return GetType().Name;
-        }
-
         public virtual int IsA(string type)
         {
             for (Type t = GetType(); t != null; t = t.BaseType)
@@ -222,28 +217,11 @@ namespace Kitware.VTK
         }
     }
 
+    /// <summary>Takes the settings its callers give; nothing here reads them back.</summary>
     public partial class vtkInformation : vtkObject
     {
-        private readonly Dictionary<vtkInformationKey, object> m_values = new Dictionary<vtkInformationKey, object>();
-
-        public static new vtkInformation New()
-        {
-            return new vtkInformation();
-        }
-
         public void Set(vtkInformationIntegerKey key, int value)
         {
-            m_values[key] = value;
-        }
-
-        public int Get(vtkInformationIntegerKey key)
-        {
-            return m_values.TryGetValue(key, out object v) ? (int)v : 0;
-        }
-
-        public int Has(vtkInformationKey key)
-        {
-            return m_values.ContainsKey(key) ? 1 : 0;
         }
     }
 }

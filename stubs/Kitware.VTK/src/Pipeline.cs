@@ -15,11 +15,6 @@ namespace Kitware.VTK
 
         internal vtkAlgorithm Producer { get; }
         internal int Index { get; }
-
-        public int GetIndex()
-        {
-            return Index;
-        }
     }
 
     public partial class vtkAlgorithm : vtkObject
@@ -42,11 +37,6 @@ namespace Kitware.VTK
                 m_inputs[port].Add(input);
             }
             Modified();
-        }
-
-        public virtual void AddInputConnection(vtkAlgorithmOutput input)
-        {
-            AddInputConnection(0, input);
         }
 
         public virtual void AddInputConnection(int port, vtkAlgorithmOutput input)
