@@ -263,11 +263,6 @@ namespace Kitware.VTK
             return i >= 0 ? m_arrays[i] as vtkDataArray : null;
         }
 
-        public vtkDataArray GetArray(int i)
-        {
-            return i >= 0 && i < m_arrays.Count ? m_arrays[i] as vtkDataArray : null;
-        }
-
         public virtual void ShallowCopy(vtkFieldData other)
         {
             m_arrays.Clear();

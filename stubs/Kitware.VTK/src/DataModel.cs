@@ -51,11 +51,6 @@ namespace Kitware.VTK
             return new double[] { m_xyz[i], m_xyz[i + 1], m_xyz[i + 2] };
         }
 
-        public void GetPoint(long id, double[] p)
-        {
-            Array.Copy(GetPoint(id), p, 3);
-        }
-
         public long GetNumberOfPoints()
         {
             return m_xyz.Count / 3;
@@ -179,23 +174,7 @@ namespace Kitware.VTK
 
         public long InsertNextCell(vtkCell cell)
         {
-            return InsertNextCell(cell.GetPointIds());
-        }
-
-        public long InsertNextCell(vtkIdList ids)
-        {
-            m_cells.Add(new List<long>(ids.m_ids));
-            return m_cells.Count - 1;
-        }
-
-        public long InsertNextCell(long npts, long[] pts)
-        {
-            List<long> cell = new List<long>();
-            for (long i = 0; i < npts; i++)
-            {
-                cell.Add(pts[i]);
-            }
-            m_cells.Add(cell);
+            m_cells.Add(new List<long>(cell.GetPointIds().m_ids));
             return m_cells.Count - 1;
         }
 

@@ -37,11 +37,6 @@ namespace Kitware.VTK
             }
             return best;
         }
-
-        public long FindClosestPoint(double[] x)
-        {
-            return FindClosestPoint(x[0], x[1], x[2]);
-        }
     }
 
     public partial class vtkStaticPointLocator : vtkAbstractPointLocator

@@ -74,11 +74,6 @@ namespace Kitware.VTK
         {
         }
 
-        public double[] TransformPoint(double x, double y, double z)
-        {
-            return TransformDoublePoint(x, y, z);
-        }
-
         public double[] TransformPoint(double[] p)
         {
             return TransformDoublePoint(p[0], p[1], p[2]);
