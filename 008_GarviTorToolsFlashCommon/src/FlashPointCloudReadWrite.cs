@@ -344,7 +344,7 @@ namespace GarviTor.Tools.Flash.Common
 
                         nextColourIndex++;
                         return x;
-                    }, true, out errorMessage, logger.Info))
+                    }, true, out errorMessage, logger.Info, true))
             {
                 return false;
             }

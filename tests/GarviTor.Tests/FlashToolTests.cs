@@ -53,7 +53,7 @@ namespace GarviTor.Tests
             return points;
         }
 
-        private string WriteLas(string name, List<(double x, double y, double z, double t)> points, byte pointFormat = 1)
+        private string WriteLas(string name, List<(double x, double y, double z, double t)> points)
         {
             var data = new PointCloudData
             {
@@ -65,7 +65,7 @@ namespace GarviTor.Tests
             };
             var path = PathOf(name);
             Assert.True(LASZFileReadWrite.WriteLASZFile(path, data, Enumerable.Range(0, points.Count).ToArray(),
-                new laszip_header { point_data_format = pointFormat }, false, out var error, out _), error);
+                new laszip_header { point_data_format = 1 }, false, out var error, out _), error);
             return path;
         }
 
@@ -186,10 +186,7 @@ namespace GarviTor.Tests
         /// from 10 to 35 s and at B = (20, 0, 1.5) from 50 to 75 s; a room is scanned at each stop and
         /// the user pressed the button at 15 s and 55 s.
         /// </summary>
-        private FlashProcessorSettings MadeMobileScan(out StaticExtractionSettings staticSettings, params double[] userEvents) =>
-            MadeMobileScan(1, out staticSettings, userEvents);
-
-        private FlashProcessorSettings MadeMobileScan(byte pointFormat, out StaticExtractionSettings staticSettings, params double[] userEvents)
+        private FlashProcessorSettings MadeMobileScan(out StaticExtractionSettings staticSettings, params double[] userEvents)
         {
             File.WriteAllLines(PathOf("mobile.gs-traj"), Enumerable.Range(0, 10001).Select(k =>
             {
@@ -207,7 +204,7 @@ namespace GarviTor.Tests
             return new FlashProcessorSettings
             {
                 ExtractStatics = true,
-                PointCloudFileInPath = WriteLas("mobile.las", points, pointFormat),
+                PointCloudFileInPath = WriteLas("mobile.las", points),
                 PointCloudFileOutPath = PathOf("out/mobile.las"),
                 WidthResolution = s_Width,
                 WriteStructuredE57 = true
@@ -240,14 +237,15 @@ namespace GarviTor.Tests
 
         /// <summary>
         /// A panorama taken at each stop, red above the horizon and blue below, colours the
-        /// flashed scans (SFC) and, without flash, the copied points (SC).
+        /// flashed scans (SFC) and, without flash, the copied points (SC), though the input cloud's
+        /// point format (1) holds no colour.
         /// </summary>
         [Theory]
         [InlineData(true, "mobile_SFC01")]
         [InlineData(false, "mobile_SC01")]
         public void MobileScan_WithImages_ColoursEachStaticFromItsPanorama(bool performFlash, string firstScanName)
         {
-            var settings = MadeMobileScan(3, out var staticSettings, 15, 55);
+            var settings = MadeMobileScan(out var staticSettings, 15, 55);
             settings.PerformFlash = performFlash;
             Directory.CreateDirectory(PathOf("images"));
             using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))

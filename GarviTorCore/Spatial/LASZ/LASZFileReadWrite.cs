@@ -93,15 +93,17 @@ namespace GarviTor.Spatial.LASZ
         /// <summary>
         /// Copies the input points at the sorted indices, in that order, to the output file. Each
         /// point passes through the update function (index, point) first, when one is given. With
-        /// updateExtents the output header's bounds are those of the points written.
+        /// updateExtents the output header's bounds are those of the points written; when the update
+        /// colours the points (isColoured), they are written in a point format that holds RGB.
         /// </summary>
         public static bool ReadAndWriteSortedPointsToLASZFile(string inputFilePath, string outputFilePath, List<int> sortedIndices,
-            Func<int, laszip_point, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate = null) =>
+            Func<int, laszip_point, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate = null, bool isColoured = false) =>
             CopySortedPoints(inputFilePath, outputFilePath, sortedIndices, updatePoint == null ? null : (i, point, header) => updatePoint(i, point),
-                updateExtents, out errorMessage, onProgressUpdate);
+                updateExtents, out errorMessage, onProgressUpdate, isColoured);
 
         private static bool CopySortedPoints(string inputFilePath, string outputFilePath, List<int> sortedIndices,
-            Func<int, laszip_point, laszip_header, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate)
+            Func<int, laszip_point, laszip_header, laszip_point> updatePoint, bool updateExtents, out string errorMessage, Action<string> onProgressUpdate,
+            bool isColoured = false)
         {
             var writer = laszip_dll.laszip_create();
             var extents = new ExtentsAccumulator();
@@ -110,7 +112,7 @@ namespace GarviTor.Spatial.LASZ
 
             var result = ReadPoints(inputFilePath, header =>
             {
-                writer.laszip_set_header(header);
+                writer.laszip_set_header(isColoured ? ColouredHeader(header) : header);
                 writerOpen = writer.laszip_open_writer(outputFilePath, false) == 0;
                 if (!writerOpen)
                 {
@@ -225,11 +227,7 @@ namespace GarviTor.Spatial.LASZ
         {
             errorMessage = "";
             extents = null;
-            var outputHeader = header?.Clone() ?? new laszip_header();
-            if (isColoured && (outputHeader.point_data_format == 0 || outputHeader.point_data_format == 1))
-            {
-                outputHeader.point_data_format += 2;
-            }
+            var outputHeader = isColoured ? ColouredHeader(header) : header?.Clone() ?? new laszip_header();
 
             var writer = laszip_dll.laszip_create();
             writer.laszip_set_header(outputHeader);
@@ -251,6 +249,17 @@ namespace GarviTor.Spatial.LASZ
             writer.laszip_close_writer();
             extents = accumulator.ToRange();
             return true;
+        }
+
+        /// <summary>A copy of the header in the point format that adds RGB to formats 0 and 1.</summary>
+        private static laszip_header ColouredHeader(laszip_header header)
+        {
+            var outputHeader = header?.Clone() ?? new laszip_header();
+            if (outputHeader.point_data_format == 0 || outputHeader.point_data_format == 1)
+            {
+                outputHeader.point_data_format += 2;
+            }
+            return outputHeader;
         }
 
         private static laszip_point CreatePoint(PointCloudData data, int index, laszip_header header)
