@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GarviTor.Licensing;
 using GarviTor.Licensing.Utilities;
 using GarviTor.Tools.ExtractTargets.Common;
@@ -67,6 +68,7 @@ namespace GarviTor.Tools.ExtractTargets.Tool
             ProgressUpdater($"Binary licensing fingerprint: {GeneralLicensing.GetLicensingFingerprint()}");
 
             var app = new CommandLineApplication();
+            app.Name = Assembly.GetExecutingAssembly().GetName().Name;
             app.HelpOption();
 
             var optionLAZFileIn = app.Option("-i|--lazFileIn <LAZFileIn>", "The path of the point cloud file (.las or .laz).", CommandOptionType.SingleValue)

@@ -203,9 +203,10 @@ namespace GarviTor.Classifiers
             }
 
             // Classes no longer excluded return to the active list first, then newly excluded
-            // classes leave it.
+            // classes leave it, with the points just given the previous reclassification value if
+            // that value is excluded.
             IncludeClassifications(previousExcludedClassifications.Except(nextExcludedClassifications));
-            ExcludeClassifications(nextExcludedClassifications.Except(previousExcludedClassifications));
+            ExcludeClassifications(nextExcludedClassifications.Except(previousExcludedClassifications.Where(c => c != previousReclassificationValue)));
         }
 
         /// <summary>

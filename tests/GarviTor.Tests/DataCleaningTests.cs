@@ -131,6 +131,27 @@ namespace GarviTor.Tests
             Assert.Equal(new byte[] { 2, 2, 2, 2, 18, 18, 1, 1, 1, 1 }, written.Classifications);
         }
 
+        /// <summary>
+        /// Stage 1 gives bright points class 9 and ignores classes 2 and 9; stage 2 ignores only 9:
+        /// between them, as DataCleaningProcessor updates the classifier, class 2 comes back and the
+        /// points just given class 9 leave the active list.
+        /// </summary>
+        [Fact]
+        public void BetweenStages_PointsJustGivenAClassTheNextStageIgnoresAreExcluded()
+        {
+            var parameters = new Dictionary<string, string> { ["maxIntensity"] = "500", ["ignoredClassifications"] = "2,9", ["classifyOrRemove"] = "Classify", ["removedClassification"] = "9" };
+            var data = Cloud((0, 0, 0), (1, 0, 0), (2, 0, 0), (3, 0, 0), (4, 0, 0));
+            data.Intensity = new ushort[] { 900, 10, 900, 10, 900 };
+            var classifier = CreateClassifier(new byte[] { 2, 2, 0, 0, 0 }, parameters);
+            var stage = LicensedCleaningClassifierFactory.CreateClassifier(ProcessStage.IntensityFilter, parameters, null);
+            stage.SetClassifier(classifier);
+            Assert.True(RunBehindLicence(stage, ref data, out var error), error);
+
+            classifier.UpdateExcludedIndicesByClassification(stage.ClassificationsIgnored, new byte[] { 9 }, stage.ReclassificationValue);
+
+            Assert.Equal(new[] { 0, 1, 3 }, Active(classifier).OrderBy(i => i));
+        }
+
         [Fact]
         public void Process_StopsAtTheLicenceCheck()
         {

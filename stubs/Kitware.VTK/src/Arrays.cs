@@ -155,7 +155,7 @@ namespace Kitware.VTK
 
         internal override double Store(double v)
         {
-            return Math.Max(0, Math.Min(255, Math.Floor(v)));
+            return double.IsNaN(v) ? 0 : Math.Max(0, Math.Min(255, Math.Truncate(v)));
         }
     }
 
