@@ -137,7 +137,7 @@ public class SequenceJobsTests : IDisposable
         Assert.Equal(24, reopened.Grid.NbElectrodes);
         Assert.Equal(2, reopened.Grid.SpacingX);
         Assert.True(reopened.NbQuadripole > 0);
-        Assert.False(new TerraDeviceCli().OpenFile(Path.Combine(_dir, "missing.sqt")));
+        Assert.Throws<InvalidDataException>(() => new TerraDeviceCli().OpenFile(Path.Combine(_dir, "missing.sqt")));
     }
 
     [Fact]
@@ -148,6 +148,7 @@ public class SequenceJobsTests : IDisposable
         device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);
         string file = Path.Combine(_dir, "seq.sqz");
         Assert.True(new SqzCli().Write(file, device));
+        Assert.Throws<DirectoryNotFoundException>(() => new SqzCli().Write(Path.Combine(_dir, "none", "seq.sqz"), device));
 
         string[] lines = File.ReadAllLines(file);
         Assert.Equal("ElectreTerraSqz=1", lines[0]);
@@ -171,6 +172,7 @@ public class SequenceJobsTests : IDisposable
         using (var monitoring = new ScriptMonitoringCLI())
         {
             Assert.True(monitoring.updateAndSave(scripts, file));
+            Assert.Throws<DirectoryNotFoundException>(() => monitoring.updateAndSave(scripts, Path.Combine(_dir, "none", "Program.scr")));
         }
 
         using var reloaded = new ScriptMonitoringCLI();
@@ -188,7 +190,7 @@ public class SequenceJobsTests : IDisposable
         Assert.Equal(new[] { "wenner.sqt", "dd.sqt" }, again.getListSequenceFilename());
 
         File.AppendAllText(file, "not a command\n");
-        Assert.False(new ScriptMonitoringCLI().load(file));
+        Assert.Contains("not a command", Assert.Throws<InvalidDataException>(() => new ScriptMonitoringCLI().load(file)).Message);
     }
 
     [Fact]
@@ -231,13 +233,11 @@ public class SequenceJobsTests : IDisposable
         while (logger.has_log()) messages.Add(logger.pop_log());
         Assert.Contains(messages, m => m.Item2.Item1 == SeverityLogger.Error && m.Item2.Item2.Contains("Not enough electrodes"));
 
-        var shown = new List<(EErrorCli, List<string>)>();
-        Assert.False(device.ImportFromTxtFile(Path.Combine(_dir, "seq.sqt"), (e, txt) => shown.Add((e, txt))));
+        ShowMessageCallback noSecondBox = (e, lines) => throw new Exception(e.ToString());
+        Assert.Throws<InvalidDataException>(() => device.ImportFromTxtFile(Path.Combine(_dir, "seq.sqt"), noSecondBox));
         string txt = Path.Combine(_dir, "bad.txt");
         File.WriteAllLines(txt, new[] { "#Electrode id x y z", "1 0 0 0", "#Quadripole A B M N", "1 2 3 4" });
-        Assert.False(device.ImportFromTxtFile(txt, (e, lines) => shown.Add((e, lines))));
-        Assert.Equal(new[] { EErrorCli.BadFileExtension, EErrorCli.FailedImportTxtSequence }, shown.Select(s => s.Item1));
-        Assert.Equal(new[] { "1 2 3 4" }, shown[1].Item2);
+        Assert.EndsWith("1 2 3 4", Assert.Throws<InvalidDataException>(() => device.ImportFromTxtFile(txt, noSecondBox)).Message);
     }
 
     [Fact]

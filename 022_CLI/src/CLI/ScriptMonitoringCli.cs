@@ -19,7 +19,7 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 	private unsafe uint Handle => (uint)(*(int*)((nint)m_Instance + 4));
 
 	/// <summary>
-	/// Reads a .scr script; false, with an error in the log, when a line cannot be read.
+	/// Reads a .scr script; throws InvalidDataException, naming the line, when a line cannot be read.
 	/// </summary>
 	public unsafe bool load(string filename)
 	{
@@ -36,7 +36,8 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 	}
 
 	/// <summary>
-	/// Numbers the commands in order, keeps them and writes them to filename.
+	/// Numbers the commands in order, keeps them and writes them to filename; a file that cannot be
+	/// written throws the write's exception.
 	/// </summary>
 	public unsafe bool updateAndSave(List<Script> scripts, string filename)
 	{

@@ -10,7 +10,7 @@ public class SqtCli : SqtBaseCli
 	}
 
 	/// <summary>
-	/// False, with an error in the log, when the file cannot be read as a sequence.
+	/// Throws InvalidDataException when the file cannot be read as a sequence.
 	/// </summary>
 	public unsafe bool OpenFile(string filename)
 	{

@@ -1,7 +1,8 @@
 namespace CLI;
 
 /// <summary>
-/// Writes a sequence to the instrument's .sqz file through the native Sqz it owns.
+/// Writes a sequence to the instrument's .sqz file through the native Sqz it owns; a file that
+/// cannot be written throws the write's exception.
 /// </summary>
 public class SqzCli : SqzWrapper
 {

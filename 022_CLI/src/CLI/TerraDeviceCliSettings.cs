@@ -203,22 +203,21 @@ public partial class TerraDeviceCli
 	}
 
 	/// <summary>
-	/// A file other than .txt is refused with BadFileExtension, a file that cannot be read with
-	/// FailedImportTxtSequence and its faulty lines; the sequence is then unchanged.
+	/// A file other than .txt, or one that cannot be read, throws InvalidDataException naming the
+	/// file or its faulty lines; the sequence is then unchanged. The caller's catch shows it, so
+	/// showMessage is not called for it.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe bool ImportFromTxtFile(string filename, ShowMessageCallback showMessage)
 	{
 		if (!string.Equals(Path.GetExtension(filename), ".txt", StringComparison.OrdinalIgnoreCase))
 		{
-			showMessage(EErrorCli.BadFileExtension, new List<string> { filename });
-			return false;
+			throw new InvalidDataException("Bad file extension (.txt requested): " + filename);
 		}
 		List<string> errors = sequence_file_Txt_Read(filename, DevicePointer);
 		if (errors.Count > 0)
 		{
-			showMessage(EErrorCli.FailedImportTxtSequence, errors);
-			return false;
+			throw new InvalidDataException("Failed to import sequence txt: " + string.Join("; ", errors));
 		}
 		OriginFile = EOriginFile.TXT;
 		GC.KeepAlive(this);

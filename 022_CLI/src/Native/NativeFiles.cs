@@ -120,14 +120,13 @@ public partial class ManagedFunction
         lines[lines.FindIndex(l => l.StartsWith("TypeOfMeasurement="))] = "TypeOfMeasurement=" + (int)type;
     }
 
-    /// <summary>False, with an error logged, when the file is missing or is no .sqt.</summary>
+    /// <summary>Throws InvalidDataException when the file is missing or is no .sqt.</summary>
     internal static unsafe bool electretomo_Sqt_Open(void* sqt, string filename)
     {
         string[] lines = File.Exists(filename) ? File.ReadAllLines(filename) : Array.Empty<string>();
         if (lines.FirstOrDefault() != "ElectreTerraSqt=1" || !lines.Any(l => l.StartsWith("TypeOfMeasurement=")))
         {
-            Log(SeverityLogger.Error, "Not a sequence file: " + filename);
-            return false;
+            throw new InvalidDataException("Not a sequence file: " + filename);
         }
         Obj<SqtModel>(sqt).Lines = lines.ToList();
         return true;
@@ -201,8 +200,8 @@ public partial class ManagedFunction
         var lines = new List<string> { "ElectreTerraSqz=1" };
         WriteConfig(lines, config);
         WriteSequence(lines, seq, false);
-        Obj<SqtModel>(sqz).Lines = lines;
-        return electretomo_Sqt_Save(sqz, filename);
+        File.WriteAllLines(filename, lines);
+        return true;
     }
 
     // ---- .txt: "#Electrode id x y z" lines then "#Quadripole A B M N" lines ----
@@ -285,8 +284,7 @@ public partial class ManagedFunction
             string[] c = line.Split('\t');
             if (c.Length != 21 || !Enum.TryParse(c[0], out ETypeOfScript type))
             {
-                Log(SeverityLogger.Error, $"Bad script line in {filename}: {line}");
-                return false;
+                throw new InvalidDataException($"Bad script line in {filename}: {line}");
             }
             int N(int column) => (int)double.Parse(c[column], C);
             var fw = new TFullwaveConfig
@@ -314,7 +312,8 @@ public partial class ManagedFunction
                 f.FileNumber, f.Iab, f.InjectionTimeMs, (int)f.InputSignalLevel, f.NbrStackRecord, (int)f.NoiseRejection, (int)f.Notch, f.RecordingTimeS, f.SamplingRate,
                 (int)f.TypeOfFullwaveStart, (int)f.TypeReg, (int)f.VabV, f.VabMax }.Select(x => Convert.ToString(x, C)?.Replace('\t', ' ')));
         });
-        return WriteLines(filename, lines);
+        File.WriteAllLines(filename, lines);
+        return true;
     }
 
     // ---- instrument port (USB stand-in in stubs/SyscalUsb) ----
