@@ -35,9 +35,10 @@ namespace Electre_Terra.User_Controls
             m_roots.Clear();
             foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.DriveType == DriveType && d.IsReady))
                 m_roots.Add(new FilterExtFileSystemObjectInfo(drive, AcceptedExtensions));
+            tree_view.UpdateLayout();
         }
 
-        /// <summary>Expands the folders down to a path and selects it.</summary>
+        /// <summary>Expands the folders down to a path and selects it; the selection event comes before it returns.</summary>
         public void SelectItem(string path)
         {
             if (string.IsNullOrEmpty(path))
@@ -55,6 +56,7 @@ namespace Electre_Terra.User_Controls
                     return;
                 }
                 item.IsExpanded = true;
+                tree_view.UpdateLayout();
                 level = item.Children;
             }
         }
