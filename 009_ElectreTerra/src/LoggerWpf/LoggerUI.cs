@@ -81,9 +81,6 @@ namespace LoggerWpf
             var filters = new StackPanel { Orientation = Orientation.Horizontal };
             filters.Children.Add(m_systems);
             filters.Children.Add(m_levelBox);
-            var clear = new Button { Content = "Clear", Margin = new Thickness(2), Padding = new Thickness(8, 0, 8, 0) };
-            clear.Click += (s, e) => m_entries.Clear();
-            filters.Children.Add(clear);
             var panel = new DockPanel();
             DockPanel.SetDock(filters, Dock.Top);
             panel.Children.Add(filters);
