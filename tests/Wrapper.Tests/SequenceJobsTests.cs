@@ -45,15 +45,18 @@ public class SequenceJobsTests : IDisposable
         Assert.Equal(Enumerable.Range(0, 24).Select(i => 2.0 * i), electrodes.Select(e => e.X));
         Assert.Equal(Enumerable.Range(1, 24), device.Grid.Electrodes.Single());
         Dictionary<int, List<int>> levels = device.LevelGrid.Grid;
-        // dipole-dipole of spacing a and level n spans (n + 2) a electrodes, which must fit on the line
-        Assert.All(levels, l => Assert.All(l.Value, n => Assert.True((n + 2) * l.Key <= 23)));
-        Assert.Equal(21, levels[1].Count);
+        // 0-based, as ElectreTerra reads them: dipole-dipole of spacing a and level n spans (n + 2) a electrodes, which must fit on the line
+        Assert.All(levels, l => Assert.All(l.Value, n => Assert.True((n + 3) * (l.Key + 1) <= 23)));
+        Assert.Equal(Enumerable.Range(0, 21), levels[0]);
         Assert.Equal(levels.Sum(l => l.Value.Count), device.NbLevel);
-        Assert.Equal(23 - 3, device.LevelGrid.GetMaxIndex(1, 1, EElArray.DIPOLE_DIPOLE, 24, ETypeOfMeasurementCLI.Line, true));
+        Assert.Equal(23 - 3, device.LevelGrid.GetMaxIndex(0, 0, EElArray.DIPOLE_DIPOLE, 24, ETypeOfMeasurementCLI.Line, true));
         device.RemoveAllLevels();
-        device.AddLevel(2, 3);
-        Assert.True(device.LevelGrid.ContainLevel(3));
-        Assert.False(device.LevelGrid.ContainLevel(2));
+        device.AddLevels(0, 0, 5);
+        Assert.True(device.LevelGrid.ContainLevel(5));
+        Assert.False(device.LevelGrid.ContainLevel(6));
+        bool maxQuadReached = false;
+        device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);
+        Assert.Equal(21 + 20 + 19 + 18 + 17 + 16, device.NbQuadripole);
     }
 
     public static TheoryData<EElArray, int, Func<int[], bool>> Arrays => new()

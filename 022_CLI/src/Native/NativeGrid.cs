@@ -160,7 +160,7 @@ public partial class ManagedFunction
 
     internal static unsafe void electretomo960_Sequence_set_Grid(void* grid, void* rhs) => s_objects[(nint)grid] = Grid(rhs).Clone();
 
-    // ---- level grid: spacing coefficient -> levels ----
+    // ---- level grid: spacing coefficient -> levels, both 0-based as ElectreTerra passes and reads them ----
     internal class LevelModel : SortedDictionary<int, SortedSet<int>> { }
 
     internal static unsafe LevelModel Levels(void* levelGrid) => Obj<LevelModel>(levelGrid);
@@ -213,15 +213,15 @@ public partial class ManagedFunction
 
     /// <summary>Last start index of the (spacing, level) pattern on a line of gridSize electrodes; negative when it does not fit.</summary>
     internal static int electretomo960_GridLevel_GetMaxIndex(int spacing, int level, EElectArrayType elArray, int gridSize, ETypeOfMeasurement typeOfMeasurement, bool x)
-        => gridSize - 1 - Span(elArray, spacing, level);
+        => gridSize - 1 - Span(elArray, spacing + 1, level + 1);
 
     /// <summary>Distance from the first electrode to the first report point of the pattern.</summary>
     internal static unsafe double electretomo960_GridLevel_ReportPointX(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
-        => Span(elArray, kSpacing, level) / 2.0 * xGridSpacing;
+        => Span(elArray, kSpacing + 1, level + 1) / 2.0 * xGridSpacing;
 
     /// <summary>Pseudo-depth of the pattern.</summary>
     internal static unsafe double electretomo960_GridLevel_ReportPointYZ(void* levelGrid, int kSpacing, int level, EElectArrayType elArray, int yzGridSize, double yzGridSpacing, ETypeOfMeasurement typeOfMeasurement)
-        => PatternDepth(elArray, kSpacing, level) * yzGridSpacing;
+        => PatternDepth(elArray, kSpacing + 1, level + 1) * yzGridSpacing;
 
     internal static unsafe double electretomo960_GridLevel_MaxReportPointX(void* levelGrid, EElectArrayType elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurement typeOfMeasurement)
         => Fitting(levelGrid, elArray, xGridSize).Select(p => electretomo960_GridLevel_ReportPointX(levelGrid, p.a, p.n, elArray, xGridSize, xGridSpacing, typeOfMeasurement)).DefaultIfEmpty().Max();
@@ -230,7 +230,7 @@ public partial class ManagedFunction
         => Fitting(levelGrid, elArray, int.MaxValue).Select(p => electretomo960_GridLevel_ReportPointYZ(levelGrid, p.a, p.n, elArray, yzGridSize, yzGridSpacing, typeOfMeasurement)).DefaultIfEmpty().Max();
 
     static unsafe IEnumerable<(int a, int n)> Fitting(void* levelGrid, EElectArrayType elArray, int gridSize)
-        => Levels(levelGrid).SelectMany(e => e.Value.Select(n => (a: e.Key, n))).Where(p => Span(elArray, p.a, p.n) < gridSize && Rule(elArray, p.a, p.n).Any());
+        => Levels(levelGrid).SelectMany(e => e.Value.Select(n => (a: e.Key, n))).Where(p => Span(elArray, p.a + 1, p.n + 1) < gridSize && Rule(elArray, p.a + 1, p.n + 1).Any());
 
     /// <summary>
     /// Every (spacing, level) pattern that fits on the line and reaches no deeper than
@@ -242,7 +242,7 @@ public partial class ManagedFunction
         for (int a = 1; a <= 64; a++)
             for (int n = 1; n <= MaxLevel(elArray) && Span(elArray, a, n) < xGridSize; n++)
                 if (depthMaxExpected <= 0 || PatternDepth(elArray, a, n) * xGridSpacing <= depthMaxExpected)
-                    electretomo960_GridLevel_AddLevel(levelGrid, a, n);
+                    electretomo960_GridLevel_AddLevel(levelGrid, a - 1, n - 1);
     }
 
     // ---- array geometry: offsets along a line of A, B, M, N for spacing a and level n; -1 is an electrode at infinity ----

@@ -161,7 +161,7 @@ public partial class ManagedFunction
         B(seq, 180) = (byte)(highResolution ? 1 : 0);
         var t = (EElectArrayType)I(seq, 148);
         GridModel g = Grid((byte*)seq + 20);
-        var pairs = Levels((byte*)seq + 128).SelectMany(e => e.Value.Select(n => (a: e.Key, n))).ToList();
+        var pairs = Levels((byte*)seq + 128).SelectMany(e => e.Value.Select(n => (a: e.Key + 1, n: n + 1))).ToList();
         var quads = new List<Sequence.TQuadripole>();
         var seen = new HashSet<(double, double, double, float)>();
         for (int i = 0; i < pairs.Count; i++)
