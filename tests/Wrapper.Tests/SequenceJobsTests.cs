@@ -19,7 +19,7 @@ public class SequenceJobsTests : IDisposable
 
     public void Dispose() => Directory.Delete(_dir, true);
 
-    /// <summary>A 24-electrode line, 2 m apart, with the level grid the array fills.</summary>
+    /// <summary>A 24-electrode line, 2 m apart, with the level grid the array fills down to the depth ElectreTerra asks.</summary>
     static TerraDeviceCli Line24(EElArray array)
     {
         var device = new TerraDeviceCli();
@@ -27,7 +27,7 @@ public class SequenceJobsTests : IDisposable
         device.Grid.SizeX = 24;
         device.Grid.SpacingX = 2;
         device.ElArray = array;
-        device.FillGridLevels(array, 24, 2, ETypeOfMeasurementCLI.Line, ETypeOfFullwaveStart.Rx100, 0, 100);
+        device.FillGridLevels(array, 24, 2, ETypeOfMeasurementCLI.Line, ETypeOfFullwaveStart.Rx100, LevelGridCLI.GetDepthMax(array, 24, 2, ETypeOfMeasurementCLI.Line), 100);
         return device;
     }
 

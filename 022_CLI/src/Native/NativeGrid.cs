@@ -208,7 +208,7 @@ public partial class ManagedFunction
         for (int a = 1; a <= 64; a++)
             for (int n = 1; n <= MaxLevel(elArray); n++)
                 if (Span(elArray, a, n) < nbElectrode) max = Math.Max(max, PatternDepth(elArray, a, n) * minSpacing);
-        return (int)max;
+        return (int)Math.Ceiling(max);
     }
 
     /// <summary>Last start index of the (spacing, level) pattern on a line of gridSize electrodes; negative when it does not fit.</summary>
