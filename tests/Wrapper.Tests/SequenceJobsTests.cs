@@ -67,6 +67,8 @@ public class SequenceJobsTests : IDisposable
         { EElArray.WENNER_SCHLUMBERGER, 0, q => q[2] - q[0] == q[1] - q[3] && q[3] - q[2] > 0 && (q[2] - q[0]) % (q[3] - q[2]) == 0 },
         // A B then M N, both dipoles of the same length a, n a apart
         { EElArray.DIPOLE_DIPOLE, 0, q => q[1] - q[0] == q[3] - q[2] && q[1] - q[0] > 0 && (q[2] - q[1]) % (q[1] - q[0]) == 0 && q[2] > q[1] },
+        // Wenner-Schlumberger and dipole-dipole, each as far along the line as it fits
+        { EElArray.MIXED_ARRAY, 552, q => q.Distinct().Count() == 4 },
     };
 
     [Theory]

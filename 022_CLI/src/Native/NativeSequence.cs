@@ -250,11 +250,12 @@ public partial class ManagedFunction
     /// <summary>
     /// Quadripoles of one (spacing, level) pattern. The equatorial dipole-dipole puts M/N on the
     /// row level rows away from A/B, and needs a surface; the gradient moves its A/B spread by
-    /// its whole length, the multi-gradient by one electrode.
+    /// its whole length, the multi-gradient by one electrode. Each rule of the array runs as far
+    /// as it fits.
     /// </summary>
     static IEnumerable<Sequence.TQuadripole> Generate(GridModel g, EElectArrayType t, int a, int n)
     {
-        int span = Span(t, a, n);
+        int span = Rule(t, a, n).Select(r => r.Max()).DefaultIfEmpty(int.MaxValue - 1).Min();
         if (t == EElectArrayType.DipoleDipoleEquatorial)
         {
             int[,] nodes = g.Nodes();
@@ -269,7 +270,7 @@ public partial class ManagedFunction
         }
         foreach (var (ids, step) in Lines(g, t))
             for (int s = 0; s + span < ids.Length; s += t == EElectArrayType.Gradient ? span : 1)
-                foreach (int[] r in Rule(t, a, n))
+                foreach (int[] r in Rule(t, a, n).Where(r => s + r.Max() < ids.Length))
                 {
                     int[] q = r.Select(o => o < 0 ? 0 : ids[s + o]).ToArray();
                     if (r.Where((o, i) => o >= 0 && q[i] == 0).Any()) continue;
