@@ -69,6 +69,8 @@ public class SequenceJobsTests : IDisposable
         { EElArray.DIPOLE_DIPOLE, 0, q => q[1] - q[0] == q[3] - q[2] && q[1] - q[0] > 0 && (q[2] - q[1]) % (q[1] - q[0]) == 0 && q[2] > q[1] },
         // Wenner-Schlumberger and dipole-dipole, each as far along the line as it fits
         { EElArray.MIXED_ARRAY, 552, q => q.Distinct().Count() == 4 },
+        // A and M, B and N at infinity
+        { EElArray.COMPLETE_POLE_POLE, 276, q => q[1] == 0 && q[3] == 0 && q[2] > q[0] },
     };
 
     [Theory]
@@ -84,7 +86,7 @@ public class SequenceJobsTests : IDisposable
         List<int[]> quadripoles = TxtQuadripoles(file);
         Assert.NotEmpty(quadripoles);
         Assert.All(quadripoles, q => Assert.True(rightForArray(q), string.Join(" ", q)));
-        Assert.All(quadripoles, q => Assert.All(q, id => Assert.InRange(id, 1, 24)));
+        Assert.All(quadripoles, q => Assert.All(q, id => Assert.InRange(id, 0, 24)));
         Assert.Equal(quadripoles.Count, quadripoles.Select(q => string.Join(" ", q)).Distinct().Count());
         if (expected > 0) Assert.Equal(expected, quadripoles.Count);
         Assert.Equal(quadripoles.Count, device.NbQuadripole);

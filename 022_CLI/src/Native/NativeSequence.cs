@@ -147,11 +147,12 @@ public partial class ManagedFunction
     /// <summary>
     /// Computes the quadripoles of the array at +148 for every (spacing, level) of the level grid
     /// along every line of the grid (rows, columns on a surface, diagonals for the diagonal
-    /// arrays). Without high depth resolution, quadripoles with a report point already measured
-    /// are left out. Optimisation (+160) gathers the quadripoles of one A/B into as few injections
-    /// as the channels allow, the gap filler (+168) fills free channels with deeper levels of the
-    /// same A/B, and deleting the polarisation effect (+169) orders injections so that no M or N
-    /// was A or B of the previous one. Returns false when cancelled or when nothing fits.
+    /// arrays). A quadripole already listed is left out and, without high depth resolution, so
+    /// is one with a report point already measured. Optimisation (+160) gathers the quadripoles
+    /// of one A/B into as few injections as the channels allow, the gap filler (+168) fills free
+    /// channels with deeper levels of the same A/B, and deleting the polarisation effect (+169)
+    /// orders injections so that no M or N was A or B of the previous one. Returns false when
+    /// cancelled or when nothing fits.
     /// </summary>
     internal static unsafe bool electretomo960_Calcul_ComputeArray(void* seq, void* progress, bool highResolution, out bool maxQuadReached, out int[] withoutOpti, out TimeSpan timeWithoutOpti, void* config, bool syscalTerra)
     {
@@ -163,12 +164,12 @@ public partial class ManagedFunction
         GridModel g = Grid((byte*)seq + 20);
         var pairs = Levels((byte*)seq + 128).SelectMany(e => e.Value.Select(n => (a: e.Key + 1, n: n + 1))).ToList();
         var quads = new List<Sequence.TQuadripole>();
-        var seen = new HashSet<(double, double, double, float)>();
+        var seen = new HashSet<object>();
         for (int i = 0; i < pairs.Count; i++)
         {
             if (Progress(progress, i, pairs.Count)) return false;
             foreach (var q in Generate(g, t, pairs[i].a, pairs[i].n))
-                if (highResolution || seen.Add(ReportKey(seq, q))) quads.Add(q);
+                if (seen.Add(highResolution ? (q.A, q.B, q.M, q.N) : ReportKey(seq, q))) quads.Add(q);
         }
         if (quads.Count == 0)
         {
