@@ -110,6 +110,17 @@ public class SequenceJobsTests : IDisposable
         Assert.All(injections.Values, i => Assert.All(i.ListMN, mn => Assert.InRange(mn.Count, 1, 4)));
         Assert.Equal(device.NbQuadripole, injections.Values.Sum(i => i.ListMN.Sum(mn => mn.Count)));
 
+        // the gap filler fills each injection of levels 1 and 2 with levels 3 and 4, marked by a negative level
+        device.AllowGapfiller = true;
+        device.RemoveAllLevels();
+        device.AddLevels(0, 0, 1);
+        device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);
+        string sqt = Path.Combine(_dir, "gap.sqt");
+        Assert.True(device.SaveFile(sqt));
+        List<int> levels = File.ReadLines(sqt).Where(l => l.StartsWith("Quadripole=")).Select(l => int.Parse(l.Split(' ')[5])).ToList();
+        Assert.Equal(device.NbQuadripole - device.NbQuadripoleWithoutOpti, levels.Count(n => n < 0));
+        Assert.Equal(new[] { -4, -3, 1, 2 }, levels.Distinct().Order());
+
         device.AllowOptimization = false;
         device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);
         Assert.Equal(device.NbInjectionWithoutOpti, device.NbInjection);

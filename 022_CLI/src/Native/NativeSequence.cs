@@ -150,9 +150,9 @@ public partial class ManagedFunction
     /// arrays). A quadripole already listed is left out and, without high depth resolution, so
     /// is one with a report point already measured. Optimisation (+160) gathers the quadripoles
     /// of one A/B into as few injections as the channels allow, the gap filler (+168) fills free
-    /// channels with deeper levels of the same A/B, and deleting the polarisation effect (+169)
-    /// orders injections so that no M or N was A or B of the previous one. Returns false when
-    /// cancelled or when nothing fits.
+    /// channels with deeper levels of the same A/B (their level negated, as ElectreTerra tells
+    /// gap fillers), and deleting the polarisation effect (+169) orders injections so that no M
+    /// or N was A or B of the previous one. Returns false when cancelled or when nothing fits.
     /// </summary>
     internal static unsafe bool electretomo960_Calcul_ComputeArray(void* seq, void* progress, bool highResolution, out bool maxQuadReached, out int[] withoutOpti, out TimeSpan timeWithoutOpti, void* config, bool syscalTerra)
     {
@@ -285,7 +285,7 @@ public partial class ManagedFunction
         foreach (var grp in groups.Where(grp => grp.Count % channels != 0))
             for (int n = 1; n <= 255 && grp.Count % channels != 0; n++)
                 foreach (var q in Generate(g, t, grp[0].SpacingCoef, n).Where(q => q.A == grp[0].A && q.B == grp[0].B && have.Add((q.A, q.B, q.M, q.N))))
-                    if (grp.Count % channels != 0) grp.Add(q);
+                    if (grp.Count % channels != 0) grp.Add(q with { Level = -n });
     }
 
     static List<List<Sequence.TQuadripole>> AvoidPolarisation(List<List<Sequence.TQuadripole>> groups)
