@@ -232,6 +232,7 @@ public class SequenceJobsTests : IDisposable
 
         List<SequenceCLI> all = device.ComputeAllRollAlong(6, 0, ref flag, new CancelProgressCallbackCli(), true, 3, 0);
         Assert.Equal(new[] { 12f, 24f, 36f }, all.Select(s => s.Grid.OffsetX));
+        Assert.All(all, s => Assert.Equal(roll.NbQuadripole, s.NbQuadripole));
         all.ForEach(s => s.Dispose());
         device.ClearRollAlong();
         Assert.Null(device.RollAlong);

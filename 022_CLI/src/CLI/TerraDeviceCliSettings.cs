@@ -161,7 +161,8 @@ public partial class TerraDeviceCli
 
 	/// <summary>
 	/// Every sequence of nbRollX moves along X and nbRollYOrZ along Y, each move shifting the
-	/// spread by the given number of electrodes; the caller owns the sequences.
+	/// spread by the given number of electrodes; each holds the quadripoles one move adds, as
+	/// ComputeRollAlong's. The caller owns the sequences.
 	/// </summary>
 	public unsafe List<SequenceCLI> ComputeAllRollAlong(uint nbElectrodeToMoveX, uint nbElectrodeToMoveY, ref bool oldMemory, CancelProgressCallbackCli progress, [MarshalAs(UnmanagedType.U1)] bool highResolution, uint nbRollX, uint nbRollYOrZ)
 	{
@@ -172,7 +173,7 @@ public partial class TerraDeviceCli
 			{
 				if ((i != 0 || j != 0) && !Progress(progress.GetInstance(), j * (nbRollX + 1) + i, (nbRollX + 1) * (nbRollYOrZ + 1)))
 				{
-					list.Add(new SequenceCLI(electretomo960_RollAlong_Compute(DevicePointer, i * nbElectrodeToMoveX, j * nbElectrodeToMoveY, highResolution, out bool full)));
+					list.Add(new SequenceCLI(electretomo960_RollAlong_Compute(DevicePointer, nbElectrodeToMoveX, nbElectrodeToMoveY, highResolution, out bool full, i, j)));
 					oldMemory |= full;
 				}
 			}

@@ -310,12 +310,12 @@ public partial class ManagedFunction
 
     // ---- roll-along ----
     /// <summary>
-    /// The sequence after moving the spread by moveX electrodes along X and moveY along Y: the
-    /// same grid shifted, keeping the quadripoles that use at least one electrode at a new
-    /// position. Returns the handle of the new sequence; oldMemory tells that it had to be cut to
-    /// the instrument memory.
+    /// The sequence after moving the spread nbMoveX times by moveX electrodes along X and nbMoveY
+    /// times by moveY along Y: the same grid shifted, keeping the quadripoles that use at least
+    /// one electrode a single move brings to a new position. Returns the handle of the new
+    /// sequence; oldMemory tells that it had to be cut to the instrument memory.
     /// </summary>
-    internal static unsafe uint electretomo960_RollAlong_Compute(void* seq, uint moveX, uint moveY, bool highResolution, out bool oldMemory)
+    internal static unsafe uint electretomo960_RollAlong_Compute(void* seq, uint moveX, uint moveY, bool highResolution, out bool oldMemory, uint nbMoveX = 1, uint nbMoveY = 1)
     {
         void* roll = electretomo960_Sequence_ctor();
         CopySequence(roll, seq);
@@ -324,15 +324,15 @@ public partial class ManagedFunction
         int rowMove = g.IsLine ? 0 : (int)moveY;
         foreach (double[] e in g.Electrodes.Values)
         {
-            e[0] += moveX * g.Spacing[0];
-            e[g.RowAxis] += rowMove * g.Spacing[g.RowAxis];
+            e[0] += moveX * nbMoveX * g.Spacing[0];
+            e[g.RowAxis] += rowMove * nbMoveY * g.Spacing[g.RowAxis];
         }
-        g.Offset[0] += moveX * g.Spacing[0];
-        g.Offset[g.RowAxis] += rowMove * g.Spacing[g.RowAxis];
+        g.Offset[0] += moveX * nbMoveX * g.Spacing[0];
+        g.Offset[g.RowAxis] += rowMove * nbMoveY * g.Spacing[g.RowAxis];
         g.Auto = false;
         GridModel g0 = Grid((byte*)seq + 20);
         var quads = Seq(seq).Quads.Where(q => g0.Positions(q).Select(g0.Node)
-            .Any(p => (moveX > 0 && p.x >= g0.Size[0] - moveX) || (rowMove > 0 && p.row >= g0.Rows - rowMove))).ToList();
+            .Any(p => (moveX * nbMoveX > 0 && p.x >= g0.Size[0] - moveX) || (rowMove * nbMoveY > 0 && p.row >= g0.Rows - rowMove))).ToList();
         oldMemory = quads.Count > MaxQuadripole;
         if (oldMemory) quads.RemoveRange(MaxQuadripole, quads.Count - MaxQuadripole);
         SetQuadripoles(roll, quads);
