@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using CLI;
@@ -31,6 +32,14 @@ public class SequenceJobsTests : IDisposable
         return device;
     }
 
+    class Row : IItemElectrode
+    {
+        public List<int?> IdElectrode { get; set; }
+        public double YOrZValue { get; set; }
+        public List<bool> Duplicate { get; set; }
+        public void OnPropertyChanged(string propertyName) { }
+    }
+
     static List<int[]> Columns(IEnumerable<string> lines) => lines.Select(l => l.Split(' ', '=').Skip(l.Contains('=') ? 1 : 0).Select(int.Parse).ToArray()).ToList();
 
     static List<int[]> TxtQuadripoles(string file) => Columns(File.ReadLines(file).SkipWhile(l => !l.StartsWith("#Quadripole")).Skip(1));
@@ -57,6 +66,14 @@ public class SequenceJobsTests : IDisposable
         bool maxQuadReached = false;
         device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);
         Assert.Equal(21 + 20 + 19 + 18 + 17 + 16, device.NbQuadripole);
+
+        var rows = new ObservableCollection<IItemElectrode>();
+        GridCLI.FillGridElectrode(rows.Clear, (ids, y, duplicates) => rows.Add(new Row { IdElectrode = ids }), EModeGrid.Auto, ETypeOfMeasurementCLI.Line, 24, 1, 0, 0, new CancelProgressCallbackCli());
+        device.Grid.fillElectrodes(rows);
+        Assert.True(device.Grid.ElectrodeGeneratedAutomatically);
+        rows[0].IdElectrode[0] = 25;
+        device.Grid.fillElectrodes(rows);
+        Assert.False(device.Grid.ElectrodeGeneratedAutomatically);
     }
 
     public static TheoryData<EElArray, int, Func<int[], bool>> Arrays => new()

@@ -1287,6 +1287,10 @@ namespace CLI
 		    num3++;
 		} while (num3 < electrodes.Count);
 	    }
+	    // Rows numbered as FillGridElectrode numbers them in Auto mode mark the grid as generated
+	    // automatically.
+	    electretomo960_GridElectrodeModifiable_UpdateGeneratedAutomatically(this.m_Instance);
+	    GC.KeepAlive(this);
 	}
 
 	public unsafe void removeElectrode(int num)

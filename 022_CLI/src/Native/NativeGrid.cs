@@ -129,6 +129,13 @@ public partial class ManagedFunction
         Grid(grid).Auto = false;
     }
 
+    /// <summary>Electrodes numbered row by row from 1 on every node, as the automatic fill numbers them, are generated automatically.</summary>
+    internal static unsafe void electretomo960_GridElectrodeModifiable_UpdateGeneratedAutomatically(void* grid)
+    {
+        int[,] ids = Grid(grid).Nodes();
+        Grid(grid).Auto = Grid(grid).Electrodes.Count == ids.Length && ids.Cast<int>().SequenceEqual(Enumerable.Range(1, ids.Length));
+    }
+
     internal static unsafe void electretomo960_GridElectrodeModifiable_RemoveElectrode(void* grid, int id)
     {
         Grid(grid).Electrodes.Remove(id);
