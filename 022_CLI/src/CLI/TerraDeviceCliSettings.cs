@@ -195,10 +195,7 @@ public partial class TerraDeviceCli
 	public bool OpenFile(string filename)
 	{
 		using SqtCli sqt = new SqtCli();
-		if (!sqt.OpenFile(filename))
-		{
-			return false;
-		}
+		sqt.OpenFile(filename);
 		LoadSqt(sqt);
 		return true;
 	}

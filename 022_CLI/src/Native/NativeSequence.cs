@@ -164,7 +164,7 @@ public partial class ManagedFunction
         GridModel g = Grid((byte*)seq + 20);
         var pairs = Levels((byte*)seq + 128).SelectMany(e => e.Value.Select(n => (a: e.Key + 1, n: n + 1))).ToList();
         var quads = new List<Sequence.TQuadripole>();
-        var seen = new HashSet<object>();
+        var seen = new HashSet<(double, double, double, float)>();
         for (int i = 0; i < pairs.Count; i++)
         {
             if (Progress(progress, i, pairs.Count)) return false;
