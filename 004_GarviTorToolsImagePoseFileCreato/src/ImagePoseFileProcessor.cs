@@ -198,6 +198,11 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
             m_CameraPosesAtImages = new PoseData[trajectoryAtImages.Length];
             m_ImageTimes = new double[trajectoryAtImages.Length];
 
+            if (m_CameraCalibrationInfo == null)
+            {
+                errorMessage = @"No camera calibration information provided.";
+                return false;
+            }
             var cameraCalibrationGeoXyz = new GeoXYZDataPoint(m_CameraCalibrationInfo.X, m_CameraCalibrationInfo.Y, m_CameraCalibrationInfo.Z);
             for (int i = 0; i < trajectoryAtImages.Length; i++)
             {
@@ -498,11 +503,10 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
                         r = RevoTrajectoryRPHPoint.HorizonRotation;
                     }
 
-                    // .Value throws if a calibration angle is missing, even though the pose loop
-                    // treated missing angles as zero.
+                    // A missing calibration angle counts as zero, as in the pose loop.
                     var poseData = new PoseData(m_CameraCalibrationInfo.X, m_CameraCalibrationInfo.Y, m_CameraCalibrationInfo.Z,
-                                                m_CameraCalibrationInfo.Roll.Value, m_CameraCalibrationInfo.Pitch.Value,
-                                                m_CameraCalibrationInfo.Heading.Value, r.W, r.X, r.Y, r.Z);
+                                                m_CameraCalibrationInfo.Roll ?? 0, m_CameraCalibrationInfo.Pitch ?? 0,
+                                                m_CameraCalibrationInfo.Heading ?? 0, r.W, r.X, r.Y, r.Z);
                     return ConnectImagePoseFile.WriteV1or2File(m_ConnectFileOut, m_GsVisionFileVersion, m_DatasetName, m_CameraDevice, m_CameraDeviceVersion,
                                                                m_ZebTrajectoryFileIn, ConnectImagePoseFile.Frame.Global, poseData, PoseData.ZeroTransform,
                                                                m_ImageTimes, m_ImageFilePathsOnTrajectory, m_CameraPosesAtImages, out errorMessage);
@@ -517,7 +521,7 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
                     // Here the calibration is split into two parts: the translation goes into the
                     // global-scanner transform and the angles into the image-image transform.
                     var globalScannerTransform = new PoseData(m_CameraCalibrationInfo.X, m_CameraCalibrationInfo.Y, m_CameraCalibrationInfo.Z, Quaternion.Identity, false);
-                    var imageImageTransform = new PoseData(0, 0, 0, m_CameraCalibrationInfo.Roll.Value, m_CameraCalibrationInfo.Pitch.Value, m_CameraCalibrationInfo.Heading.Value, false);
+                    var imageImageTransform = new PoseData(0, 0, 0, m_CameraCalibrationInfo.Roll ?? 0, m_CameraCalibrationInfo.Pitch ?? 0, m_CameraCalibrationInfo.Heading ?? 0, false);
                     return ConnectImagePoseFile.WriteV3VisionFile(m_ConnectFileOut, m_DatasetName, m_CameraDevice, m_CameraDeviceVersion, m_ZebTrajectoryFileIn,
                                                                   trajectoryScannerTransform, globalScannerTransform, imageImageTransform,
                                                                   m_ImageTimes, m_ImageFilePathsOnTrajectory, m_CameraPosesAtImages, out errorMessage);

@@ -108,6 +108,23 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void CalibrationWithoutRollAndPitch_CountsThemAsZero()
+        {
+            var args = Inputs();
+            Write("cal.json", "{\"SystemCalibration\":{\"X\":1,\"Y\":0,\"Z\":0,\"Heading\":10}," +
+                              "\"MetaData\":{\"Hardware\":{\"CameraType\":\"X3\",\"CameraVersion\":\"1\"}}}");
+            var tool = new ImagePoseFileTool();
+            Assert.True(Parse(tool, args));
+            Assert.True(Process(tool, out var error), error);
+
+            var poses = JsonDocument.Parse(File.ReadAllText(Path.Combine(m_Dir, "out", "poses.gs-vision"))).RootElement
+                .GetProperty("ImagePoseData").EnumerateArray().ToList();
+            Assert.Equal(5, poses.Count);
+            Assert.All(poses, p => Assert.Equal(0.0, p.GetProperty("Roll").GetDouble(), 3));
+            Assert.All(poses, p => Assert.Equal(100.0, p.GetProperty("Heading").GetDouble(), 3));
+        }
+
+        [Fact]
         public void RejectsMissingCalibrationAndOutOfRangeOffset()
         {
             var args = Inputs();

@@ -322,9 +322,9 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 
 				// The calibration angles are added directly to the trajectory roll, pitch and
 				// heading, and then wrapped into the range of ±180 degrees.
-				var correctedCameraRoll = Angles.CoerceAngleTo180(trajectoryPoint.Roll + m_CameraCalibrationInfo.Roll.Value);
-				var correctedCameraPitch = Angles.CoerceAngleTo180(trajectoryPoint.Pitch + m_CameraCalibrationInfo.Pitch.Value);
-				var correctedCameraHeading = Angles.CoerceAngleTo180(trajectoryPoint.Heading + m_CameraCalibrationInfo.Heading.Value);
+				var correctedCameraRoll = Angles.CoerceAngleTo180(trajectoryPoint.Roll + (m_CameraCalibrationInfo.Roll ?? 0));
+				var correctedCameraPitch = Angles.CoerceAngleTo180(trajectoryPoint.Pitch + (m_CameraCalibrationInfo.Pitch ?? 0));
+				var correctedCameraHeading = Angles.CoerceAngleTo180(trajectoryPoint.Heading + (m_CameraCalibrationInfo.Heading ?? 0));
 				
 				m_CameraPosesAtImages[i] = new PoseData(
 					correctedLeverArmsCameraPosition.X,
@@ -456,7 +456,7 @@ namespace GarviTor.Tools.ImagePoseFileCreator.Common
 			// The view pose carries only the lever-arm offset, with no rotation. The camera pose
 			// carries only the calibration angles.
 			var viewPose = new PoseData(m_CameraCalibrationInfo.X, m_CameraCalibrationInfo.Y, m_CameraCalibrationInfo.Z, System.Numerics.Quaternion.Identity, false);
-			var cameraPose = new PoseData(0, 0, 0, m_CameraCalibrationInfo.Roll.Value, m_CameraCalibrationInfo.Pitch.Value, m_CameraCalibrationInfo.Heading.Value, false);
+			var cameraPose = new PoseData(0, 0, 0, m_CameraCalibrationInfo.Roll ?? 0, m_CameraCalibrationInfo.Pitch ?? 0, m_CameraCalibrationInfo.Heading ?? 0, false);
 
 			return ConnectImagePoseFile.WriteV3VisionFile(m_ImagePoseFileCreatorSettings.GSVisionFileOut, m_ImagePoseFileCreatorSettings.DatasetName, m_CameraDevice, m_CameraDeviceVersion,
 				m_ImagePoseFileCreatorSettings.ZebTrajectoryFileIn, trajectoryPose, viewPose, cameraPose, m_ImageTimes, m_ImageFilePathsOnTrajectory, m_CameraPosesAtImages, 
