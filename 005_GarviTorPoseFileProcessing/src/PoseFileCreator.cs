@@ -141,9 +141,8 @@ namespace GarviTor.PoseFileProcessing
 
             //Camera calibration pitch, roll and heading
             Quaternion quatCameraCalibrationRPH;
-            // Roll, Pitch and Heading are read with .Value, so a calibration file missing any of
-            // them throws here. WriteGsVisionFile, in contrast, treats missing values as zero.
-            QuaternionConversions.QuaternionFromRPH(m_CameraCalibrationInfo.Roll.Value, m_CameraCalibrationInfo.Pitch.Value, m_CameraCalibrationInfo.Heading.Value, out quatCameraCalibrationRPH);
+            // Missing Roll, Pitch or Heading values are treated as zero, as in WriteGsVisionFile.
+            QuaternionConversions.QuaternionFromRPH(m_CameraCalibrationInfo.Roll.GetValueOrDefault(), m_CameraCalibrationInfo.Pitch.GetValueOrDefault(), m_CameraCalibrationInfo.Heading.GetValueOrDefault(), out quatCameraCalibrationRPH);
             // Order matters: quaternion multiplication does not commute. The provided roll and
             // pano offset are applied on top of the calibration mount rotation, and the scanner
             // attitude is later put in front of both.

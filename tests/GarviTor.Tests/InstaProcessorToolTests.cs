@@ -143,6 +143,23 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void PoseOnly_CalibrationWithoutAngles_CountsThemAsZero()
+        {
+            var (traj, garvitor) = ScannerData();
+            var camera = PathOf("camera");
+            Write(Path.Combine(camera, "VID_0001.txt"), "INSTA-ALPHA\n");
+            Write(Path.Combine(camera, "cal.json"), "{\"SystemCalibration\":{\"X\":0,\"Y\":0,\"Z\":0.5}}");
+            var times = Write(PathOf("times.json"), "[{\"Time\":112,\"FilePath\":\"/img/112.jpg\"}]");
+            var output = PathOf("scan", "poses.gs-vision");
+
+            Assert.True(Run(new[] { "-d", camera, "-j", traj, "-v", output, "-g", garvitor, "-ti", times, "-a" }, out var error), error);
+
+            var pose = Assert.Single(ReadPoses(output));
+            Assert.Equal(2.0, pose.GetProperty("X").GetDouble(), 4);
+            Assert.Equal(0.5, pose.GetProperty("Z").GetDouble(), 4);
+        }
+
+        [Fact]
         public void Stitch_FindsFilesExtractsFramesFindsTheShiftSelectsImagesAndWritesThePoseFile()
         {
             var (traj, garvitor) = ScannerData();
