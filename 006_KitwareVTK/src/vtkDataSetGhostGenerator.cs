@@ -100,9 +100,9 @@ namespace Kitware.VTK {
       if (System.IntPtr.Zero != result) {
         bool stronglyTyped;
         retVal = (Kitware.VTK.vtkDataSetGhostGenerator) Kitware.mummy.Runtime.Methods.CreateWrappedObject(tempMTEStatus, tempMTEIndex, tempRawRefCount, result, true, out stronglyTyped);
-        // A cast refers to an object that already exists, so when the wrapper was not strongly
+        // A cast refers to an object that already exists, so when the wrapper is strongly
         // typed an extra reference is taken to keep it alive for the wrapper.
-        if (!stronglyTyped) {
+        if (stronglyTyped) {
           retVal.Register(null);
         }
       }

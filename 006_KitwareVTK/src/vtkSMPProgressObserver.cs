@@ -90,8 +90,8 @@ protected override void Dispose(bool disposing) {
     IntPtr retval = vtkSMPProgressObserver_GetLocalObserver_01(GetCppThis(), ref rawStatus, ref rawTypeIndex, ref rawRefCount);
     if (IntPtr.Zero == retval) return retobj;
     retobj = (vtkProgressObserver) Runtime.Methods.CreateWrappedObject(rawStatus, rawTypeIndex, rawRefCount, retval, true, out bool isNewObject);
-    // An existing wrapper came back, so Register adds a native reference for this returned handle.
-    if(!isNewObject) {
+    // A new wrapper came back, so Register adds a native reference for this returned handle.
+    if(isNewObject) {
       retobj.Register(null);
     }
     return retobj;
@@ -159,7 +159,7 @@ protected override void Dispose(bool disposing) {
     IntPtr retval = vtkSMPProgressObserver_SafeDownCast_08(o == null ? new HandleRef(null, IntPtr.Zero) : o.GetCppThis(), ref rawStatus, ref rawTypeIndex, ref rawRefCount);
     if (IntPtr.Zero == retval) return retobj;
     retobj = (vtkSMPProgressObserver) Runtime.Methods.CreateWrappedObject(rawStatus, rawTypeIndex, rawRefCount, retval, true, out bool isNewObject);
-    if(!isNewObject) {
+    if(isNewObject) {
       retobj.Register(null);
     }
     return retobj;

@@ -212,9 +212,9 @@ HandleRef outVrs);
             {
                 bool createCalledDispose = false;
                 ret = (vtkSMPTransform)Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, ptr, true, out createCalledDispose);
-                // The cast hands back an object that is already referenced elsewhere, so the new
-                // wrapper takes its own reference with Register(null).
-                if (createCalledDispose == false)
+                // The cast hands back an object that is already referenced elsewhere, so the
+                // wrapper takes its own reference with Register(null) when the runtime reports it.
+                if (createCalledDispose)
                 {
                     ret.Register(null);
                 }

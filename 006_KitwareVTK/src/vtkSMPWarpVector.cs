@@ -179,9 +179,9 @@ ref uint rawRefCount);
             {
                 bool createCalledDispose = false;
                 ret = (vtkSMPWarpVector)Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, ptr, true, out createCalledDispose);
-                // A cast result is not newly created, so Register(null) gives the new wrapper a
-                // reference of its own to release later.
-                if (createCalledDispose == false)
+                // A cast result is not newly created, so when the runtime reports it, Register(null)
+                // gives the wrapper a reference of its own to release later.
+                if (createCalledDispose)
                 {
                     ret.Register(null);
                 }

@@ -227,9 +227,9 @@ protected override void Dispose(bool disposing) {
     IntPtr retval = vtkStaticCellLinks_SafeDownCast_15(o == null ? new HandleRef(null, IntPtr.Zero) : o.GetCppThis(), ref rawStatus, ref rawTypeIndex, ref rawRefCount);
     if (IntPtr.Zero == retval) return retobj;
     retobj = (vtkStaticCellLinks) Runtime.Methods.CreateWrappedObject(rawStatus, rawTypeIndex, rawRefCount, retval, true, out bool isNewObject);
-    // The wrapper already existed, so Register adds a native reference for the handle returned
+    // A new wrapper came back, so Register adds a native reference for the handle returned
     // here.
-    if(!isNewObject) {
+    if(isNewObject) {
       retobj.Register(null);
     }
     return retobj;

@@ -268,10 +268,9 @@ namespace Kitware.VTK {
               bool MRreturnFlag;
               ret = (vtkStringManager)Kitware.mummy.Runtime.Methods.CreateWrappedObject(MRreturnStatus, MRreturnIndex, rawRefCount, MRretVal, true, out MRreturnFlag);
               // SafeDownCast is the only factory here that calls Register. When
-              // CreateWrappedObject reports through the flag that it did not take a reference,
-              // this adds one so that the returned wrapper owns a reference like New and
-              // NewInstance do.
-              if (!MRreturnFlag) 
+              // CreateWrappedObject sets the flag, this adds a reference so that the returned
+              // wrapper owns one like New and NewInstance do.
+              if (MRreturnFlag) 
               {
                 ret.Register(null);
               }

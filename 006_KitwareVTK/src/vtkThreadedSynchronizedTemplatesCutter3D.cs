@@ -205,10 +205,10 @@ int arg2);
             {
                 bool createCalledDispose = false;
                 ret = (vtkImplicitFunction)Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, ptr, true, out createCalledDispose);
-                // The pointer refers to an object already owned elsewhere; when the runtime built
-                // a new wrapper without disposing, Register(null) adds the reference that this
+                // The pointer refers to an object already owned elsewhere; when the runtime reports
+                // it through createCalledDispose, Register(null) adds the reference that this
                 // wrapper will later release, so the cutter's own reference is not taken away.
-                if (createCalledDispose == false)
+                if (createCalledDispose)
                 {
                     ret.Register(null);
                 }
@@ -331,8 +331,8 @@ int arg2);
                 bool createCalledDispose = false;
                 ret = (vtkThreadedSynchronizedTemplatesCutter3D)Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, ptr, true, out createCalledDispose);
                 // The cast returns an existing object rather than a new one, so an extra reference
-                // is taken for the new wrapper, as in GetCutFunction.
-                if (createCalledDispose == false)
+                // is taken, as in GetCutFunction.
+                if (createCalledDispose)
                 {
                     ret.Register(null);
                 }
