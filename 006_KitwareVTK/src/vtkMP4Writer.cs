@@ -128,11 +128,11 @@ namespace Kitware.VTK {
             if ((System.IntPtr.Zero != newObject)) {
                 bool alreadyAccountedFor;
                 result = ((vtkMP4Writer)(Kitware.mummy.Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, newObject, true, out alreadyAccountedFor)));
-                // A wrapper that was not already tracked takes its own native reference here, so
-                // releasing it later does not free an object other holders still use. When the
-                // object was already wrapped, the existing wrapper's reference is reused and no
-                // extra reference is added.
-                if (!alreadyAccountedFor) {
+                // When the object was already wrapped, an extra native reference is taken here, so
+                // releasing it later does not free an object other holders still use. A newly
+                // created wrapper already holds the reference it was created with, so no extra
+                // reference is added.
+                if (alreadyAccountedFor) {
                     result.Register(null);
                 }
             }
