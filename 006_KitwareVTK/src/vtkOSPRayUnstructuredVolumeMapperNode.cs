@@ -172,10 +172,10 @@ namespace Kitware.VTK
             {
                 bool existing;
                 returnValue = ((vtkOSPRayUnstructuredVolumeMapperNode)(Kitware.mummy.Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, rawCppThisAsIntPtr, true, out existing)));
-                // A wrapper that was newly created for a borrowed pointer takes its own reference,
-                // so disposing it cannot free an object that others still hold; a wrapper that
-                // already existed keeps its current count.
-                if (!existing)
+                // A wrapper that already existed takes one more reference, so disposing it here
+                // cannot free an object that others still hold; a newly created wrapper already
+                // holds the reference made when it was wrapped.
+                if (existing)
                 {
                     returnValue.Register(null);
                 }

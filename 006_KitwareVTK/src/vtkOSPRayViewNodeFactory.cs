@@ -144,9 +144,9 @@ namespace Kitware.VTK
             {
                 bool existing;
                 returnValue = ((vtkOSPRayViewNodeFactory)(Kitware.mummy.Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, rawCppThisAsIntPtr, true, out existing)));
-                // An extra Register happens only for a wrapper created here, balancing the
+                // An extra Register happens only for a wrapper that already existed, balancing the
                 // reference that wrapper will drop when it is disposed.
-                if (!existing)
+                if (existing)
                 {
                     returnValue.Register(null);
                 }

@@ -186,9 +186,9 @@ namespace Kitware.VTK
             {
                 bool existing;
                 returnValue = ((vtkOSPRayVolumeMapper)(Kitware.mummy.Runtime.Methods.CreateWrappedObject(mteStatus, mteIndex, rawRefCount, rawCppThisAsIntPtr, true, out existing)));
-                // Only a newly made wrapper registers a reference, so that its later release
-                // leaves the original owner's reference intact.
-                if (!existing)
+                // Only a wrapper that already existed registers a reference, so that its later
+                // release leaves the original owner's reference intact.
+                if (existing)
                 {
                     returnValue.Register(null);
                 }
