@@ -40,11 +40,8 @@ namespace GarviTor.Tools.Flash.Common.Flash
                     if (ShouldFilterPoint(rasterProperties, flashedData, heightIndex, widthIndex))
                     {
                         filteredData.PersistedUpdate(heightIndex, widthIndex, flashedData.GetDepth(heightIndex, widthIndex), flashedData.GetIntensity(heightIndex, widthIndex), flashedData.GetGpsTime(heightIndex, widthIndex));
-                        // flashedData is cleared while the scan is still running, so later cells
-                        // see this cell as empty in their 3x3 window. The result therefore depends
-                        // on scan order.
-                        flashedData.Clear(heightIndex, widthIndex);
-                        flashedData.AddEmptyCellIndex(heightIndex,widthIndex);
+                        // flashedData is cleared only after the scan, so every cell is judged on
+                        // the original data.
                         depopulatedCells.Add((heightIndex, widthIndex));
                     }
                     else {
@@ -52,6 +49,12 @@ namespace GarviTor.Tools.Flash.Common.Flash
                         populatedCells.Add((heightIndex, widthIndex));
                     }
                 }
+            }
+
+            foreach (var (clearHeightIndex, clearWidthIndex) in depopulatedCells)
+            {
+                flashedData.Clear(clearHeightIndex, clearWidthIndex);
+                flashedData.AddEmptyCellIndex(clearHeightIndex, clearWidthIndex);
             }
         }
 
