@@ -401,8 +401,9 @@ namespace GarviTor.Tools.Flash.Common
             }
 
             // This may drop events and updates userEventTimestamps through ref. The loop below
-            // assumes the remaining events still line up index by index with
-            // containingStaticPeriods.
+            // finds each remaining event's static period by its position in the list before the
+            // call.
+            List<double> eventTimestampsWithPeriods = new List<double>(userEventTimestamps);
             if (!TrajectoryMaths.GetUserEventControlPointsOnTrajectory(trajectoryCubicHermiteSpline, ref userEventTimestamps, ref controlPoints, ref errorMessage, null))
             {
                 return false;
@@ -417,7 +418,7 @@ namespace GarviTor.Tools.Flash.Common
             staticEvents = new List<StaticEventProperties>(controlPointCount);
             for(int i = 0; i < controlPointCount; i++)
             {
-                staticEvents.Add(new StaticEventProperties(userEventTimestamps[i], containingStaticPeriods[i], staticPoints[i]));
+                staticEvents.Add(new StaticEventProperties(userEventTimestamps[i], containingStaticPeriods[eventTimestampsWithPeriods.IndexOf(userEventTimestamps[i])], staticPoints[i]));
             }
 
             return true;
@@ -730,6 +731,7 @@ namespace GarviTor.Tools.Flash.Common
                 FlashProcessorUtilities.FilterByRange(m_FlashProcessorSettings.PointDistanceExtents, flashPose.ToTranslationVector(), pointCloudData, m_Logger, ref indicesToWrite);
                 if (indicesToWrite.Length == 0)
                 {
+                    staticScan = null;
                     return true;
                 }
             }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using GarviTor.General.Logging;
+using GarviTor.Maths.Statistics;
 using GarviTor.Spatial;
 using GarviTor.Spatial.LASZ;
 using GarviTor.Spatial.LASZFiles;
@@ -274,6 +275,31 @@ namespace GarviTor.Tests
             Assert.All(staticFile.RootElement.EnumerateArray(), e => Assert.Equal(PathOf("images/pano.jpg"), e.GetProperty("ImageFilePath").GetString()));
         }
 
+        /// <summary>
+        /// Coloured flashed scans that the range filter leaves empty are written nowhere, and the
+        /// E57 file holds none of them.
+        /// </summary>
+        [Fact]
+        public void MobileScan_WithImagesAndNoPointInRange_WritesTheE57FileWithoutTheEmptyScans()
+        {
+            var settings = MadeMobileScan(out var staticSettings, 15, 55);
+            settings.PointDistanceExtents = new OneDRange { Minimum = 50, Maximum = 120 };
+            Directory.CreateDirectory(PathOf("images"));
+            using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))
+            {
+                Assert.True(OpenCvSharp.Cv2.ImWrite(PathOf("images/pano.jpg"), panorama));
+            }
+            File.WriteAllText(PathOf("vision.gs-vision"), @"{ ""MetaData"": { ""FileInfo"": { ""ImageBasePath"": ""images"" } }, ""ImagePoseData"": [
+                { ""FileName"": ""pano.jpg"", ""Time"": 20, ""ImageType"": ""Hires"", ""X"": 0, ""Y"": 0, ""Z"": 1.5 },
+                { ""FileName"": ""pano.jpg"", ""Time"": 60, ""ImageType"": ""Hires"", ""X"": 20, ""Y"": 0, ""Z"": 1.5 } ] }");
+
+            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, new ColouriserProcessorSettings { VisionFileInPath = PathOf("vision.gs-vision") }, Logger)
+                .Run(out var error), error);
+
+            Assert.False(File.Exists(PathOf("out/mobile_SFC01.las")));
+            Assert.Empty(E57Scans(PathOf("out/mobile.e57")));
+        }
+
         [Fact]
         public void MobileScan_WithoutFlash_CopiesEachStaticsPointsAndTheRemainingPoints()
         {
@@ -289,6 +315,22 @@ namespace GarviTor.Tests
             Assert.True(first.XValues.Length >= 28800 && second.XValues.Length >= 28800);
             Assert.All(first.GpsTime, t => Assert.InRange(t, 10, 35));
             Assert.All(second.GpsTime, t => Assert.InRange(t, 50, 75));
+        }
+
+        /// <summary>
+        /// A user event before the trajectory begins is dropped; each stop's scan still holds the
+        /// points of its own stop.
+        /// </summary>
+        [Fact]
+        public void MobileScan_WithAUserEventBeforeTheTrajectory_CopiesEachStopsOwnPoints()
+        {
+            var settings = MadeMobileScan(out var staticSettings, -20, 15, 55);
+            settings.PerformFlash = false;
+
+            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, new ColouriserProcessorSettings { PerformColourise = false }, Logger).Run(out var error), error);
+
+            Assert.All(ReadLas(PathOf("out/mobile_S01.las")).GpsTime, t => Assert.InRange(t, 10, 35));
+            Assert.All(ReadLas(PathOf("out/mobile_S02.las")).GpsTime, t => Assert.InRange(t, 50, 75));
         }
 
         [Fact]
