@@ -237,7 +237,7 @@ public static class FlashProcessorUtilities
             return true;
         }
 
-        indexes = indexes.Where(x => imagePoseFileContents.ImagePoseData[x].ImageType != ConnectImagePoseFile.ImageType.Hires).ToArray();
+        indexes = indexes.Where(x => imagePoses[x].ImageType != ConnectImagePoseFile.ImageType.Hires).ToArray();
 
         if (indexes.Length != 0)
         {
@@ -261,7 +261,7 @@ public static class FlashProcessorUtilities
                 }
                 imagePose = imagePoses[imagePoseIndex];
             }
-            else if (!GetCentralImagePose(imagePoseFileContents.ImagePoseData, indexes, out imagePose))
+            else if (!GetCentralImagePose(imagePoses, indexes, out imagePose))
             {
                 return false;
             }
