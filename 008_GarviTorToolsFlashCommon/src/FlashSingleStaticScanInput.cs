@@ -159,9 +159,16 @@ namespace GarviTor.Tools.Flash.Common
             {
                 StaticScanFilePath = fileOutputPath
             });
-            // This indexes ScannerPosition without a null check, although the range filter above
-            // allows it to be null.
-            scannerPositions.Add(new PoseData(m_FlashProcessorSettings.ScannerPosition[0], m_FlashProcessorSettings.ScannerPosition[1], m_FlashProcessorSettings.ScannerPosition[2]));
+            // ScannerPosition may be null, as the range filter above allows; the scan was then
+            // flashed from its own origin.
+            if (m_FlashProcessorSettings.ScannerPosition != null)
+            {
+                scannerPositions.Add(new PoseData(m_FlashProcessorSettings.ScannerPosition[0], m_FlashProcessorSettings.ScannerPosition[1], m_FlashProcessorSettings.ScannerPosition[2]));
+            }
+            else
+            {
+                scannerPositions.Add(new PoseData(0, 0, 0));
+            }
 
             if (m_FlashProcessorSettings.WriteStructuredE57)
             {

@@ -136,6 +136,23 @@ namespace GarviTor.Tests
             Assert.All(cells, c => Assert.True(c.row >= 0 && c.row < s_Width / 2 && c.column >= 0 && c.column < s_Width));
         }
 
+        [Fact]
+        public void SingleStaticScan_WithoutAScannerPosition_FlashesFromTheScansOrigin()
+        {
+            var settings = new FlashProcessorSettings
+            {
+                PointCloudFileInPath = WriteLas("static.las", Room(0, 0, 0, 100, 110)),
+                PointCloudFileOutPath = PathOf("out/flash.las"),
+                WidthResolution = s_Width,
+                WriteStructuredE57 = true
+            };
+
+            Assert.True(new FlashSingleStaticScanInput(settings, Logger).Run(out var error), error);
+
+            Assert.Equal(s_Width * s_Width / 2, ReadLas(PathOf("out/flash.las")).XValues.Length);
+            Assert.Equal(s_Width * s_Width / 2, Assert.Single(E57Scans(PathOf("out/flash.e57"))).Value.Count);
+        }
+
         /// <summary>
         /// A floor 1.5 m below the scanner out to 100 m, one point per 0.5° cell: edge filtering
         /// drops the far floor, seen within 2° of edge-on, and keeps the near floor.
