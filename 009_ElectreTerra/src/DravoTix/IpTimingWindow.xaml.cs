@@ -144,7 +144,9 @@ namespace Electre_Terra
             int index = tbx.GetCharacterIndexFromPoint(position, true);
             // Builds the candidate text from the drop position, so a drop that would leave a
             // non-integer is cancelled before the TextBox applies it.
-            String value = tbx.Text.Remove(tbx.SelectionStart, tbx.SelectionLength).Insert(index, tbx.SelectedText);
+            String text = tbx.Text.Remove(tbx.SelectionStart, tbx.SelectionLength);
+            String dropped = e.Data.GetData(DataFormats.Text) as String ?? String.Empty;
+            String value = text.Insert(Math.Max(0, Math.Min(index, text.Length)), dropped);
             bool isDouble = Utils.Utils.IsFloat(value);
             bool isInt = Int32.TryParse(value, out _);
             e.Handled = !isDouble || !isInt;
