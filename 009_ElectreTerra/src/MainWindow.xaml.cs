@@ -1066,9 +1066,9 @@ namespace Electre_Terra
                 MessageBox.Show(Electre_Terra.Properties.Resources.FileNotSave);
             }
 
-            // The file is marked saved even when no name was chosen and nothing was written to
-            // disk.
-            IsFileSaved = true;
+            // The file is marked saved only when a name was chosen and the file was written.
+            if (filename.Length > 0)
+                IsFileSaved = true;
             Workspace = page.Workspace;
         }
 
