@@ -2178,7 +2178,14 @@ namespace Electre_Terra
             // Load file if exist on params
             if(arguments.ContainsKey("file") && Path.GetExtension(arguments["file"]).ToLower() == ".scr") 
             {
-                open_script_file(arguments["file"]);
+                try
+                {
+                    open_script_file(arguments["file"]);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show($"{Electre_Terra.Properties.Resources.Error} : {ex.Message}");
+                }
             }
             else if(arguments.ContainsKey("file") && Path.GetExtension(arguments["file"]).ToLower() == ".sqt")
             {

@@ -509,23 +509,31 @@ namespace Electre_Terra
             string file_dest = destination_directory + "\\" + file_name;
 
             // The script itself is copied first and overwrites any existing file. A copy failure
-            // throws out of this handler.
-            File.Copy(item.FileSystemInfo.FullName, file_dest, true);
-
-            // Copy sqt file if have in workspace directory
-            foreach (var file in files_to_copy)
+            // is reported to the user and stops the transfer.
+            try
             {
-                // Sequence files are looked for in the current Workspace, not beside the script.
-                // Any that are missing there are silently skipped.
-                string file_src = Workspace + "\\" + file;
+                File.Copy(item.FileSystemInfo.FullName, file_dest, true);
 
-                if (File.Exists(file_src))
+                // Copy sqt file if have in workspace directory
+                foreach (var file in files_to_copy)
                 {
-                    file_name = Path.GetFileName(file);
-                    // The relative name from the script is kept under the destination, so a name
-                    // containing a subfolder needs that subfolder to exist.
-                    File.Copy(file_src, destination_directory + "\\" + file, true);
+                    // Sequence files are looked for in the current Workspace, not beside the script.
+                    // Any that are missing there are silently skipped.
+                    string file_src = Workspace + "\\" + file;
+
+                    if (File.Exists(file_src))
+                    {
+                        file_name = Path.GetFileName(file);
+                        // The relative name from the script is kept under the destination, so a name
+                        // containing a subfolder needs that subfolder to exist.
+                        File.Copy(file_src, destination_directory + "\\" + file, true);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
             }
 
             // Refresh explorer
@@ -1675,7 +1683,15 @@ namespace Electre_Terra
 
                 if (files.Length > 0)
                 {
-                    LoadFile(files[0]);
+                    try
+                    {
+                        LoadFile(files[0]);
+                    }
+                    catch (Exception ex)
+                    {
+                        ScriptFilePath = "";
+                        MessageBox.Show(Properties.Resources.CannotOpenFile + " " + ex.Message);
+                    }
                 }
             }
         }
