@@ -20,8 +20,8 @@ namespace Electre_Terra
 
         public virtual void EndThreadAction()
         {
-            // Null means no action is waiting; None reaches the default branch and throws.
-            if (CancelThreadAction == null)
+            // Null or None means no action is waiting.
+            if (CancelThreadAction == null || CancelThreadAction == ECancelThreadAction.None)
                 return;
 
             switch (CancelThreadAction)
