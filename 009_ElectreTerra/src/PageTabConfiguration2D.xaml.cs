@@ -2382,7 +2382,10 @@ namespace Electre_Terra
             {
                 m_createStdSequence = false;
                 CreateStdSequence();
-                m_fillTooltipWorker.RunWorkerAsync((int)ElArray);
+                if (!m_fillTooltipWorker.IsBusy)
+                {
+                    m_fillTooltipWorker.RunWorkerAsync((int)ElArray);
+                }
             }
         }
 
@@ -2605,9 +2608,15 @@ namespace Electre_Terra
                 return;
             }
 
+            if (e.Error != null)
+            {
+                LoggerUI.Instance.Add(ESystemLog.TabConfiguration2D, "Error compute sequence : " + e.Error.Message, SeverityLogger.Error);
+            }
+            bool cancelled = e.Cancelled || e.Error != null;
+
             // A cancelled computation leaves graph, roll-along and sheet out of date, so they are
             // flagged for redraw. Any queued restart is dropped.
-            if (e.Cancelled)
+            if (cancelled)
             {
                 m_restartCreateStdSequence = false;
                 m_graphNeedUpdate = true;
@@ -2643,9 +2652,9 @@ namespace Electre_Terra
             NbChannels = PageParent.m_device.MaxNbChannel;
             OnPropertyChanged("NbChannels");
 
-            PageParent.CanAccessViewSheet = !e.Cancelled;
-            PageParent.CanAccessViewGraph = !e.Cancelled;
-            PageParent.CanAccessViewRollAlong = !e.Cancelled;
+            PageParent.CanAccessViewSheet = !cancelled;
+            PageParent.CanAccessViewGraph = !cancelled;
+            PageParent.CanAccessViewRollAlong = !cancelled;
             PageParent.OnPropertyChanged("CanAccessViewSheet");
             PageParent.OnPropertyChanged("CanAccessViewGraph");
             PageParent.OnPropertyChanged("CanAccessViewRollAlong");
@@ -2655,7 +2664,7 @@ namespace Electre_Terra
             PageParent.m_device.OriginFile = EOriginFile.UNKNOWN;
             OnPropertyChanged("IsVisibleWarningMessageConfigNotLoadedBecauseTxt");
 
-            if (!e.Cancelled)
+            if (!cancelled)
             {
                 DrawGraph();
             }
@@ -2663,7 +2672,7 @@ namespace Electre_Terra
             ((MainWindow)Application.Current.MainWindow).IsFileSaved = false;
             // The results window compares counts and times before and after multi-channel
             // optimisation. It is modal, so it opens only after the graph is drawn.
-            if (!e.Cancelled)
+            if (!cancelled)
             {
                 ComputedResultWindow computedResultWindow = new ComputedResultWindow();
 
@@ -3472,10 +3481,10 @@ namespace Electre_Terra
                         continue;
                     }
 
-                    // The row index minus one is passed here, while the tooltip worker passes
+                    // The row index is passed here, matching the tooltip worker, which passes
                     // Level - 1, which equals the row index.
-                    int MaxIndexX = PageParent.m_device.LevelGrid.GetMaxIndex(col, level - 1, ElArray, PageParent.m_device.Grid.SizeX, PageParent.m_device.Grid.TypeOfMeasurement, true);
-                    int MaxIndexZ = PageParent.m_device.LevelGrid.GetMaxIndex(col, level - 1, ElArray, PageParent.m_device.Grid.SizeZ, PageParent.m_device.Grid.TypeOfMeasurement, false);
+                    int MaxIndexX = PageParent.m_device.LevelGrid.GetMaxIndex(col, level, ElArray, PageParent.m_device.Grid.SizeX, PageParent.m_device.Grid.TypeOfMeasurement, true);
+                    int MaxIndexZ = PageParent.m_device.LevelGrid.GetMaxIndex(col, level, ElArray, PageParent.m_device.Grid.SizeZ, PageParent.m_device.Grid.TypeOfMeasurement, false);
 
                     if (MaxIndexX > 0 || MaxIndexZ > 0)
                     {
