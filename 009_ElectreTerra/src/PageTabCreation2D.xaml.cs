@@ -410,8 +410,7 @@ namespace Electre_Terra
 
         /// <summary>
         /// Configuration is reachable only if at least one id exists and no cell is flagged
-        /// duplicate. The check stops at the first row that holds an id, so duplicate flags in
-        /// later rows are not looked at.
+        /// duplicate. The duplicate flags of every row are looked at.
         /// </summary>
         public bool CanAccessConfiguration
         {
@@ -421,6 +420,7 @@ namespace Electre_Terra
                 {
                     return false;
                 }
+                bool hasId = false;
                 foreach (ItemElectrode item in ItemsElectrodes)
                 {
                     // si les valeurs sont dupliquées il ne faut pas poursuivre
@@ -435,11 +435,11 @@ namespace Electre_Terra
                     {
                         if (idElec.HasValue)
                         {
-                            return true;
+                            hasId = true;
                         }
                     }
                 }
-                return false;
+                return hasId;
             }
         }
 
