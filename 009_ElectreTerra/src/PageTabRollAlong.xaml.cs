@@ -73,7 +73,8 @@ namespace Electre_Terra
         /// <summary>
         /// With at least one axis at zero rolls, the time is one acquisition plus one roll time per
         /// move counted on both axes. For example, 3 X moves, 0 on Y or Z, 10 min base and 5 min
-        /// per roll give 25 min. When both axes move, the grid spacings feed the formula below.
+        /// per roll give 25 min. When both axes move, one roll time is counted for every other
+        /// combination of X and Y or Z positions.
         /// </summary>
         public TimeSpan EstimatedAcquisitionTimeTotal
         {
@@ -86,10 +87,8 @@ namespace Electre_Terra
                     if (PageParent == null)
                         return EstimatedAcquisitionTime;
 
-                    GridCLI gridParams = PageParent.m_device.Grid;
-                    
                     //determine the time to measure by electrode
-                    return EstimatedAcquisitionTime + EstimatedAcquisitionTimeRollAlong * Math.Sqrt((gridParams.SpacingX * NbRollAlongX + gridParams.SpacingY * NbRollAlongYOrZ));
+                    return EstimatedAcquisitionTime + EstimatedAcquisitionTimeRollAlong * ((NbRollAlongX + 1) * (NbRollAlongYOrZ + 1) - 1);
                 }
             }
         }
