@@ -1594,15 +1594,15 @@ namespace Electre_Terra
         /// <see cref="https://www.wpftutorial.net/TextControlsInput.html"/>
         private void TextBox_PreviewDrop(object sender, DragEventArgs e)
         {
-            // The projected text inserts the box's own selected text at the drop point. The drop
-            // is refused unless the result parses as an int.
+            // The projected text inserts the dragged text at the drop point. The drop is refused
+            // unless the result parses as an int.
             var textBox = (TextBox)sender;
 
             var position = e.GetPosition(textBox);
             var characterIndex = textBox.GetCharacterIndexFromPoint(position, true);
-            var text = textBox.Text
-                .Remove(textBox.SelectionStart, textBox.SelectionLength)
-                .Insert(characterIndex, textBox.SelectedText);
+            var text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
+            var dropped = e.Data.GetData(DataFormats.Text) as string ?? string.Empty;
+            text = text.Insert(Math.Max(0, Math.Min(characterIndex, text.Length)), dropped);
 
             bool isFloat = Utils.Utils.IsFloat(text, true);
             if (!isFloat)
@@ -1623,9 +1623,9 @@ namespace Electre_Terra
 
             var position = e.GetPosition(textBox);
             var characterIndex = textBox.GetCharacterIndexFromPoint(position, true);
-            var text = textBox.Text
-                .Remove(textBox.SelectionStart, textBox.SelectionLength)
-                .Insert(characterIndex, textBox.SelectedText);
+            var text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
+            var dropped = e.Data.GetData(DataFormats.Text) as string ?? string.Empty;
+            text = text.Insert(Math.Max(0, Math.Min(characterIndex, text.Length)), dropped);
 
             bool isFloat = Utils.Utils.IsFloat(text, true);
             if (!isFloat)

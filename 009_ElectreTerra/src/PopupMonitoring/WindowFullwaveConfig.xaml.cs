@@ -516,8 +516,9 @@ namespace Electre_Terra.PopupMonitoring
             Point p = e.GetPosition( textBox );
             // The drop position, not the caret, decides where the dragged text is inserted.
             int pos = textBox.GetCharacterIndexFromPoint( p, true );
-            // Inserts the box's own selected text rather than the dragged data.
-            string text = textBox.Text.Remove( textBox.SelectionStart, textBox.SelectionLength ).Insert( pos, textBox.SelectedText );
+            string text = textBox.Text.Remove( textBox.SelectionStart, textBox.SelectionLength );
+            string dropped = e.Data.GetData( DataFormats.Text ) as string ?? string.Empty;
+            text = text.Insert( Math.Max( 0, Math.Min( pos, text.Length ) ), dropped );
 
             bool tmp = isFloat( text, false );
 

@@ -175,7 +175,7 @@ namespace Electre_Terra.PopupMonitoring
         }
 
         /// <summary>
-        /// Checks the text as it would be after dropping the current selection at the drop point,
+        /// Checks the text as it would be after dropping the dragged text at the drop point,
         /// rejecting the drop if it would not parse as an int.
         /// </summary>
         private void TextBox_PreviewDropInputInt(object sender, DragEventArgs e)
@@ -186,7 +186,9 @@ namespace Electre_Terra.PopupMonitoring
             int charIndex = thisTextBox.GetCharacterIndexFromPoint(point, true);
 
             string actualText = thisTextBox.Text.Remove(thisTextBox.SelectionStart, thisTextBox.SelectionLength);
-            actualText = actualText.Insert(charIndex, thisTextBox.SelectedText);
+            if (charIndex > thisTextBox.SelectionStart)
+                charIndex = Math.Max(thisTextBox.SelectionStart, charIndex - thisTextBox.SelectionLength);
+            actualText = actualText.Insert(charIndex, e.Data.GetData(DataFormats.Text) as string ?? string.Empty);
 
             bool isAcceptedFloat = isFloat(actualText, false); //as a string
             bool isAcceptiInt = Int32.TryParse(actualText, out int val); //as an int
