@@ -834,12 +834,14 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			return;
 		}
 
-		// Handlers are added on every draw without being removed first, so each redraw adds one
-		// more subscription to the interactor style.
+		// Handlers are removed before being added on every draw, so each redraw keeps a single
+		// subscription to the interactor style.
 		if (this.m_renderWindow is { })
 		{
 			this.m_renderWindow.InitPointPicker();
+			this.m_renderWindow.m_renderWindowInteractor.m_style.MouseMoveEvt -= this.StyleMouseMoveEvt;
 			this.m_renderWindow.m_renderWindowInteractor.m_style.MouseMoveEvt += this.StyleMouseMoveEvt;
+			this.m_renderWindow.m_renderWindowInteractor.m_style.LeftButtonPressEvt -= this.StyleLeftButtonMousePress;
 			this.m_renderWindow.m_renderWindowInteractor.m_style.LeftButtonPressEvt += this.StyleLeftButtonMousePress;
 			this.m_renderWindow.SetBackground(this.BackgroundColor.R, this.BackgroundColor.G, this.BackgroundColor.B);
 		}
@@ -895,6 +897,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		}
 
 		this.m_renderWindow.InitPointPicker();
+		this.m_renderWindow.m_renderWindowInteractor.m_style.LeftButtonPressEvt -= this.StyleLeftButtonMousePress;
 		this.m_renderWindow.m_renderWindowInteractor.m_style.LeftButtonPressEvt += this.StyleLeftButtonMousePress;
 		this.m_renderWindow.SetBackground(this.BackgroundColor.R, this.BackgroundColor.G, this.BackgroundColor.B);
 		this.UpdateVisibilityGapfillerElectrode(false);
