@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -329,7 +330,7 @@ namespace Electre_Terra
         /// </summary>
         private void fillNodesWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            if (e.UserState != null)
+            if (e.UserState != null && !m_fillNodesWorker.CancellationPending)
             {
                 Node? node = e.UserState as Node;
 
@@ -338,8 +339,8 @@ namespace Electre_Terra
         }
 
         /// <summary>
-        /// This follows the same steps as the nodes completion handler, but its test on
-        /// CancelThreadAction is written differently. Change the two handlers together with care.
+        /// This follows the same steps as the nodes completion handler, including its test on
+        /// CancelThreadAction. Change the two handlers together with care.
         /// </summary>
         private void fillQuadripolesWorker_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
         {
@@ -347,7 +348,7 @@ namespace Electre_Terra
                 PageParent.NeedUpdateViewSheet = false;
 
 
-            if (CancelThreadAction == null || CancelThreadAction != Page2D.ECancelThreadAction.None)
+            if (CancelThreadAction != null && CancelThreadAction != Page2D.ECancelThreadAction.None)
             {
                 EndThreadAction();
                 return;
@@ -422,7 +423,7 @@ namespace Electre_Terra
         /// </summary>
         private void fillQuadripolesWorker_ProgressChanged(object? sender, ProgressChangedEventArgs e)
         {
-            if (e.UserState != null)
+            if (e.UserState != null && !m_fillQuadripolesWorker.CancellationPending)
             {
                 Quadripole? quad = e.UserState as Quadripole;
 
@@ -455,7 +456,7 @@ namespace Electre_Terra
                 using (StreamWriter sw = new StreamWriter(fs))
                 {
                     // Only the header cells are quoted. Data values are written with ToString
-                    // under the current culture.
+                    // under the invariant culture.
                     sw.WriteLine("\"" + Electre_Terra.Properties.Resources.NodeHeaderViewSheet + "\",\"" +
                                          Electre_Terra.Properties.Resources.XHeaderViewSheet + "\",\"" +
                                          Electre_Terra.Properties.Resources.YHeaderViewSheet + "\",\"" +
@@ -463,9 +464,9 @@ namespace Electre_Terra
 
                     foreach (Node n in Nodes)
                         sw.WriteLine(n.NodeId.ToString() + ',' +
-                                        n.X.ToString() + ',' +
-                                        n.Y.ToString() + ',' +
-                                        n.Z.ToString());
+                                        n.X.ToString(CultureInfo.InvariantCulture) + ',' +
+                                        n.Y.ToString(CultureInfo.InvariantCulture) + ',' +
+                                        n.Z.ToString(CultureInfo.InvariantCulture));
                 }
             }
 
@@ -610,8 +611,8 @@ namespace Electre_Terra
                                         quad.N.ToString() + ',' +
                                         quad.SpacingCoef.ToString() + ',' +
                                         quad.Level.ToString() + ',' +
-                                        quad.Depth.ToString() + ',' +
-                                        quad.KFactor.ToString()
+                                        quad.Depth.ToString(CultureInfo.InvariantCulture) + ',' +
+                                        quad.KFactor.ToString(CultureInfo.InvariantCulture)
                           );
                 }
             }
