@@ -49,7 +49,7 @@ public class RenderWindow
 
     public void Render()
     {
-        m_renWin.GetRenderers().GetFirstRenderer().Render();
+        m_renWin.Render();
     }
 
     public void SetBackground(Color c)
