@@ -95,6 +95,7 @@ namespace VtkHelper
         public override void New(List<Point3D> points)
         {
             FillPoints(points);
+            AddFlatSetThickness(points);
 
             m_polyData.SetPoints(m_points);
 
@@ -112,6 +113,33 @@ namespace VtkHelper
 
             m_actor.SetMapper(m_delaunayMapper);
             m_actor.GetProperty().SetInterpolationToFlat();
+        }
+
+        // Inserts shifted copies of a flat set into m_points, as the coloured fill does, but
+        // without colours.
+        private void AddFlatSetThickness(List<Point3D> points)
+        {
+            if (points.Count == 0)
+            {
+                return;
+            }
+
+            bool xIsSamePlane = points.Min(p => p.X) == points.Max(p => p.X);
+            bool yIsSamePlane = points.Min(p => p.Y) == points.Max(p => p.Y);
+            bool zIsSamePlane = points.Min(p => p.Z) == points.Max(p => p.Z);
+
+            if (!(xIsSamePlane || yIsSamePlane || zIsSamePlane))
+            {
+                return;
+            }
+
+            foreach (Point3D p in points)
+            {
+                m_points.InsertNextPoint(
+                    xIsSamePlane ? p.X + 0.01 : p.X,
+                    yIsSamePlane ? p.Y + 0.01 : p.Y,
+                    zIsSamePlane ? p.Z + 0.01 : p.Z);
+            }
         }
 
         public override void New(List<Point3D> points, List<Point3D> colors, int colorOpacity = 255)
@@ -172,6 +200,7 @@ namespace VtkHelper
         public override void Update(List<Point3D> points)
         {
             FillPoints(points);
+            AddFlatSetThickness(points);
 
             m_points.Modified();
             if (m_colors != null)
