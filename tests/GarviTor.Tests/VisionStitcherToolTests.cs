@@ -127,6 +127,27 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void ImagesWithOtherNames_AreLeftOut()
+        {
+            // Other JPEGs lie among the lens files; whatever the folder's listing order, each
+            // panorama still shows only its own pair's lenses.
+            var rgba = Enumerable.Range(0, 64 * 64).SelectMany(_ => new byte[] { 40, 200, 40, 255 }).ToArray();
+            foreach (var name in new[] { "cover.jpg", "thumb.jpg", "preview.jpg" })
+                Assert.True(ImageFileIO.Write(Path.Combine(m_Images, name), 64, 64, rgba, out var writeError), writeError);
+            MakePair(1, 1001.0);
+            MakePair(2, 1002.0);
+
+            Assert.True(CreateProcessor("-t", Path.Combine(m_Folder, "times.json")).StitchImagesWithoutCreatingImagePoseFile(out _, out _, out var error), error);
+
+            foreach (var panorama in new[] { "p000000.jpg", "p000001.jpg" })
+            {
+                Assert.True(ImageFileIO.Read(Path.Combine(m_Out, panorama), out var width, out var height, out var output, out error), error);
+                AssertColour(output, width, width / 2, height / 2, 200, 40, 40);
+                AssertColour(output, width, 2, height / 2, 40, 40, 200);
+            }
+        }
+
+        [Fact]
         public void WithPoseFile_SelectsImagesByDistanceAndWritesTheirPoses()
         {
             // The scanner moves along X at 1 m/s; pairs every 0.5 s are 0.5 m apart, so with the

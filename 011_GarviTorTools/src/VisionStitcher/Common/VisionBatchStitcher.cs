@@ -346,8 +346,11 @@ namespace GarviTor.Tools.VisionStitcher.Common
             char suffix = default;
             foreach (var file in allFiles)
             {
-                // The values persist between loop passes, so a name the parser does not fill keeps
-                // the previous file's values.
+                // The values are cleared on each loop pass, so a name the parser does not fill
+                // keeps no values from the previous file.
+                currentTime = default;
+                index = default;
+                suffix = default;
                 RawVisionFileUtilities.GetImageIdValues(Path.GetFileName(file), ref currentTime, ref index, ref suffix);
                 // Files whose suffix is neither lens are ignored.
                 if (!StitcherUtilities.InputFileSuffices.Contains(suffix))
