@@ -147,7 +147,7 @@ namespace GarviTor.Tools.UniformSpaceFilter.Common
             // the base-class fields.
             var filterReturn = uniformSpaceFilterWrapper.ApplyFilter(
                 cloudPoints.XValues, cloudPoints.YValues, cloudPoints.ZValues, m_Classifier.ActiveIndices, m_Classifier.ActiveIndicesCount,
-                m_ProgressUpdate.Invoke, null, ref m_IndicesToRetain,
+                message => m_ProgressUpdate?.Invoke(message), null, ref m_IndicesToRetain,
                 out m_NumberOfRetainedIndices, out errorMessage);
             // The wrapper is disposed by hand, and this runs before the result is checked, so a
             // failed filter still releases it. If ApplyFilter throws, this line is skipped.

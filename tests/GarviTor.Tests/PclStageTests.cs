@@ -27,6 +27,15 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void UniformSpace_RunsWithoutAProgressCallback()
+        {
+            var parameters = new Dictionary<string, string> { ["voxelSize"] = "1", ["classifyOrRemove"] = "Remove" };
+            var data = Cloud((0, 0, 0), (0.4, 0.4, 0.4), (5.2, 5.2, 5.2));
+
+            Assert.Equal(new[] { 1, 2 }, Run(UniformSpaceFilterProcessor.CreateUniformSpaceFilter(parameters, null), data, parameters).Active);
+        }
+
+        [Fact]
         public void SOR_ReclassifiesTheStatisticalOutlierOnly()
         {
             var parameters = new Dictionary<string, string> { ["neighbours"] = "4", ["threshold"] = "1", ["classifyOrRemove"] = "Classify" };
