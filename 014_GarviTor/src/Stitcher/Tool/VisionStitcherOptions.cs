@@ -171,8 +171,8 @@ namespace Stitcher.Tool
 
             // 0 is allowed and means the host's thread count. So the range starts at 0, not 1.
             CommandOption<int> maxParallelProcessesOption = commandLineApplication.Option<int>($"{s_MaxParallelProcessesShortSwitch}|{s_MaxParallelProcessesLongSwitch} <MaxParallelProcesses>", "[Optional] The maximum number of images to process in parallel. The default value (0) is the number of threads the host machine is capable of supporting.", CommandOptionType.SingleValue).Accepts(x => x.Range(0, 100));
-            commandLineApplication.Option<int>($"{s_OutputImageWidthShortSwitch}|{s_OutputImageWidthLongSwitch} <OutputImageWidth>", $"[Optional][{calFileOnlyText}] The width (in pixels) of the output image. Default is {imageStitchingSettings.StitchingParameters.OutputWidth}", CommandOptionType.SingleValue).Accepts(x => x.Range(1, 100000));
-            commandLineApplication.Option<int>($"{s_OutputImageHeightShortSwitch}|{s_OutputImageHeightLongSwitch} <OutputImageHeight>", $"[Optional][{calFileOnlyText}] The height (in pixels) of the output image. Default is {imageStitchingSettings.StitchingParameters.OutputHeight}", CommandOptionType.SingleValue).Accepts(x => x.Range(1, 100000));
+            CommandOption<int> outputImageWidthOption = commandLineApplication.Option<int>($"{s_OutputImageWidthShortSwitch}|{s_OutputImageWidthLongSwitch} <OutputImageWidth>", $"[Optional][{calFileOnlyText}] The width (in pixels) of the output image. Default is {imageStitchingSettings.StitchingParameters.OutputWidth}", CommandOptionType.SingleValue).Accepts(x => x.Range(1, 100000));
+            CommandOption<int> outputImageHeightOption = commandLineApplication.Option<int>($"{s_OutputImageHeightShortSwitch}|{s_OutputImageHeightLongSwitch} <OutputImageHeight>", $"[Optional][{calFileOnlyText}] The height (in pixels) of the output image. Default is {imageStitchingSettings.StitchingParameters.OutputHeight}", CommandOptionType.SingleValue).Accepts(x => x.Range(1, 100000));
 
             //Vision pose file creation
             CommandOption systemCalibrationFileInPathOption = commandLineApplication.Option($"{s_SystemCalibrationFileInSwitch} <SystemCalibrationFileIn>", "[Optional][Required for Image Pose File] The path of the system calibration file.", CommandOptionType.SingleValue).Accepts(x => x.RegularExpression(systemCalFileRegex)).Accepts(x => x.ExistingFile());
@@ -291,6 +291,16 @@ namespace Stitcher.Tool
                     // A supplied 0 is stored as 0, which the description gives as the host thread
                     // count.
                     imageStitchingSettings.MaxParallelProcesses = maxParallelProcessesOption.ParsedValue;
+                }
+
+                if (outputImageWidthOption.HasValue())
+                {
+                    imageStitchingSettings.StitchingParameters.OutputWidth = outputImageWidthOption.ParsedValue;
+                }
+
+                if (outputImageHeightOption.HasValue())
+                {
+                    imageStitchingSettings.StitchingParameters.OutputHeight = outputImageHeightOption.ParsedValue;
                 }
 
                 //Pose file
