@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
@@ -89,9 +90,7 @@ namespace GarviTor.Tools.UniformSpaceFilter.Common
                 {
                     case c_VoxelSizeParameter:
                     {
-                        // Parsing uses the current culture, so whether "0.25" or "0,25" is
-                        // accepted depends on the machine's settings.
-                        if (!double.TryParse(parameterPair.Value, out var d))
+                        if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var d))
                         {
                             return false;
                         }

@@ -4,6 +4,7 @@ using GarviTor.Spatial.DataStructures;
 using GarviTor.Spatial.PCL;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GarviTor.Tools.SORFilter.Common
 {
@@ -110,7 +111,7 @@ namespace GarviTor.Tools.SORFilter.Common
                 }
                 else if (parameterPair.Key == "threshold")
                 {
-                    if (!double.TryParse(parameterPair.Value, out var threshold))
+                    if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var threshold))
                     {
                         return false;
                     }

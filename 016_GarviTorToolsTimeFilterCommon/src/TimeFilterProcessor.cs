@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GarviTor.Classifiers;
 using GarviTor.Licensing.Utilities;
@@ -138,9 +139,7 @@ namespace GarviTor.Tools.TimeFilter.Common
 
                 if (parameterKeyPair.Key == s_MinTimeId)
                 {
-                    // Parsing uses the current culture, so the decimal separator depends on the
-                    // machine's settings.
-                    if (!double.TryParse(parameterKeyPair.Value, out var temp))
+                    if (!double.TryParse(parameterKeyPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var temp))
                     {
                         return false;
                     }
@@ -153,7 +152,7 @@ namespace GarviTor.Tools.TimeFilter.Common
                 }
                 else if (parameterKeyPair.Key == s_MaxTimeId)
                 {
-                    if (!double.TryParse(parameterKeyPair.Value, out var temp))
+                    if (!double.TryParse(parameterKeyPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var temp))
                     {
                         return false;
                     }

@@ -5,6 +5,7 @@ using GarviTor.Spatial.DataStructures;
 using GarviTor.Spatial.PCL;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GarviTor.Tools.RadiusOutlierFilter.Common
 {
@@ -94,9 +95,8 @@ namespace GarviTor.Tools.RadiusOutlierFilter.Common
                 // parameters.
                 if (par.Key == "radius")
                 {
-                    // Parses with the current culture, so "0.5" may fail on machines that use a
-                    // comma as decimal separator.
-                    if (!double.TryParse(par.Value, out var val)) { return false; }
+                    // Parses with the invariant culture, so "0.5" is read the same on every machine.
+                    if (!double.TryParse(par.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var val)) { return false; }
                     // Zero or negative radius is rejected; e.g. "0" or "-1.5" returns false.
                     if (val <= 0) { return false; }
                     rad = val;

@@ -5,6 +5,7 @@ using GarviTor.Spatial.DataStructures;
 using GarviTor.Spatial.PCL;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GarviTor.Tools.NormalSpaceFilter.Common
 {
@@ -122,7 +123,7 @@ namespace GarviTor.Tools.NormalSpaceFilter.Common
                 // the shared classifier settings instead.
                 if (parameterPair.Key == "searchRadius")
                 {
-                    if (!double.TryParse(parameterPair.Value, out var tempSearchRadius))
+                    if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var tempSearchRadius))
                     {
                         return false;
                     }

@@ -15,6 +15,7 @@ using MathNet.Spatial.Euclidean;
 using MathNet.Spatial.Units;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GarviTor.Licensing.Utilities;
@@ -303,7 +304,7 @@ namespace GarviTor.Tools.EdgeFilter.Common
 
                 else if (parameterPair.Key == nameof(timeStep))
                 {
-                    if (!double.TryParse(parameterPair.Value, out timeStep))
+                    if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out timeStep))
                     {
                         return false;
                     }
@@ -311,7 +312,7 @@ namespace GarviTor.Tools.EdgeFilter.Common
 
                 else if (parameterPair.Key == nameof(positionSimilarityThreshold))
                 {
-                    if (!double.TryParse(parameterPair.Value, out positionSimilarityThreshold))
+                    if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out positionSimilarityThreshold))
                     {
                         return false;
                     }
@@ -327,7 +328,7 @@ namespace GarviTor.Tools.EdgeFilter.Common
 
                 else if (parameterPair.Key == nameof(characteristicPointDistanceThreshold))
                 {
-                    if (!double.TryParse(parameterPair.Value, out characteristicPointDistanceThreshold))
+                    if (!double.TryParse(parameterPair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out characteristicPointDistanceThreshold))
                     {
                         return false;
                     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GarviTor.Spatial;
 using GarviTor.Tools.NormalSpaceFilter.Common;
@@ -56,6 +57,24 @@ namespace GarviTor.Tests
             var (active, _) = Run(RadiusOutlierFilterProcessor.CreateRadiusOutlierFilter(parameters, null), data, parameters);
 
             Assert.Equal(new[] { 0, 1, 2 }, active);
+        }
+
+        [Fact]
+        public void RadiusOutlier_ReadsAPointDecimalRadiusOnACommaDecimalMachine()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var parameters = new Dictionary<string, string> { ["radius"] = "0.5", ["neighbours"] = "2", ["classifyOrRemove"] = "Remove" };
+                var data = Cloud((0, 0, 0), (0.3, 0, 0), (0, 0.3, 0), (3, 0, 0));
+
+                Assert.Equal(new[] { 0, 1, 2 }, Run(RadiusOutlierFilterProcessor.CreateRadiusOutlierFilter(parameters, null), data, parameters).Active);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

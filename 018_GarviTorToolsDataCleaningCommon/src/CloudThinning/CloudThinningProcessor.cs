@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
@@ -58,7 +59,7 @@ namespace GarviTor.Tools.CloudThinning.Common
 
                 if (pair.Key == "gridSize")
                 {
-                    if (!double.TryParse(pair.Value, out gridSize))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out gridSize))
                     {
                         return false;
                     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
@@ -61,7 +62,7 @@ namespace GarviTor.Tools.NoiseFilter.Common
 
                 if (pair.Key == "step")
                 {
-                    if (!double.TryParse(pair.Value, out step))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out step))
                     {
                         return false;
                     }

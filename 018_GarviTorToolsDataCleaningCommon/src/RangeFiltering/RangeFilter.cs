@@ -68,7 +68,7 @@ namespace GarviTor.Tools.RangeFiltering.Common
 
                 if (pair.Key == "minRange")
                 {
-                    if (!double.TryParse(pair.Value, out minimumRange))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out minimumRange))
                     {
                         return false;
                     }
@@ -76,7 +76,7 @@ namespace GarviTor.Tools.RangeFiltering.Common
                 }
                 else if (pair.Key == "maxRange")
                 {
-                    if (!double.TryParse(pair.Value, out maximumRange))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out maximumRange))
                     {
                         return false;
                     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
@@ -63,14 +64,14 @@ namespace GarviTor.Tools.TransientFilter.Common
 
                 if (pair.Key == "voxelSize")
                 {
-                    if (!double.TryParse(pair.Value, out voxelSize))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out voxelSize))
                     {
                         return false;
                     }
                 }
                 else if (pair.Key == "timeWindow")
                 {
-                    if (!double.TryParse(pair.Value, out timeWindow))
+                    if (!double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out timeWindow))
                     {
                         return false;
                     }
