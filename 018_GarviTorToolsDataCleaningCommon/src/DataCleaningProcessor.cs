@@ -130,7 +130,9 @@ namespace GarviTor.Tools.DataCleaning.Common
             }
 
             pointCloudData.Classifications = classifications.Classifications;
-            Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
+            var outputDirectory = Path.GetDirectoryName(outputFile);
+            if (!string.IsNullOrEmpty(outputDirectory))
+                Directory.CreateDirectory(outputDirectory);
             // An empty flag array means no stage interpolated points, so the cheaper path that
             // only copies and reclassifies input points is used.
             if (previousInterpolatedData.Length > 0)

@@ -161,6 +161,24 @@ namespace GarviTor.Tests
             Assert.False(File.Exists(Path.Combine(m_Folder, "out", "cleaned.las")));
         }
 
+        [Fact]
+        public void Process_WritesToAnOutputFileNameWithoutAFolder()
+        {
+            var input = WriteCloudFile();
+            var output = $"cleaned-{Guid.NewGuid():N}.las";
+            var path = Path.Combine(m_Folder, "crop.json");
+            File.WriteAllText(path, $"{{ \"pipeline\": [ \"{input}\", {{ \"type\": \"garvitor.cleaning.extents\", \"extents\": \"([-100, 100], [-100, 100])\" }}, \"{output}\" ] }}");
+            try
+            {
+                Assert.True(new DataCleaningProcessor(path, null).Process(out var error), error);
+                Assert.True(File.Exists(output));
+            }
+            finally
+            {
+                File.Delete(output);
+            }
+        }
+
         [Theory]
         [InlineData("{ \"type\": \"garvitor.filters.sor\", \"neighbours\": 8, \"threshold\": 1 }", "Unidentifed process type in processing file.")]
         [InlineData("{ \"type\": \"garvitor.filters.SOR\", \"threshold\": 1 }", "Invalid SOR Filter parameters.")]
