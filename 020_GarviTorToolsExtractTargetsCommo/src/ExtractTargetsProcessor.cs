@@ -258,11 +258,16 @@ namespace GarviTor.Tools.ExtractTargets.Common
       var contents = new GsRefFileContents(m_DatasetName);
       // The target IDs and locations are passed as parallel lists, and each index pairs an ID with
       // its centroid.
-      contents.CreateFromTargets(m_DatasetName, new GeoXYZDataPoint(), targetIDs, targetLocations, ref errorMessage);
+      if (!contents.CreateFromTargets(m_DatasetName, new GeoXYZDataPoint(), targetIDs, targetLocations, ref errorMessage))
+      {
+        return false;
+      }
 
       outputGsRefFile.FileContents = contents;
-      // The method returns true whatever this write or CreateFromTargets puts into errorMessage.
-      outputGsRefFile.Write(ref errorMessage);
+      if (!outputGsRefFile.Write(ref errorMessage))
+      {
+        return false;
+      }
 
       return true;
     }

@@ -67,5 +67,15 @@ namespace GarviTor.Tests
             Assert.Equal("Failed to find control points. No clusters of high intensity points were found", error);
             Assert.False(File.Exists(Path.Combine(folder, "site_reflective.gs-ref")));
         }
+
+        [Fact]
+        public void AnOutputFolderThatDoesNotExistIsReportedAsAFailure()
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            var las = MakeWall(folder, (1.0, 1.0));
+
+            Assert.False(Processor(las, Path.Combine(folder, "missing"), false).DoProcessing(out var error));
+            Assert.StartsWith("Unable to write the reference file", error);
+        }
     }
 }
