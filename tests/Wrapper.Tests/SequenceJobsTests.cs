@@ -165,6 +165,7 @@ public class SequenceJobsTests : IDisposable
         Assert.Equal(ETypeOfMeasurementCLI.Line, sqt.TypeOfMeasurement);
         using var reopened = new TerraDeviceCli();
         reopened.LoadSqt(sqt);
+        sqt.Dispose(); // disposed again at the end of the scope
         using var expected = Line24(EElArray.WENNER_SCHLUMBERGER);
         Assert.Equal((EElArray.WENNER_SCHLUMBERGER, 5, 500, ENotch.Reject60Hz, "profile 1", EIpTiming.Logarithmic, 500.0),
             (reopened.ElArray, reopened.StackMin, reopened.TimeMs, reopened.Notch, reopened.SequenceName, reopened.IpTiming.IpMode, reopened.InfB.X));

@@ -18,6 +18,7 @@ public class NativeHandleCli : ManagedFunction, IDisposable
 		if (instance != null)
 		{
 			vc_cppcli_delete(instance, 4u);
+			m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	}

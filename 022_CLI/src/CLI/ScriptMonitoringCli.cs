@@ -83,6 +83,7 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 				vc_common_ScriptMonitor_free(num);
 			}
 			vc_cppcli_delete(ptr, 8u);
+			m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	}

@@ -20,6 +20,7 @@ public class SequenceBaseCli : ManagedFunction, IDisposable
 			// memory without it would leak them.
 			electretomo960_Sequence__dtor(ptr);
 			vc_cppcli_delete(ptr, 192u);
+			m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	}

@@ -16,6 +16,7 @@ public class SqtBaseCli : ManagedFunction, IDisposable
 		if (instance != null)
 		{
 			SqtNative* ptr = instance;
+			m_Instance = null;
 			electretomo_Sqt_dtor(ptr);
 			vc_cppcli_delete(ptr, 624u);
 		}

@@ -19,6 +19,7 @@ namespace CLI
                 electretomo_Sqz__dtor(ptr);
                 // The size given to delete must match the native allocation.
                 vc_cppcli_delete(ptr, 490440u);
+                m_Instance = null;
             }
 
             GC.KeepAlive(this);

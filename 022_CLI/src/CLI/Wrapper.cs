@@ -24,6 +24,7 @@ namespace CLI
 		    // Only the block is freed here; unlike the other wrappers there is no separate native
 		    // destroy call before it.
 		    vc_cppcli_delete((void*)instance1, 92);
+		    this.m_Instance = null;
 		}
 		// KeepAlive keeps this object reachable until the native call has finished, so the
 		// finalizer cannot run in the middle of it.
@@ -198,6 +199,7 @@ namespace CLI
 		    // block are torn down while it is still valid.
 		    electretomo960_ConfigSyscalTerra__dtor(native1);
 		    vc_cppcli_delete((void*)native1, 200);
+		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	    }
@@ -720,6 +722,7 @@ namespace CLI
 		    TGrid* native1 = instance1;
 		    electretomo960_GridElectrode__dtor(native1);
 		    vc_cppcli_delete((void*)native1, 108);
+		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1347,6 +1350,7 @@ namespace CLI
 		    Injection* native1 = instance1;
 		    electretomo960_Injection__dtor(native1);
 		    vc_cppcli_delete((void*)native1, 20);
+		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1404,6 +1408,7 @@ namespace CLI
 		    Injections* native1 = instance1;
 		    electretomo960_Injections__dtor(native1);
 		    vc_cppcli_delete((void*)native1, 8);
+		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1503,6 +1508,7 @@ namespace CLI
 		    LevelGrid* native1 = instance1;
 		    electretomo960_GridLevel__dtor(native1);
 		    vc_cppcli_delete((void*)native1, 8);
+		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	    }
