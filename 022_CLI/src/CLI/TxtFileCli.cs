@@ -19,6 +19,7 @@ public class TxtFileCli : ManagedFunction, IDisposable
 			// Releases what the file holds; deleting the block without this call would leak it.
 			sequence_file_Txt_Free(instance2);
 			vc_cppcli_delete(instance2, 64u);
+			m_Instance = null;
 		}
 		GC.KeepAlive(this);
 	}
