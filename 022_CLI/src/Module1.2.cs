@@ -1028,7 +1028,7 @@ internal unsafe partial class Module1
         uint count = (uint)(*(((int*)self) + 1));
         if (count != 0u)
         {
-            buu(count, *((int*)self));
+            axg(count);
         }
     }
 
