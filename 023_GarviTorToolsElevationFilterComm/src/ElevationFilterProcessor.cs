@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Classifiers;
 using GarviTor.Spatial;
 using GarviTor.Spatial.DataStructures;
@@ -81,15 +82,15 @@ namespace GarviTor.Tools.ElevationFilter.Common
 
                 if (kvp.Key == "minElevation")
                 {
-                    // Parsing uses the current culture, so "1.5" may fail or mean something else
-                    // where the decimal separator is a comma.
-                    if (!double.TryParse(kvp.Value, out var minPointDensity)) return false;
+                    // Parsing uses the invariant culture, so "1.5" reads the same on every
+                    // machine.
+                    if (!double.TryParse(kvp.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var minPointDensity)) return false;
                     minElevation = minPointDensity;
                     minFilterRange = minPointDensity;
                 }
                 else if (kvp.Key == "maxElevation")
                 {
-                    if (!double.TryParse(kvp.Value, out var maxPointDensity)) return false;
+                    if (!double.TryParse(kvp.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var maxPointDensity)) return false;
                     maxElevation = maxPointDensity;
                     maxFilterRange = maxPointDensity;
                 }

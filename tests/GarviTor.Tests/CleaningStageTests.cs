@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GarviTor.Spatial;
 using GarviTor.Tools.ElevationFilter.Common;
 using GarviTor.Tools.IntensityFilter.Common;
@@ -67,6 +68,28 @@ namespace GarviTor.Tests
 
             Assert.True(RunBehindLicence(stage, ref data, out _));
             Assert.Equal(new byte[] { 7, 1, 1 }, classifier.Classifications);
+        }
+
+        [Fact]
+        public void ElevationFilter_ReadsAPointDecimalLimitOnACommaDecimalMachine()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var parameters = new Dictionary<string, string> { ["minElevation"] = "1.5", ["classifyOrRemove"] = "Classify" };
+                var data = new PointCloudData { ZValues = new double[] { 1, 2, 10 } };
+                var classifier = CreateClassifier(new byte[] { 1, 1, 1 }, parameters);
+                var stage = ElevationFilterProcessor.CreateElevationFilter(parameters, null);
+                stage.SetClassifier(classifier);
+
+                Assert.True(RunBehindLicence(stage, ref data, out _));
+                Assert.Equal(new byte[] { 7, 1, 1 }, classifier.Classifications);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
