@@ -25,11 +25,10 @@ namespace GarviTor.E57.CSWrapper {
             for (int pointIndex = 0; pointIndex < rowIndices.Length; ++pointIndex) {
                 // Rows come from the polar angle measured from +Z, which lies in zero to pi
                 // radians, or NaN for a point at the origin.
-                int rowIndex = CellIndexFromAngle(
-                    ComputeCameraFramePointAltitude(pointsX[pointIndex], pointsY[pointIndex], pointsZ[pointIndex]),
-                    cellsPerRadian);
+                double altitude = ComputeCameraFramePointAltitude(pointsX[pointIndex], pointsY[pointIndex], pointsZ[pointIndex]);
+                int rowIndex = double.IsNaN(altitude) ? int.MinValue : CellIndexFromAngle(altitude, cellsPerRadian);
                 rowIndices[pointIndex] = rowIndex;
-                minimumRowIndex = rowIndex < minimumRowIndex ? rowIndex : minimumRowIndex;
+                minimumRowIndex = rowIndex != int.MinValue && rowIndex < minimumRowIndex ? rowIndex : minimumRowIndex;
                 // Columns come from pi minus atan2, which lies in zero to two pi radians.
                 int columnIndex = CellIndexFromAngle(
                     ComputeCameraFramePointAzimuth(pointsX[pointIndex], pointsY[pointIndex]),
@@ -39,8 +38,9 @@ namespace GarviTor.E57.CSWrapper {
             }
             // The second pass can only run after the first has found both minima, so the smallest
             // row and column each become zero. For example, raw rows 5, 7 and 9 become 0, 2 and 4.
+            // A point at the origin takes row zero.
             for (int pointIndex = 0; pointIndex < rowIndices.Length; ++pointIndex) {
-                rowIndices[pointIndex] -= minimumRowIndex;
+                rowIndices[pointIndex] = rowIndices[pointIndex] == int.MinValue ? 0 : rowIndices[pointIndex] - minimumRowIndex;
                 columnIndices[pointIndex] -= minimumColumnIndex;
             }
         }
