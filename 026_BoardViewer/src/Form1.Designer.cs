@@ -167,7 +167,7 @@ namespace BoardViewer
       // 
       this.stencilToolStripMenuItem.Checked = false;
       this.stencilToolStripMenuItem.CheckOnClick = true;
-      this.stencilToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
+      this.stencilToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Unchecked;
       this.stencilToolStripMenuItem.Name = "stencilToolStripMenuItem";
       this.stencilToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
       this.stencilToolStripMenuItem.Text = "&Stencil";
