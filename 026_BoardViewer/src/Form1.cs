@@ -740,6 +740,10 @@ namespace BoardViewer
       switch (key)
       {
         case "Home":
+          if (_cameraHome == null)
+          {
+            break;
+          }
           // The saved view is rebuilt into a new camera each time, so later rotations never change
           // the stored home.
           renderer.SetActiveCamera(_cameraHome.Restore());
@@ -747,6 +751,10 @@ namespace BoardViewer
           break;
 
         case "End":
+          if (_cameraHome == null)
+          {
+            break;
+          }
           renderer.SetActiveCamera(_cameraHome.Restore());
           renderer.ResetCamera();
           otherSide(renderer);

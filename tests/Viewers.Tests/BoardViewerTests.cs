@@ -286,6 +286,17 @@ namespace Viewers.Tests
         }
 
         [Fact]
+        public void HomeAndEndBeforeAnyBoardLeaveTheBlankView()
+        {
+            using (Form1 form = Show(null))
+            {
+                Call(form, "frontHomeToolStripMenuItem_Click", form, EventArgs.Empty);
+                Call(form, "backHomeToolStripMenuItem_Click", form, EventArgs.Empty);
+                Assert.Equal(0, Renderer(form).GetActors().GetNumberOfItems());
+            }
+        }
+
+        [Fact]
         public void AboutAndShortcutKeysDialogsOpen()
         {
             using (Form1 form = Show(null))
