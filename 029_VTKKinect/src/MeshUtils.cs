@@ -17,8 +17,8 @@ namespace VTK_Kinect
             // visualize the curvature of the surface
             Kitware.VTK.vtkPolyDataMapper mapper = Kitware.VTK.vtkPolyDataMapper.New();
             mapper.SetInputConnection(curv.GetOutputPort());
-            // GetOutput is read without an Update, so the range is only valid if the pipeline has
-            // already run.
+            // The pipeline is updated first so GetOutput holds the computed curvature values.
+            curv.Update();
             double[] scalarRange = curv.GetOutput().GetScalarRange();
             // Mapping the full data range spreads the colour map over the actual curvature values.
             mapper.SetScalarRange(scalarRange[0], scalarRange[1]);
