@@ -30,7 +30,7 @@ namespace VTK_Kinect
                     // Lines with fewer than three space-separated fields are skipped silently;
                     // fields beyond the third are ignored.
                     if (parts.GetLength(0) > 2)
-                        outputPointCloudData.InsertPoint(i,Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2]));
+                        outputPointCloudData.InsertPoint(i,Convert.ToDouble(parts[0], CultureInfo.InvariantCulture), Convert.ToDouble(parts[1], CultureInfo.InvariantCulture), Convert.ToDouble(parts[2], CultureInfo.InvariantCulture));
                 }
                 catch
                 {

@@ -187,6 +187,18 @@ namespace Viewers.Tests
         }
 
         [Fact]
+        public void OpenPointCloud_ReadsDecimalCoordinates()
+        {
+            WithForm(() =>
+            {
+                Open("openPointCloudToolStripMenuItem", Write("decimal.xyz", "0.5 1.25 -2.75\n"));
+
+                var actor = (vtkActor)Renderer.GetActors().GetItemAsObject(0);
+                Assert.Equal(new double[] { 0.5, 1.25, -2.75 }, actor.GetMapper().GetInput().GetPoint(0));
+            });
+        }
+
+        [Fact]
         public void OpenImage_ShowsThePngAsAnImageActor()
         {
             WithForm(() =>
