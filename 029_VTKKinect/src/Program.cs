@@ -369,8 +369,12 @@ namespace VTK_Kinect
                 {
 
                     // The factory picks a reader by file content; for an unknown format it yields
-                    // null and SetFileName would throw.
+                    // null and nothing is shown.
                     Kitware.VTK.vtkImageReader2 reader = Kitware.VTK.vtkImageReader2Factory.CreateImageReader2(fileNameExtended);
+                    if (reader == null)
+                    {
+                        return;
+                    }
                     reader.SetFileName(fileNameExtended);
                     reader.Update();
                     this.imgProp = Kitware.VTK.vtkImageActor.New();

@@ -231,6 +231,18 @@ namespace Viewers.Tests
         }
 
         [Fact]
+        public void OpenImage_OfAnAcceptedExtensionNoReaderReads_ShowsNothing()
+        {
+            WithForm(() =>
+            {
+                Open("openA2DImageToolStripMenuItem", Write("volume.slc", "1 2 3\n"));
+
+                Assert.Null(m_form.imgProp);
+                Assert.Equal(0, Renderer.GetViewProps().GetNumberOfItems());
+            });
+        }
+
+        [Fact]
         public void OtherExtensionsOrCancel_AddNothing_AndAnotherImageFileDropsTheShownImage()
         {
             WithForm(() =>
