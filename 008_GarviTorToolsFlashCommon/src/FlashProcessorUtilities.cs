@@ -376,10 +376,9 @@ public static class FlashProcessorUtilities
         logger.Info("Colourising static scan...");
         var colourisationStartTime = DateTime.Now;
 
-        // Despite the name, this holds every image index in the period; the next call narrows it
-        // to hi-res images.
-        var hiresIndices = FindImageIndicesInStaticScanPeriod(imagePoseFileContents, staticPeriod).ToArray();
-        if (!GetImagePosesOfType(imagePoseFileContents.ImagePoseData, hiresIndices, ConnectImagePoseFile.ImageType.Hires, out var hiResImagePoses))
+        // Every image index in the period; the next call narrows it to hi-res images.
+        var periodImageIndices = FindImageIndicesInStaticScanPeriod(imagePoseFileContents, staticPeriod).ToArray();
+        if (!GetImagePosesOfType(imagePoseFileContents.ImagePoseData, periodImageIndices, ConnectImagePoseFile.ImageType.Hires, out var hiResImagePoses))
         {
             keptIndices = null;
             imagePose = null;
