@@ -56,14 +56,14 @@ namespace Kitware.VTK
     /// </summary>
     public vtkFrameBufferObject2() : base (IntPtr.Zero, false, false)
     {
-      uint mkrtmp_wrappingStatus_mtpm00uw = 0;
-      uint mkrtmp_wrappingIndex_mtpm00uw = uint.MaxValue;
-      uint mkrtmp_rawRefCount_mtpm00uw = 0;
-      IntPtr returnCppThis_mtpm00uw = vtkFrameBufferObject2_New(ref mkrtmp_wrappingStatus_mtpm00uw, ref mkrtmp_wrappingIndex_mtpm00uw, ref mkrtmp_rawRefCount_mtpm00uw);
+      uint mkrtmp_wrappingStatus = 0;
+      uint mkrtmp_wrappingIndex = uint.MaxValue;
+      uint mkrtmp_rawRefCount = 0;
+      IntPtr returnCppThis = vtkFrameBufferObject2_New(ref mkrtmp_wrappingStatus, ref mkrtmp_wrappingIndex, ref mkrtmp_rawRefCount);
       // SetCppThis gets true for its second argument, and its third is true only when the wrapping
       // status is nonzero and the native reference count is at least 2. A freshly created object
       // reporting a count of 1 is therefore registered as not strong.
-      base.SetCppThis(returnCppThis_mtpm00uw, true, (((0 != mkrtmp_wrappingStatus_mtpm00uw) && (2 <= mkrtmp_rawRefCount_mtpm00uw)) ? (1) : (0)) != 0);
+      base.SetCppThis(returnCppThis, true, (((0 != mkrtmp_wrappingStatus) && (2 <= mkrtmp_rawRefCount)) ? (1) : (0)) != 0);
     }
 
     /// <summary>
