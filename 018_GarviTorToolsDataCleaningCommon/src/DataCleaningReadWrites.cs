@@ -28,7 +28,7 @@ namespace GarviTor.Tools.DataCleaning.Common
             // Sorting is required because the writer walks the input file forward and expects the
             // indices in ascending order.
             classifiedData.SortActiveIndices();
-            if (!LASZFileReadWrite.ReadAndWriteSortedPointsToLASZFile(inputFilePath, outputFilePath, classifiedData.ActiveIndices.ToList(), (Func<int, laszip.net.laszip_point, laszip.net.laszip_point>)Update, true, out errorMessage, onProgressUpdate))
+            if (!LASZFileReadWrite.ReadAndWriteSortedPointsToLASZFile(inputFilePath, outputFilePath, classifiedData.ActiveIndices.ToList(), Update, true, out errorMessage, onProgressUpdate))
                 return false;
 
             return true;

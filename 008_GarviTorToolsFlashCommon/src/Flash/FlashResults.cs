@@ -291,7 +291,7 @@ namespace GarviTor.Tools.Flash.Common.Flash
       {
         x = 0d;
         y = 0d;
-        intensity = (ushort)0;
+        intensity = 0;
         gpsTime = 0d;
         rgb = null;
 

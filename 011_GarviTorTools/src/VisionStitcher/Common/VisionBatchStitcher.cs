@@ -254,7 +254,7 @@ namespace GarviTor.Tools.VisionStitcher.Common
                             return new KeyValuePair<string, string>(x.Value.StitchedFilePath, "");
                         })
                         .Where(x => !string.IsNullOrEmpty(x.Value)).ToList();
-                if (!((IEnumerable<KeyValuePair<string, string>>) failures).IsNullOrEmpty())
+                if (!failures.IsNullOrEmpty())
                 {
                     errorMessage = String.Join("\r\n", failures.Select(x => x.Value));
                     // Fails when failures exceed a tenth of all pairs; for example, with 50 pairs
