@@ -248,7 +248,7 @@ namespace Viewers.Tests
                     TextBox box = f.Controls.OfType<TextBox>().Single();
                     Assert.Equal("62", box.Text);
                     box.Text = "40.5";
-                    ((IButtonControl)f.AcceptButton).PerformClick();
+                    f.AcceptButton.PerformClick();
                     return false;
                 });
                 Application.DoEvents();

@@ -83,12 +83,12 @@ namespace Viewers.Tests
                         {
                             if (file == null)
                             {
-                                ((IButtonControl)f.CancelButton).PerformClick();
+                                f.CancelButton.PerformClick();
                             }
                             else
                             {
                                 FileNameBox(f).Text = file;
-                                ((IButtonControl)f.AcceptButton).PerformClick();
+                                f.AcceptButton.PerformClick();
                             }
                         }));
                     }
