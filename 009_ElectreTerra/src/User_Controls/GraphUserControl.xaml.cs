@@ -2093,13 +2093,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		List<Point3D> colors = new List<Point3D>();
 		this.FillListReportColor(GraphData.Instance.m_reportPoints, colors);
-		List<Point3D> colors2 = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DValue reportPoint in GraphData.Instance.m_reportPoints)
 		{
-			colors2.Add(new Point3D(reportPoint.X, reportPoint.Y, reportPoint.Z));
+			positions.Add(new Point3D(reportPoint.X, reportPoint.Y, reportPoint.Z));
 		}
 
-		this.m_renderWindow.m_subsets[this.m_indexSubsetReportPoint.Value].Update(colors2, colors);
+		this.m_renderWindow.m_subsets[this.m_indexSubsetReportPoint.Value].Update(positions, colors);
 		if (render)
 		{
 			this.GraphRenderControl.RenderWindow.Render();
@@ -2136,13 +2136,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			}
 		}
 
-		List<Point3D> colors2 = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DState point2 in points)
 		{
-			colors2.Add(new Point3D(point2.X, point2.Y, point2.Z));
+			positions.Add(new Point3D(point2.X, point2.Y, point2.Z));
 		}
 
-		this.m_renderWindow.m_subsets[index.Value].Update(colors2, colors);
+		this.m_renderWindow.m_subsets[index.Value].Update(positions, colors);
 	}
 
 	private void UpdateGapfiller(bool render = true)
@@ -2179,13 +2179,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		List<Point3D> colors = new List<Point3D>();
 		this.FillListReportColorRollAlong(GraphData.Instance.m_reportPointsRollAlong, colors);
-		List<Point3D> colors2 = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DValue point in GraphData.Instance.m_reportPointsRollAlong)
 		{
-			colors2.Add(new Point3D(point.X, point.Y, point.Z));
+			positions.Add(new Point3D(point.X, point.Y, point.Z));
 		}
 
-		this.m_renderWindow.m_subsets[this.m_indexSubsetReportPointRollAlong.Value].Update(colors2, colors);
+		this.m_renderWindow.m_subsets[this.m_indexSubsetReportPointRollAlong.Value].Update(positions, colors);
 		if (render)
 		{
 			this.GraphRenderControl.RenderWindow.Render();
@@ -2886,10 +2886,10 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		List<Point3D> colors = new List<Point3D>();
 		this.FillListReportColor(GraphData.Instance.m_reportPoints, colors);
-		List<Point3D> colors2 = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DValue reportPoint in GraphData.Instance.m_reportPoints)
 		{
-			colors2.Add(new Point3D(reportPoint.X, reportPoint.Y, reportPoint.Z));
+			positions.Add(new Point3D(reportPoint.X, reportPoint.Y, reportPoint.Z));
 		}
 
 		if (this.Show2DScatterPlotChecked)
@@ -2897,7 +2897,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			// The main sequence is dimmed under a roll-along so the roll-along sequence stands
 			// out.
 			int opacity = this.DrawingRollAlong ? 80 : 255;
-			SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors2, colors, "ReportPoint", opacity);
+			SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, colors, "ReportPoint", opacity);
 			subsetPoint3D.SetActorPointSize(this.SizePoint);
 			if (!this.m_indexSubsetReportPoint.HasValue)
 			{
@@ -2911,7 +2911,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		if (this.Show3DPlotChecked)
 		{
-			SubsetSurface subsetSurface = new SubsetSurface(colors2, colors, "ReportPoint");
+			SubsetSurface subsetSurface = new SubsetSurface(positions, colors, "ReportPoint");
 			if (!this.m_indexSubsetReportPoint.HasValue)
 			{
 				this.m_indexSubsetReportPoint = this.m_renderWindow.AddSurface(subsetSurface);
@@ -2937,15 +2937,15 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		List<Point3D> colors = new List<Point3D>();
 		this.FillListReportColorRollAlong(GraphData.Instance.m_reportPointsRollAlong, colors);
-		List<Point3D> colors2 = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DValue point in GraphData.Instance.m_reportPointsRollAlong)
 		{
-			colors2.Add(new Point3D(point.X, point.Y, point.Z));
+			positions.Add(new Point3D(point.X, point.Y, point.Z));
 		}
 
 		if (this.Show2DScatterPlotChecked)
 		{
-			SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors2, colors, "ReportPoint roll along", 255);
+			SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, colors, "ReportPoint roll along", 255);
 			subsetPoint3D.SetActorPointSize(this.SizePoint);
 			if (!this.m_indexSubsetReportPointRollAlong.HasValue)
 			{
@@ -2959,7 +2959,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		if (this.Show3DPlotChecked)
 		{
-			SubsetSurface subsetSurface = new SubsetSurface(colors2, colors, "ReportPoint");
+			SubsetSurface subsetSurface = new SubsetSurface(positions, colors, "ReportPoint");
 			if (!this.m_indexSubsetReportPointRollAlong.HasValue)
 			{
 				this.m_indexSubsetReportPointRollAlong = this.m_renderWindow.AddSurface(subsetSurface);
