@@ -1093,8 +1093,8 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		// grows with that actor's point count.
 		this.m_renderWindow.m_staticPointLocator.SetDataSet(input);
 		this.m_renderWindow.m_staticPointLocator.BuildLocator();
-		long num = this.m_renderWindow.m_staticPointLocator.FindClosestPoint(pickPosition[0], pickPosition[1], pickPosition[2]);
-		if (num >= 0L)
+		long closestPointId = this.m_renderWindow.m_staticPointLocator.FindClosestPoint(pickPosition[0], pickPosition[1], pickPosition[2]);
+		if (closestPointId >= 0L)
 		{
 			if (base.Cursor != Cursors.Hand)
 			{
@@ -1303,11 +1303,11 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	public void UpdateBackgroundGraphColor(bool render = true)
 	{
 		Theme theme = ThemeManager.Current.DetectTheme(Application.Current);
-		string text = "Light";
-		text = theme != null ? theme.BaseColorScheme : "Light";
+		string baseColorScheme = "Light";
+		baseColorScheme = theme != null ? theme.BaseColorScheme : "Light";
 		this.BackgroundColor = Color.FromRgb(112, 128, 144);
 
-		switch (text)
+		switch (baseColorScheme)
 		{
 			case "Dark":
 			{
@@ -1581,11 +1581,11 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		GraphSettingWindow graphSettingWindow = new GraphSettingWindow(this.Apply, ExtensionColorSchemes.GetColorSchemes(this.m_report_point_color_schemes, this.m_report_point_rainbow), GraphData.Instance.m_electrodeColor, this.BackgroundColor);
 		graphSettingWindow.Owner = Application.Current.MainWindow;
 		graphSettingWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-		bool? flag = graphSettingWindow.ShowDialog();
+		bool? dialogResult = graphSettingWindow.ShowDialog();
 		EColorSchemes colorSchemesReportPoint = graphSettingWindow.ColorSchemesReportPoint;
 		Color? electrodeColor = graphSettingWindow.ElectrodeColor;
 		Color colorBackground = graphSettingWindow.ColorBackground;
-		if (flag.HasValue && !flag.Value)
+		if (dialogResult.HasValue && !dialogResult.Value)
 		{
 			colorSchemesReportPoint = graphSettingWindow.InitialColorSchemesReportPoint;
 			electrodeColor = graphSettingWindow.InitialElectrodeColor;
@@ -1728,27 +1728,27 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			return;
 		}
 
-		string text = "";
+		string fileName = "";
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
 		saveFileDialog.FileName = "Sequence";
 		saveFileDialog.DefaultExt = ".png";
 		saveFileDialog.Filter = Properties.Resources.FilterNamePNG + "|*.png";
 		if (saveFileDialog.ShowDialog().GetValueOrDefault())
 		{
-			text = saveFileDialog.FileName;
+			fileName = saveFileDialog.FileName;
 		}
 		else
 		{
 			return;
 		}
 
-		if (text == "")
+		if (fileName == "")
 		{
 			global::System.Windows.MessageBox.Show(Properties.Resources.FailSaveImage);
 			return;
 		}
 
-		this.SaveSnapshotGraph(text);
+		this.SaveSnapshotGraph(fileName);
 	}
 
 	/// <summary>
@@ -1876,41 +1876,41 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		}
 
 		List<List<int>> indexPolydataByActor = new List<List<int>>();
-		List<int> list = new List<int>();
+		List<int> subsetIndices = new List<int>();
 		if (this.m_indexSubsetReportPoint.HasValue)
 		{
-			list.Add(this.m_indexSubsetReportPoint.Value);
+			subsetIndices.Add(this.m_indexSubsetReportPoint.Value);
 		}
 
 		if (this.m_indexSubsetGapfiller.HasValue)
 		{
-			list.Add(this.m_indexSubsetGapfiller.Value);
+			subsetIndices.Add(this.m_indexSubsetGapfiller.Value);
 		}
 
 		if (this.m_indexSubsetElectrode.HasValue)
 		{
-			list.Add(this.m_indexSubsetElectrode.Value);
+			subsetIndices.Add(this.m_indexSubsetElectrode.Value);
 		}
 
 		if (this.DrawingRollAlong)
 		{
 			if (this.m_indexSubsetReportPointRollAlong.HasValue)
 			{
-				list.Add(this.m_indexSubsetReportPointRollAlong.Value);
+				subsetIndices.Add(this.m_indexSubsetReportPointRollAlong.Value);
 			}
 
 			if (this.m_indexSubsetGapfillerRollAlong.HasValue)
 			{
-				list.Add(this.m_indexSubsetGapfillerRollAlong.Value);
+				subsetIndices.Add(this.m_indexSubsetGapfillerRollAlong.Value);
 			}
 
 			if (this.m_indexSubsetElectrodeRollAlong.HasValue)
 			{
-				list.Add(this.m_indexSubsetElectrodeRollAlong.Value);
+				subsetIndices.Add(this.m_indexSubsetElectrodeRollAlong.Value);
 			}
 		}
 
-		indexPolydataByActor.Add(list);
+		indexPolydataByActor.Add(subsetIndices);
 		SetCubeActorAxeLabel();
 		this.m_renderWindow.UpdateAllCubeAxe(indexPolydataByActor);
 		// The selected-point marker is refreshed but hidden, because its position may no longer
@@ -2038,15 +2038,15 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		double[] bounds = this.m_renderWindow.m_listCubeAxeActor[this.m_indexCubeAxeActor.Value].m_actor.GetBounds();
 		int width = GraphRenderControl.Width;
 		int height = GraphRenderControl.Height;
-		double num = (height == 0) ? 1.0 : ((double)width / (double)height);
-		double num2 = System.Math.Abs(bounds[1] - bounds[0]);
-		double num3 = System.Math.Abs(bounds[3] - bounds[2]);
-		double num4 = System.Math.Abs(bounds[5] - bounds[4]);
-		double num5 = (num4 == 0.0) ? 1.0 : (num2 / num4);
+		double aspectRatio = (height == 0) ? 1.0 : ((double)width / (double)height);
+		double xExtent = System.Math.Abs(bounds[1] - bounds[0]);
+		double yExtent = System.Math.Abs(bounds[3] - bounds[2]);
+		double zExtent = System.Math.Abs(bounds[5] - bounds[4]);
+		double xToZRatio = (zExtent == 0.0) ? 1.0 : (xExtent / zExtent);
 		vtkTransform.New();
-		xScale = num;
-		yScale = ((num3 > 0.0) ? (xScale * (num2 / num3)) : 1.0);
-		zScale = num5;
+		xScale = aspectRatio;
+		yScale = ((yExtent > 0.0) ? (xScale * (xExtent / yExtent)) : 1.0);
+		zScale = xToZRatio;
 	}
 
 	private void ChangeRatio(vtkCamera camera)
@@ -2125,14 +2125,14 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			// being animated.
 			if (this.StepByStepActive && (rollAlong || !this.DrawingRollAlong))
 			{
-				int[] array = this.RgbByState[point.State];
-				Point3D item = new Point3D(array[0], array[1], array[2]);
-				colors.Add(item);
+				int[] stateRgb = this.RgbByState[point.State];
+				Point3D stateColour = new Point3D(stateRgb[0], stateRgb[1], stateRgb[2]);
+				colors.Add(stateColour);
 			}
 			else
 			{
-				Point3D item2 = new Point3D(defaultRgb[0], defaultRgb[1], defaultRgb[2]);
-				colors.Add(item2);
+				Point3D defaultColour = new Point3D(defaultRgb[0], defaultRgb[1], defaultRgb[2]);
+				colors.Add(defaultColour);
 			}
 		}
 
@@ -2246,9 +2246,9 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			GraphData.Instance.m_gapfillerColors.Clear();
 			foreach (Point3DState gapfillerPoint in GraphData.Instance.m_gapfillerPoints)
 			{
-				int[] array = this.RgbByState[gapfillerPoint.State];
-				Point3D item = new Point3D(array[0], array[1], array[2]);
-				GraphData.Instance.m_gapfillerColors.Add(item);
+				int[] stateRgb = this.RgbByState[gapfillerPoint.State];
+				Point3D stateColour = new Point3D(stateRgb[0], stateRgb[1], stateRgb[2]);
+				GraphData.Instance.m_gapfillerColors.Add(stateColour);
 			}
 		}
 	}
@@ -2352,9 +2352,9 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			{
 				foreach (Point3DValue valuePoint in valuePoints)
 				{
-					int[] array = this.RgbByState[valuePoint.State];
-					Point3D item = new Point3D(array[0], array[1], array[2]);
-					colors.Add(item);
+					int[] stateRgb = this.RgbByState[valuePoint.State];
+					Point3D stateColour = new Point3D(stateRgb[0], stateRgb[1], stateRgb[2]);
+					colors.Add(stateColour);
 				}
 
 				return;
@@ -2367,8 +2367,8 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		{
 			foreach (Point3DValue valuePoint2 in valuePoints)
 			{
-				Point3D item2 = new Point3D(this.RgbReportPointRollAlong[0], this.RgbReportPointRollAlong[1], this.RgbReportPointRollAlong[2]);
-				colors.Add(item2);
+				Point3D greyColour = new Point3D(this.RgbReportPointRollAlong[0], this.RgbReportPointRollAlong[1], this.RgbReportPointRollAlong[2]);
+				colors.Add(greyColour);
 			}
 
 			return;
@@ -2387,14 +2387,14 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		// Zero is left out of the table categories and duplicates are merged before sorting. For
 		// example, the values 2, 0, 1, 2 give the categories 1 and 2, with the labels "Spacing 1 x
 		// A" and "Spacing 2 x A".
-		List<double> list = (from p in valuePoints.Select((Point3DValue x) => x.Value).Distinct()
+		List<double> spacings = (from p in valuePoints.Select((Point3DValue x) => x.Value).Distinct()
 			where p != 0.0
 			select p).ToList();
-		list.Sort();
-		List<string> list2 = new List<string>();
-		for (int i = 0; i < list.Count; i++)
+		spacings.Sort();
+		List<string> spacingLabels = new List<string>();
+		for (int i = 0; i < spacings.Count; i++)
 		{
-			list2.Add(Properties.Resources.Spacing + " " + list.ElementAt(i) + " x A ");
+			spacingLabels.Add(Properties.Resources.Spacing + " " + spacings.ElementAt(i) + " x A ");
 		}
 
 		global::VtkHelper.LookupTable lookupTable;
@@ -2405,11 +2405,11 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		{
 			if (this.m_report_point_rainbow)
 			{
-				this.m_renderWindow.m_listLookupTable[indexLookupTable.Value].UpdateLookupTable(list, true, true, list2);
+				this.m_renderWindow.m_listLookupTable[indexLookupTable.Value].UpdateLookupTable(spacings, true, true, spacingLabels);
 			}
 			else
 			{
-				this.m_renderWindow.m_listLookupTable[indexLookupTable.Value].UpdateLookupTable(list, this.m_report_point_color_schemes, this.m_report_point_lut_mode, list2);
+				this.m_renderWindow.m_listLookupTable[indexLookupTable.Value].UpdateLookupTable(spacings, this.m_report_point_color_schemes, this.m_report_point_lut_mode, spacingLabels);
 			}
 
 			lookupTable = this.m_renderWindow.m_listLookupTable[indexLookupTable.Value];
@@ -2418,11 +2418,11 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		{
 			if (this.m_report_point_rainbow)
 			{
-				lookupTable = global::VtkHelper.LookupTable.GenerateRainbow(list, true, list2);
+				lookupTable = global::VtkHelper.LookupTable.GenerateRainbow(spacings, true, spacingLabels);
 			}
 			else
 			{
-				lookupTable = global::VtkHelper.LookupTable.Generate(list, this.m_report_point_color_schemes, this.m_report_point_lut_mode, list2);
+				lookupTable = global::VtkHelper.LookupTable.Generate(spacings, this.m_report_point_color_schemes, this.m_report_point_lut_mode, spacingLabels);
 			}
 
 			indexLookupTable = this.m_renderWindow.AddLookup(lookupTable);
@@ -2513,8 +2513,8 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		// The dictionary is walked by position with ElementAt, so the step order follows the
 		// dictionary's enumeration order. Each step costs a linear scan of the dictionary.
 		KeyValuePair<Tuple<int, int>, InjectionCLI> keyValuePair = this.m_injs.ElementAt(this.m_index_injections);
-		int item = keyValuePair.Key.Item1;
-		int item2 = keyValuePair.Key.Item2;
+		int idA = keyValuePair.Key.Item1;
+		int idB = keyValuePair.Key.Item2;
 		this.m_listMn = keyValuePair.Value.ListMN;
 		if (this.m_index_cut_mn_injection >= this.m_listMn.Count)
 		{
@@ -2522,14 +2522,14 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		}
 
 		List<Tuple<int, int>> listMNInjection = this.m_listMn.ElementAt(this.m_index_cut_mn_injection);
-		List<QuadripoleCLI> list;
+		List<QuadripoleCLI> quadripoles;
 		if (this.DrawingRollAlong)
 		{
-			list = this.PageParent.m_device.RollAlong.GetQuadripoles(p, item, item2, listMNInjection);
+			quadripoles = this.PageParent.m_device.RollAlong.GetQuadripoles(p, idA, idB, listMNInjection);
 		}
 		else
 		{
-			list = this.PageParent.m_device.GetQuadripoles(p, item, item2, listMNInjection);
+			quadripoles = this.PageParent.m_device.GetQuadripoles(p, idA, idB, listMNInjection);
 		}
 
 		// The progress bar counts injections, not MN cuts. It advances only when a whole injection
@@ -2540,7 +2540,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		this.OnPropertyChanged("PositionProgressBarStepByStep");
 		try
 		{
-			this.DrawStep(list);
+			this.DrawStep(quadripoles);
 		}
 		catch (Exception ex)
 		{
@@ -2587,23 +2587,23 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		}
 
 		KeyValuePair<Tuple<int, int>, InjectionCLI> keyValuePair = this.m_injs.ElementAt(this.m_index_injections);
-		int item = keyValuePair.Key.Item1;
-		int item2 = keyValuePair.Key.Item2;
+		int idA = keyValuePair.Key.Item1;
+		int idB = keyValuePair.Key.Item2;
 		CancelProgressCallbackCli p = new CancelProgressCallbackCli();
 		List<Tuple<int, int>> listMNInjection = this.m_listMn.ElementAt(this.m_index_cut_mn_injection);
-		List<QuadripoleCLI> list;
+		List<QuadripoleCLI> quadripoles;
 		if (this.DrawingRollAlong)
 		{
-			list = this.PageParent.m_device.RollAlong.GetQuadripoles(p, item, item2, listMNInjection);
+			quadripoles = this.PageParent.m_device.RollAlong.GetQuadripoles(p, idA, idB, listMNInjection);
 		}
 		else
 		{
-			list = this.PageParent.m_device.GetQuadripoles(p, item, item2, listMNInjection);
+			quadripoles = this.PageParent.m_device.GetQuadripoles(p, idA, idB, listMNInjection);
 		}
 
 		try
 		{
-			this.DrawStep(list);
+			this.DrawStep(quadripoles);
 		}
 		catch (Exception ex)
 		{
@@ -2621,15 +2621,15 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		// Ids are stored 0-based and shown 1-based. For example, ids 4..9 display as "Quadripoles
 		// 5 ... 10".
-		int num = int.MaxValue;
-		int num2 = int.MinValue;
+		int minId = int.MaxValue;
+		int maxId = int.MinValue;
 		foreach (QuadripoleCLI quadripole in quadripoles)
 		{
-			num = Math.Min(num, quadripole.Id);
-			num2 = Math.Max(num2, quadripole.Id);
+			minId = Math.Min(minId, quadripole.Id);
+			maxId = Math.Max(maxId, quadripole.Id);
 		}
 
-		this.TextInfoClickedPoint = Properties.Resources.Quadripoles + " " + (num + 1) + " ... " + (num2 + 1);
+		this.TextInfoClickedPoint = Properties.Resources.Quadripoles + " " + (minId + 1) + " ... " + (maxId + 1);
 	}
 
 	/// <summary>
@@ -2658,15 +2658,15 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			gridCLI = this.PageParent.m_device.Grid;
 		}
 
-		ElectrodeCLI electrodeCLI = null;
-		ElectrodeCLI electrodeCLI2 = null;
+		ElectrodeCLI elecA = null;
+		ElectrodeCLI elecB = null;
 		// Electrode ids are tested with > 0, so 0 or a negative id means "no electrode". A failed
 		// lookup leaves the electrode null, and it is then just not marked.
 		if (quadripoles.First().IdA > 0)
 		{
 			try
 			{
-				electrodeCLI = gridCLI.GetElectrode(quadripoles.First().IdA);
+				elecA = gridCLI.GetElectrode(quadripoles.First().IdA);
 			}
 			catch (Exception)
 			{
@@ -2677,7 +2677,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		{
 			try
 			{
-				electrodeCLI2 = gridCLI.GetElectrode(quadripoles.First().IdB);
+				elecB = gridCLI.GetElectrode(quadripoles.First().IdB);
 			}
 			catch (Exception)
 			{
@@ -2686,15 +2686,15 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 		// For time measurements, Z is drawn negated, so electrode positions are flipped here the
 		// same way to match the stored points they are compared with.
-		bool flag = gridCLI.TypeOfMeasurement == ETypeOfMeasurementCLI.Time;
-		if (electrodeCLI is { })
+		bool isTimeMeasurement = gridCLI.TypeOfMeasurement == ETypeOfMeasurementCLI.Time;
+		if (elecA is { })
 		{
-			gapfillerPoints.Add(new Point3D(electrodeCLI.X, electrodeCLI.Y, flag ? (0.0 - electrodeCLI.Z) : electrodeCLI.Z));
+			gapfillerPoints.Add(new Point3D(elecA.X, elecA.Y, isTimeMeasurement ? (0.0 - elecA.Z) : elecA.Z));
 		}
 
-		if (electrodeCLI2 is { })
+		if (elecB is { })
 		{
-			gapfillerPoints.Add(new Point3D(electrodeCLI2.X, electrodeCLI2.Y, flag ? (0.0 - electrodeCLI2.Z) : electrodeCLI2.Z));
+			gapfillerPoints.Add(new Point3D(elecB.X, elecB.Y, isTimeMeasurement ? (0.0 - elecB.Z) : elecB.Z));
 		}
 
 		double x = 0.0, y = 0.0, z = 0.0, value = 0.0;
@@ -2731,12 +2731,12 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 			// so for time measurements the check only matches when Z is 0.
 			if (elecM is { } && !electrodePositionOccurrences.Any((Point3D p) => p is { } && p.X == elecM.X && p.Y == elecM.Y && p.Z == elecM.Z))
 			{
-				electrodePositionOccurrences.Add(new Point3D(elecM.X, elecM.Y, flag ? (0.0 - elecM.Z) : elecM.Z));
+				electrodePositionOccurrences.Add(new Point3D(elecM.X, elecM.Y, isTimeMeasurement ? (0.0 - elecM.Z) : elecM.Z));
 			}
 
 			if (elecN is { } && !electrodePositionOccurrences.Any((Point3D p) => p is { } && p.X == elecN.X && p.Y == elecN.Y && p.Z == elecN.Z))
 			{
-				electrodePositionOccurrences.Add(new Point3D(elecN.X, elecN.Y, flag ? (0.0 - elecN.Z) : elecN.Z));
+				electrodePositionOccurrences.Add(new Point3D(elecN.X, elecN.Y, isTimeMeasurement ? (0.0 - elecN.Z) : elecN.Z));
 			}
 		}
 
