@@ -1146,7 +1146,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	/// </summary>
 	private void DrawGapfiller()
 	{
-		int opacity = this.DrawingRollAlong ? 80 : 255;
+		int opacity = this.DrawingRollAlong ? m_opacity_original_seq : 255;
 		List<Point3D> colors = new List<Point3D>();
 		foreach (Point3DState point in GraphData.Instance.m_gapfillerPoints)
 		{
@@ -1198,7 +1198,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	private void DrawElectrode()
 	{
 		this.FillListElectrode();
-		int opacity = this.DrawingRollAlong ? 80 : 255;
+		int opacity = this.DrawingRollAlong ? m_opacity_original_seq : 255;
 		List<Point3D> colors = new List<Point3D>();
 		foreach (Point3DState electrodePoint in GraphData.Instance.m_electrodePoints)
 		{
@@ -2896,7 +2896,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		{
 			// The main sequence is dimmed under a roll-along so the roll-along sequence stands
 			// out.
-			int opacity = this.DrawingRollAlong ? 80 : 255;
+			int opacity = this.DrawingRollAlong ? m_opacity_original_seq : 255;
 			SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, colors, "ReportPoint", opacity);
 			subsetPoint3D.SetActorPointSize(this.SizePoint);
 			if (!this.m_indexSubsetReportPoint.HasValue)
