@@ -156,7 +156,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		}
 		set
 		{
-			this.SetValue(PageParentProperty, (object)value);
+			this.SetValue(PageParentProperty, value);
 		}
 	}
 
@@ -208,7 +208,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 	private List<Point3D> m_selectedPointsColors = new List<Point3D>();
 
-	public Color BackgroundColor { get; set; } = Color.FromRgb((byte)220, (byte)220, (byte)220);
+	public Color BackgroundColor { get; set; } = Color.FromRgb(220, 220, 220);
 
 	private LUTMode m_report_point_lut_mode = LUTMode.CATEGORICAL;
 
@@ -2038,7 +2038,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 		double[] bounds = this.m_renderWindow.m_listCubeAxeActor[this.m_indexCubeAxeActor.Value].m_actor.GetBounds();
 		int width = GraphRenderControl.Width;
 		int height = GraphRenderControl.Height;
-		double aspectRatio = (height == 0) ? 1.0 : ((double)width / (double)height);
+		double aspectRatio = (height == 0) ? 1.0 : ((double)width / height);
 		double xExtent = System.Math.Abs(bounds[1] - bounds[0]);
 		double yExtent = System.Math.Abs(bounds[3] - bounds[2]);
 		double zExtent = System.Math.Abs(bounds[5] - bounds[4]);
