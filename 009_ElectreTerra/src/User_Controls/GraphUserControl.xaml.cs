@@ -1303,8 +1303,7 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	public void UpdateBackgroundGraphColor(bool render = true)
 	{
 		Theme theme = ThemeManager.Current.DetectTheme(Application.Current);
-		string baseColorScheme = "Light";
-		baseColorScheme = theme != null ? theme.BaseColorScheme : "Light";
+		string baseColorScheme = theme != null ? theme.BaseColorScheme : "Light";
 		this.BackgroundColor = Color.FromRgb(112, 128, 144);
 
 		switch (baseColorScheme)
