@@ -2082,7 +2082,7 @@ namespace Electre_Terra
         /// </summary>
         public void Init()
         {
-            bool device_isNull = PageParent is not null && PageParent.m_device is not null;
+            bool hasDevice = PageParent is not null && PageParent.m_device is not null;
 
             IsVisiblePanelAcquisitionOption = Visibility.Collapsed;
             IsVisiblePanelStartAcqConfig = Visibility.Collapsed;
@@ -2123,16 +2123,16 @@ namespace Electre_Terra
             // UpdateLevelGridUI before because of preset mode
             UpdateLevelGridUI();
 
-            TxParaControl.InputSignalLevel = device_isNull ? PageParent.m_device.InputSignalLevel : EInputSignalLevel.RhoLevel;
-            TxParaControl.VabV = device_isNull ? PageParent.m_device.VabRequest : EVabV.NO_CONTROL;
-            NoiseRejection = device_isNull ? PageParent.m_device.NoiseRejection : ENoiseRejectionCLI.Standard;
-            Notch = device_isNull ? PageParent.m_device.Notch : ENotch.Reject50Hz;
+            TxParaControl.InputSignalLevel = hasDevice ? PageParent.m_device.InputSignalLevel : EInputSignalLevel.RhoLevel;
+            TxParaControl.VabV = hasDevice ? PageParent.m_device.VabRequest : EVabV.NO_CONTROL;
+            NoiseRejection = hasDevice ? PageParent.m_device.NoiseRejection : ENoiseRejectionCLI.Standard;
+            Notch = hasDevice ? PageParent.m_device.Notch : ENotch.Reject50Hz;
             // With no device this still reads PageParent.IsSyscal, so a parent page is assumed.
-            TypeOfFullwaveStart = device_isNull ? PageParent.m_device.TypeOfFullwaveStart : (PageParent.IsSyscal ? ETypeOfFullwaveStart.QRHO_INLIMIT:ETypeOfFullwaveStart.GMAX_POINT);
-            TxParaControl.TypeReg = device_isNull ? PageParent.m_device.TypeReg : ETypeReg.AVG;
-            TimeMs = device_isNull ? PageParent.m_device.TimeMs : 2000;
-            FullWaveData = device_isNull ? PageParent.m_device.FullwaveData : EFullWaveDataCLI.NotRecorded;
-            if(device_isNull && PageParent.m_device.IpTiming is not null)
+            TypeOfFullwaveStart = hasDevice ? PageParent.m_device.TypeOfFullwaveStart : (PageParent.IsSyscal ? ETypeOfFullwaveStart.QRHO_INLIMIT:ETypeOfFullwaveStart.GMAX_POINT);
+            TxParaControl.TypeReg = hasDevice ? PageParent.m_device.TypeReg : ETypeReg.AVG;
+            TimeMs = hasDevice ? PageParent.m_device.TimeMs : 2000;
+            FullWaveData = hasDevice ? PageParent.m_device.FullwaveData : EFullWaveDataCLI.NotRecorded;
+            if(hasDevice && PageParent.m_device.IpTiming is not null)
             {
                 IpTiming = PageParent.m_device.IpTiming.IpMode;
                 MDelay = PageParent.m_device.IpTiming.MDelay;
@@ -2145,7 +2145,7 @@ namespace Electre_Terra
                 VDelay = 0;
             }
             // A device VabMax at or below the control minimum falls back to 800.
-            if (device_isNull && PageParent.m_device.VabMax > TxParaControl.MinVabMax)
+            if (hasDevice && PageParent.m_device.VabMax > TxParaControl.MinVabMax)
             {
                 TxParaControl.VabMax = PageParent.m_device.VabMax;
             }
@@ -2153,26 +2153,26 @@ namespace Electre_Terra
             {
                 TxParaControl.VabMax = 800;
             }
-            TxParaControl.Iab = device_isNull ? PageParent.m_device.Iab : 1000;
-            NbStackMax = device_isNull ? PageParent.m_device.StackMax : 1;
-            NbStackMin = device_isNull ? PageParent.m_device.StackMin : 1;
-            IsGps = device_isNull ? PageParent.m_device.GpsStamped : false;
-            IsAllowMultiChannelOptimization = device_isNull ? PageParent.m_device.AllowOptimization : true;
-            IsAllowGapfiller = device_isNull ? PageParent.m_device.AllowGapfiller : true;
-            IsDelPolarEffect = device_isNull ? PageParent.m_device.DeletePolarizationEffect : false;
-            IsReverseQuadripole = device_isNull ? PageParent.m_device.SwapABMN : false;
-            NbChannels = device_isNull ? PageParent.m_device.NbChannelOpti : 20;
+            TxParaControl.Iab = hasDevice ? PageParent.m_device.Iab : 1000;
+            NbStackMax = hasDevice ? PageParent.m_device.StackMax : 1;
+            NbStackMin = hasDevice ? PageParent.m_device.StackMin : 1;
+            IsGps = hasDevice ? PageParent.m_device.GpsStamped : false;
+            IsAllowMultiChannelOptimization = hasDevice ? PageParent.m_device.AllowOptimization : true;
+            IsAllowGapfiller = hasDevice ? PageParent.m_device.AllowGapfiller : true;
+            IsDelPolarEffect = hasDevice ? PageParent.m_device.DeletePolarizationEffect : false;
+            IsReverseQuadripole = hasDevice ? PageParent.m_device.SwapABMN : false;
+            NbChannels = hasDevice ? PageParent.m_device.NbChannelOpti : 20;
 
-            Xa = device_isNull ? PageParent.m_device.InfA.X : 0;
-            Ya = device_isNull ? PageParent.m_device.InfA.Y : 0;
-            Xb = device_isNull ? PageParent.m_device.InfB.X : 0;
-            Yb = device_isNull ? PageParent.m_device.InfB.Y : 0;
-            Xn = device_isNull ? PageParent.m_device.InfN.X : 0;
-            Yn = device_isNull ? PageParent.m_device.InfN.Y : 0;
+            Xa = hasDevice ? PageParent.m_device.InfA.X : 0;
+            Ya = hasDevice ? PageParent.m_device.InfA.Y : 0;
+            Xb = hasDevice ? PageParent.m_device.InfB.X : 0;
+            Yb = hasDevice ? PageParent.m_device.InfB.Y : 0;
+            Xn = hasDevice ? PageParent.m_device.InfN.X : 0;
+            Yn = hasDevice ? PageParent.m_device.InfN.Y : 0;
 
             // The device keeps both limits; only the one matching the start type set above is
             // loaded.
-            if (device_isNull)
+            if (hasDevice)
             {
                 switch (TypeOfFullwaveStart)
                 {
@@ -2189,7 +2189,7 @@ namespace Electre_Terra
 
             OnPropertyChanged("IsVisibleWarningMessageConfigNotLoadedBecauseTxt");
 
-            MaxQuadripoleReached = device_isNull ? PageParent.m_device.MaxQuadReached : false;
+            MaxQuadripoleReached = hasDevice ? PageParent.m_device.MaxQuadReached : false;
             OnPropertyChanged("VisibilityMaxQuadReached");
         }
 
@@ -2201,9 +2201,9 @@ namespace Electre_Terra
         public bool FillElArrayCombobox()
         {
             List<KeyValuePair<EElArray, string>> temp = new List<KeyValuePair<EElArray, string>>();
-            bool deviceIsNull = PageParent is not null && PageParent.m_device is not null;
+            bool hasDevice = PageParent is not null && PageParent.m_device is not null;
 
-            if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole)
+            if (hasDevice && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Borehole)
             {
                 temp.Add(new KeyValuePair<EElArray, string>(EElArray.SCHLUMBERGER_RECIPROCAL, ExtensionElArray.ToString(EElArray.SCHLUMBERGER_RECIPROCAL)));
                 temp.Add(new KeyValuePair<EElArray, string>(EElArray.WENNER, ExtensionElArray.ToString(EElArray.WENNER)));
@@ -2217,7 +2217,7 @@ namespace Electre_Terra
                         continue;
                     }
 
-                    if (deviceIsNull && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface && e == EElArray.WENNER)
+                    if (hasDevice && PageParent.m_device.Grid.TypeOfMeasurement == ETypeOfMeasurementCLI.Surface && e == EElArray.WENNER)
                     {
                         continue;
                     }
@@ -2279,12 +2279,12 @@ namespace Electre_Terra
         private void UpdateLevelGridUI()
         {
             // This is true when both the parent page and its device exist.
-            bool device_isNull = PageParent is not null && PageParent.m_device is not null;
+            bool hasDevice = PageParent is not null && PageParent.m_device is not null;
 
             Levels.Clear();
 
             Dictionary<int, List<int>> dictLevel;
-            if(device_isNull)
+            if(hasDevice)
             {
                 dictLevel = PageParent.m_device.LevelGrid.Grid;
             }
@@ -2295,7 +2295,7 @@ namespace Electre_Terra
 
             for (int l = 0; l < MaxLevelBySpacing; l++)
             {
-                if (dictLevel != null && device_isNull && PageParent.m_device.LevelGrid.ContainLevel(l))
+                if (dictLevel != null && hasDevice && PageParent.m_device.LevelGrid.ContainLevel(l))
                 {
                     Levels.Add(new ItemLevelGrid(MaxCoefSpacing, dictLevel, l + 1) { RowType = 0 });
                 }
