@@ -2535,7 +2535,7 @@ namespace Electre_Terra
                                 // Progress is the share of rows done, not cells. For example, row
                                 // 5 of 20 gives 5 / 20 * 100 = 25, and it stays at 25 for every
                                 // column of that row.
-                                avancement = Convert.ToInt32((((double)l) / (double)Levels.Count) * 100);
+                                avancement = Convert.ToInt32((((double)l) / Levels.Count) * 100);
                             }
                             (sender as BackgroundWorker).ReportProgress(avancement, Tuple.Create(tooltip, l, col));
                         }
