@@ -106,21 +106,21 @@ namespace Electre_Terra.PopupMonitoring
                 try
                 {
                     m_recording_time_str = "";
-                    // Total seconds despite the name: two extra stacks plus StackNbr, each one
+                    // Total seconds: two extra stacks plus StackNbr, each one
                     // injection long, e.g. (1 + 2) * 2000 / 1000 = 6 s.
-                    double recordingTimeUsec = (this.StackNbr + 2) * (this.InjectionTimeMs / 1000.0);
+                    double recordingSeconds = (this.StackNbr + 2) * (this.InjectionTimeMs / 1000.0);
 
                     if( this.TypeOfFullwaveStart == ETypeOfFullwaveStart.TxRx50 ||
                         this.TypeOfFullwaveStart == ETypeOfFullwaveStart.Rx50 )
                     {
                         // The 50% modes take twice as long for the same stacks.
-                        recordingTimeUsec *= 2;
+                        recordingSeconds *= 2;
                     }
 
                     // Over 64000 s the stack count is lowered to the largest that fits, e.g. 2000
                     // ms in a 50% mode gives 64000 / 2 / 2 - 2 = 15998; setting StackNbr re-enters
                     // this setter, which then computes and publishes the text.
-                    if( recordingTimeUsec > 64000 )
+                    if( recordingSeconds > 64000 )
                     {
                         double max = 64000.0;
                         if( TypeOfFullwaveStart == ETypeOfFullwaveStart.Rx50 ||
@@ -139,11 +139,11 @@ namespace Electre_Terra.PopupMonitoring
                     else
                     {
                         // Truncated to whole seconds, so RecordingTimeS holds no fraction.
-                        RecordingTimeS = (int)recordingTimeUsec;
-                        int hour = (int)(recordingTimeUsec / 3600.0);
-                        int minute = (int)((recordingTimeUsec % 3600.0) / 60.0);
+                        RecordingTimeS = (int)recordingSeconds;
+                        int hour = (int)(recordingSeconds / 3600.0);
+                        int minute = (int)((recordingSeconds % 3600.0) / 60.0);
                         // Cast to int first, so the "0.##" format only ever prints whole seconds.
-                        double second = (int)(recordingTimeUsec % 60.0);
+                        double second = (int)(recordingSeconds % 60.0);
 
 
                         m_recording_time_str = hour.ToString() + " " + (hour > 1 ? Properties.Resources.Hours : Properties.Resources.Hour) + " " + minute.ToString() + " " + (minute > 1 ? Properties.Resources.Minutes : Properties.Resources.Minute) + " " + second.ToString("0.##") + " " + (second > 1 ? Properties.Resources.Seconds : Properties.Resources.Second);
@@ -493,15 +493,15 @@ namespace Electre_Terra.PopupMonitoring
             text = text.Insert( textBox.CaretIndex, e.Text );
 
 
-            bool tmp = isFloat( text, false );
+            bool isFloatText = isFloat( text, false );
 
             int ret;
-            bool int2 = int.TryParse( text, out ret );
+            bool isInt = int.TryParse( text, out ret );
 
             
             // Accepted only if the result also parses as an int, so "12.5" or values over
             // int.MaxValue are refused.
-            e.Handled = (tmp & int2) == false;
+            e.Handled = (isFloatText & isInt) == false;
         }
 
         private void textbox_injection_time_PreviewTextInput( object sender, TextCompositionEventArgs e )
@@ -520,14 +520,14 @@ namespace Electre_Terra.PopupMonitoring
             string dropped = e.Data.GetData( DataFormats.Text ) as string ?? string.Empty;
             text = text.Insert( Math.Max( 0, Math.Min( pos, text.Length ) ), dropped );
 
-            bool tmp = isFloat( text, false );
+            bool isFloatText = isFloat( text, false );
 
 
             int ret;
-            bool int2 = int.TryParse( text, out ret );
+            bool isInt = int.TryParse( text, out ret );
 
 
-            e.Handled = (tmp & int2) == false;
+            e.Handled = (isFloatText & isInt) == false;
         }
 
 
