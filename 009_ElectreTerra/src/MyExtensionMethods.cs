@@ -32,8 +32,8 @@ namespace Electre_Terra
                     // Day 0 here is Monday. DayOfWeek counts from Sunday, hence the shift. For
                     // example, 90000 gives Day 2 (Tuesday) and a remainder of 3600, shown as
                     // "01:00". A day index above 6 matches no case and leaves the day name empty.
-                    uint Day = (UInt32)((UInt32)script.ScheduleDate / 86400);          // => [0..6]
-                    uint Hourindex = (UInt32)((UInt32)script.ScheduleDate % 86400);
+                    uint Day = script.ScheduleDate / 86400;          // => [0..6]
+                    uint Hourindex = script.ScheduleDate % 86400;
                     if (Day == 6)   // juste correction retard sur le DayOfWeek
                         Day = 0;
                     else Day++;
@@ -68,7 +68,7 @@ namespace Electre_Terra
                     // Seconds are dropped. For example, 93780 gives d=1, h=2, m=3. Counts of 0 and
                     // 1 both take the singular word.
                     double modDays = script.ScheduleDate % 86400;
-                    uint d = (uint)((UInt32)script.ScheduleDate / 86400.0);
+                    uint d = (uint)(script.ScheduleDate / 86400.0);
                     uint h = (uint)((UInt32)modDays / 3600.0);
                     uint m = (uint)((UInt32)(modDays % 3600.0) / 60.0);
                     return d.ToString() + " " + ((d > 1) ? Properties.Resources.Days : Properties.Resources.Day) + " " + h.ToString() + " " + ((h > 1) ? Properties.Resources.Hours : Properties.Resources.Hour) + " " + m.ToString() + " " + ((m > 1) ? Properties.Resources.Minutes : Properties.Resources.Minute);
