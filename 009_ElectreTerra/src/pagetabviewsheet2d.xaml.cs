@@ -316,7 +316,7 @@ namespace Electre_Terra
                 // Progress is taken before Done is incremented, so the first item reports 0 and
                 // the last stays below 100. For example, with 12 electrodes the fourth item (Done
                 // = 3) reports 25.
-                int iPercentComplete = Convert.ToInt32((double)((double)Done / (double)grid.Count) * 100.0);
+                int iPercentComplete = Convert.ToInt32(((double)Done / (double)grid.Count) * 100.0);
 
                 (sender as BackgroundWorker).ReportProgress(iPercentComplete, new Node() { NodeId = node.Id, X = node.X, Y = node.Y, Z = node.Z });
 
@@ -409,7 +409,7 @@ namespace Electre_Terra
                 // This uses the same percentage rule as the nodes worker: a count of 200 with Done
                 // = 50 gives 25. The loop only runs when the list has items, so Count is never
                 // zero here.
-                int iPercentComplete = Convert.ToInt32((double)((double)Done / (double)quadripoles.Count) * 100.0);
+                int iPercentComplete = Convert.ToInt32(((double)Done / (double)quadripoles.Count) * 100.0);
 
                 (sender as BackgroundWorker).ReportProgress(iPercentComplete, new Quadripole() { QuadripoleId = quad.Id + 1, A = quad.IdA, B = quad.IdB, M = quad.IdM, N = quad.IdN, SpacingCoef = quad.SpacingCoef, Level = quad.Level, Depth = quad.Depth, KFactor = quad.KFactor });
 
