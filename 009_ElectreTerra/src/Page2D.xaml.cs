@@ -1514,7 +1514,7 @@ namespace Electre_Terra
 
                                 // Progress is rounded up, e.g. 1 of 3 gives 34 and the last file
                                 // always gives 100.
-                                double ratio = (double)(i + 1) / (double)rollsAlongs.Count * 100;
+                                double ratio = (double)(i + 1) / rollsAlongs.Count * 100;
                                 viewModel.ReportProgress((int)Math.Ceiling(ratio));
                             }
 
