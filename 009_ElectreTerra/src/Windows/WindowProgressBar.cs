@@ -32,7 +32,7 @@ namespace Electre_Terra.Windows
             // leave through Cancel or completion.
             IntPtr hWnd = new WindowInteropHelper(this).Handle;
             var value = GetWindowLong(hWnd, GWL_STYLE);
-            SetWindowLong(hWnd, GWL_STYLE, (int)(value & ~WS_SYSMENU));
+            SetWindowLong(hWnd, GWL_STYLE, value & ~WS_SYSMENU);
 
             // The worker starts only after load, so progress updates reach a window that already
             // exists. Any other DataContext starts nothing.
