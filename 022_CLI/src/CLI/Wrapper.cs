@@ -194,11 +194,10 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    ConfigSyscalTerra* native1 = instance1;
 		    // The native destroy call runs before the memory is released, so contents owned by the
 		    // block are torn down while it is still valid.
-		    electretomo960_ConfigSyscalTerra__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 200);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -213,9 +212,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    ConfigSyscalTerra* native1 = instance1;
-		    electretomo960_ConfigSyscalTerra__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 200);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -719,9 +717,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    TGrid* native1 = instance1;
-		    electretomo960_GridElectrode__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 108);
+		    electretomo960_GridElectrode__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 108);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -736,9 +733,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    TGrid* native1 = instance1;
-		    electretomo960_GridElectrode__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 108);
+		    electretomo960_GridElectrode__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 108);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -800,14 +796,12 @@ namespace CLI
 		TGrid* instance1;
 		float offset1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
 		GC.KeepAlive(this);
 		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -828,14 +822,12 @@ namespace CLI
 		TGrid* instance1;
 		float offset1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
 		GC.KeepAlive(this);
 		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -856,14 +848,12 @@ namespace CLI
 		TGrid* instance1;
 		float offset1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
 		GC.KeepAlive(this);
 		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, value, offset1, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -886,14 +876,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -914,14 +902,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -942,14 +928,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		int size1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, spacing1, value, size1);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -971,14 +955,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		float offset1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -999,14 +981,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		float offset1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -1027,14 +1007,12 @@ namespace CLI
 		TGrid* instance1;
 		float spacing1;
 		float offset1;
-		TGrid* instance3;
 		instance1 = this.m_Instance;
-		instance3 = instance1;
 		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(instance1);
 		GC.KeepAlive(this);
 		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance3, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, spacing1, offset1, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -1068,17 +1046,15 @@ namespace CLI
 		List<List<int>> listlistint1 = new List<List<int>>();
 		// The number of rows depends on the measurement type: Surface uses the Y size, Line always
 		// uses one row, and any other type uses the Z size.
-		int num6 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
+		num2 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
-		num2 = num6;
 		ETypeOfMeasurement etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(
 		    this.m_Instance);
 		GC.KeepAlive(this);
 		if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
 		{
-		    int num7 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
+		    num2 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
 		    GC.KeepAlive(this);
-		    num2 = num7;
 		}
 		else
 		{
@@ -1114,31 +1090,27 @@ namespace CLI
 				ETypeOfMeasurement etypeofmeasurement3 =
 				    electretomo960_GridElectrode_TypeOfMeasurement(instance1);
 				GC.KeepAlive(this);
-				int num10;
 				// For Surface the row index is passed as y with z kept at 0; for other types it is
 				// passed as z with y kept at 0.
 				if (etypeofmeasurement3 != ETypeOfMeasurement.Surface)
 				{
-				    num10 = num1;
+				    num5 = num1;
 				}
 				else
 				{
-				    num10 = 0;
+				    num5 = 0;
 				}
-				num5 = num10;
 				ETypeOfMeasurement etypeofmeasurement4 =
 				    electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 				GC.KeepAlive(this);
-				int num11;
 				if (etypeofmeasurement4 != ETypeOfMeasurement.Surface)
 				{
-				    num11 = 0;
+				    num4 = 0;
 				}
 				else
 				{
-				    num11 = num1;
+				    num4 = num1;
 				}
-				num4 = num11;
 				listint1.Add(electretomo960_GridElectrode_ElectrodeId(instance1,
 				    num3, num4, num5));
 				num3++;
@@ -1347,9 +1319,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    Injection* native1 = instance1;
-		    electretomo960_Injection__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 20);
+		    electretomo960_Injection__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 20);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1364,9 +1335,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    Injection* native1 = instance1;
-		    electretomo960_Injection__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 20);
+		    electretomo960_Injection__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 20);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1405,9 +1375,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    Injections* native1 = instance1;
-		    electretomo960_Injections__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 8);
+		    electretomo960_Injections__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1422,9 +1391,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    Injections* native1 = instance1;
-		    electretomo960_Injections__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 8);
+		    electretomo960_Injections__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1505,9 +1473,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    LevelGrid* native1 = instance1;
-		    electretomo960_GridLevel__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 8);
+		    electretomo960_GridLevel__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1522,9 +1489,8 @@ namespace CLI
 		instance1 = this.m_Instance;
 		if (instance1 != null)
 		{
-		    LevelGrid* native1 = instance1;
-		    electretomo960_GridLevel__dtor(native1);
-		    vc_cppcli_delete((void*)native1, 8);
+		    electretomo960_GridLevel__dtor(instance1);
+		    vc_cppcli_delete((void*)instance1, 8);
 		}
 		GC.KeepAlive(this);
 	    }
