@@ -17,13 +17,13 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		IpTiming* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		IpTiming* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
 		    // Only the block is freed here; unlike the other wrappers there is no separate native
 		    // destroy call before it.
-		    vc_cppcli_delete((void*)instance1, 92);
+		    vc_cppcli_delete((void*)instance, 92);
 		    this.m_Instance = null;
 		}
 		// KeepAlive keeps this object reachable until the native call has finished, so the
@@ -36,11 +36,11 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		IpTiming* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		IpTiming* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    vc_cppcli_delete((void*)instance1, 92);
+		    vc_cppcli_delete((void*)instance, 92);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -153,19 +153,19 @@ namespace CLI
 	{
 	    get
 	    {
-		// Twenty ints are read from offset 4 up to 84, stepping 4 bytes each, so num3 runs 0, 4,
-		// ..., 76 while num2 runs 0 to 19.
-		int[] numArray1 = new int[20];
-		int num2 = 0;
-		int num3 = 0;
-		while (num3 < 80)
+		// Twenty ints are read from offset 4 up to 84, stepping 4 bytes each, so offset runs 0, 4,
+		// ..., 76 while index runs 0 to 19.
+		int[] values = new int[20];
+		int index = 0;
+		int offset = 0;
+		while (offset < 80)
 		{
-		    numArray1[num2] = *(int*)((long)num3 + (long)this.m_Instance + (long)4);
-		    num2++;
-		    num3 += 4;
+		    values[index] = *(int*)((long)offset + (long)this.m_Instance + (long)4);
+		    index++;
+		    offset += 4;
 		}
 		GC.KeepAlive(this);
-		return numArray1;
+		return values;
 	    }
 	    [param: MarshalAs(UnmanagedType.LPArray, SizeConst = 20, ArraySubType = UnmanagedType.I4)]
 	    set
@@ -190,14 +190,14 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		ConfigSyscalTerra* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		ConfigSyscalTerra* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
 		    // The native destroy call runs before the memory is released, so contents owned by the
 		    // block are torn down while it is still valid.
-		    electretomo960_ConfigSyscalTerra__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 200);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -208,12 +208,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		ConfigSyscalTerra* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		ConfigSyscalTerra* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_ConfigSyscalTerra__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 200);
+		    electretomo960_ConfigSyscalTerra__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 200);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -311,12 +311,12 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
+		int result;
 		// Time is read through the ConfigSyscal accessor, which treats the start of this block as
 		// a ConfigSyscal.
-		num1 = electretomo960_ConfigSyscal_get_TimeMs((ConfigSyscal*)this.m_Instance);
+		result = electretomo960_ConfigSyscal_get_TimeMs((ConfigSyscal*)this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
@@ -341,20 +341,20 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.BStr)]
 	    get
 	    {
-		string text1;
+		string result;
 		// The sequence name lives in a native character buffer at offset 108 and is copied into a
 		// new managed string on each read.
-		text1 = ManagedFunction.char_array_to_string(std_string_c_str((Native.CharStorage*)((long)this.m_Instance + (long)108)));
+		result = ManagedFunction.char_array_to_string(std_string_c_str((Native.CharStorage*)((long)this.m_Instance + (long)108)));
 		GC.KeepAlive(this);
-		return text1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.BStr)]
 	    set
 	    {
 		// The managed string is converted to a native character array before being assigned into
 		// the buffer at offset 108.
-		sbyte* numPtr1 = ManagedFunction.string_to_char_array(value);
-		std_string_assign((Native.CStringBuffer*)((long)this.m_Instance + (long)108), numPtr1);
+		sbyte* chars = ManagedFunction.string_to_char_array(value);
+		std_string_assign((Native.CStringBuffer*)((long)this.m_Instance + (long)108), chars);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -364,35 +364,35 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		ConfigSyscalTerra* term1;
-		term1 = this.m_Instance;
+		ConfigSyscalTerra* instance;
+		instance = this.m_Instance;
 		// The byte at offset 136 and the int at 132 together encode the fullwave start type: a
 		// nonzero byte selects Rx100 or Rx50, a zero byte selects TxRx100 or TxRx50, and the int
 		// picks 100 (zero) or 50 (nonzero). The setter writes the same pair, so the two must stay
 		// in step.
-		if (*(byte*)((long)term1 + (long)136) != 0)
+		if (*(byte*)((long)instance + (long)136) != 0)
 		{
-		    int num1;
-		    if (*(int*)((long)term1 + (long)132) == 0)
+		    int rxStart;
+		    if (*(int*)((long)instance + (long)132) == 0)
 		    {
-			num1 = 0;
+			rxStart = 0;
 		    }
 		    else
 		    {
-			num1 = 1;
+			rxStart = 1;
 		    }
-		    return (CLI.ETypeOfFullwaveStart)num1;
+		    return (CLI.ETypeOfFullwaveStart)rxStart;
 		}
-		int num2;
-		if (*(int*)((long)term1 + (long)132) == 0)
+		int txRxStart;
+		if (*(int*)((long)instance + (long)132) == 0)
 		{
-		    num2 = 2;
+		    txRxStart = 2;
 		}
 		else
 		{
-		    num2 = 3;
+		    txRxStart = 3;
 		}
-		return (CLI.ETypeOfFullwaveStart)num2;
+		return (CLI.ETypeOfFullwaveStart)txRxStart;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
@@ -516,33 +516,33 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
+		int notchValue;
 		// The native flag is true for Reject50Hz, so a zero byte reads back as enum value 1 and a
 		// nonzero byte as 0; the getter and setter invert each other through that mapping.
 		if (*(byte*)((long)this.m_Instance + (long)168) == 0)
 		{
-		    num1 = 1;
+		    notchValue = 1;
 		}
 		else
 		{
-		    num1 = 0;
+		    notchValue = 0;
 		}
-		ENotch enotch1 = (ENotch)num1;
-		return enotch1;
+		ENotch notch = (ENotch)notchValue;
+		return notch;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
-		bool flag1;
+		bool reject50Hz;
 		if (value == ENotch.Reject50Hz)
 		{
-		    flag1 = true;
+		    reject50Hz = true;
 		}
 		else
 		{
-		    flag1 = false;
+		    reject50Hz = false;
 		}
-		*(bool*)((long)this.m_Instance + (long)168) = flag1;
+		*(bool*)((long)this.m_Instance + (long)168) = reject50Hz;
 	    }
 	}
 
@@ -713,12 +713,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		TGrid* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		TGrid* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_GridElectrode__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 108);
+		    electretomo960_GridElectrode__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 108);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -729,12 +729,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		TGrid* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		TGrid* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_GridElectrode__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 108);
+		    electretomo960_GridElectrode__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 108);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -783,25 +783,25 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
 		// The native setter takes spacing, offset and size together, so the current offset and
 		// size are read first and passed back unchanged while only the spacing changes.
-		TGrid* instance1;
-		float offset1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
+		TGrid* instance;
+		float offset;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_XNoGridSize(instance);
 		GC.KeepAlive(this);
-		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
+		offset = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance, value, offset, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -811,23 +811,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
-		TGrid* instance1;
-		float offset1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
+		TGrid* instance;
+		float offset;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_YNoGridSize(instance);
 		GC.KeepAlive(this);
-		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
+		offset = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance, value, offset, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -837,23 +837,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
-		TGrid* instance1;
-		float offset1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
+		TGrid* instance;
+		float offset;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance);
 		GC.KeepAlive(this);
-		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
+		offset = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, value, offset1, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance, value, offset, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -863,25 +863,25 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_XGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
 		// Same pattern as the spacing setters: the current spacing and size are read and resent so
 		// only the offset changes.
-		TGrid* instance1;
-		float spacing1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_XNoGridSize(instance1);
+		TGrid* instance;
+		float spacing;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_XNoGridSize(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance, spacing, value, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -891,23 +891,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
-		TGrid* instance1;
-		float spacing1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_YNoGridSize(instance1);
+		TGrid* instance;
+		float spacing;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_YNoGridSize(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance, spacing, value, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -917,23 +917,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.R4)]
 	    get
 	    {
-		float single1;
-		single1 = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
+		float result;
+		result = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 		GC.KeepAlive(this);
-		return single1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.R4)]
 	    set
 	    {
-		TGrid* instance1;
-		float spacing1;
-		int size1;
-		instance1 = this.m_Instance;
-		size1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance1);
+		TGrid* instance;
+		float spacing;
+		int size;
+		instance = this.m_Instance;
+		size = electretomo960_GridElectrodeModifiable_ZNoGridSize(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, spacing1, value, size1);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance, spacing, value, size);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -943,24 +943,24 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
-		num1 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
+		int result;
+		result = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
 		// Current offset and spacing are read and resent so only the size changes.
-		TGrid* instance1;
-		float spacing1;
-		float offset1;
-		instance1 = this.m_Instance;
-		offset1 = electretomo960_GridElectrodeModifiable_XGridOffset(instance1);
+		TGrid* instance;
+		float spacing;
+		float offset;
+		instance = this.m_Instance;
+		offset = electretomo960_GridElectrodeModifiable_XGridOffset(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetXGrid(instance1, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetXGrid(instance, spacing, offset, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -970,23 +970,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
-		num1 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
+		int result;
+		result = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
-		TGrid* instance1;
-		float spacing1;
-		float offset1;
-		instance1 = this.m_Instance;
-		offset1 = electretomo960_GridElectrodeModifiable_YGridOffset(instance1);
+		TGrid* instance;
+		float spacing;
+		float offset;
+		instance = this.m_Instance;
+		offset = electretomo960_GridElectrodeModifiable_YGridOffset(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetYGrid(instance1, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetYGrid(instance, spacing, offset, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -996,23 +996,23 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
-		num1 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
+		int result;
+		result = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
 	    {
-		TGrid* instance1;
-		float spacing1;
-		float offset1;
-		instance1 = this.m_Instance;
-		offset1 = electretomo960_GridElectrodeModifiable_ZGridOffset(instance1);
+		TGrid* instance;
+		float spacing;
+		float offset;
+		instance = this.m_Instance;
+		offset = electretomo960_GridElectrodeModifiable_ZGridOffset(instance);
 		GC.KeepAlive(this);
-		spacing1 = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
+		spacing = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 		GC.KeepAlive(this);
-		electretomo960_GridElectrodeModifiable_SetZGrid(instance1, spacing1, offset1, value);
+		electretomo960_GridElectrodeModifiable_SetZGrid(instance, spacing, offset, value);
 		GC.KeepAlive(this);
 	    }
 	}
@@ -1022,10 +1022,10 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		ETypeOfMeasurement etypeofmeasurement1;
-		etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
+		ETypeOfMeasurement result;
+		result = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 		GC.KeepAlive(this);
-		return (CLI.ETypeOfMeasurementCLI)etypeofmeasurement1;
+		return (CLI.ETypeOfMeasurementCLI)result;
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
@@ -1040,92 +1040,92 @@ namespace CLI
 	{
 	    get
 	    {
-		int num1, num2, num3, num4, num5, num12;
-		TGrid* instance1;
-		List<int> listint1;
-		List<List<int>> listlistint1 = new List<List<int>>();
+		int row, rowCount, x, y, z, currentSizeX;
+		TGrid* instance;
+		List<int> rowIds;
+		List<List<int>> rows = new List<List<int>>();
 		// The number of rows depends on the measurement type: Surface uses the Y size, Line always
 		// uses one row, and any other type uses the Z size.
-		num2 = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
+		rowCount = electretomo960_GridElectrodeModifiable_ZNoGridSize(this.m_Instance);
 		GC.KeepAlive(this);
-		ETypeOfMeasurement etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(
+		ETypeOfMeasurement typeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement(
 		    this.m_Instance);
 		GC.KeepAlive(this);
-		if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+		if (typeOfMeasurement == ETypeOfMeasurement.Surface)
 		{
-		    num2 = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
+		    rowCount = electretomo960_GridElectrodeModifiable_YNoGridSize(this.m_Instance);
 		    GC.KeepAlive(this);
 		}
 		else
 		{
-		    ETypeOfMeasurement etypeofmeasurement2 = electretomo960_GridElectrode_TypeOfMeasurement(
+		    typeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement(
 			this.m_Instance);
 		    GC.KeepAlive(this);
-		    int num8;
-		    if (etypeofmeasurement2 != ETypeOfMeasurement.Line)
+		    int nonSurfaceRowCount;
+		    if (typeOfMeasurement != ETypeOfMeasurement.Line)
 		    {
-			num8 = num2;
+			nonSurfaceRowCount = rowCount;
 		    }
 		    else
 		    {
-			num8 = 1;
+			nonSurfaceRowCount = 1;
 		    }
-		    num2 = num8;
+		    rowCount = nonSurfaceRowCount;
 		}
-		num1 = 0;
+		row = 0;
 		// A zero or negative row count gives an empty outer list.
-		if (0 < num2)
+		if (0 < rowCount)
 		{
 		    do
 		    {
-			listint1 = new List<int>();
-			num3 = 0;
-			int num9 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
+			rowIds = new List<int>();
+			x = 0;
+			int sizeX = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 			GC.KeepAlive(this);
-			if (0 < num9)
+			if (0 < sizeX)
 			{
 			    do
 			    {
-				instance1 = this.m_Instance;
-				ETypeOfMeasurement etypeofmeasurement3 =
-				    electretomo960_GridElectrode_TypeOfMeasurement(instance1);
+				instance = this.m_Instance;
+				typeOfMeasurement =
+				    electretomo960_GridElectrode_TypeOfMeasurement(instance);
 				GC.KeepAlive(this);
 				// For Surface the row index is passed as y with z kept at 0; for other types it is
 				// passed as z with y kept at 0.
-				if (etypeofmeasurement3 != ETypeOfMeasurement.Surface)
+				if (typeOfMeasurement != ETypeOfMeasurement.Surface)
 				{
-				    num5 = num1;
+				    z = row;
 				}
 				else
 				{
-				    num5 = 0;
+				    z = 0;
 				}
-				ETypeOfMeasurement etypeofmeasurement4 =
+				typeOfMeasurement =
 				    electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 				GC.KeepAlive(this);
-				if (etypeofmeasurement4 != ETypeOfMeasurement.Surface)
+				if (typeOfMeasurement != ETypeOfMeasurement.Surface)
 				{
-				    num4 = 0;
+				    y = 0;
 				}
 				else
 				{
-				    num4 = num1;
+				    y = row;
 				}
-				listint1.Add(electretomo960_GridElectrode_ElectrodeId(instance1,
-				    num3, num4, num5));
-				num3++;
+				rowIds.Add(electretomo960_GridElectrode_ElectrodeId(instance,
+				    x, y, z));
+				x++;
 				// The X size is read again on each step, so the loop follows the native value if
 				// it changes during iteration.
-				num12 = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
+				currentSizeX = electretomo960_GridElectrodeModifiable_XNoGridSize(this.m_Instance);
 				GC.KeepAlive(this);
-			    } while (num3 < num12);
+			    } while (x < currentSizeX);
 			}
-			listlistint1.Add(listint1);
-			num1++;
-		    } while (num1 < num2);
+			rows.Add(rowIds);
+			row++;
+		    } while (row < rowCount);
 		}
 		GC.KeepAlive(this);
-		return listlistint1;
+		return rows;
 	    }
 	}
 
@@ -1134,8 +1134,8 @@ namespace CLI
 	    get
 	    {
 		// A fresh callback is created for every read, so each access rebuilds the list.
-		CancelProgressCallbackCli callback1 = new CancelProgressCallbackCli();
-		return GetListElectrodes(callback1);
+		CancelProgressCallbackCli callback = new CancelProgressCallbackCli();
+		return GetListElectrodes(callback);
 	    }
 	}
 
@@ -1144,10 +1144,10 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
-		num1 = electretomo960_GridElectrode_FirstElectrodeNum(this.m_Instance);
+		int result;
+		result = electretomo960_GridElectrode_FirstElectrodeNum(this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	}
 
@@ -1156,10 +1156,10 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		int num1;
-		num1 = electretomo960_GridElectrode_LastElectrodeNum(this.m_Instance);
+		int result;
+		result = electretomo960_GridElectrode_LastElectrodeNum(this.m_Instance);
 		GC.KeepAlive(this);
-		return num1;
+		return result;
 	    }
 	}
 
@@ -1168,12 +1168,12 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.I4)]
 	    get
 	    {
-		uint num1;
-		num1 = electretomo960_GridElectrode_NbElectrodes(this.m_Instance);
+		uint result;
+		result = electretomo960_GridElectrode_NbElectrodes(this.m_Instance);
 		GC.KeepAlive(this);
 		// The native count is unsigned; a value above int.MaxValue becomes negative after the
 		// cast.
-		return (int)num1;
+		return (int)result;
 	    }
 	}
 
@@ -1182,35 +1182,35 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.U1)]
 	    get
 	    {
-		bool flag1;
-		flag1 = electretomo960_GridElectrode_ElectrodeGeneratedAutomatically(this.m_Instance);
+		bool result;
+		result = electretomo960_GridElectrode_ElectrodeGeneratedAutomatically(this.m_Instance);
 		GC.KeepAlive(this);
-		return flag1;
+		return result;
 	    }
 	}
 
 	public unsafe void fillElectrodes(ObservableCollection<IItemElectrode> electrodes)
 	{
-	    int num3, num4;
-	    double num5;
-	    double num6;
-	    float row1;
+	    int row, column;
+	    double rowCoordinate;
+	    double x;
+	    float rowAsFloat;
 	    float spacingX, offsetX, spacingY, offsetY, spacingZ, offsetZ;
-	    ETypeOfMeasurement etypeofmeasurement1;
-	    int? idElectrode1;
+	    ETypeOfMeasurement typeOfMeasurement;
+	    int? idElectrode;
 	    // Existing electrodes are cleared first, so the collection fully replaces the native set
 	    // rather than adding to it.
 	    electretomo960_GridElectrodeModifiable_ClearElectrodes(this.m_Instance);
 	    GC.KeepAlive(this);
-	    num3 = 0;
+	    row = 0;
 	    if (0 < electrodes.Count)
 	    {
 		do
 		{
-		    num4 = 0;
-		    if (0 < electrodes[num3].IdElectrode.Count)
+		    column = 0;
+		    if (0 < electrodes[row].IdElectrode.Count)
 		    {
-			row1 = num3;
+			rowAsFloat = row;
 			do
 			{
 			    spacingX = electretomo960_GridElectrodeModifiable_XGridSpacing(this.m_Instance);
@@ -1219,48 +1219,48 @@ namespace CLI
 			    GC.KeepAlive(this);
 			    // Column index maps to X as index * spacing + offset; for example column 3 with
 			    // spacing 5 and offset 10 gives X = 25.
-			    num6 = (double)num4 * spacingX + offsetX;
+			    x = (double)column * spacingX + offsetX;
 			    spacingZ = electretomo960_GridElectrodeModifiable_ZGridSpacing(this.m_Instance);
 			    GC.KeepAlive(this);
 			    offsetZ = electretomo960_GridElectrodeModifiable_ZGridOffset(this.m_Instance);
 			    GC.KeepAlive(this);
 			    // The row coordinate uses Z spacing and offset by default and is recomputed with Y
 			    // spacing and offset for Surface measurements.
-			    num5 = (double)row1 * spacingZ + offsetZ;
-			    etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
+			    rowCoordinate = (double)rowAsFloat * spacingZ + offsetZ;
+			    typeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 			    GC.KeepAlive(this);
-			    if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+			    if (typeOfMeasurement == ETypeOfMeasurement.Surface)
 			    {
 				spacingY = electretomo960_GridElectrodeModifiable_YGridSpacing(this.m_Instance);
 				GC.KeepAlive(this);
 				offsetY = electretomo960_GridElectrodeModifiable_YGridOffset(this.m_Instance);
 				GC.KeepAlive(this);
-				num5 = (double)row1 * spacingY + offsetY;
+				rowCoordinate = (double)rowAsFloat * spacingY + offsetY;
 			    }
-			    idElectrode1 = electrodes[num3].IdElectrode[num4];
+			    idElectrode = electrodes[row].IdElectrode[column];
 			    // A null id leaves that grid position without an electrode, though the column
 			    // index still advances.
-			    if (idElectrode1.HasValue)
+			    if (idElectrode.HasValue)
 			    {
-				int id1 = idElectrode1.Value;
-				etypeofmeasurement1 = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
+				int id = idElectrode.Value;
+				typeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement(this.m_Instance);
 				GC.KeepAlive(this);
-				if (etypeofmeasurement1 == ETypeOfMeasurement.Surface)
+				if (typeOfMeasurement == ETypeOfMeasurement.Surface)
 				{
 				    // For Surface the row coordinate goes into Y with Z at 0; otherwise it goes
 				    // into Z with Y at 0.
-				    addElectrode(id1, num6, num5, 0, 0);
+				    addElectrode(id, x, rowCoordinate, 0, 0);
 				}
 				else
 				{
-				    addElectrode(id1, num6, 0, num5, 0);
+				    addElectrode(id, x, 0, rowCoordinate, 0);
 				}
 			    }
-			    num4++;
-			} while (num4 < electrodes[num3].IdElectrode.Count);
+			    column++;
+			} while (column < electrodes[row].IdElectrode.Count);
 		    }
-		    num3++;
-		} while (num3 < electrodes.Count);
+		    row++;
+		} while (row < electrodes.Count);
 	    }
 	    // Rows numbered as FillGridElectrode numbers them in Auto mode mark the grid as generated
 	    // automatically.
@@ -1282,10 +1282,10 @@ namespace CLI
 
 	public unsafe int getIdElectrode(int x, int y, int z)
 	{
-	    int num1;
-	    num1 = electretomo960_GridElectrode_ElectrodeId(this.m_Instance, x, y, z);
+	    int result;
+	    result = electretomo960_GridElectrode_ElectrodeId(this.m_Instance, x, y, z);
 	    GC.KeepAlive(this);
-	    return num1;
+	    return result;
 	}
 
 	public unsafe void InitDefaultLine()
@@ -1315,12 +1315,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		Injection* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		Injection* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_Injection__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 20);
+		    electretomo960_Injection__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 20);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1331,12 +1331,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		Injection* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		Injection* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_Injection__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 20);
+		    electretomo960_Injection__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 20);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1371,12 +1371,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		Injections* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		Injections* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_Injections__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 8);
+		    electretomo960_Injections__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1387,12 +1387,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		Injections* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		Injections* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_Injections__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 8);
+		    electretomo960_Injections__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1451,11 +1451,11 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.U1)]
 	    get
 	    {
-		bool flag1;
+		bool result;
 		// Reports whether the native injection collection holds no entries.
-		flag1 = electretomo960_Injections_empty(this.m_Instance);
+		result = electretomo960_Injections_empty(this.m_Instance);
 		GC.KeepAlive(this);
-		return flag1;
+		return result;
 	    }
 	}
     } // class InjectionsCLI
@@ -1469,12 +1469,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		LevelGrid* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		LevelGrid* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_GridLevel__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 8);
+		    electretomo960_GridLevel__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1485,12 +1485,12 @@ namespace CLI
 	{
 	    unsafe
 	    {
-		LevelGrid* instance1;
-		instance1 = this.m_Instance;
-		if (instance1 != null)
+		LevelGrid* instance;
+		instance = this.m_Instance;
+		if (instance != null)
 		{
-		    electretomo960_GridLevel__dtor(instance1);
-		    vc_cppcli_delete((void*)instance1, 8);
+		    electretomo960_GridLevel__dtor(instance);
+		    vc_cppcli_delete((void*)instance, 8);
 		}
 		GC.KeepAlive(this);
 	    }
