@@ -23,7 +23,7 @@ namespace CLI
 		{
 		    // Only the block is freed here; unlike the other wrappers there is no separate native
 		    // destroy call before it.
-		    vc_cppcli_delete((void*)instance, 92);
+		    vc_cppcli_delete(instance, 92);
 		    this.m_Instance = null;
 		}
 		// KeepAlive keeps this object reachable until the native call has finished, so the
@@ -40,7 +40,7 @@ namespace CLI
 		instance = this.m_Instance;
 		if (instance != null)
 		{
-		    vc_cppcli_delete((void*)instance, 92);
+		    vc_cppcli_delete(instance, 92);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -197,7 +197,7 @@ namespace CLI
 		    // The native destroy call runs before the memory is released, so contents owned by the
 		    // block are torn down while it is still valid.
 		    electretomo960_ConfigSyscalTerra__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 200);
+		    vc_cppcli_delete(instance, 200);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -213,7 +213,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_ConfigSyscalTerra__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 200);
+		    vc_cppcli_delete(instance, 200);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -431,7 +431,7 @@ namespace CLI
 	    {
 		// The native field is a float, so any fractional part is truncated on read; for example a
 		// stored 2.7 reads back as 2.
-		return (int)(double)*(float*)((long)this.m_Instance + (long)140);
+		return (int)*(float*)((long)this.m_Instance + (long)140);
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
@@ -488,7 +488,7 @@ namespace CLI
 	    get
 	    {
 		// Truncates the stored float toward zero in the same way as Iab.
-		return (int)(double)*(float*)((long)this.m_Instance + (long)156);
+		return (int)*(float*)((long)this.m_Instance + (long)156);
 	    }
 	    [param: MarshalAs(UnmanagedType.I4)]
 	    set
@@ -565,7 +565,7 @@ namespace CLI
 	    [return: MarshalAs(UnmanagedType.U1)]
 	    get
 	    {
-		return *(bool*)((long)this.m_Instance + (long)176) != false;
+		return *(bool*)((long)this.m_Instance + (long)176);
 	    }
 	    [param: MarshalAs(UnmanagedType.U1)]
 	    set
@@ -718,7 +718,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_GridElectrode__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 108);
+		    vc_cppcli_delete(instance, 108);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -734,7 +734,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_GridElectrode__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 108);
+		    vc_cppcli_delete(instance, 108);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1320,7 +1320,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_Injection__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 20);
+		    vc_cppcli_delete(instance, 20);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1336,7 +1336,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_Injection__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 20);
+		    vc_cppcli_delete(instance, 20);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1376,7 +1376,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_Injections__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 8);
+		    vc_cppcli_delete(instance, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1392,7 +1392,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_Injections__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 8);
+		    vc_cppcli_delete(instance, 8);
 		}
 		GC.KeepAlive(this);
 	    }
@@ -1474,7 +1474,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_GridLevel__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 8);
+		    vc_cppcli_delete(instance, 8);
 		    this.m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -1490,7 +1490,7 @@ namespace CLI
 		if (instance != null)
 		{
 		    electretomo960_GridLevel__dtor(instance);
-		    vc_cppcli_delete((void*)instance, 8);
+		    vc_cppcli_delete(instance, 8);
 		}
 		GC.KeepAlive(this);
 	    }
