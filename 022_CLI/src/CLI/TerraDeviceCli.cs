@@ -88,11 +88,11 @@ namespace CLI
         {
             get
             {
-                uint num = *(uint*)((byte*)m_Instance + 12);
-                bool flag = num != 0;
+                uint rollAlongId = *(uint*)((byte*)m_Instance + 12);
+                bool flag = rollAlongId != 0;
                 if (flag)
                 {
-                    SequenceCLI result = new SequenceCLI(num);
+                    SequenceCLI result = new SequenceCLI(rollAlongId);
                     GC.KeepAlive(this);
                     return result;
                 }
@@ -376,59 +376,59 @@ namespace CLI
         /// </summary>
         public unsafe void FillGridLevels(EElArray elArray, int xGridSize, double xGridSpacing, ETypeOfMeasurementCLI typeOfMeasurement, ETypeOfFullwaveStart typeOfFullwaveStart, double depthMaxExpected, double estimatedRho)
         {
-            byte* num = DevicePointer + 128;
+            byte* levelGrid = DevicePointer + 128;
             EElectArrayType elArray2 = (EElectArrayType)elArray;
             ETypeOfMeasurement typeOfMeasurement2 = (ETypeOfMeasurement)typeOfMeasurement;
-            EWaveForm typeOfFullwaveStart2;
+            EWaveForm waveForm;
             switch (typeOfFullwaveStart)
             {
                 case ETypeOfFullwaveStart.Rx100:
                     {
-                        typeOfFullwaveStart2 = EWaveForm.Duty100;
+                        waveForm = EWaveForm.Duty100;
                         break;
                     }
                 case ETypeOfFullwaveStart.TxRx100:
                     {
-                        typeOfFullwaveStart2 = EWaveForm.Duty100;
+                        waveForm = EWaveForm.Duty100;
                         break;
                     }
 
                 default:
                     {
-                        typeOfFullwaveStart2 = EWaveForm.Duty50;
+                        waveForm = EWaveForm.Duty50;
                         break;
                     }
             }
 
-            electretomo960_GridLevel_FillGrid(num, elArray2, xGridSize, xGridSpacing, typeOfMeasurement2, typeOfFullwaveStart2, depthMaxExpected, estimatedRho);
+            electretomo960_GridLevel_FillGrid(levelGrid, elArray2, xGridSize, xGridSpacing, typeOfMeasurement2, waveForm, depthMaxExpected, estimatedRho);
             GC.KeepAlive(this);
         }
 
         public unsafe void AddLevel(int spacing, int level)
         {
-            byte* num = DevicePointer + 128;
-            electretomo960_GridLevel_AddLevel(num, spacing, level);
+            byte* levelGrid = DevicePointer + 128;
+            electretomo960_GridLevel_AddLevel(levelGrid, spacing, level);
             GC.KeepAlive(this);
         }
 
         public unsafe void AddLevels(int spacing, int firstLevel, int lastLevel)
         {
-            byte* num = DevicePointer + 128;
-            electretomo960_GridLevel_AddLevels(num, spacing, firstLevel, lastLevel);
+            byte* levelGrid = DevicePointer + 128;
+            electretomo960_GridLevel_AddLevels(levelGrid, spacing, firstLevel, lastLevel);
             GC.KeepAlive(this);
         }
 
         public unsafe void RemoveLevel(int spacing, int level)
         {
-            byte* num = DevicePointer + 128;
-            electretomo960_GridLevel_RemoveLevel(num, spacing, level);
+            byte* levelGrid = DevicePointer + 128;
+            electretomo960_GridLevel_RemoveLevel(levelGrid, spacing, level);
             GC.KeepAlive(this);
         }
 
         public unsafe void RemoveAllLevels()
         {
-            byte* num = DevicePointer + 128;
-            electretomo960_GridLevel_RemoveAllLevel(num);
+            byte* levelGrid = DevicePointer + 128;
+            electretomo960_GridLevel_RemoveAllLevel(levelGrid);
             GC.KeepAlive(this);
         }
 
@@ -444,26 +444,26 @@ namespace CLI
                 while (enumerator.MoveNext())
                 {
                     Tuple<int, int> current = enumerator.Current;
-                    int num = 0;
+                    int index = 0;
                     Native.QuadripoleRange* ptr = (Native.QuadripoleRange*)(DevicePointer + 136);
-                    byte* ptr2 = *(byte**)ptr;
-                    byte* ptr3 = *(byte**)((byte*)ptr + 4);
+                    byte* record = *(byte**)ptr;
+                    byte* end = *(byte**)((byte*)ptr + 4);
                     // Linear search of the 28-byte records, comparing the first four ints as A, B,
                     // M and N. Each pair scans from the start, so the cost is records times pairs.
-                    while (ptr2 != ptr3 && (*(int*)ptr2 != idA || *(int*)(ptr2 + 4) != idB || *(int*)(ptr2 + 8) != current.Item1 || *(int*)(ptr2 + 12) != current.Item2))
+                    while (record != end && (*(int*)record != idA || *(int*)(record + 4) != idB || *(int*)(record + 8) != current.Item1 || *(int*)(record + 12) != current.Item2))
                     {
-                        // num becomes the index of the matching record and is passed on as the
-                        // quadripole id.
-                        num++;
-                        ptr2 += 28;
+                        // index ends as the position of the matching record and is passed on as
+                        // the quadripole id.
+                        index++;
+                        record += 28;
                     }
 
-                    bool flag = ptr2 != ptr3;
+                    bool flag = record != end;
                     if (flag)
                     {
                         ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                         TGrid* grid = (TGrid*)(DevicePointer + 20);
-                        list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(num, (Sequence.TQuadripole*)ptr2, grid, electrodeDisposition, progress));
+                        list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(index, (Sequence.TQuadripole*)record, grid, electrodeDisposition, progress));
                     }
                 }
             }
@@ -491,22 +491,22 @@ namespace CLI
                         while (enumerator2.MoveNext())
                         {
                             Tuple<int, int> current2 = enumerator2.Current;
-                            int num = 0;
+                            int index = 0;
                             Native.QuadripoleRange* ptr = (Native.QuadripoleRange*)(DevicePointer + 136);
-                            byte* ptr2 = *(byte**)ptr;
-                            byte* ptr3 = *(byte**)((byte*)ptr + 4);
-                            while (ptr2 != ptr3 && (*(int*)ptr2 != itemA || *(int*)(ptr2 + 4) != itemB || *(int*)(ptr2 + 8) != current2.Item1 || *(int*)(ptr2 + 12) != current2.Item2))
+                            byte* record = *(byte**)ptr;
+                            byte* end = *(byte**)((byte*)ptr + 4);
+                            while (record != end && (*(int*)record != itemA || *(int*)(record + 4) != itemB || *(int*)(record + 8) != current2.Item1 || *(int*)(record + 12) != current2.Item2))
                             {
-                                num++;
-                                ptr2 += 28;
+                                index++;
+                                record += 28;
                             }
 
-                            bool flag = ptr2 != ptr3;
+                            bool flag = record != end;
                             if (flag)
                             {
                                 ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                                 TGrid* grid = (TGrid*)(DevicePointer + 20);
-                                list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(num, (Sequence.TQuadripole*)ptr2, grid, electrodeDisposition, progress));
+                                list.Add(SequenceCLI.SeqQuadripoleToCliQuadripole(index, (Sequence.TQuadripole*)record, grid, electrodeDisposition, progress));
                             }
                         }
                     }
