@@ -89,8 +89,7 @@ namespace CLI
             get
             {
                 uint rollAlongId = *(uint*)((byte*)m_Instance + 12);
-                bool flag = rollAlongId != 0;
-                if (flag)
+                if (rollAlongId != 0)
                 {
                     SequenceCLI result = new SequenceCLI(rollAlongId);
                     GC.KeepAlive(this);
@@ -109,8 +108,7 @@ namespace CLI
         {
             get
             {
-                int result = 255;
-                return result;
+                return 255;
             }
         }
 
@@ -118,8 +116,7 @@ namespace CLI
         {
             get
             {
-                int result = 64;
-                return result;
+                return 64;
             }
         }
 
@@ -132,8 +129,7 @@ namespace CLI
             get
             {
                 CancelProgressCallbackCli progress = new CancelProgressCallbackCli();
-                List<QuadripoleCLI> quadripoles = GetQuadripoles(progress);
-                return quadripoles;
+                return GetQuadripoles(progress);
             }
         }
 
@@ -305,16 +301,14 @@ namespace CLI
                 Native.QuadStorage* quadripoles = (Native.QuadStorage*)paramSeqQuadripolesToCliQuadripoles.m_quadripoles;
                 // The record count is read again on every pass, and the loop stops early when the
                 // slice runs past the end of the store.
-                bool flag = (uint)i >= (uint)((*(int*)((byte*)quadripoles + 4) - *(int*)quadripoles) / 28);
-                if (flag)
+                if ((uint)i >= (uint)((*(int*)((byte*)quadripoles + 4) - *(int*)quadripoles) / 28))
                 {
                     break;
                 }
 
                 // On cancel the method returns right away. The items already added stay in the
                 // list, so the caller gets a partial result.
-                bool cancel = paramSeqQuadripolesToCliQuadripoles.m_progress.Cancel;
-                if (cancel)
+                if (paramSeqQuadripolesToCliQuadripoles.m_progress.Cancel)
                 {
                     return;
                 }
@@ -323,8 +317,7 @@ namespace CLI
                 byte* first = *(byte**)quadripoles;
                 // A second bounds check against the same store, made after the cancel check and
                 // just before reading the record.
-                bool flag2 = (uint)((*(byte**)((byte*)quadripoles + 4) - first) / 28) <= (uint)i;
-                if (flag2)
+                if ((uint)((*(byte**)((byte*)quadripoles + 4) - first) / 28) <= (uint)i)
                 {
                     std__Xout_of_range();
                     break;
@@ -458,8 +451,7 @@ namespace CLI
                         record += 28;
                     }
 
-                    bool flag = record != end;
-                    if (flag)
+                    if (record != end)
                     {
                         ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                         TGrid* grid = (TGrid*)(DevicePointer + 20);
@@ -501,8 +493,7 @@ namespace CLI
                                 record += 28;
                             }
 
-                            bool flag = record != end;
-                            if (flag)
+                            if (record != end)
                             {
                                 ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(DevicePointer);
                                 TGrid* grid = (TGrid*)(DevicePointer + 20);
