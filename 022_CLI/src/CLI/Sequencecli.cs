@@ -89,9 +89,9 @@ public partial class SequenceCLI : SequenceBaseCli
 			Native.QuadStorage* ptr = (Native.QuadStorage*)((nint)m_Instance + 136);
 			// Elements are 28 bytes, so a span of 280 bytes gives 10 quadripoles and an empty
 			// storage gives 0.
-			int num = (*(int*)((nint)ptr + 4) - *(int*)ptr) / 28;
+			int result = (*(int*)((nint)ptr + 4) - *(int*)ptr) / 28;
 			GC.KeepAlive(this);
-			return num;
+			return result;
 		}
 	}
 
@@ -226,25 +226,25 @@ public partial class SequenceCLI : SequenceBaseCli
 			// survey type uses Y.
 			if (electretomo960_GridElectrode_TypeOfMeasurement((TGrid*)((nint)m_Instance + 20)) == ETypeOfMeasurement.Borehole)
 			{
-				Sequence* ptr2 = m_Instance;
-				LevelGrid* instance2 = (LevelGrid*)((nint)ptr2 + 128);
-				ETypeOfMeasurement typeOfMeasurement2 = electretomo960_GridElectrode_TypeOfMeasurement((TGrid*)((nint)ptr2 + 20));
+				Sequence* boreholePtr = m_Instance;
+				LevelGrid* boreholeInstance = (LevelGrid*)((nint)boreholePtr + 128);
+				ETypeOfMeasurement boreholeTypeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement((TGrid*)((nint)boreholePtr + 20));
 				double zGridSpacing = electretomo960_GridElectrodeModifiable_ZGridSpacing((TGrid*)((nint)m_Instance + 20));
 				int zGridSize = electretomo960_GridElectrodeModifiable_ZNoGridSize((TGrid*)((nint)m_Instance + 20));
-				int arrayType2 = *(int*)((nint)m_Instance + 148);
-				double result2 = electretomo960_GridLevel_MaxReportPointYZ(instance2, (EElectArrayType)arrayType2, zGridSize, zGridSpacing, typeOfMeasurement2);
+				int boreholeArrayType = *(int*)((nint)m_Instance + 148);
+				double boreholeResult = electretomo960_GridLevel_MaxReportPointYZ(boreholeInstance, (EElectArrayType)boreholeArrayType, zGridSize, zGridSpacing, boreholeTypeOfMeasurement);
 				GC.KeepAlive(this);
-				return result2;
+				return boreholeResult;
 			}
-			Sequence* ptr3 = m_Instance;
-			LevelGrid* instance3 = (LevelGrid*)((nint)ptr3 + 128);
-			ETypeOfMeasurement typeOfMeasurement3 = electretomo960_GridElectrode_TypeOfMeasurement((TGrid*)((nint)ptr3 + 20));
+			Sequence* ptr = m_Instance;
+			LevelGrid* instance = (LevelGrid*)((nint)ptr + 128);
+			ETypeOfMeasurement typeOfMeasurement = electretomo960_GridElectrode_TypeOfMeasurement((TGrid*)((nint)ptr + 20));
 			double yGridSpacing = electretomo960_GridElectrodeModifiable_YGridSpacing((TGrid*)((nint)m_Instance + 20));
 			int yGridSize = electretomo960_GridElectrodeModifiable_YNoGridSize((TGrid*)((nint)m_Instance + 20));
-			int arrayType3 = *(int*)((nint)m_Instance + 148);
-			double result3 = electretomo960_GridLevel_MaxReportPointYZ(instance3, (EElectArrayType)arrayType3, yGridSize, yGridSpacing, typeOfMeasurement3);
+			int arrayType = *(int*)((nint)m_Instance + 148);
+			double result = electretomo960_GridLevel_MaxReportPointYZ(instance, (EElectArrayType)arrayType, yGridSize, yGridSpacing, typeOfMeasurement);
 			GC.KeepAlive(this);
-			return result3;
+			return result;
 		}
 	}
 
@@ -386,24 +386,24 @@ public partial class SequenceCLI : SequenceBaseCli
 		List<QuadripoleCLI> list = new List<QuadripoleCLI>();
 		foreach (Tuple<int, int> item in listIdMn)
 		{
-			// num ends as the zero-based index of the match and is passed on as the quadripole id.
-			int num = 0;
+			// index ends as the zero-based position of the match and is passed on as the quadripole id.
+			int index = 0;
 			Native.QuadripoleRange* ptr = (Native.QuadripoleRange*)((nint)m_Instance + 136);
-			Sequence.TQuadripole* ptr2 = *(Sequence.TQuadripole**)ptr;
-			Sequence.TQuadripole* ptr3 = *(Sequence.TQuadripole**)((nint)ptr + 4);
+			Sequence.TQuadripole* record = *(Sequence.TQuadripole**)ptr;
+			Sequence.TQuadripole* end = *(Sequence.TQuadripole**)((nint)ptr + 4);
 			// An empty storage gives no match for any pair.
-			if (ptr2 == ptr3)
+			if (record == end)
 			{
 				continue;
 			}
 			bool found = true;
 			// The fields at bytes 0, 4, 8 and 12 hold A, B, M and N; the stride to the next entry
 			// is 28 bytes.
-			while (*(int*)ptr2 != idA || *(int*)((nint)ptr2 + 4) != idB || *(int*)((nint)ptr2 + 8) != item.Item1 || *(int*)((nint)ptr2 + 12) != item.Item2)
+			while (*(int*)record != idA || *(int*)((nint)record + 4) != idB || *(int*)((nint)record + 8) != item.Item1 || *(int*)((nint)record + 12) != item.Item2)
 			{
-				num++;
-				ptr2 = (Sequence.TQuadripole*)((nint)ptr2 + 28);
-				if (ptr2 == ptr3)
+				index++;
+				record = (Sequence.TQuadripole*)((nint)record + 28);
+				if (record == end)
 				{
 					found = false;
 					break;
@@ -416,7 +416,7 @@ public partial class SequenceCLI : SequenceBaseCli
 			ElectrodeDisposition electrodeDisposition = electretomo960_Sequence_EDisposition(m_Instance);
 			Sequence* instance = m_Instance;
 			TGrid* pGridElectrode = (TGrid*)((nint)instance + 20);
-			list.Add(SeqQuadripoleToCliQuadripole(num, ptr2, pGridElectrode, electrodeDisposition, progress));
+			list.Add(SeqQuadripoleToCliQuadripole(index, record, pGridElectrode, electrodeDisposition, progress));
 		}
 		GC.KeepAlive(this);
 		return list;
