@@ -372,7 +372,7 @@ public partial class SequenceCLI : SequenceBaseCli
 	public unsafe void ComputeInjection(CancelProgressCallbackCli progress)
 	{
 		Sequence* ptr = m_Instance;
-		CancelProgressCallback* instance = (CancelProgressCallback*)progress.GetInstance();
+		CancelProgressCallback* instance = progress.GetInstance();
 		electretomo960_Calcul_ComputeInjection(ptr, (ProgressCallback*)instance);
 		GC.KeepAlive(this);
 	}
