@@ -15,10 +15,9 @@ public class TxtFileCli : ManagedFunction, IDisposable
 		sequence.@file.Txt* instance = m_Instance;
 		if (instance != null)
 		{
-			sequence.@file.Txt* instance2 = instance;
 			// Releases what the file holds; deleting the block without this call would leak it.
-			sequence_file_Txt_Free(instance2);
-			vc_cppcli_delete(instance2, 64u);
+			sequence_file_Txt_Free(instance);
+			vc_cppcli_delete(instance, 64u);
 			m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -29,9 +28,8 @@ public class TxtFileCli : ManagedFunction, IDisposable
 		sequence.@file.Txt* instance = m_Instance;
 		if (instance != null)
 		{
-			sequence.@file.Txt* instance2 = instance;
-			sequence_file_Txt_Free(instance2);
-			vc_cppcli_delete(instance2, 64u);
+			sequence_file_Txt_Free(instance);
+			vc_cppcli_delete(instance, 64u);
 		}
 		GC.KeepAlive(this);
 	}
