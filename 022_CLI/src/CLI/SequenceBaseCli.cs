@@ -15,11 +15,10 @@ public class SequenceBaseCli : ManagedFunction, IDisposable
 		Sequence* instance = m_Instance;
 		if (instance != null)
 		{
-			Sequence* ptr = instance;
 			// The destructor releases the resources the sequence holds internally; deleting the
 			// memory without it would leak them.
-			electretomo960_Sequence__dtor(ptr);
-			vc_cppcli_delete(ptr, 192u);
+			electretomo960_Sequence__dtor(instance);
+			vc_cppcli_delete(instance, 192u);
 			m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -30,9 +29,8 @@ public class SequenceBaseCli : ManagedFunction, IDisposable
 		Sequence* instance = m_Instance;
 		if (instance != null)
 		{
-			Sequence* ptr = instance;
-			electretomo960_Sequence__dtor(ptr);
-			vc_cppcli_delete(ptr, 192u);
+			electretomo960_Sequence__dtor(instance);
+			vc_cppcli_delete(instance, 192u);
 		}
 		GC.KeepAlive(this);
 	}
