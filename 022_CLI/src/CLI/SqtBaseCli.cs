@@ -15,10 +15,9 @@ public class SqtBaseCli : ManagedFunction, IDisposable
 		SqtNative* instance = m_Instance;
 		if (instance != null)
 		{
-			SqtNative* ptr = instance;
 			m_Instance = null;
-			electretomo_Sqt_dtor(ptr);
-			vc_cppcli_delete(ptr, 624u);
+			electretomo_Sqt_dtor(instance);
+			vc_cppcli_delete(instance, 624u);
 		}
 		GC.KeepAlive(this);
 	}
@@ -28,9 +27,8 @@ public class SqtBaseCli : ManagedFunction, IDisposable
 		SqtNative* instance = m_Instance;
 		if (instance != null)
 		{
-			SqtNative* ptr = instance;
-			electretomo_Sqt_dtor(ptr);
-			vc_cppcli_delete(ptr, 624u);
+			electretomo_Sqt_dtor(instance);
+			vc_cppcli_delete(instance, 624u);
 		}
 		GC.KeepAlive(this);
 	}
