@@ -73,16 +73,15 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 		ScriptMonitoring* instance = m_Instance;
 		if (instance != null)
 		{
-			ScriptMonitoring* ptr = instance;
 			// The handle at byte 4 has to be read and freed before the block is deleted, because
 			// it cannot be read afterwards.
-			uint num = (uint)(*(int*)((nint)ptr + 4));
+			uint num = (uint)(*(int*)((nint)instance + 4));
 			// A handle of 0 means none was ever allocated, so no free call is made.
 			if (num != 0)
 			{
 				vc_common_ScriptMonitor_free(num);
 			}
-			vc_cppcli_delete(ptr, 8u);
+			vc_cppcli_delete(instance, 8u);
 			m_Instance = null;
 		}
 		GC.KeepAlive(this);
@@ -93,13 +92,12 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 		ScriptMonitoring* instance = m_Instance;
 		if (instance != null)
 		{
-			ScriptMonitoring* ptr = instance;
-			uint num = (uint)(*(int*)((nint)ptr + 4));
+			uint num = (uint)(*(int*)((nint)instance + 4));
 			if (num != 0)
 			{
 				vc_common_ScriptMonitor_free(num);
 			}
-			vc_cppcli_delete(ptr, 8u);
+			vc_cppcli_delete(instance, 8u);
 		}
 		GC.KeepAlive(this);
 	}
