@@ -75,11 +75,11 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 		{
 			// The handle at byte 4 has to be read and freed before the block is deleted, because
 			// it cannot be read afterwards.
-			uint num = (uint)(*(int*)((nint)instance + 4));
+			uint handle = (uint)(*(int*)((nint)instance + 4));
 			// A handle of 0 means none was ever allocated, so no free call is made.
-			if (num != 0)
+			if (handle != 0)
 			{
-				vc_common_ScriptMonitor_free(num);
+				vc_common_ScriptMonitor_free(handle);
 			}
 			vc_cppcli_delete(instance, 8u);
 			m_Instance = null;
@@ -92,10 +92,10 @@ public class ScriptMonitoringCLI : ManagedFunction, IDisposable
 		ScriptMonitoring* instance = m_Instance;
 		if (instance != null)
 		{
-			uint num = (uint)(*(int*)((nint)instance + 4));
-			if (num != 0)
+			uint handle = (uint)(*(int*)((nint)instance + 4));
+			if (handle != 0)
 			{
-				vc_common_ScriptMonitor_free(num);
+				vc_common_ScriptMonitor_free(handle);
 			}
 			vc_cppcli_delete(instance, 8u);
 		}
