@@ -12,8 +12,7 @@ namespace CLI
         private unsafe void DestroyInstance()
         {
             // Null guard, so a finaliser run on a never-created instance does nothing.
-            bool flag = m_Instance != null;
-            if (flag)
+            if (m_Instance != null)
             {
                 Sqz* ptr = m_Instance;
                 electretomo_Sqz__dtor(ptr);
@@ -27,8 +26,7 @@ namespace CLI
 
         private unsafe void FinalizeInstance()
         {
-            bool flag = m_Instance != null;
-            if (flag)
+            if (m_Instance != null)
             {
                 Sqz* ptr = m_Instance;
                 electretomo_Sqz__dtor(ptr);
