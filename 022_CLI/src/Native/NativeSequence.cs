@@ -19,7 +19,7 @@ public partial class ManagedFunction
         public List<Sequence.TQuadripole> Quads = new();
         public nint Store;
         /// <summary>x, y, z of the electrodes A, B, M, N standing at infinity.</summary>
-        public double[][] Inf = Enumerable.Range(0, 4).Select(_ => new[] { 99999.99, 99999.99, 0.0 }).ToArray();
+        public double[][] Inf = Enumerable.Range(0, 4).Select(_ => new[] { GridCLI.ElectrodeInfiniDefaultValue, GridCLI.ElectrodeInfiniDefaultValue, 0.0 }).ToArray();
     }
 
     /// <summary>Injections in acquisition order: A, B and the M/N pairs measured at once.</summary>
