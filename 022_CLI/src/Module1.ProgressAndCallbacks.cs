@@ -500,10 +500,9 @@ internal partial class Module1 {
     {
     }
     /// <summary>
-    /// Despite the name, this returns the pointer to the smaller value. When the values are equal
-    /// it returns _Left.
+    /// Returns the pointer to the smaller value; when the values are equal it returns _Left.
     /// </summary>
-    internal static unsafe uint* GetLargerPointer(uint* _Left, uint* _Right)
+    internal static unsafe uint* GetSmallerPointer(uint* _Left, uint* _Right)
     {
         return *_Right >= *_Left ? _Left : _Right;
     }
