@@ -1147,13 +1147,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	private void DrawGapfiller()
 	{
 		int opacity = this.DrawingRollAlong ? m_opacity_original_seq : 255;
-		List<Point3D> colors = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DState point in GraphData.Instance.m_gapfillerPoints)
 		{
-			colors.Add(new Point3D(point.X, point.Y, point.Z));
+			positions.Add(new Point3D(point.X, point.Y, point.Z));
 		}
 
-		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors, GraphData.Instance.m_gapfillerColors, "Gapfiller", opacity);
+		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, GraphData.Instance.m_gapfillerColors, "Gapfiller", opacity);
 		subsetPoint3D.SetActorPointSize(this.SizePoint);
 		if (this.m_renderWindow is null)
 		{
@@ -1172,13 +1172,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 
 	private void DrawGapfillerRollAlong()
 	{
-		List<Point3D> colors = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DState point in GraphData.Instance.m_gapfillerPointsRollAlong)
 		{
-			colors.Add(new Point3D(point.X, point.Y, point.Z));
+			positions.Add(new Point3D(point.X, point.Y, point.Z));
 		}
 
-		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors, GraphData.Instance.m_gapfillerColorsRollAlong, "Gapfiller roll along", 255);
+		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, GraphData.Instance.m_gapfillerColorsRollAlong, "Gapfiller roll along", 255);
 		subsetPoint3D.SetActorPointSize(this.SizePoint);
 		if (this.m_renderWindow is null)
 		{
@@ -1199,13 +1199,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	{
 		this.FillListElectrode();
 		int opacity = this.DrawingRollAlong ? m_opacity_original_seq : 255;
-		List<Point3D> colors = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DState electrodePoint in GraphData.Instance.m_electrodePoints)
 		{
-			colors.Add(new Point3D(electrodePoint.X, electrodePoint.Y, electrodePoint.Z));
+			positions.Add(new Point3D(electrodePoint.X, electrodePoint.Y, electrodePoint.Z));
 		}
 
-		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors, GraphData.Instance.m_electrodeColors, "Electrode", opacity);
+		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, GraphData.Instance.m_electrodeColors, "Electrode", opacity);
 		subsetPoint3D.SetActorPointSize(this.SizePoint);
 		if (this.m_renderWindow is null)
 		{
@@ -1225,13 +1225,13 @@ public partial class GraphUserControl : UserControl, INotifyPropertyChanged
 	private void DrawElectrodeRollAlong()
 	{
 		this.FillListElectrodeRollAlong();
-		List<Point3D> colors = new List<Point3D>();
+		List<Point3D> positions = new List<Point3D>();
 		foreach (Point3DState electrodePoint in GraphData.Instance.m_electrodePointsRollAlong)
 		{
-			colors.Add(new Point3D(electrodePoint.X, electrodePoint.Y, electrodePoint.Z));
+			positions.Add(new Point3D(electrodePoint.X, electrodePoint.Y, electrodePoint.Z));
 		}
 
-		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(colors, GraphData.Instance.m_electrodeColorsRollAlong, "Electrode roll along", 255);
+		SubsetPoint3D subsetPoint3D = new SubsetPoint3D(positions, GraphData.Instance.m_electrodeColorsRollAlong, "Electrode roll along", 255);
 		subsetPoint3D.SetActorPointSize(this.SizePoint);
 		if (this.m_renderWindow is null)
 		{
