@@ -247,8 +247,13 @@ namespace Viewers.Tests
         {
             WithForm(() =>
             {
-                Open("openA2DImageToolStripMenuItem", WritePng());
+                string picture = WritePng();
+                Open("openA2DImageToolStripMenuItem", picture);
                 Assert.NotNull(m_form.imgProp);
+                // The next dialogs open in the picture's folder. Mono's file dialog makes thumbnails
+                // of the images it lists on a thread that can deadlock with the dialog closing, so
+                // the folder is left without one.
+                File.Delete(picture);
 
                 // Cancelling leaves the image; a file of an unknown extension takes it away and adds nothing.
                 Open("openA2DImageToolStripMenuItem", null);
