@@ -144,9 +144,7 @@ namespace Electre_Terra
             int index = tbx.GetCharacterIndexFromPoint(position, true);
             // Builds the candidate text from the drop position, so a drop that would leave a
             // non-integer is cancelled before the TextBox applies it.
-            String text = tbx.Text.Remove(tbx.SelectionStart, tbx.SelectionLength);
-            String dropped = e.Data.GetData(DataFormats.Text) as String ?? String.Empty;
-            String value = text.Insert(Math.Max(0, Math.Min(index, text.Length)), dropped);
+            String value = Utils.Utils.TextAfterDrop(tbx, e, index);
             bool isDouble = Utils.Utils.IsFloat(value);
             bool isInt = Int32.TryParse(value, out _);
             e.Handled = !isDouble || !isInt;

@@ -3298,9 +3298,7 @@ namespace Electre_Terra
             var textBox = (TextBox)sender;
             var dropPosition = e.GetPosition(textBox);
             var dropCaretIndex = textBox.GetCharacterIndexFromPoint(dropPosition, snapToText: true);
-            string textUpdate = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
-            string dropped = e.Data.GetData(DataFormats.Text) as string ?? string.Empty;
-            textUpdate = textUpdate.Insert(Math.Max(0, Math.Min(dropCaretIndex, textUpdate.Length)), dropped);
+            string textUpdate = Utils.Utils.TextAfterDrop(textBox, e, dropCaretIndex);
             bool isFloat = Utils.Utils.IsFloat(textUpdate, false);
             bool isInt = Int32.TryParse(textUpdate, out _);
             e.Handled = !(isFloat && isInt);

@@ -1600,9 +1600,7 @@ namespace Electre_Terra
 
             var position = e.GetPosition(textBox);
             var characterIndex = textBox.GetCharacterIndexFromPoint(position, true);
-            var text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
-            var dropped = e.Data.GetData(DataFormats.Text) as string ?? string.Empty;
-            text = text.Insert(Math.Max(0, Math.Min(characterIndex, text.Length)), dropped);
+            var text = Utils.Utils.TextAfterDrop(textBox, e, characterIndex);
 
             bool isFloat = Utils.Utils.IsFloat(text, true);
             if (!isFloat)
@@ -1623,9 +1621,7 @@ namespace Electre_Terra
 
             var position = e.GetPosition(textBox);
             var characterIndex = textBox.GetCharacterIndexFromPoint(position, true);
-            var text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
-            var dropped = e.Data.GetData(DataFormats.Text) as string ?? string.Empty;
-            text = text.Insert(Math.Max(0, Math.Min(characterIndex, text.Length)), dropped);
+            var text = Utils.Utils.TextAfterDrop(textBox, e, characterIndex);
 
             bool isFloat = Utils.Utils.IsFloat(text, true);
             if (!isFloat)

@@ -516,9 +516,7 @@ namespace Electre_Terra.PopupMonitoring
             Point p = e.GetPosition( textBox );
             // The drop position, not the caret, decides where the dragged text is inserted.
             int pos = textBox.GetCharacterIndexFromPoint( p, true );
-            string text = textBox.Text.Remove( textBox.SelectionStart, textBox.SelectionLength );
-            string dropped = e.Data.GetData( DataFormats.Text ) as string ?? string.Empty;
-            text = text.Insert( Math.Max( 0, Math.Min( pos, text.Length ) ), dropped );
+            string text = Utils.Utils.TextAfterDrop( textBox, e, pos );
 
             bool isFloatText = isFloat( text, false );
 

@@ -185,10 +185,9 @@ namespace Electre_Terra.PopupMonitoring
             Point point = e.GetPosition(thisTextBox);
             int charIndex = thisTextBox.GetCharacterIndexFromPoint(point, true);
 
-            string actualText = thisTextBox.Text.Remove(thisTextBox.SelectionStart, thisTextBox.SelectionLength);
             if (charIndex > thisTextBox.SelectionStart)
                 charIndex = Math.Max(thisTextBox.SelectionStart, charIndex - thisTextBox.SelectionLength);
-            actualText = actualText.Insert(charIndex, e.Data.GetData(DataFormats.Text) as string ?? string.Empty);
+            string actualText = Utils.Utils.TextAfterDrop(thisTextBox, e, charIndex);
 
             bool isAcceptedFloat = isFloat(actualText, false); //as a string
             bool isAcceptiInt = Int32.TryParse(actualText, out int val); //as an int

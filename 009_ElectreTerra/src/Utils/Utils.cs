@@ -39,6 +39,17 @@ namespace Utils
                 || Regex.IsMatch(text, @"^[.,]$");
         }
 
+        /// <summary>
+        /// The box's text as a drop would leave it: the selection removed and the dragged text
+        /// inserted at the index, kept within the remaining text.
+        /// </summary>
+        public static string TextAfterDrop(System.Windows.Controls.TextBox textBox, System.Windows.DragEventArgs e, int index)
+        {
+            string text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
+            string dropped = e.Data.GetData(System.Windows.DataFormats.Text) as string ?? string.Empty;
+            return text.Insert(Math.Max(0, Math.Min(index, text.Length)), dropped);
+        }
+
         /// <summary>The character a key types without modifiers: digits, letters and space; '\0' for others.</summary>
         public static char GetCharFromKey(Key key)
         {
