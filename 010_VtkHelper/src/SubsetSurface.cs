@@ -35,6 +35,57 @@ namespace VtkHelper
             base.FillPoints(points, colors, colorOpacity);
 
             // Min/Max throw on an empty list, so this fill needs at least one point.
+            AddFlatSetThickness(points, i => m_colors.InsertNextTuple4(colors[i].X, colors[i].Y, colors[i].Z, colorOpacity));
+
+            if (m_arrayId == null)
+            {
+                m_arrayId = vtkIntArray.New();
+            }
+            else
+            {
+                m_arrayId.Reset();
+            }
+
+            m_arrayId.SetName(NameIdArray);
+            m_arrayId.SetNumberOfComponents(1);
+
+            // Counts m_points instead of the list, so the shifted copies also get ids (2n ids for
+            // a flat set of n points).
+            for (int i = 0; i < m_points.GetNumberOfPoints(); i++)
+            {
+                m_arrayId.InsertNextTuple1(i);
+            }
+        }
+
+        public override void New(List<Point3D> points)
+        {
+            FillPoints(points);
+            if (points.Count > 0)
+            {
+                AddFlatSetThickness(points);
+            }
+
+            m_polyData.SetPoints(m_points);
+
+            // Without colours this path adds the id array and no scalars; m_arrayId is only
+            // created by the coloured fill, so it is still null if that fill never ran.
+            m_polyData.GetPointData().AddArray(m_arrayId);
+
+            m_delaunay3D.SetInputData(m_polyData);
+            m_delaunay3D.Update();
+
+            m_delaunayMapper.SetInputConnection(m_delaunay3D.GetOutputPort());
+            // Colours are taken from point data, so they are blended across each triangulated
+            // cell.
+            m_delaunayMapper.SetScalarModeToUsePointData();
+
+            m_actor.SetMapper(m_delaunayMapper);
+            m_actor.GetProperty().SetInterpolationToFlat();
+        }
+
+        // addColour, when given, adds the colour of point i for its shifted copy.
+        private void AddFlatSetThickness(List<Point3D> points, System.Action<int> addColour = null)
+        {
             bool xIsSamePlane = points.Min(p => p.X) == points.Max(p => p.X);
             bool yIsSamePlane = points.Min(p => p.Y) == points.Max(p => p.Y);
             bool zIsSamePlane = points.Min(p => p.Z) == points.Max(p => p.Z);
@@ -68,77 +119,8 @@ namespace VtkHelper
                     m_points.InsertNextPoint(x, y, z);
                     // The shifted copies reuse colour i, so colour rows stay one per point in
                     // m_points.
-                    m_colors.InsertNextTuple4(colors[i].X, colors[i].Y, colors[i].Z, colorOpacity);
+                    addColour?.Invoke(i);
                 }
-            }
-
-            if (m_arrayId == null)
-            {
-                m_arrayId = vtkIntArray.New();
-            }
-            else
-            {
-                m_arrayId.Reset();
-            }
-
-            m_arrayId.SetName(NameIdArray);
-            m_arrayId.SetNumberOfComponents(1);
-
-            // Counts m_points instead of the list, so the shifted copies also get ids (2n ids for
-            // a flat set of n points).
-            for (int i = 0; i < m_points.GetNumberOfPoints(); i++)
-            {
-                m_arrayId.InsertNextTuple1(i);
-            }
-        }
-
-        public override void New(List<Point3D> points)
-        {
-            FillPoints(points);
-            AddFlatSetThickness(points);
-
-            m_polyData.SetPoints(m_points);
-
-            // Without colours this path adds the id array and no scalars; m_arrayId is only
-            // created by the coloured fill, so it is still null if that fill never ran.
-            m_polyData.GetPointData().AddArray(m_arrayId);
-
-            m_delaunay3D.SetInputData(m_polyData);
-            m_delaunay3D.Update();
-
-            m_delaunayMapper.SetInputConnection(m_delaunay3D.GetOutputPort());
-            // Colours are taken from point data, so they are blended across each triangulated
-            // cell.
-            m_delaunayMapper.SetScalarModeToUsePointData();
-
-            m_actor.SetMapper(m_delaunayMapper);
-            m_actor.GetProperty().SetInterpolationToFlat();
-        }
-
-        // Inserts shifted copies of a flat set into m_points, as the coloured fill does, but
-        // without colours.
-        private void AddFlatSetThickness(List<Point3D> points)
-        {
-            if (points.Count == 0)
-            {
-                return;
-            }
-
-            bool xIsSamePlane = points.Min(p => p.X) == points.Max(p => p.X);
-            bool yIsSamePlane = points.Min(p => p.Y) == points.Max(p => p.Y);
-            bool zIsSamePlane = points.Min(p => p.Z) == points.Max(p => p.Z);
-
-            if (!(xIsSamePlane || yIsSamePlane || zIsSamePlane))
-            {
-                return;
-            }
-
-            foreach (Point3D p in points)
-            {
-                m_points.InsertNextPoint(
-                    xIsSamePlane ? p.X + 0.01 : p.X,
-                    yIsSamePlane ? p.Y + 0.01 : p.Y,
-                    zIsSamePlane ? p.Z + 0.01 : p.Z);
             }
         }
 
@@ -200,7 +182,10 @@ namespace VtkHelper
         public override void Update(List<Point3D> points)
         {
             FillPoints(points);
-            AddFlatSetThickness(points);
+            if (points.Count > 0)
+            {
+                AddFlatSetThickness(points);
+            }
 
             m_points.Modified();
             if (m_colors != null)
