@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using GarviTor.Spatial;
 using GarviTor.Tools.ElevationFilter.Common;
 using GarviTor.Tools.IntensityFilter.Common;
@@ -73,9 +72,7 @@ namespace GarviTor.Tests
         [Fact]
         public void ElevationFilter_ReadsAPointDecimalLimitOnACommaDecimalMachine()
         {
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            OnACommaDecimalMachine(() =>
             {
                 var parameters = new Dictionary<string, string> { ["minElevation"] = "1.5", ["classifyOrRemove"] = "Classify" };
                 var data = new PointCloudData { ZValues = new double[] { 1, 2, 10 } };
@@ -85,11 +82,7 @@ namespace GarviTor.Tests
 
                 Assert.True(RunBehindLicence(stage, ref data, out _));
                 Assert.Equal(new byte[] { 7, 1, 1 }, classifier.Classifications);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]

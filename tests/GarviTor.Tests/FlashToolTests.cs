@@ -254,6 +254,24 @@ namespace GarviTor.Tests
         }
 
         /// <summary>
+        /// A vision file of one panorama, red above the horizon and blue below, taken hi-res at
+        /// each stop (20 s at x = 0, 60 s at x = 20).
+        /// </summary>
+        private ColouriserProcessorSettings MadeVisionFile()
+        {
+            Directory.CreateDirectory(PathOf("images"));
+            using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))
+            {
+                panorama.RowRange(0, 90).SetTo(new OpenCvSharp.Scalar(0, 0, 255));
+                Assert.True(OpenCvSharp.Cv2.ImWrite(PathOf("images/pano.jpg"), panorama));
+            }
+            File.WriteAllText(PathOf("vision.gs-vision"), @"{ ""MetaData"": { ""FileInfo"": { ""ImageBasePath"": ""images"" } }, ""ImagePoseData"": [
+                { ""FileName"": ""pano.jpg"", ""Time"": 20, ""ImageType"": ""Hires"", ""X"": 0, ""Y"": 0, ""Z"": 1.5 },
+                { ""FileName"": ""pano.jpg"", ""Time"": 60, ""ImageType"": ""Hires"", ""X"": 20, ""Y"": 0, ""Z"": 1.5 } ] }");
+            return new ColouriserProcessorSettings { VisionFileInPath = PathOf("vision.gs-vision") };
+        }
+
+        /// <summary>
         /// A panorama taken at each stop, red above the horizon and blue below, colours the
         /// flashed scans (SFC) and, without flash, the copied points (SC), though the input cloud's
         /// point format (1) holds no colour.
@@ -265,18 +283,7 @@ namespace GarviTor.Tests
         {
             var settings = MadeMobileScan(out var staticSettings, 15, 55);
             settings.PerformFlash = performFlash;
-            Directory.CreateDirectory(PathOf("images"));
-            using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))
-            {
-                panorama.RowRange(0, 90).SetTo(new OpenCvSharp.Scalar(0, 0, 255));
-                Assert.True(OpenCvSharp.Cv2.ImWrite(PathOf("images/pano.jpg"), panorama));
-            }
-            File.WriteAllText(PathOf("vision.gs-vision"), @"{ ""MetaData"": { ""FileInfo"": { ""ImageBasePath"": ""images"" } }, ""ImagePoseData"": [
-                { ""FileName"": ""pano.jpg"", ""Time"": 20, ""ImageType"": ""Hires"", ""X"": 0, ""Y"": 0, ""Z"": 1.5 },
-                { ""FileName"": ""pano.jpg"", ""Time"": 60, ""ImageType"": ""Hires"", ""X"": 20, ""Y"": 0, ""Z"": 1.5 } ] }");
-
-            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, new ColouriserProcessorSettings { VisionFileInPath = PathOf("vision.gs-vision") }, Logger)
-                .Run(out var error), error);
+            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, MadeVisionFile(), Logger).Run(out var error), error);
 
             var scan = ReadLas(PathOf($"out/{firstScanName}.las"));
             Assert.NotEmpty(scan.XValues);
@@ -301,17 +308,7 @@ namespace GarviTor.Tests
         {
             var settings = MadeMobileScan(out var staticSettings, 15, 55);
             settings.PointDistanceExtents = new OneDRange { Minimum = 50, Maximum = 120 };
-            Directory.CreateDirectory(PathOf("images"));
-            using (var panorama = new OpenCvSharp.Mat(180, 360, OpenCvSharp.MatType.CV_8UC3, new OpenCvSharp.Scalar(255, 0, 0)))
-            {
-                Assert.True(OpenCvSharp.Cv2.ImWrite(PathOf("images/pano.jpg"), panorama));
-            }
-            File.WriteAllText(PathOf("vision.gs-vision"), @"{ ""MetaData"": { ""FileInfo"": { ""ImageBasePath"": ""images"" } }, ""ImagePoseData"": [
-                { ""FileName"": ""pano.jpg"", ""Time"": 20, ""ImageType"": ""Hires"", ""X"": 0, ""Y"": 0, ""Z"": 1.5 },
-                { ""FileName"": ""pano.jpg"", ""Time"": 60, ""ImageType"": ""Hires"", ""X"": 20, ""Y"": 0, ""Z"": 1.5 } ] }");
-
-            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, new ColouriserProcessorSettings { VisionFileInPath = PathOf("vision.gs-vision") }, Logger)
-                .Run(out var error), error);
+            Assert.True(new FlashMultipleStaticExtraction(settings, staticSettings, MadeVisionFile(), Logger).Run(out var error), error);
 
             Assert.False(File.Exists(PathOf("out/mobile_SFC01.las")));
             Assert.Empty(E57Scans(PathOf("out/mobile.e57")));

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GarviTor.Spatial;
 using GarviTor.Tools.NormalSpaceFilter.Common;
@@ -62,19 +61,13 @@ namespace GarviTor.Tests
         [Fact]
         public void RadiusOutlier_ReadsAPointDecimalRadiusOnACommaDecimalMachine()
         {
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            OnACommaDecimalMachine(() =>
             {
                 var parameters = new Dictionary<string, string> { ["radius"] = "0.5", ["neighbours"] = "2", ["classifyOrRemove"] = "Remove" };
                 var data = Cloud((0, 0, 0), (0.3, 0, 0), (0, 0.3, 0), (3, 0, 0));
 
                 Assert.Equal(new[] { 0, 1, 2 }, Run(RadiusOutlierFilterProcessor.CreateRadiusOutlierFilter(parameters, null), data, parameters).Active);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]

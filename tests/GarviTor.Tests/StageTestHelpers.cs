@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using GarviTor.Classifiers;
@@ -34,6 +36,21 @@ namespace GarviTor.Tests
             var classifier = new Classifier(classifications, Enumerable.Range(0, count).ToArray(), count, new int[0], 0);
             classifier.UpdateExcludedIndicesByClassification(null, ClassifierParameters.GetIgnoredClassifications(stageParameters), null);
             return classifier;
+        }
+
+        /// <summary>Runs the test on a machine whose decimal separator is a comma.</summary>
+        public static void OnACommaDecimalMachine(Action test)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                test();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         public static int[] Active(Classifier classifier) => classifier.ActiveIndices.Take(classifier.ActiveIndicesCount).ToArray();
