@@ -153,7 +153,10 @@ public class SequenceJobsTests : IDisposable
             device.TimeMs = 500;
             device.Notch = ENotch.Reject60Hz;
             device.Config.SequenceName = "profile 1";
-            device.IpTiming.IpMode = EIpTiming.Logarithmic;
+            // The timing wrappers are views into the settings: disposing them frees nothing.
+            using (IpTimingCLI timing = device.IpTiming)
+                timing.IpMode = EIpTiming.Logarithmic;
+            device.Config.IpTiming.Dispose();
             device.InfB = new ElectrodeCLI(0, 500, 0, 0);
             bool maxQuadReached = false;
             device.ComputeArray(ref maxQuadReached, new CancelProgressCallbackCli(), true);

@@ -13,13 +13,18 @@ namespace CLI
 
 	protected unsafe IpTiming* m_Instance;
 
+	/// <summary>
+	/// False for a wrapper over a timing block that settings own, which only they free.
+	/// </summary>
+	protected bool m_OwnsInstance;
+
 	private void DestroyInstance()
 	{
 	    unsafe
 	    {
 		IpTiming* instance;
 		instance = this.m_Instance;
-		if (instance != null)
+		if (instance != null && this.m_OwnsInstance)
 		{
 		    // Only the block is freed here; unlike the other wrappers there is no separate native
 		    // destroy call before it.
@@ -38,7 +43,7 @@ namespace CLI
 	    {
 		IpTiming* instance;
 		instance = this.m_Instance;
-		if (instance != null)
+		if (instance != null && this.m_OwnsInstance)
 		{
 		    vc_cppcli_delete(instance, 92);
 		}
@@ -86,6 +91,7 @@ namespace CLI
 	public unsafe IpTimingCLI()
 	{
 	    this.m_Instance = (IpTiming*)New(92);
+	    this.m_OwnsInstance = true;
 	}
 
 	public unsafe IpTimingCLI(IpTiming* ipTiming)
@@ -331,7 +337,7 @@ namespace CLI
 	    get
 	    {
 		// The returned wrapper points into this object's native block rather than owning its own
-		// allocation, so it must not outlive this object and should not be disposed on its own.
+		// allocation, so it must not outlive this object; disposing it frees nothing.
 		return new IpTimingCLI((IpTiming*)((long)this.m_Instance + (long)16));
 	    }
 	}
