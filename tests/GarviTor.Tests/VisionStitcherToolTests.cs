@@ -110,6 +110,23 @@ namespace GarviTor.Tests
         }
 
         [Fact]
+        public void ProjectedImageFolders_GetEachPairsLensProjections()
+        {
+            MakePair(4, 1001.0);
+            MakePair(5, 1001.5);
+            var forward = Path.Combine(m_Folder, "forward");
+            var rearward = Path.Combine(m_Folder, "rearward");
+
+            Assert.True(CreateProcessor("-t", Path.Combine(m_Folder, "times.json"), "-f", forward, "-r", rearward)
+                .StitchImagesWithoutCreatingImagePoseFile(out _, out _, out var error), error);
+
+            Assert.Equal(new[] { "f000000.jpg", "f000001.jpg" }, Directory.GetFiles(forward).Select(Path.GetFileName).OrderBy(x => x));
+            Assert.Equal(new[] { "r000000.jpg", "r000001.jpg" }, Directory.GetFiles(rearward).Select(Path.GetFileName).OrderBy(x => x));
+            Assert.True(ImageFileIO.Read(Path.Combine(forward, "f000001.jpg"), out var width, out var height, out var rgba, out error), error);
+            AssertColour(rgba, width, width / 2, height / 2, 200, 40, 40);
+        }
+
+        [Fact]
         public void PairsWithAMissingPartner_AreLeftOut()
         {
             MakeImage(1, 1001.0, 'F', s_Forward);

@@ -15,6 +15,12 @@ namespace Stitcher.Common
 
         public string ImageTimeFileOut { get; set; }
 
+        /// <summary>Where each pair's projected forward lens image goes; none when empty.</summary>
+        public string ProjectedForwardImagesFolderOut { get; set; }
+
+        /// <summary>Where each pair's projected rearward lens image goes; none when empty.</summary>
+        public string ProjectedRearwardImagesFolderOut { get; set; }
+
         public StitchingParameters StitchingParameters { get; set; } = new StitchingParameters();
 
         /// <summary>Exposure (EV) applied to the forward lens image.</summary>

@@ -214,6 +214,10 @@ namespace GarviTor.Tools.VisionStitcher.Common
             var filePairsOrSinglesCount = imagePairs.Count();
             Directory.CreateDirectory(m_ImageStitchingSettings.StitchedImagesFolderOut);
             m_ProcessingFolder = m_ImageStitchingSettings.StitchedImagesFolderOut;
+            if (!string.IsNullOrEmpty(m_ImageStitchingSettings.ProjectedForwardImagesFolderOut))
+                Directory.CreateDirectory(m_ImageStitchingSettings.ProjectedForwardImagesFolderOut);
+            if (!string.IsNullOrEmpty(m_ImageStitchingSettings.ProjectedRearwardImagesFolderOut))
+                Directory.CreateDirectory(m_ImageStitchingSettings.ProjectedRearwardImagesFolderOut);
             #endregion
 
             #region Process
@@ -429,6 +433,12 @@ namespace GarviTor.Tools.VisionStitcher.Common
                                  Path.GetExtension(value.ForwardFilePath);
                 value.StitchedFilePath = Path.Combine(m_ImageStitchingSettings.StitchedImagesFolderOut,
                     s_PanoImagePrefix + fileNaming);
+                if (!string.IsNullOrEmpty(m_ImageStitchingSettings.ProjectedForwardImagesFolderOut))
+                    value.ProjectedForwardFilePath = Path.Combine(m_ImageStitchingSettings.ProjectedForwardImagesFolderOut,
+                        s_ProjectedForwardImagePrefix + fileNaming);
+                if (!string.IsNullOrEmpty(m_ImageStitchingSettings.ProjectedRearwardImagesFolderOut))
+                    value.ProjectedRearwardFilePath = Path.Combine(m_ImageStitchingSettings.ProjectedRearwardImagesFolderOut,
+                        s_ProjectedRearwardImagePrefix + fileNaming);
                 // The key is the image time minus the video offset; two pairs with the same time
                 // would throw here.
                 imagePairs.Add(value.ImageTime.Value - imageTimeOffset, value);

@@ -147,8 +147,8 @@ namespace Stitcher.Tool
             // parsing, and only when no pose file output is requested.
             CommandOption imageTimeFileOutPathOption = commandLineApplication.Option($"{s_ImageTimeFileShortSwitch}|{s_ImageTimeFileLongSwitch} <ImageTimeFileOut>", "The path of the image time file.", CommandOptionType.SingleValue).Accepts(x => x.RegularExpression(FileTypeUtilities.RegexFromExtension(ImagePathAndTime.PathAndTimeFileExtension))).Accepts(x => x.LegalFilePath());
 
-            commandLineApplication.Option($"{s_ProjectedForwardImagesOutFolderShortSwitch}|{s_ProjectedForwardImagesOutFolderLongSwitch} <ForwardImageFolder>", "[Optional] The path of the folder to write the projected forward lens images to. Default is to not create projected images.", CommandOptionType.SingleValue).Accepts(x => x.LegalFilePath());
-            commandLineApplication.Option($"{s_ProjectedRearwardImagesOutFolderShortSwitch}|{s_ProjectedRearwardImagesOutFolderLongSwitch} <RearwardImageFolder>", "[Optional] The path of the folder to write the projected rearward lens images to. Default is to not create projected images.", CommandOptionType.SingleValue).Accepts(x => x.LegalFilePath());
+            CommandOption projectedForwardImagesFolderOutPathOption = commandLineApplication.Option($"{s_ProjectedForwardImagesOutFolderShortSwitch}|{s_ProjectedForwardImagesOutFolderLongSwitch} <ForwardImageFolder>", "[Optional] The path of the folder to write the projected forward lens images to. Default is to not create projected images.", CommandOptionType.SingleValue).Accepts(x => x.LegalFilePath());
+            CommandOption projectedRearwardImagesFolderOutPathOption = commandLineApplication.Option($"{s_ProjectedRearwardImagesOutFolderShortSwitch}|{s_ProjectedRearwardImagesOutFolderLongSwitch} <RearwardImageFolder>", "[Optional] The path of the folder to write the projected rearward lens images to. Default is to not create projected images.", CommandOptionType.SingleValue).Accepts(x => x.LegalFilePath());
 
             string correctionTypeRegex = EnumerationUtilities.NameRegex<StitchingParameters.CorrectionType>();
 
@@ -254,6 +254,8 @@ namespace Stitcher.Tool
                 imageStitchingSettings.ImagesFolderIn                   = imagesFolderInPathOption.Value();
                 imageStitchingSettings.StitchedImagesFolderOut          = stitchedImagesFolderOutPathOption.Value();
                 imageStitchingSettings.ImageTimeFileOut                 = imageTimeFileOutPathOption.Value();
+                imageStitchingSettings.ProjectedForwardImagesFolderOut  = projectedForwardImagesFolderOutPathOption.Value();
+                imageStitchingSettings.ProjectedRearwardImagesFolderOut = projectedRearwardImagesFolderOutPathOption.Value();
 
                 // Each optional value overwrites the settings only when supplied. Otherwise the
                 // constructor default quoted in the help text is kept.
