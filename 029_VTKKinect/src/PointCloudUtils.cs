@@ -17,8 +17,7 @@ namespace VTK_Kinect
         {
             vtkPoints outputPointCloudData = vtkPoints.New();
 
-            // Each point is inserted at the id of its source line, so skipped or failed lines
-            // leave gaps in the id range instead of shifting later points.
+            // Points are numbered in read order, so skipped or failed lines leave no gap.
             for (int i = 0; i < lines.GetLength(0); ++i)
             {
                 string dataLine = lines[i];
@@ -30,7 +29,7 @@ namespace VTK_Kinect
                     // Lines with fewer than three space-separated fields are skipped silently;
                     // fields beyond the third are ignored.
                     if (parts.GetLength(0) > 2)
-                        outputPointCloudData.InsertPoint(i,Convert.ToDouble(parts[0], CultureInfo.InvariantCulture), Convert.ToDouble(parts[1], CultureInfo.InvariantCulture), Convert.ToDouble(parts[2], CultureInfo.InvariantCulture));
+                        outputPointCloudData.InsertNextPoint(Convert.ToDouble(parts[0], CultureInfo.InvariantCulture), Convert.ToDouble(parts[1], CultureInfo.InvariantCulture), Convert.ToDouble(parts[2], CultureInfo.InvariantCulture));
                 }
                 catch
                 {
@@ -152,7 +151,7 @@ namespace VTK_Kinect
                 linePoint[1] = Double.Parse(lineValues[1], CultureInfo.InvariantCulture);
                 linePoint[2] = Double.Parse(lineValues[2], CultureInfo.InvariantCulture);
 
-                // Unlike ReadLines, points here are numbered consecutively in read order.
+                // As in ReadLines, points are numbered consecutively in read order.
                 outputPointCloudData.InsertNextPoint(linePoint[0], linePoint[1], linePoint[2]);
             }
 

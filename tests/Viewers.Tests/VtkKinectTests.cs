@@ -199,6 +199,19 @@ namespace Viewers.Tests
         }
 
         [Fact]
+        public void OpenPointCloud_AHeaderLineAddsNoPoint()
+        {
+            WithForm(() =>
+            {
+                Open("openPointCloudToolStripMenuItem", Write("header.xyz", "2\n1 2 3\n-4 5 6\n"));
+
+                vtkDataSet shown = ((vtkActor)Renderer.GetActors().GetItemAsObject(0)).GetMapper().GetInput();
+                Assert.Equal(2, shown.GetNumberOfPoints());
+                Assert.Equal(new double[] { 1, 2, 3 }, shown.GetPoint(0));
+            });
+        }
+
+        [Fact]
         public void OpenImage_ShowsThePngAsAnImageActor()
         {
             WithForm(() =>
