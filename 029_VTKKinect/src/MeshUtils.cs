@@ -32,8 +32,8 @@ namespace VTK_Kinect
 
         #region triangulate (not done before in PolyData New or used in above)
         /// <summary>
-        /// Converts polygons and strips into triangles; only the wireframe of the unchanged input
-        /// is returned.
+        /// Converts polygons and strips into triangles; only the wireframe of the triangles is
+        /// returned, the one of the unchanged input is built beside it.
         /// </summary>
         public static Kitware.VTK.vtkActor Triangulate(Kitware.VTK.vtkPolyData polydata)
         {
@@ -63,8 +63,8 @@ namespace VTK_Kinect
                     Kitware.VTK.vtkActor.New();
                 actor.SetMapper(mapper);
                 actor.GetProperty().SetRepresentationToWireframe();
+                return actor;
             }
-            return originalTrisActor;
         }
         #endregion triangulate (not done before in PolyData New or used in above)
 
