@@ -23,7 +23,6 @@ namespace Electre_Terra.PopupMonitoring
         public WindowRepeatFrom( int max_line, string arg = "" )
         {
             InitializeComponent();
-            DataContext = this;
 
             MaxLine = max_line;
 
@@ -36,6 +35,8 @@ namespace Electre_Terra.PopupMonitoring
             {
                 NumberLine = tmp;
             }
+            // Set last: NumberLine has no change notification, so the box reads it here.
+            DataContext = this;
         }
 
 

@@ -21,7 +21,6 @@ namespace Electre_Terra.PopupMonitoring
         public WindowSendAnEmail( string email = "" )
         {
             InitializeComponent();
-            DataContext = this;
 
             // One below the limit, keeping the text shorter than MaxLenghtEmail as the OK check
             // requires.
@@ -33,7 +32,8 @@ namespace Electre_Terra.PopupMonitoring
             {
                 this.Email = email;
             }
-
+            // Set last: Email has no change notification, so the box reads it here.
+            DataContext = this;
         }
 
         private void Button_Click( object sender, RoutedEventArgs e )

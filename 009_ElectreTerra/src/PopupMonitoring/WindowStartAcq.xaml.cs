@@ -34,9 +34,9 @@ namespace Electre_Terra.PopupMonitoring
         public WindowStartAcq(string arg)
         {            
             InitializeComponent();
-            DataContext = this;
             //.rpp
             AcquisitionFilename = Path.GetFileNameWithoutExtension(arg);
+            DataContext = this;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
